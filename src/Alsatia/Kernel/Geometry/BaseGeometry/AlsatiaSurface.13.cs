@@ -1,0 +1,8 @@
+using System;
+
+namespace Alsatia.Kernel.Geometry.BaseGeometry
+{
+    public partial class AlsatiaSurface : IDisposable
+    {
+    }
+}

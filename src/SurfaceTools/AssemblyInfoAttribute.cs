@@ -1,0 +1,6 @@
+namespace SurfaceTools {
+	class AssemblyInfoAttribute : System.Attribute {
+		public AssemblyInfoAttribute(string str) {
+		}
+	}
+}

@@ -1,0 +1,357 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+
+
+namespace SurfaceTools
+{
+	using Rhino.Display;
+	using Rhino.Geometry;
+	using Rhino.Input;
+	using Rhino.Input.Custom;
+	using Rhino;
+	using Alsatia.Kernel.Geometry.BaseGeometry;
+
+	class MeshVertexPicker : GetPoint
+	{
+		readonly int undoLimit;
+
+		readonly Mesh referenceMesh;
+		readonly Color hoverFaceColor;
+		readonly List<KeyValuePair<AlsatiaSurface, List<int>>> undoStack;
+		readonly BoundingBox meshBounds;
+		readonly DisplayMaterial meshMaterial;
+
+		AlsatiaSurface surface; Point3d dynamicPoint;
+		List<int> pickedVertices;
+
+		bool isDragging, isPullMode;
+		int hoverVertexIndex;
+		List<Point3d> points;
+		int pullFaceIndex;
+		double snapDistance;
+		Point3d currentPoint;
+		System.Drawing.Point windowPoint;
+		bool isColorChangeMode, isNearVertex;
+		DisplayMaterial selectedMaterial;
+		Point3d dragStartPoint;
+
+		public MeshVertexPicker(Mesh inMesh)
+		{
+			PermitConstraintOptions(true); PermitOrthoSnap(true);
+			meshMaterial = new DisplayMaterial(Color.Azure);
+			selectedMaterial = new DisplayMaterial(Color.Azure, Color.BlueViolet, Color.Blue, Color.LightBlue, 0.5, 1.0);
+			dragStartPoint = Point3d.Unset;
+			points = new List<Point3d>();
+			referenceMesh = inMesh.DuplicateMesh(); surface = new AlsatiaSurface();
+			// Picks are constrained to the copied mesh, so new points lie on its surface.
+			bool constrained = Constrain(referenceMesh, false);
+			SetCommandPrompt(StringResources.GetString(18657));
+			FullFrameRedrawDuringGet = true;
+			pickedVertices = new List<int>();
+			// Alpha 10 keeps the delete-mode hover highlight nearly transparent.
+			hoverFaceColor = Color.FromArgb(10, Color.Yellow);
+			pullFaceIndex = -1;
+			undoLimit = 20;
+			undoStack = new List<KeyValuePair<AlsatiaSurface, List<int>>>();
+			// Bounds are cached once so the zoom-extents handlers include the reference mesh,
+			// which is drawn here rather than added to the document.
+			if (referenceMesh != null) meshBounds = referenceMesh.GetBoundingBox(false);
+			DisplayPipeline.DrawOverlay += OnDrawOverlay;
+		}
+
+		public Mesh ResultMesh
+		{
+			get
+			{
+				Mesh e = null; if (surface != null) surface.GetMesh(out e, false);
+				return e;
+			}
+		}
+
+		public AlsatiaSurface Surface
+		{
+			get
+			{
+				return surface;
+			}
+		}
+
+		public void RunPickingLoop()
+		{
+			DisplayPipeline.CalculateBoundingBox += OnCalculateBoundingBox;
+			DisplayPipeline.CalculateBoundingBoxZoomExtents += OnCalculateBoundingBoxZoomExtents;
+			var undoOption = AddOption(StringResources.GetString(18284)); var colorChangeOption = AddOption(StringResources.GetString(18293)); var facePullOption = AddOption(StringResources.GetString(18306));
+			for (; ; )
+			{
+				GetResult result = Get(true);
+				if (result == GetResult.Option)
+				{
+					CommandLineOption option = Option(); var i = option.Index;
+					if (i == facePullOption)
+					{
+						isPullMode = true;
+						SetCommandPrompt(StringResources.GetString(18343));
+					}
+					if (i == undoOption) { Undo(); }
+					if (i == colorChangeOption) { isColorChangeMode = true; SetCommandPrompt(StringResources.GetString(18437)); }
+				}
+				else if (result == GetResult.Point)
+				{
+					if (isPullMode)
+					{
+						if (pullFaceIndex == -1)
+						{
+							SetCommandPrompt(StringResources.GetString(18500));
+							PickPullFace(); SetCommandPrompt(StringResources.GetString(18563));
+							// The first click in pull mode only chooses the face, and continue
+							// skips the drag reset below; the second click inserts the point.
+							continue;
+						}
+						else
+						{
+							PullFace(); SetCommandPrompt(StringResources.GetString(18402)); isPullMode = false;
+							pullFaceIndex = -1;
+						}
+					}
+					else if (!isDragging)
+					{
+						if (!isColorChangeMode) AddPickedVertex();
+						else
+						{
+							int vertexIndex = surface.Vertices.Find(currentPoint, 0d);
+							if (vertexIndex != -1) RemoveVertex(vertexIndex);
+							else RemoveFaceUnderCursor();
+							isColorChangeMode = false; SetCommandPrompt(StringResources.GetString(18402));
+						}
+					}
+					isDragging = false;
+					dragStartPoint = Point3d.Unset;
+				}
+				else
+				{
+					if (isColorChangeMode) { isColorChangeMode = false; SetCommandPrompt(StringResources.GetString(18402)); }
+					else if (isPullMode) { SetCommandPrompt(StringResources.GetString(18563)); isPullMode = false; pullFaceIndex = -1; }
+					else if (pickedVertices.Count > 0)
+					{
+						// The snapshot precedes face creation, so Undo restores the pending vertex
+						// list as well.
+						PushUndo();
+						int faceIndex = surface.Faces.CreateFace(pickedVertices); pickedVertices.Clear();
+					}
+					else
+					{
+						// These handlers were added to static pipeline events; removing them stops
+						// the overlay and bounds callbacks from running after the command ends.
+						DisplayPipeline.DrawOverlay -= OnDrawOverlay;
+						DisplayPipeline.CalculateBoundingBox -= OnCalculateBoundingBox;
+						DisplayPipeline.CalculateBoundingBoxZoomExtents -= OnCalculateBoundingBoxZoomExtents;
+						break;
+					}
+				}
+			}
+		}
+
+		void Undo()
+		{
+			if (undoStack != null && undoStack.Count > 0)
+			{
+				surface = undoStack[undoStack.Count - 1].Key;
+				pickedVertices = undoStack[undoStack.Count - 1].Value;
+				undoStack.RemoveAt(undoStack.Count - 1); RhinoDoc.ActiveDoc.Views.Redraw();
+				return;
+			}
+			RhinoApp.WriteLine(StringResources.GetString(18626));
+		}
+
+		void PushUndo()
+		{
+			if (undoStack != null)
+			{
+				// At the limit, the oldest entry is dropped by shifting the rest down one place,
+				// so the stack never holds more than undoLimit (20) snapshots.
+				if (undoStack.Count >= undoLimit)
+				{
+					List<KeyValuePair<AlsatiaSurface, List<int>>> trimmed = new List<KeyValuePair<AlsatiaSurface, List<int>>>();
+					for (int i = 0; i < undoStack.Count - 1; i++)
+					{ trimmed.Add(new KeyValuePair<AlsatiaSurface, List<int>>(undoStack[i + 1].Key, undoStack[i + 1].Value)); }
+					undoStack.Clear(); undoStack.AddRange(trimmed);
+				}
+				undoStack.Add(new KeyValuePair<AlsatiaSurface, List<int>>(surface.Duplicate(), new List<int>(pickedVertices)));
+			}
+		}
+
+		void PickPullFace()
+		{
+			System.Drawing.Point t1 = Point2d(); Line l;
+			var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
+			var flag2 = (l.To - l.From).Unitize();
+			// The ray starts at the frustum line's To end and runs back toward From; the first
+			// face returned is taken.
+			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> lfc = surface.GetFaceIndex(r);
+			if (lfc != null) { if (lfc.Count != 0) pullFaceIndex = lfc[0]; }
+		}
+
+		void PullFace()
+		{
+			if (surface == null) { return; }
+			PushUndo();
+			Point3d e1 = new Point3d(); Point3d e2 = new Point3d();
+			List<Line> ll = new List<Line>(); List<double> ld = new List<double>();
+			List<int> le = surface.Faces[pullFaceIndex].GetEdgeInFaceIndex();
+			for (int i = 0; i < le.Count; i++)
+			{
+				Point3d t1 = surface.Vertices[surface.Edges[le[i]].I].MPoint;
+				Point3d t2 = surface.Vertices[surface.Edges[le[i]].J].MPoint;
+				ll.Add(new Line(t1, t2));
+			}
+			// The new point goes into the edge nearest the cursor. For a face A,B,C,D with nearest
+			// edge C-D (indices 2 and 3), the face is rebuilt as A,B,C,P,D.
+			for (int i = 0; i < ll.Count; i++) { double d = ll[i].DistanceTo(currentPoint, true); ld.Add(d); }
+			double md = ld.Min(); int mi = ld.IndexOf(md); int mil = le[mi];
+			e1 = surface.Vertices[surface.Edges[mil].I].MPoint;
+			e2 = surface.Vertices[surface.Edges[mil].J].MPoint;
+			List<Point3d> ovp = new List<Point3d>(); int i1 = surface.Faces[pullFaceIndex].Points.IndexOf(e1);
+			int i2 = surface.Faces[pullFaceIndex].Points.IndexOf(e2);
+			if (i1 < i2)
+			{
+				for (int i = 0; i <= i1; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
+				ovp.Add(currentPoint); // add point to surface
+				for (int i = i1 + 1; i < surface.Faces[pullFaceIndex].Points.Count; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
+			}
+			else if (i2 < i1)
+			{
+				for (int i = 0; i <= i2; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
+				ovp.Add(currentPoint); // add point to surface
+				for (int i = i2 + 1; i < surface.Faces[pullFaceIndex].Points.Count; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
+			}
+			// The old face is removed before its replacement is built from the extended point
+			// list.
+			surface.RemoveFace(pullFaceIndex); List<int> lvi = surface.Vertices.AddVertics(ovp, 0d); int ci = surface.Faces.CreateFace(lvi);
+		}
+
+		void RemoveFaceUnderCursor()
+		{
+			System.Drawing.Point t1 = Point2d(); Line l;
+			var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
+			bool flag2 = (l.To - l.From).Unitize();
+			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> lfc = surface.GetFaceIndex(r);
+			if (lfc != null) { if (lfc.Count != 0) { PushUndo(); var removed = surface.RemoveFace(lfc[0]); } }
+		}
+
+		void RemoveVertex(int vertexIndex)
+		{
+			List<int> lint = new List<int>(); List<List<Point3d>> lp3d = new List<List<Point3d>>(); PushUndo();
+			// Only faces with more than two points that contain the exact cursor point are
+			// rebuilt; a quad loses the vertex and becomes a triangle.
+			for (int i = 0; i < surface.Faces.Count; i++) { if (surface.Faces[i].Points.Contains(currentPoint)) { if (surface.Faces[i].Points.Count > 2) { lint.Add(i); } } }
+			foreach (int i in lint)
+			{
+				var p = surface.Faces[i].Points; var flag = p.Remove(currentPoint);
+				lp3d.Add(p);
+			}
+			// All affected faces are removed together before any rebuilt face is created.
+			surface.RemoveFaces(lint);
+			foreach (var l in lp3d)
+			{
+				List<int> lvi = surface.Vertices.AddVertics(l, 0d); var faceIndex = surface.Faces.CreateFace(lvi);
+			}
+			if (pickedVertices.Contains(vertexIndex)) { pickedVertices.Remove(vertexIndex); }
+		}
+
+		void AddPickedVertex()
+		{
+			// The snapshot is taken before the branch, so both closing a face and adding a vertex
+			// can be undone.
+			PushUndo();
+			int vertexIndex = surface.Vertices.Find(currentPoint, 0d);
+			// Clicking a vertex that is already pending closes the face, for example clicking the
+			// first vertex again.
+			if (pickedVertices.Contains(vertexIndex))
+			{ var faceIndex = surface.Faces.CreateFace(pickedVertices); pickedVertices.Clear(); return; }
+			Point3d p3 = currentPoint;
+			vertexIndex = surface.Vertices.AddPoint(p3, true, 0d); pickedVertices.Add(vertexIndex); SetBasePoint(p3, true);
+		}
+
+		protected override void OnMouseDown(GetPointMouseEventArgs e)
+		{
+			// The snapshot is taken before the drag starts, so one Undo reverts the whole drag.
+			if (e.ShiftKeyDown) { if (!isNearVertex || isColorChangeMode) { } else if (isNearVertex) { PushUndo(); isDragging = true; dragStartPoint = currentPoint; } }
+			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseMove(GetPointMouseEventArgs e)
+		{
+			currentPoint = e.Point; windowPoint = e.WindowPoint;
+			// Runs only while not dragging, so hoverVertexIndex stays on the vertex being dragged.
+			// The loop does not break, so if several vertices lie within snapDistance the highest
+			// index wins. currentPoint is replaced by the vertex's exact position, which lets the
+			// later zero-tolerance Find and Contains calls match it.
+			if (isDragging != true) { isNearVertex = false; hoverVertexIndex = -1; for (int i = 0; i < surface.Vertices.Count; i++) { Point3d x = surface.Vertices[i].MPoint; if (x.DistanceTo(currentPoint) < snapDistance) { isNearVertex = true; hoverVertexIndex = i; currentPoint = x; } } }
+			base.OnMouseMove(e);
+		}
+
+		protected override void OnPostDrawObjects(DrawEventArgs e)
+		{
+			double d0; var flag = e.Viewport.GetWorldToScreenScale(Plane.WorldXY.Origin, out d0);
+			// Converts a 10-pixel radius to world units using the scale at the world origin; for
+			// example, 4 pixels per unit gives a snap distance of 2.5. A near-zero scale leaves
+			// the previous value in place instead of dividing by it.
+			if (flag && d0 > RhinoMath.SqrtEpsilon) { snapDistance = 10.0 / d0; }
+			if (referenceMesh != null) { e.Display.DrawMeshShaded(referenceMesh, meshMaterial); }
+			base.OnPostDrawObjects(e);
+		}
+
+		protected override void OnDynamicDraw(GetPointDrawEventArgs e)
+		{
+			dynamicPoint = e.CurrentPoint; base.OnDynamicDraw(e);
+		}
+
+		void OnDrawOverlay(Object sender, DrawEventArgs args)
+		{
+			if (isNearVertex) { args.Display.DrawPoint(currentPoint, PointStyle.ControlPoint, 8, Color.Yellow); }
+			else { args.Display.DrawPoint(currentPoint, PointStyle.X, 5, Color.Yellow); }
+
+			// While a Shift-drag is active, each redraw moves the hovered vertex to the cursor;
+			// this is where the drag actually edits the surface.
+			if (dragStartPoint != Point3d.Unset) { surface.Vertices[hoverVertexIndex].MPoint = currentPoint; }
+			for (int i = 0; i < surface.Faces.Count; i++) { var l = surface.Faces[i].Points; if (l.Count != 0) { l.Add(surface.Faces[i].Points[0]); args.Display.DrawPolyline(l, Color.Gray); } }
+			for (int i = 0; i < surface.Faces.Count; i++) { var l = surface.Faces[i].Points; if (l.Count != 0) { l.Add(surface.Faces[i].Points[0]); args.Display.DrawPolygon(l, Color.LightCoral, true); } }
+
+			for (int i = 0; i < surface.Vertices.Count; i++)
+			{
+				var p = surface.Vertices[i];
+				if (pickedVertices.Count > 0)
+				{
+					int ii = surface.Vertices.Find(p.MPoint, 0d);
+					if (pickedVertices[0] == ii) { args.Display.DrawPoint(new Point3d(p.MPoint), PointStyle.ControlPoint, 3, Color.Green); }
+					else { args.Display.DrawPoint(new Point3d(p.MPoint), PointStyle.ControlPoint, 3, Color.Red); }
+					List<Point3d> lp = new List<Point3d>();
+					foreach (int j in pickedVertices) { lp.Add(surface.Vertices[j].MPoint); };
+					lp.Add(currentPoint);
+					args.Display.DrawPolyline(lp, Color.Brown);
+				}
+				else { args.Display.DrawPoint(new Point3d(p.MPoint), PointStyle.ControlPoint, 1, Color.Red); }
+			}
+
+			if ((isColorChangeMode || (isPullMode && (pullFaceIndex == -1))))
+			{
+				System.Drawing.Point t1 = windowPoint; Line cl;
+				var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out cl); Vector3d vv = cl.To - cl.From; vv.Unitize();
+				Ray3d r = new Ray3d(cl.To, -cl.UnitTangent); List<int> lfc = surface.GetFaceIndex(r);
+				if (lfc != null) { if (lfc.Count != 0) { if (isColorChangeMode) { args.Display.DrawPolygon(surface.Faces[lfc[0]].Points, hoverFaceColor, true); } else { args.Display.DrawPolygon(surface.Faces[lfc[0]].Points, Color.YellowGreen, true); } } }
+			}
+		}
+
+		void OnCalculateBoundingBoxZoomExtents(Object sender, CalculateBoundingBoxEventArgs args)
+		{
+			if (referenceMesh != null) { args.IncludeBoundingBox(meshBounds); }
+		}
+
+		void OnCalculateBoundingBox(Object sender, CalculateBoundingBoxEventArgs args)
+		{
+			if (referenceMesh != null) { args.IncludeBoundingBox(meshBounds); }
+		}
+	}
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Rhino.ApplicationSettings;
+
+namespace SurfaceTools
+{
+    public class SelectionSetManager
+    {
+        private List<SelectionSet> MSelectInfoList;
+
+        public SelectionSetManager()
+        {
+            MSelectInfoList = new List<SelectionSet>();
+        }
+
+        internal List<SelectionSet> GetSelectionSets()
+        {
+            return MSelectInfoList;
+        }
+
+        public string GetNextSetName()
+        {
+            // Numbered from the current count, so with two sets this gives "Selection3".
+            return string.Format("Selection{0}", MSelectInfoList.Count + 1);
+        }
+
+        internal void Reset()
+        {
+            MSelectInfoList.Clear();
+            // After Reset the list is null: GetSelectionSets returns null and GetNextSetName
+            // throws.
+            MSelectInfoList = null;
+        }
+    }
+
+    public class SelectionSet
+    {
+        /// <summary>
+        /// Face indices per object, keyed by the object's id.
+        /// </summary>
+        private Dictionary<Guid, List<int>> _mIndices;
+
+        private string _name;
+
+        private SelectionMode2 _mSelectionMode;
+
+        public SelectionSet(string iName, SelectionMode2 iSelectionMode)
+        {
+            Name = iName;
+            SelectionMode = iSelectionMode;
+            _mIndices = new Dictionary<Guid, List<int>>();
+        }
+
+        public string Name
+        {
+            get => _name;
+            set => _name = value;
+        }
+
+        public Dictionary<Guid, List<int>> FaceIndexMap
+        {
+            get => _mIndices;
+            set => _mIndices = value;
+        }
+
+        public SelectionMode2 SelectionMode
+        {
+            get => _mSelectionMode;
+            set => _mSelectionMode = value;
+        }
+
+        /// <summary>
+        /// Empty when no object is listed or every object's face list is empty.
+        /// </summary>
+        public bool IsEmpty()
+        {
+            foreach (var temp in _mIndices)
+            {
+                if (temp.Value.Count > 0)
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+    }
+}
