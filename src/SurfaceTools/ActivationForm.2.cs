@@ -58,7 +58,7 @@ namespace SurfaceTools
             ProgressBar.Visible = true;
 
 
-            ProgressBar.Text = UiStrings.Connecting_to_TDM_Solutions_Server___;
+            ProgressBar.Text = UiStrings.Connecting_to_IXVANOR_Solutions_Server___;
             ActivationWorker.RunWorkerAsync();
         }
 
@@ -96,7 +96,7 @@ namespace SurfaceTools
             {
                 if (License.NeedsActivation())
                 {
-                    if (System.Windows.Forms.MessageBox.Show(UiStrings.Is_not_possible_to_connect_to_TDM_Solutions_Server__Do_you_want_to_activate_by_web_,
+                    if (System.Windows.Forms.MessageBox.Show(UiStrings.Is_not_possible_to_connect_to_IXVANOR_Solutions_Server__Do_you_want_to_activate_by_web_,
                 UiStrings.Activation_fail, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         string sUrl = BuildActivationUrl();

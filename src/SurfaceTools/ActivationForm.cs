@@ -212,6 +212,18 @@ namespace SurfaceTools
             IsUpdating = false;
         }
 
+        /// <summary>
+        /// Adds the display text of each code that LicenseManager maps, after the designer's item,
+        /// so OnProductSelected can map the selection back to its code.
+        /// </summary>
+        private void PopulateItems()
+        {
+            for (int i = 0; i < LicenseManager.statusTextPairs.GetLength(0); i++)
+            {
+                ProductComboBox.Items.Add(StringResources.GetString(LicenseManager.statusTextPairs[i, 1]));
+            }
+        }
+
         private void LoadFieldsFromLicense()
         {
             NameBox.Text = License.UserName;

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 
 using Alsatia.Kernel;
 using Alsatia.Kernel.Geometry;
-using Alsatia.Frontend;
 
 using SD = System.Drawing;
 

@@ -1,5 +1,4 @@
 using Alsatia.Kernel.Geometry.BaseGeometry;
-using Alsatia.Kernel.Numeric;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using System;

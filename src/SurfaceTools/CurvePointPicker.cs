@@ -111,11 +111,11 @@ namespace SurfaceTools
             }
             if (_drawFirstCurve)
             {
-                e.Display.DrawCurve(_firstCurve, ApplicationSettings.AppearanceSettings.SelectedObjectColor, 6);
+                e.Display.DrawCurve(_firstCurve, Rhino.ApplicationSettings.AppearanceSettings.SelectedObjectColor, 6);
             }
             if (_drawSecondCurve)
             {
-                e.Display.DrawCurve(_secondCurve, ApplicationSettings.AppearanceSettings.SelectedObjectColor, 6);
+                e.Display.DrawCurve(_secondCurve, Rhino.ApplicationSettings.AppearanceSettings.SelectedObjectColor, 6);
             }
         }
         private static void OnMouseMove(object sender, GetPointMouseEventArgs e)

@@ -164,13 +164,13 @@ namespace SurfaceTools
     /// </summary>
     private void OnSliderValueChanging(object sender, EventArgs e)
     {
-        _parameter = _slider.Value;
+        _parameter = _slider.Parameter;
         var success = UpdateCurve();
     }
 
     private void OnSliderValueChanged(object sender, EventArgs e)
     {
-        _parameter = _slider.Value;
+        _parameter = _slider.Parameter;
         var success = UpdateCurve();
         if (_updated != null)
         {

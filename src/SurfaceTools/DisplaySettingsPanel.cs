@@ -197,14 +197,14 @@ namespace SurfaceTools
         /// </summary>
         public void SaveAndReloadSettings()
         {
-            MainPlugIn.Instance.Documents.Settings.Save();
+            MainPlugIn.Instance.Documents.Settings.SaveStoredValues();
             LoadSettingsIntoControls();
         }
 
         private void sendCrashReportCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            // Written immediately and independently of Settings.Save, as "1" or "0", the only
-            // values the Load handler distinguishes.
+            // Written immediately and independently of Settings.SaveStoredValues, as "1" or "0",
+            // the only values the Load handler distinguishes.
             RegistryStore.WriteUserValue(@"SendCrashReport", sendCrashReportCheckBox.Checked ? @"1" : @"0");
         }
 

@@ -54,8 +54,8 @@ namespace SurfaceTools
             endSlider.ValueChanged += OnEndSliderChanged;
             previewObject.SnapVerticesToCurve(selectionState.EdgeSelection, selectionState.Curve, startParameter, endParameter);
             document.Views.Redraw();
-            startSlider.Enabled = true;
-            endSlider.Enabled = true;
+            startSlider.IsActive = true;
+            endSlider.IsActive = true;
         }
 
         private void ApplyLocalization()
@@ -101,8 +101,8 @@ namespace SurfaceTools
             DisplayPipeline.CalculateBoundingBox -= OnCalculateBoundingBox;
             DisplayPipeline.CalculateBoundingBoxZoomExtents -= OnCalculateBoundingBox;
             DisplayPipeline.PreDrawObject -= OnPreDrawObject;
-            endSlider.Enabled = false;
-            startSlider.Enabled = false;
+            endSlider.IsActive = false;
+            startSlider.IsActive = false;
             endSlider.ValueChanged -= OnEndSliderChanged;
             startSlider.ValueChanged -= OnStartSliderChanged;
             // The sliders are null from here on, so a second call would fail when it reaches

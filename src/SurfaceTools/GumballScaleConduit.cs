@@ -909,5 +909,17 @@ namespace SurfaceTools
             return bounds;
         }
         #endregion
+
+        private enum GumballHandle
+        {
+            None,
+            ScaleX,
+            ScaleY,
+            ScaleZ,
+            ScaleUniform,
+            ScaleXY,
+            ScaleYZ,
+            ScaleZX,
+        }
     }
 }

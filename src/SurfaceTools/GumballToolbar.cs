@@ -5,6 +5,7 @@ using Rhino.UI;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using CommandIdentifiers = SurfaceTools.GumballMode;
 namespace SurfaceTools
 {
     /// <summary>

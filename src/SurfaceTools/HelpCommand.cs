@@ -69,7 +69,7 @@ namespace SurfaceTools
                     // With no update known, the user only gets the support message.
                     System.Windows.Forms.DialogResult dr =
                         Rhino.UI.Dialogs.ShowMessageBox(
-                            UiStrings.There_is_a_problem_with_the_help_file__Please_may_you_contact_to_support_tdmsolutions_com_to_fix_that_problem_,
+                            UiStrings.There_is_a_problem_with_the_help_file__Please_may_you_contact_to_support_ellevel_com_to_fix_that_problem_,
                             StringResources.GetString(3509));
                 }
             }

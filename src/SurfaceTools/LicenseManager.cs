@@ -36,7 +36,7 @@ namespace SurfaceTools
         private const int ActivationRequiredLicenseType = 65;
 
         // Pairs of string resource ids: status code, display text
-        private static readonly int[,] statusTextPairs =
+        internal static readonly int[,] statusTextPairs =
         {
             { 5330, 5307 }, { 5350, 5335 }, { 5370, 5355 }, { 5404, 5375 },
             { 5424, 5409 }, { 5442, 5429 }, { 5464, 5447 }, { 5490, 5469 },
@@ -118,7 +118,7 @@ namespace SurfaceTools
         private bool isIllegalComputer;
         private string productKey;
         private string computerKey;
-        private bool isExpired = true;
+        private bool isExpired;
         private int daysLeft = -1;
         private readonly string defaultProductKey = StringResources.GetString(20820);
 
@@ -287,6 +287,37 @@ namespace SurfaceTools
         }
 
         /// <summary>
+        /// <para>True if the licensed commands may run: only a valid license allows them.</para>
+        /// </summary>
+        public bool IsAllowed()
+        {
+            return IsLicenseValid();
+        }
+
+        /// <summary>
+        /// <para>Tells why a licensed command did not run, as the plug-in does on load, and opens
+        /// the activation form without waiting for it.</para>
+        /// </summary>
+        public void ShowRestriction()
+        {
+            switch (State)
+            {
+                case LicenseState.LicenseExpired:
+                    RhinoApp.WriteLine(UiStrings.Alsatia_license_is_expired_);
+                    break;
+
+                case LicenseState.LicenseNeedsToBeActivated:
+                    RhinoApp.WriteLine(UiStrings.Alsatia_license_needs_to_be_activated_);
+                    break;
+
+                default:
+                    RhinoApp.WriteLine(UiStrings.Alsatia_license_is_invalid_);
+                    break;
+            }
+            ShowActivationForm();
+        }
+
+        /// <summary>
         /// <para>True if the license is an evaluation license.</para>
         /// </summary>
         public bool IsEvaluation()
@@ -377,6 +408,26 @@ namespace SurfaceTools
         public bool IsInitialized
         {
             get { return isInitialized; }
+        }
+
+        public string LicenseKey
+        {
+            get { return productKey; }
+        }
+
+        public string ActivationKey
+        {
+            get { return computerKey; }
+        }
+
+        public string ComputerId
+        {
+            get { return machineName; }
+        }
+
+        public string ProductVersion
+        {
+            get { return qlmLicense.Version; }
         }
 
         /// <summary>

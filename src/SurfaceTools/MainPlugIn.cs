@@ -55,6 +55,14 @@ namespace SurfaceTools
             }
         }
 
+        /// <summary>
+        /// Documents under the name that the gumball, the pickers and some panels use.
+        /// </summary>
+        public ObjectSelectionSet ActiveSettings
+        {
+            get { return Documents; }
+        }
+
         private string tempFolder;
         public string TempFolder
         {
@@ -80,6 +88,11 @@ namespace SurfaceTools
 
 
         public static MainPlugIn Instance
+        {
+            get { return s_instance; }
+        }
+
+        public static MainPlugIn Core
         {
             get { return s_instance; }
         }
@@ -475,7 +488,7 @@ namespace SurfaceTools
         {
             if (Documents != null)
             {
-                Instance.Documents.Settings.Save();
+                Instance.Documents.Settings.SaveStoredValues();
             }
             base.OnShutdown();
         }

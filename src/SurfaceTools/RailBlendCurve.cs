@@ -70,13 +70,13 @@ namespace SurfaceTools
             dot1 = new ParameterSlider(Rail1, _m_t1.Value);
             dot2 = new ParameterSlider(Rail2, _m_t2.Value);
 
-            dot1.OnChange += dot1_OnChange;
-            dot1.OnDraw += dot1_OnDraw;
+            dot1.ValueChanged += dot1_OnChange;
+            dot1.ValueChanging += dot1_OnDraw;
             dot1.DrawColor = _m_meshCol;
             dot1.ColorCurve = _m_meshCol;
 
-            dot2.OnChange += dot2_OnChange;
-            dot2.OnDraw += dot2_OnDraw;
+            dot2.ValueChanged += dot2_OnChange;
+            dot2.ValueChanging += dot2_OnDraw;
             dot2.DrawColor = _m_meshCol;
             dot2.ColorCurve = _m_meshCol;
         }
@@ -138,8 +138,8 @@ namespace SurfaceTools
                 double t2;
                 Rail2.LengthParameter(arc2, out t2);
 
-                if (dot1 != null) dot1.Scat = t;
-                if (dot2 != null) dot2.Scat = t2;
+                if (dot1 != null) dot1.Parameter = t;
+                if (dot2 != null) dot2.Parameter = t2;
 
                 _m_t1 = t;
                 _m_t2 = t2;
@@ -174,8 +174,8 @@ namespace SurfaceTools
                     DisplayPipeline.DrawOverlay -= DisplayPipeline_DrawOverlay;
                 }
 
-                dot1.Overlay = _m_overlay;
-                dot2.Overlay = _m_overlay;
+                dot1.IsActive = _m_overlay;
+                dot2.IsActive = _m_overlay;
 
                 UpdateLoftCurve();
 
@@ -195,7 +195,7 @@ namespace SurfaceTools
 
         void dot1_OnChange(object sender, EventArgs e)
         {
-            _m_t1 = dot1.Scat;
+            _m_t1 = dot1.Parameter;
 
             UpdateLoftCurve();
 
@@ -206,7 +206,7 @@ namespace SurfaceTools
 
         void dot2_OnChange(object sender, EventArgs e)
         {
-            _m_t2 = dot2.Scat;
+            _m_t2 = dot2.Parameter;
 
             UpdateLoftCurve();
 
@@ -218,7 +218,7 @@ namespace SurfaceTools
 
         void dot2_OnDraw(object sender, EventArgs e)
         {
-            _m_t2 = dot2.Scat;
+            _m_t2 = dot2.Parameter;
             // With Shift held, the other point moves to the same normalized parameter on its rail.
             // For example, t2 = 5 on domain [0,10] is 0.5, which gives t1 = 3 on domain [2,4].
             if (Control.ModifierKeys == Keys.Shift)
@@ -228,7 +228,7 @@ namespace SurfaceTools
                 tt2 = Rail1.Domain.ParameterAt(tt);
                 _m_t1 = tt2;
 
-                dot1.Scat = _m_t1.Value;
+                dot1.Parameter = _m_t1.Value;
             }
 
             UpdateLoftCurve();
@@ -240,7 +240,7 @@ namespace SurfaceTools
 
         void dot1_OnDraw(object sender, EventArgs e)
         {
-            _m_t1 = dot1.Scat;
+            _m_t1 = dot1.Parameter;
             if (Control.ModifierKeys == Keys.Shift)
             {
                 double tt2,tt;
@@ -248,7 +248,7 @@ namespace SurfaceTools
                 tt2 = Rail2.Domain.ParameterAt(tt);
                 _m_t2 = tt2;
 
-                dot2.Scat = _m_t2.Value;
+                dot2.Parameter = _m_t2.Value;
             }
 
             UpdateLoftCurve();

@@ -15,6 +15,7 @@ using DevComponents.DotNetBar;
 using Alsatia.Kernel;
 using Alsatia.Kernel.Geometry;
 using Alsatia.Kernel.Geometry.BaseGeometry;
+using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
 
 
 namespace SurfaceTools

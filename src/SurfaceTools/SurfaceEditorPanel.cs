@@ -14,6 +14,7 @@ using Rhino.UI;
 
 using Alsatia.Kernel;
 using Alsatia.Kernel.Geometry.BaseGeometry;
+using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
 
 
 namespace SurfaceTools

@@ -290,7 +290,7 @@ namespace SurfaceTools
             AlsatiaSurface built = CreateSurface(box);
             // Built around the world origin, then mapped so the box centre sits on the plane
             // origin and its axes follow the plane's axes.
-            built.Transform(Transform.PlaneToPlane(Plane.WorldXY, settings.Plane));
+            built.TransformVertices(Transform.PlaneToPlane(Plane.WorldXY, settings.Plane));
             surface = built;
 
         }

@@ -287,6 +287,12 @@ namespace SurfaceTools {
             }
         }
         
+        internal static string _ClayHelpLink_Pipe {
+            get {
+                return ResourceManager.GetString("_ClayHelpLink_Pipe", resourceCulture);
+            }
+        }
+        
         internal static string _ClayPlane {
             get {
                 return ResourceManager.GetString(StringResources.GetString(35497), resourceCulture);

@@ -39,7 +39,7 @@ namespace Alsatia.Kernel
             // welded, then triangle pairs within a 15 degree angle tolerance are merged into
             // quads.
             bool d = mesh_.Vertices.CombineIdentical(true, true);
-            bool dd = mesh_.Faces.ConvertTrianglesToQuads(RhinoMath.ToRadians(15), 1.0);
+            bool dd = mesh_.Faces.ConvertTrianglesToQuads(Rhino.RhinoMath.ToRadians(15), 1.0);
             m_Vertexs = new Vertexs();
             m_Edges = new Edges(ref m_Vertexs);
             m_Faces = new Faces(ref m_Vertexs,ref m_Edges);
@@ -56,7 +56,7 @@ namespace Alsatia.Kernel
             m_Id = Guid.NewGuid();
             m_Edges.CreaseEdges = new List<int>();
             // One face is built from all points in list order, so point i becomes vertex i.
-            m_Vertexs.AddVertexes(points);
+            m_Vertexs.AddPoints(points);
             List<int> list=new List<int>();
             for (int i = 0; i < points.Count;i++ )
             {
@@ -95,7 +95,7 @@ namespace Alsatia.Kernel
         {
             // Mesh vertex indices are reused unchanged by the faces below, so this relies on the
             // vertex list being empty beforehand.
-            m_Vertexs.AddVertexes(mesh_.Vertices.ToPoint3dArray().ToList());
+            m_Vertexs.AddPoints(mesh_.Vertices.ToPoint3dArray().ToList());
             foreach (var f in mesh_.Faces)
             {
                 if (f.IsQuad)
@@ -128,7 +128,7 @@ namespace Alsatia.Kernel
         {
             for (int i = 0; i < m_Vertexs.Count; i++)
             {
-                 m_Vertexs[i].m_Point.Transform(transform);
+                 m_Vertexs[i].MPoint.Transform(transform);
             }
         }
         public AlsatiaSurface DeepCopy()
@@ -165,7 +165,7 @@ namespace Alsatia.Kernel
                 throw new ArgumentNullException("bad kernel model given to assemble....");
             }
 
-            List<Rhino.Geometry.Point3d> vertices = AlsatiaSurface.Vertices.GetPoint3dList();
+            List<Rhino.Geometry.Point3d> vertices = AlsatiaSurface.Vertices.GetPoints();
 
             Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface twd_model = new Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface();
 

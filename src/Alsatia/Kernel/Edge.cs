@@ -31,5 +31,17 @@ namespace Alsatia.Kernel
         /// Public fields, so renumbering such as Edges.OnVertexRemoved changes them in place.
         /// </summary>
         public int EndVertex;
+
+        public int I
+        {
+            get { return StartVertex; }
+            set { StartVertex = value; }
+        }
+
+        public int J
+        {
+            get { return EndVertex; }
+            set { EndVertex = value; }
+        }
     }
 }

@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Rhino.Geometry;
-using Alsatia.Kernel;
+using Alsatia.Kernel.Geometry.BaseGeometry;
+using edgeKey = Alsatia.Kernel.EdgeKey;
 namespace Alsatia.Kernel
 {
     /// <summary>
@@ -22,7 +23,7 @@ namespace Alsatia.Kernel
             edgeDirectory = new Dictionary<edgeKey, Int32>(new edgeKey.EqualityComparer());  //设置比较
             vertexEdges = new Dictionary<Int32, List<Int32>>();
             // The vertex collection is shared with the owning surface. AddEdge updates its
-            // connectedVertexs, and Dispose disposes it.
+            // ConnectedVertexs, and Dispose disposes it.
             m_Vertexs = Vertexs_; //网格
         }
         /// <summary>
@@ -111,27 +112,27 @@ namespace Alsatia.Kernel
                 vertexEdges[endVertex].Add(edgeIndex);
 
             //共享顶点数据：连接顶点信息
-            if (m_Vertexs.connectedVertexs.ContainsKey(startVertex))//如果存在:添加邻接点
+            if (m_Vertexs.ConnectedVertexs.ContainsKey(startVertex))//如果存在:添加邻接点
             {
-                if (!m_Vertexs.connectedVertexs[startVertex].Contains(endVertex))
+                if (!m_Vertexs.ConnectedVertexs[startVertex].Contains(endVertex))
                 {
-                    m_Vertexs.connectedVertexs[startVertex].Add(endVertex);
+                    m_Vertexs.ConnectedVertexs[startVertex].Add(endVertex);
                 }
             }
             else //不存在：新建邻接点list
             {
-                m_Vertexs.connectedVertexs.Add(startVertex, new List<int>(new int[] { endVertex }));
+                m_Vertexs.ConnectedVertexs.Add(startVertex, new List<int>(new int[] { endVertex }));
             }
-            if (m_Vertexs.connectedVertexs.ContainsKey(endVertex))//终点只要添加相邻点即可，和始点类似
+            if (m_Vertexs.ConnectedVertexs.ContainsKey(endVertex))//终点只要添加相邻点即可，和始点类似
             {
-                if (!m_Vertexs.connectedVertexs[endVertex].Contains(startVertex))
+                if (!m_Vertexs.ConnectedVertexs[endVertex].Contains(startVertex))
                 {
-                    m_Vertexs.connectedVertexs[endVertex].Add(startVertex);
+                    m_Vertexs.ConnectedVertexs[endVertex].Add(startVertex);
                 }
             }
             else
             {
-                m_Vertexs.connectedVertexs.Add(endVertex, new List<int>(new int[] { startVertex }));
+                m_Vertexs.ConnectedVertexs.Add(endVertex, new List<int>(new int[] { startVertex }));
             }
             return edgeIndex;
         }
@@ -150,13 +151,13 @@ namespace Alsatia.Kernel
             edgeKey key = new edgeKey(edge.EndVertex, edge.StartVertex,out success);
             bool iscontainedKey = edgeDirectory.ContainsKey(key);
             bool edgeRemoved = edgeDirectory.Remove(key);
-            // Both endpoints must have entries in vertexEdges and connectedVertexs, which AddEdge
+            // Both endpoints must have entries in vertexEdges and ConnectedVertexs, which AddEdge
             // always creates. Otherwise the indexer throws KeyNotFoundException.
             bool removeEdge_I = this.vertexEdges[edge.StartVertex].Remove(edgeIndex_);
             bool removeEdge_J = this.vertexEdges[edge.EndVertex].Remove(edgeIndex_);
 
-            bool removeVertex_I=m_Vertexs.connectedVertexs[edge.StartVertex].Remove(edge.EndVertex);
-            bool removeVertex_J=m_Vertexs.connectedVertexs[edge.EndVertex].Remove(edge.StartVertex);
+            bool removeVertex_I=m_Vertexs.ConnectedVertexs[edge.StartVertex].Remove(edge.EndVertex);
+            bool removeVertex_J=m_Vertexs.ConnectedVertexs[edge.EndVertex].Remove(edge.StartVertex);
 
             this.m_Edges.RemoveAt(edgeIndex_);//直接删除即可，后边元素自动向前移动一位
             // A new dictionary is built because changing values while enumerating would throw
@@ -335,6 +336,34 @@ namespace Alsatia.Kernel
             return neighEdges;
         }
         #region other methods
+        /// <summary>
+        /// 根据两个顶点获取边索引（同 FindEdgeIndex）
+        /// </summary>
+        public int Edgeonvertex(int i, int j)
+        {
+            return FindEdgeIndex(i, j);
+        }
+        /// <summary>
+        /// 边的中点
+        /// </summary>
+        public Point3d PointAt(int edgeIndex_)
+        {
+            return GetEdgeMidpoint(edgeIndex_);
+        }
+        /// <summary>
+        /// 边起点坐标
+        /// </summary>
+        public Point3d GetStartPoint(int edgeIndex_)
+        {
+            return m_Vertexs[m_Edges[edgeIndex_].StartVertex].MPoint;
+        }
+        /// <summary>
+        /// 与边共享顶点的边（同 GetAdjacentEdges）
+        /// </summary>
+        public List<Int32> GetConnectedBorders(Int32 edgeIndex)
+        {
+            return GetAdjacentEdges(edgeIndex);
+        }
         internal int FindEdgeIndex(int i, int j)
         {
             bool success=false;
@@ -352,8 +381,8 @@ namespace Alsatia.Kernel
         internal Point3d GetEdgeMidpoint(int edgeIndex_)  //计算边的中点
         {
             Point3d ptDes = new Point3d();
-            ptDes = ptDes + new Point3d(m_Vertexs[m_Edges[edgeIndex_].StartVertex].m_Point);
-            ptDes = ptDes + new Point3d(m_Vertexs[m_Edges[edgeIndex_].EndVertex].m_Point);
+            ptDes = ptDes + new Point3d(m_Vertexs[m_Edges[edgeIndex_].StartVertex].MPoint);
+            ptDes = ptDes + new Point3d(m_Vertexs[m_Edges[edgeIndex_].EndVertex].MPoint);
             // Example: endpoints (0,0,0) and (2,4,6) give (1,2,3).
             ptDes = ptDes / 2;
             return ptDes;
@@ -374,8 +403,8 @@ namespace Alsatia.Kernel
             {
                 Edge edge = _edge;
                 Polyline poly = new Polyline();
-                poly.Add(new Point3d(this.m_Vertexs[edge.StartVertex].m_Point));
-                poly.Add(new Point3d(this.m_Vertexs[edge.EndVertex].m_Point));
+                poly.Add(new Point3d(this.m_Vertexs[edge.StartVertex].MPoint));
+                poly.Add(new Point3d(this.m_Vertexs[edge.EndVertex].MPoint));
                 edges.Add(poly);
             }
             return true;
@@ -474,6 +503,16 @@ namespace Alsatia.Kernel
         public Dictionary<edgeKey, Int32> edgeDirectory;
         //点为始points  边集合索引 ：这是点少，所以取的值多
         public Dictionary<Int32,List<Int32>> vertexEdges;       
+        public Dictionary<edgeKey, Int32> EdgeDirectory
+        {
+            get { return edgeDirectory; }
+            set { edgeDirectory = value; }
+        }
+        public Dictionary<Int32, List<Int32>> VertexEdges
+        {
+            get { return vertexEdges; }
+            set { vertexEdges = value; }
+        }
         private Vertexs m_Vertexs;
         #endregion
 

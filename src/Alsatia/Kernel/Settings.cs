@@ -5,6 +5,7 @@ using System.Drawing;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Display;
+using ApplicationSettings = Rhino.ApplicationSettings;
 using SurfaceTools;
 
 namespace Alsatia.Kernel

@@ -8,10 +8,12 @@ using Alsatia.Kernel.Geometry.BaseGeometry;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Display;
+using ApplicationSettings = Rhino.ApplicationSettings;
 using Rhino.Geometry;
 using SurfaceTools;
 
 namespace Alsatia.Kernel.Geometry {
+    using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
     /// <summary>
     /// Provides functionality to draw a AlsatiaSurface (without smoothing) in the Rhino viewport.
     /// </summary>
@@ -142,7 +144,7 @@ namespace Alsatia.Kernel.Geometry {
             DrawMesh = new Mesh();
 
             // Create the vertices
-            DrawMesh.Vertices.AddVertices(_mNgMesh.Vertices.ToArray());
+            DrawMesh.Vertices.AddVertices(_mNgMesh.Vertices.GetPoints());
 
             // Create the faces
             // quads and tris are added directly, other faces are meshed or triangulated

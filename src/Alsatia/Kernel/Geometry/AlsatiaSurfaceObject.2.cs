@@ -16,6 +16,7 @@ using Transform = Rhino.Geometry.Transform;
 
 namespace Alsatia.Kernel.Geometry
 {
+    using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
     public partial class AlsatiaSurfaceObject : CustomMeshObject
     {
         #region Public Methods

@@ -15,6 +15,7 @@ using SurfaceTools;
 
 namespace Alsatia.Kernel.Geometry
 {
+    using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
     /// <summary>
     /// CustomMeshObject to represent Alsatia Objects in Rhino Documents
     /// </summary>

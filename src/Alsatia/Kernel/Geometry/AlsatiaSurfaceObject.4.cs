@@ -1,5 +1,6 @@
 namespace Alsatia.Kernel.Geometry
 {
+    using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
     using Rhino;
     using Rhino.DocObjects;
     using Rhino.DocObjects.Custom;

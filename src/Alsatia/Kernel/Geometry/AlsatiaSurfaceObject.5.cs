@@ -20,6 +20,7 @@ using SurfaceTools;
 
 namespace Alsatia.Kernel.Geometry
 {
+    using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
     public partial class AlsatiaSurfaceObject : CustomMeshObject
     {
         #region methods

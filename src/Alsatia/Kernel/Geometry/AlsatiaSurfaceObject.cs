@@ -10,6 +10,7 @@ using SurfaceTools;
 
 namespace Alsatia.Kernel.Geometry
 {
+    using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
     using Rhino.DocObjects.Custom;
 
     [Serializable]
@@ -18,8 +19,10 @@ namespace Alsatia.Kernel.Geometry
         #region Declarations
         #region Public Properties
 
+#if REPEAT
         public AlsatiaSurface PrimitiveSurface
         { get { return _mPrimitiveSurface; } }
+#endif
 
         #endregion Public Properties
 
@@ -33,6 +36,7 @@ namespace Alsatia.Kernel.Geometry
 
         #region Internal Properties
 
+#if REPEAT
         public Mesh Basic { get { return _mesh; } }
 
         private Faces Faces { get { return _mPrimitiveSurface.Faces; } }
@@ -42,6 +46,7 @@ namespace Alsatia.Kernel.Geometry
 
         public List<Point3d> Vertexs
         { get { return _mPrimitiveSurface.Vertices; } }
+#endif
 
         #endregion Internal Properties
 
@@ -129,8 +134,8 @@ namespace Alsatia.Kernel.Geometry
                     var bin = (byte[])meshToConvert.UserDictionary["surface"];
                     var format = new BinaryFormatter();
                     var stream = new MemoryStream(bin);
-                    var surface = (AlsatiaSurface)format.Deserialize(stream);
-                    _mPrimitiveSurface = AlsatiaSurface.RebuildFrom(surface);
+                    var surface = (Alsatia.Kernel.AlsatiaSurface)format.Deserialize(stream);
+                    _mPrimitiveSurface = Alsatia.Kernel.AlsatiaSurface.RebuildFrom(surface);
 
                     _previousSmoothIndex = _mSmoothingLevel = (int)meshToConvert.UserDictionary["smooth_level"];
                     if (_mSmoothingLevel < 1)
@@ -596,7 +601,7 @@ namespace Alsatia.Kernel.Geometry
             return SelectedItems.Count;
         }
 
-        internal void ShrinkSelection()
+        internal void GrowSelection()
         {
             switch (_mSelectionMode)
             {
@@ -623,7 +628,7 @@ namespace Alsatia.Kernel.Geometry
                 SelectionChanged(this, null);
         }
 
-        internal void GrowSelection()
+        internal void ShrinkSelection()
         {
             switch (_mSelectionMode)
             {

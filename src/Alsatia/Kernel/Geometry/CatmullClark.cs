@@ -10,6 +10,7 @@ using Rhino.Geometry;
 using SurfaceTools;
 namespace Alsatia.Kernel.Geometry
 {
+    using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
     /// <summary>
     /// Catmull-Clark subdivision of a AlsatiaSurface that keeps crease and border edges sharp and
     /// maps new faces and edges to the original ones. Surfaces are excluded from serialization, so
@@ -338,9 +339,9 @@ namespace Alsatia.Kernel.Geometry
             // then one per old edge. For a cube (8 vertices, 6 faces, 12 edges), face x lands at 8
             // + x and edge e at 14 + e. The edge block relies on edgePoints.Values coming back in
             // edge index order.
-            newSurface.Vertices.AddVertices(vertPoints[0].ToList());
-            newSurface.Vertices.AddVertices(facePoints.ToList());
-            newSurface.Vertices.AddVertices(edgePoints.Values.ToList());
+            newSurface.Vertices.AddPoints(vertPoints[0]);
+            newSurface.Vertices.AddPoints(facePoints);
+            newSurface.Vertices.AddPoints(edgePoints.Values);
             // vertexOfFaces is the index where face points start, and vertexoffset is the index
             // where edge points start.
             var vertexOfFaces = vertPoints[0].Count();

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Alsatia.Kernel.Base;
-using Alsatia.Kernel.Utilities;
 using DevComponents.DotNetBar;
 using Rhino;
 using Rhino.Collections;

@@ -6,9 +6,7 @@ using Rhino;
 using Rhino.Geometry;
 using Rhino.DocObjects;
 using Rhino.Collections;
-using Alsatia.Kernel.CommonDefinations;
 using Alsatia.Kernel.Geometry;
-using Alsatia.Kernel.RhinoWrap;
 using SurfaceTools;
 
  
@@ -432,7 +430,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // both ends and top edges the latest. Side edges use the earliest at the start and the
             // latest at the end, so a side whose two ends coincide can still resolve to two
             // distinct vertices.
-            List<Point3d> pcs = this.Vertices.PCloud().ToList();
+            List<Point3d> pcs = this.Vertices.GetPoints();
             foreach (var oed in assortEds)
             {
                 int vs = pcs.FindIndex(pv => pv == oed.Start), ve = pcs.FindIndex(pv => pv == oed.End);

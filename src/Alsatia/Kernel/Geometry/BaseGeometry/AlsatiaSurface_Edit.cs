@@ -63,7 +63,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             
             foreach (var edge in edges)
             {
-                var eVertex = this.Edges[edge].GetEdgeIndices();
+                var eVertex = this.Edges[edge].ToArray();
 
                 var lineMosify = new PointPair(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
 
@@ -147,7 +147,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                         foreach (var vInFace in selfEdges)
                         {
-                            int[] vert = this.Edges[vInFace].GetEdgeIndices();
+                            int[] vert = this.Edges[vInFace].ToArray();
                             var oringalEdgeLine = new Line(Vertices[vert[0]].MPoint, Vertices[vert[1]].MPoint);
 
                             // Another struct copy. Only the copy is projected, and the split point
@@ -287,9 +287,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // gives -1.
             foreach (var line in newLine)
             {
-                var startindex = vts.FindIndex(res => line.From == res);
+                var startindex = vts.FindIndex(res => line.Start == res);
 
-                var endindex = vts.FindIndex(res => line.To == res);
+                var endindex = vts.FindIndex(res => line.End == res);
 
                 EdgeKey key = new EdgeKey(startindex, endindex, out bool keySame);
 
@@ -332,7 +332,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             foreach (var edge in edges)
             {
-                var eVertex = this.Edges[edge].GetEdgeIndices();
+                var eVertex = this.Edges[edge].ToArray();
 
                 var lineMosify = new PointPair(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
 
@@ -417,7 +417,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     {
                         foreach (var vInFace in selfEdges)
                         {
-                            int[] vert = this.Edges[vInFace].GetEdgeIndices();
+                            int[] vert = this.Edges[vInFace].ToArray();
 
                             var oringalEdgeLine = new Line(Vertices[vert[0]].MPoint, Vertices[vert[1]].MPoint);
 

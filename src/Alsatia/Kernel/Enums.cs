@@ -1,0 +1,74 @@
+namespace SurfaceTools
+{
+    /// <summary>
+    /// 选择模式
+    /// </summary>
+    public enum SelectionMode2
+    {
+        None,
+        Object,
+        Light,
+        Edge2,
+        Face2,
+        Maximum
+    }
+
+    /// <summary>
+    /// 显示模式
+    /// </summary>
+    public enum VisualizationMode2
+    {
+        Object,
+        Basic,
+        Box,
+        Mesh,
+        JustMesh,
+        Edit,
+        Smooth,
+        Smoothed,
+        Solid,
+        RenderObjects
+    }
+
+    /// <summary>
+    /// 边环类型
+    /// </summary>
+    public enum LoopKind
+    {
+        None,
+        Invalid,
+        Closed,
+        OpenBoundary
+    }
+
+    public enum GrowDirection
+    {
+        NextEdge,
+        PreviousEdge,
+        ToFaces,
+        ToVertices
+    }
+
+    /// <summary>
+    /// 四边面分割方向
+    /// </summary>
+    public enum FaceDirection
+    {
+        Horizontal,
+        Vertical,
+        Equal,
+        Face,
+        VertexLeftToTop,
+        VertexLeftToBottom
+    }
+
+    /// <summary>
+    /// 拾取方式：按下的修饰键
+    /// </summary>
+    public enum PickAction
+    {
+        Normal,
+        Shift,
+        Ctrl
+    }
+}

@@ -1,0 +1,571 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Rhino.Geometry;
+using SurfaceTools;
+
+namespace Alsatia.Kernel.Geometry.BaseGeometry
+{
+    public partial class AlsatiaSurface : IDisposable
+    {
+        #region copies
+
+        public AlsatiaSurface DuplicateAlsatiaSurface()
+        {
+            return DeepCopy();
+        }
+
+        public AlsatiaSurface Duplicate()
+        {
+            return DeepCopy();
+        }
+
+        public AlsatiaSurface Copy()
+        {
+            return DeepCopy();
+        }
+
+        public AlsatiaSurface CloneSurface()
+        {
+            return DeepCopy();
+        }
+
+        public AlsatiaSurface GetCurrentSurface()
+        {
+            return DeepCopy();
+        }
+
+        public AlsatiaSurface Rebuild()
+        {
+            return DeepCopy();
+        }
+
+        /// <summary>
+        /// Takes over the vertices, edges and faces of cs; cs must not be used afterwards.
+        /// </summary>
+        public void Set(AlsatiaSurface cs)
+        {
+            _mVertexs = cs._mVertexs;
+            _mEdges = cs._mEdges;
+            _mFaces = cs._mFaces;
+        }
+
+        /// <summary>
+        /// The selection is not kept: the object clears it after the surface is replaced.
+        /// </summary>
+        public void Set(AlsatiaSurface cs, List<int> selectedItems)
+        {
+            Set(cs);
+        }
+
+        #endregion
+
+        #region meshes
+
+        public bool TryGetMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool GetMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool ToMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool toMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool ToRhinoMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool ToClassicMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool TryCreateMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool CreateRenderMesh(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        public bool Extrusion(out Mesh mesh, bool calculateVertexNormals)
+        {
+            return CreateMesh(out mesh, calculateVertexNormals);
+        }
+
+        #endregion
+
+        #region vertices
+
+        public List<Point3d> GetRhinoPoints()
+        {
+            return _mVertexs.GetPoints();
+        }
+
+        public List<Point3d> GetVertexPoints()
+        {
+            return _mVertexs.GetPoints();
+        }
+
+        public void ApplyTransform(Transform xform)
+        {
+            TransformVertices(xform);
+        }
+
+        public void TransformVertices(Transform xform)
+        {
+            for (int i = 0; i < _mVertexs.Count; i++)
+            {
+                _mVertexs[i].MPoint.Transform(xform);
+            }
+        }
+
+        /// <summary>
+        /// A vertex listed twice is transformed twice.
+        /// </summary>
+        public void TransformVertices(IEnumerable<int> vertexIndices, Transform xform)
+        {
+            foreach (int i in vertexIndices)
+            {
+                _mVertexs[i].MPoint.Transform(xform);
+            }
+        }
+
+        public void TransformUsingBorder(List<int> border, Transform xform)
+        {
+            TransformVertices(border, xform);
+        }
+
+        /// <summary>
+        /// Moves each vertex onto the vertex of c with the same index; c needs at least as many
+        /// vertices.
+        /// </summary>
+        public void TransformMesh(AlsatiaSurface c)
+        {
+            for (int i = 0; i < _mVertexs.Count; i++)
+            {
+                _mVertexs[i].MPoint = c._mVertexs[i].MPoint;
+            }
+        }
+
+        /// <summary>
+        /// As TransformMesh, but vertices closer than tolerance to their new place stay put.
+        /// </summary>
+        public void RecalculateUVsForFollowingMesh(AlsatiaSurface c, double tolerance)
+        {
+            for (int i = 0; i < _mVertexs.Count; i++)
+            {
+                if (_mVertexs[i].MPoint.DistanceTo(c._mVertexs[i].MPoint) > tolerance)
+                {
+                    _mVertexs[i].MPoint = c._mVertexs[i].MPoint;
+                }
+            }
+        }
+
+        public void RotationMorph(SpaceMorph morph)
+        {
+            MorphPoints(morph);
+        }
+
+        /// <summary>
+        /// Moves the selected vertices onto their common centre and welds them into one.
+        /// </summary>
+        public void ExcenticVertices(List<int> vertexIndices)
+        {
+            AlsatiaSurface collapsed = CollapseVertices(vertexIndices);
+            if (collapsed != null)
+            {
+                Set(collapsed);
+            }
+        }
+
+        /// <summary>
+        /// Removes the vertices that at most maxFaces faces use; 0 removes the unused ones.
+        /// </summary>
+        public void RemoveUnNecessaryVertices(AlsatiaSurface source, int maxFaces)
+        {
+            List<int> unused = Enumerable.Range(0, _mVertexs.Count)
+                .Where(v => !_mVertexs.VertexFaces.ContainsKey(v) || _mVertexs.VertexFaces[v].Count <= maxFaces).ToList();
+            if (unused.Count > 0)
+            {
+                RemoveVertices(unused);
+            }
+        }
+
+        public void UnUsedVertices()
+        {
+            RemoveUnNecessaryVertices(this, 0);
+        }
+
+        /// <summary>
+        /// Average of the vertices that the selection covers, or Point3d.Unset when it covers none.
+        /// </summary>
+        public Point3d GetCenterPoint(SelectionMode2 mode, IEnumerable<int> selection)
+        {
+            List<int> vertices;
+            TryCollectVertices(mode, new List<int>(selection), out vertices);
+            if (vertices.Count == 0)
+            {
+                return Point3d.Unset;
+            }
+            Point3d center = new Point3d();
+            foreach (int v in vertices)
+            {
+                center += _mVertexs[v].MPoint;
+            }
+            return center / vertices.Count;
+        }
+
+        public Point3d GetSelectionCentroid(SelectionMode2 mode, IEnumerable<int> selection)
+        {
+            return GetCenterPoint(mode, selection);
+        }
+
+        public Point3d QuadriSelectionToPoint3D(SelectionMode2 mode, List<int> selection)
+        {
+            return GetCenterPoint(mode, selection);
+        }
+
+        public Point3d GetSurfaceCenter(SelectionMode2 mode, List<int> selection)
+        {
+            return GetCenterPoint(mode, selection);
+        }
+
+        /// <summary>
+        /// Offsets the vertices of the given faces along their common normal. Every face moves, so
+        /// the returned list of faces not moved is empty.
+        /// </summary>
+        public List<int> MoveWholeShell(List<int> faces, bool relax, ref List<int> facesToMove, double distance)
+        {
+            facesToMove = new List<int>(faces);
+            Vector3d normal = ComputeNormal(new List<int>(faces), SelectionMode2.Face2);
+            List<int> vertices = faces.SelectMany(f => _mFaces[f].MVertex).Distinct().ToList();
+            TransformVertices(vertices, Rhino.Geometry.Transform.Translation(normal * distance));
+            return new List<int>();
+        }
+
+        #endregion
+
+        #region faces and edges
+
+        public int AddFace(List<int> vertices)
+        {
+            return _mFaces.AddFace(vertices);
+        }
+
+        public int addFace(List<int> vertices)
+        {
+            return _mFaces.AddFace(vertices);
+        }
+
+        public void DeleteSelectedItems(List<int> faces)
+        {
+            RemoveFaces(new List<int>(faces));
+        }
+
+        public void FlipAllFacesNormal()
+        {
+            for (int i = 0; i < _mFaces.Count; i++)
+            {
+                _mFaces[i].ReverseFaceVertexNormal();
+            }
+        }
+
+        public void FlipNormal()
+        {
+            FlipAllFacesNormal();
+        }
+
+        public void Normals_Flip()
+        {
+            FlipAllFacesNormal();
+        }
+
+        public void UpdateNormals()
+        {
+            UpdateVertexNormals();
+        }
+
+        /// <summary>
+        /// Appends the other surface, then welds vertices closer than tolerance.
+        /// </summary>
+        public void appendSurface(AlsatiaSurface other, double tolerance)
+        {
+            AlsatiaSurface joined = new AlsatiaSurface();
+            List<int> map = joined._mVertexs.AddPointsWithTolerance(_mVertexs.GetPoints(), tolerance);
+            List<int> otherMap = joined._mVertexs.AddPointsWithTolerance(other._mVertexs.GetPoints(), tolerance);
+            for (int i = 0; i < _mFaces.Count; i++)
+            {
+                joined._mFaces.AddFace(_mFaces[i].MVertex.Select(v => map[v]));
+            }
+            for (int i = 0; i < other._mFaces.Count; i++)
+            {
+                joined._mFaces.AddFace(other._mFaces[i].MVertex.Select(v => otherMap[v]));
+            }
+            joined._mEdges.CreaseEdges.AddRange(CreaseEdgeKeys(this, map).Concat(CreaseEdgeKeys(other, otherMap))
+                .Select(k => joined._mEdges.FindEdgeIndex(k[0], k[1])).Where(e => e >= 0).Distinct());
+            Set(joined);
+        }
+
+        public void AddMesh(AlsatiaSurface other, double tolerance)
+        {
+            appendSurface(other, tolerance);
+        }
+
+        private static IEnumerable<int[]> CreaseEdgeKeys(AlsatiaSurface surface, List<int> map)
+        {
+            return surface._mEdges.CreaseEdges.Select(e => surface._mEdges.GetEdgeVertices(e)).Select(v => new[] { map[v[0]], map[v[1]] });
+        }
+
+        public List<int> GetCompleteEdgeSilhouette(int faceIndex)
+        {
+            return _mFaces[faceIndex].GetEdgeList();
+        }
+
+        public List<int> GetSilhouetteOfPolygon(int faceIndex)
+        {
+            return _mFaces[faceIndex].GetEdgeList();
+        }
+
+        public void BridgeLoops(List<int> loop1, List<int> loop2)
+        {
+            StitchLoops(loop1, loop2);
+        }
+
+        public LoopKind CheckBoundaryEdgesType(List<int> edges)
+        {
+            return ClassifyFaceLoop(edges);
+        }
+
+        /// <summary>
+        /// Keeps the entries at even positions, or at odd ones when keepOdd is set.
+        /// </summary>
+        public List<int> RemoveOddIndices(List<int> items, bool keepOdd)
+        {
+            return items.Where((item, i) => (i % 2 == 1) == keepOdd).ToList();
+        }
+
+        public void GetSelectionRegions(out List<List<int>> regions, out List<List<int>> boundaries, List<int> faces)
+        {
+            FindFaceRegions(out regions, out boundaries, faces);
+        }
+
+        public bool IsExtrudable(List<List<int>> boundaries)
+        {
+            return boundaries.All(b => ClassifyFaceLoop(b) != LoopKind.Invalid);
+        }
+
+        /// <summary>
+        /// corners: the given vertices that only one face uses. borders: for each given vertex,
+        /// its neighbours along the open border.
+        /// </summary>
+        public void GetBorderAndCorner(out List<int> corners, out List<List<int>> borders, List<int> vertices)
+        {
+            corners = vertices.Where(v => _mFaces.GetFCindicesByVertex(v).Count == 1).ToList();
+            borders = vertices.Select(v => _mVertexs.ConnectedVertexs[v]
+                .Where(u => _mFaces.GetEdgeFaces(_mEdges.FindEdgeIndex(v, u)).Count == 1).ToList()).ToList();
+        }
+
+        /// <summary>
+        /// Faces whose plane the ray meets inside the face's bounding box, nearest first.
+        /// </summary>
+        public List<int> GetFaceIndex(Ray3d ray)
+        {
+            var hits = new List<KeyValuePair<double, int>>();
+            for (int i = 0; i < _mFaces.Count; i++)
+            {
+                Plane plane = new Plane(_mFaces[i].Center, _mFaces[i].CalculateNormal());
+                double t;
+                Line line = new Line(ray.Position, ray.Position + ray.Direction);
+                if (!Rhino.Geometry.Intersect.Intersection.LinePlane(line, plane, out t) || t < 0)
+                {
+                    continue;
+                }
+                BoundingBox box = new BoundingBox(_mFaces[i].Points);
+                box.Inflate(Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
+                if (box.Contains(line.PointAt(t)))
+                {
+                    hits.Add(new KeyValuePair<double, int>(t, i));
+                }
+            }
+            return hits.OrderBy(h => h.Key).Select(h => h.Value).ToList();
+        }
+
+        #endregion
+        #region helpers of the other parts
+
+        /// <summary>
+        /// The vertices a selection covers, each once: vertices themselves (Maximum), the ends of
+        /// edges, the corners of faces, or every vertex for an object selection.
+        /// </summary>
+        private List<int> CalculateVertsPointContinus(SelectionMode2 mode, List<int> items)
+        {
+            switch (mode)
+            {
+                case SelectionMode2.Maximum:
+                    return items.Distinct().ToList();
+                case SelectionMode2.Edge2:
+                    return items.SelectMany(e => _mEdges.GetEdgeVertices(e)).Distinct().ToList();
+                case SelectionMode2.Face2:
+                    return items.SelectMany(f => _mFaces[f].MVertex).Distinct().ToList();
+                default:
+                    return Enumerable.Range(0, _mVertexs.Count).ToList();
+            }
+        }
+
+        private bool CheckEdgeIsCrease(int edge)
+        {
+            return _mEdges.CreaseEdges.Contains(edge);
+        }
+
+        /// <summary>
+        /// A connected group of edges is big enough for a face when it has at least three edges.
+        /// </summary>
+        private static bool IsBigger(List<int> edges)
+        {
+            return edges.Count > 2;
+        }
+
+        /// <summary>
+        /// Turns the given faces over, so they run their shared edges opposite to their neighbours.
+        /// </summary>
+        private void DagerousJion(List<int> faces)
+        {
+            foreach (int f in faces)
+            {
+                _mFaces[f].ReverseFaceVertexNormal();
+            }
+        }
+
+        /// <summary>
+        /// Pairs each edge of the first loop with the edge of the second whose midpoint, taken from
+        /// that loop's centre, lies nearest.
+        /// </summary>
+        private Dictionary<int, int> ComputeFacesIndex(List<List<int>> loops, ref Point3d center1, ref Point3d center2)
+        {
+            var pairs = new Dictionary<int, int>();
+            Point3d c1 = center1, c2 = center2;
+            foreach (int e in loops[0])
+            {
+                Vector3d offset = _mEdges.GetEdgeMidpoint(e) - c1;
+                pairs.Add(e, loops[1].OrderBy(o => (_mEdges.GetEdgeMidpoint(o) - c2 - offset).Length).First());
+            }
+            return pairs;
+        }
+
+        /// <summary>
+        /// Copies the faces of a region onto new vertices at the same places. copies maps each
+        /// boundary point to its copy.
+        /// </summary>
+        private void CornetSurfaceLists(List<int> faces, ref SortedDictionary<Point3d, int> boundary, out SortedDictionary<Point3d, int> copies)
+        {
+            copies = new SortedDictionary<Point3d, int>();
+            var copyOf = new Dictionary<int, int>();
+            foreach (int f in faces)
+            {
+                var loop = new List<int>();
+                foreach (int v in _mFaces[f].MVertex)
+                {
+                    if (!copyOf.ContainsKey(v))
+                    {
+                        copyOf.Add(v, _mVertexs.AddPoint(_mVertexs[v].MPoint));
+                    }
+                    loop.Add(copyOf[v]);
+                }
+                _mFaces.AddFace(loop);
+            }
+            foreach (var pair in boundary)
+            {
+                if (copyOf.ContainsKey(pair.Value))
+                {
+                    copies.Add(pair.Key, copyOf[pair.Value]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Relaxes the surface: every vertex off the open border and outside fixedVertices moves
+        /// the fraction value of the way to the average of its neighbours.
+        /// </summary>
+        private void DistanseBetweenBorders(double value, List<int> fixedVertices = null)
+        {
+            var targets = new Dictionary<int, Point3d>();
+            for (int v = 0; v < _mVertexs.Count; v++)
+            {
+                List<int> neighbours;
+                if (!_mVertexs.ConnectedVertexs.TryGetValue(v, out neighbours) || neighbours.Count == 0
+                    || (fixedVertices != null && fixedVertices.Contains(v))
+                    || neighbours.Any(u => _mFaces.GetEdgeFaces(_mEdges.FindEdgeIndex(v, u)).Count < 2))
+                {
+                    continue;
+                }
+                Point3d average = new Point3d();
+                foreach (int u in neighbours)
+                {
+                    average += _mVertexs[u].MPoint;
+                }
+                average /= neighbours.Count;
+                targets.Add(v, _mVertexs[v].MPoint + (average - _mVertexs[v].MPoint) * value);
+            }
+            foreach (var target in targets)
+            {
+                _mVertexs[target.Key].MPoint = target.Value;
+            }
+        }
+
+        /// <summary>
+        /// Turns the faces to one orientation and brings face and vertex normals up to date.
+        /// </summary>
+        public void Reset()
+        {
+            ReorientFaces();
+            _mFaces.CalcFaceNormals();
+            UpdateVertexNormals();
+        }
+
+        private class BoundaryWalkState
+        {
+            public AlsatiaSurface Surface;
+
+            public List<int> ExcludedVertices;
+
+            public bool IsNotExcludedVertex(int index)
+            {
+                return !ExcludedVertices.Contains(index);
+            }
+        }
+
+        private class LoopRingState
+        {
+            public List<int> Selected;
+
+            public List<int> Excluded;
+
+            public List<int> FilterSelected(List<int> items)
+            {
+                return items.FindAll(Selected.Contains);
+            }
+
+            public bool IsSelectedNotExcluded(int index)
+            {
+                return Selected.Contains(index) && !Excluded.Contains(index);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,148 @@
+// Stand-in of the CAD host's API (RhinoCommon), written from the plug-in's calls.
+// Message boxes are written to standard output and answered with their first button
+// (a host without a screen user cannot click).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Rhino.Display;
+
+namespace Rhino.UI
+{
+    public class LocalizeStringPair
+    {
+        public LocalizeStringPair(string english, string local)
+        {
+            English = english;
+            Local = local;
+        }
+
+        public string English { get; private set; }
+        public string Local { get; private set; }
+    }
+
+    public static class Dialogs
+    {
+        public static DialogResult ShowMessageBox(string message, string title)
+        {
+            return ShowMessageBox(message, title, MessageBoxButtons.OK, MessageBoxIcon.None);
+        }
+
+        public static DialogResult ShowMessageBox(string message, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            RhinoApp.WriteLine(string.Format("{0}: {1}", title, message));
+            switch (buttons)
+            {
+                case MessageBoxButtons.OKCancel:
+                    return DialogResult.OK;
+                case MessageBoxButtons.AbortRetryIgnore:
+                    return DialogResult.Abort;
+                case MessageBoxButtons.YesNo:
+                case MessageBoxButtons.YesNoCancel:
+                    return DialogResult.Yes;
+                case MessageBoxButtons.RetryCancel:
+                    return DialogResult.Retry;
+                default:
+                    return DialogResult.OK;
+            }
+        }
+    }
+
+    public abstract class OptionsDialogPage
+    {
+        private readonly List<OptionsDialogPage> children = new List<OptionsDialogPage>();
+
+        protected OptionsDialogPage(string englishPageTitle)
+        {
+            EnglishPageTitle = englishPageTitle;
+        }
+
+        public string EnglishPageTitle { get; private set; }
+        public List<OptionsDialogPage> Children { get { return children; } }
+        public abstract Control PageControl { get; }
+
+        public virtual void OnCreateParent(IntPtr hwndParent)
+        {
+        }
+
+        public virtual void OnSizeParent(int cx, int cy)
+        {
+        }
+    }
+
+    public class MouseCallbackEventArgs : EventArgs
+    {
+        internal MouseCallbackEventArgs(RhinoView view, Point viewportPoint, MouseButtons button)
+        {
+            View = view;
+            ViewportPoint = viewportPoint;
+            Button = button;
+        }
+
+        public RhinoView View { get; private set; }
+        public Point ViewportPoint { get; private set; }
+        public MouseButtons Button { get; private set; }
+        public bool Cancel { get; set; }
+    }
+
+    /// <summary>
+    /// The view fills the host's main window, so an enabled callback gets the mouse events of
+    /// that window's client area.
+    /// </summary>
+    public abstract class MouseCallback
+    {
+        private static readonly List<MouseCallback> enabled = new List<MouseCallback>();
+        private static Form hooked;
+
+        public bool Enabled
+        {
+            get
+            {
+                return enabled.Contains(this);
+            }
+            set
+            {
+                enabled.Remove(this);
+                if (!value)
+                    return;
+                enabled.Add(this);
+                Hook();
+            }
+        }
+
+        private static void Hook()
+        {
+            Form main = RhinoApp.MainForm;
+            if (main == null || main == hooked)
+                return;
+            hooked = main;
+            main.MouseDown += (s, e) => Dispatch(e, (c, a) => c.OnMouseDown(a));
+            main.MouseUp += (s, e) => Dispatch(e, (c, a) => c.OnMouseUp(a));
+            main.MouseMove += (s, e) => Dispatch(e, (c, a) => c.OnMouseMove(a));
+            main.MouseDoubleClick += (s, e) => Dispatch(e, (c, a) => c.OnMouseDoubleClick(a));
+        }
+
+        private static void Dispatch(MouseEventArgs e, Action<MouseCallback, MouseCallbackEventArgs> handler)
+        {
+            var args = new MouseCallbackEventArgs(RhinoView.Active, e.Location, e.Button);
+            foreach (MouseCallback callback in enabled.ToArray())
+                handler(callback, args);
+        }
+
+        protected virtual void OnMouseDown(MouseCallbackEventArgs e)
+        {
+        }
+
+        protected virtual void OnMouseUp(MouseCallbackEventArgs e)
+        {
+        }
+
+        protected virtual void OnMouseMove(MouseCallbackEventArgs e)
+        {
+        }
+
+        protected virtual void OnMouseDoubleClick(MouseCallbackEventArgs e)
+        {
+        }
+    }
+}
