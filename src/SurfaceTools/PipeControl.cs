@@ -115,8 +115,21 @@ namespace SurfaceTools
 
         private NumericUpDown AddNumeric(string text, decimal minimum, decimal value, int decimals, int row)
         {
-            var label = new LabelX { Text = text, Location = new System.Drawing.Point(6, 8 + row * 26), Size = new System.Drawing.Size(100, 20) };
-            var numeric = new NumericUpDown { Minimum = minimum, Maximum = 10000, DecimalPlaces = decimals, Value = value, Location = new System.Drawing.Point(110, 6 + row * 26), Size = new System.Drawing.Size(80, 20) };
+            var label = new LabelX
+            {
+                Text = text,
+                Location = new System.Drawing.Point(6, 8 + row * 26),
+                Size = new System.Drawing.Size(100, 20),
+            };
+            var numeric = new NumericUpDown
+            {
+                Minimum = minimum,
+                Maximum = 10000,
+                DecimalPlaces = decimals,
+                Value = value,
+                Location = new System.Drawing.Point(110, 6 + row * 26),
+                Size = new System.Drawing.Size(80, 20),
+            };
             numeric.ValueChanged += OnValueChanged;
             Controls.Add(label);
             Controls.Add(numeric);
@@ -125,7 +138,13 @@ namespace SurfaceTools
 
         private CheckBox AddCheckBox(string text, bool value, int row, int column)
         {
-            var checkBox = new CheckBox { Text = text, Checked = value, Location = new System.Drawing.Point(6 + column * 100, 6 + row * 26), Size = new System.Drawing.Size(96, 20) };
+            var checkBox = new CheckBox
+            {
+                Text = text,
+                Checked = value,
+                Location = new System.Drawing.Point(6 + column * 100, 6 + row * 26),
+                Size = new System.Drawing.Size(96, 20),
+            };
             checkBox.CheckedChanged += OnValueChanged;
             Controls.Add(checkBox);
             return checkBox;
@@ -142,8 +161,18 @@ namespace SurfaceTools
             capEndCheckBox = AddCheckBox(UiStrings.Cap_End, settings.CapEnd, 4, 1);
             creaseStartCheckBox = AddCheckBox(UiStrings.Crease_Start, settings.CreaseStart, 5, 0);
             creaseEndCheckBox = AddCheckBox(UiStrings.Crease_End, settings.CreaseEnd, 5, 1);
-            okButton = new ButtonX { Image = IconResources.ICO_BUTTON_OK, Location = new System.Drawing.Point(130, 170), Size = new System.Drawing.Size(26, 29) };
-            cancelButton = new ButtonX { Image = IconResources.ICO_BUTTON_CANCEL, Location = new System.Drawing.Point(162, 170), Size = new System.Drawing.Size(26, 29) };
+            okButton = new ButtonX
+            {
+                Image = IconResources.ICO_BUTTON_OK,
+                Location = new System.Drawing.Point(130, 170),
+                Size = new System.Drawing.Size(26, 29),
+            };
+            cancelButton = new ButtonX
+            {
+                Image = IconResources.ICO_BUTTON_CANCEL,
+                Location = new System.Drawing.Point(162, 170),
+                Size = new System.Drawing.Size(26, 29),
+            };
             okButton.Click += (sender, e) => ClearParentControls(true);
             cancelButton.Click += (sender, e) => ClearParentControls(false);
             Controls.Add(okButton);

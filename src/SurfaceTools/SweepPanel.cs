@@ -110,8 +110,20 @@ namespace SurfaceTools
 
         private NumericUpDown AddNumeric(string text, int value, int row)
         {
-            var label = new LabelX { Text = text, Location = new System.Drawing.Point(6, 8 + row * 26), Size = new System.Drawing.Size(100, 20) };
-            var numeric = new NumericUpDown { Minimum = 1, Maximum = 100, Value = value, Location = new System.Drawing.Point(110, 6 + row * 26), Size = new System.Drawing.Size(80, 20) };
+            var label = new LabelX
+            {
+                Text = text,
+                Location = new System.Drawing.Point(6, 8 + row * 26),
+                Size = new System.Drawing.Size(100, 20),
+            };
+            var numeric = new NumericUpDown
+            {
+                Minimum = 1,
+                Maximum = 100,
+                Value = value,
+                Location = new System.Drawing.Point(110, 6 + row * 26),
+                Size = new System.Drawing.Size(80, 20),
+            };
             numeric.ValueChanged += OnValueChanged;
             Controls.Add(label);
             Controls.Add(numeric);
@@ -120,7 +132,13 @@ namespace SurfaceTools
 
         private CheckBox AddCheckBox(string text, bool value, int row)
         {
-            var checkBox = new CheckBox { Text = text, Checked = value, Location = new System.Drawing.Point(6, 6 + row * 26), Size = new System.Drawing.Size(180, 20) };
+            var checkBox = new CheckBox
+            {
+                Text = text,
+                Checked = value,
+                Location = new System.Drawing.Point(6, 6 + row * 26),
+                Size = new System.Drawing.Size(180, 20),
+            };
             checkBox.CheckedChanged += OnValueChanged;
             Controls.Add(checkBox);
             return checkBox;
@@ -133,8 +151,18 @@ namespace SurfaceTools
             alongDivNumeric = AddNumeric(UiStrings.Divisions_Along, settings.DivSegmentAlongCurve, 1);
             keepHeightCheckBox = AddCheckBox(UiStrings.Keep_Height, settings.ManatinHeight, 2);
             flipCheckBox = AddCheckBox(UiStrings.Flip_Surface, settings.FlipSurface, 3);
-            okButton = new ButtonX { Image = IconResources.ICO_BUTTON_OK, Location = new System.Drawing.Point(130, 112), Size = new System.Drawing.Size(26, 29) };
-            cancelButton = new ButtonX { Image = IconResources.ICO_BUTTON_CANCEL, Location = new System.Drawing.Point(162, 112), Size = new System.Drawing.Size(26, 29) };
+            okButton = new ButtonX
+            {
+                Image = IconResources.ICO_BUTTON_OK,
+                Location = new System.Drawing.Point(130, 112),
+                Size = new System.Drawing.Size(26, 29),
+            };
+            cancelButton = new ButtonX
+            {
+                Image = IconResources.ICO_BUTTON_CANCEL,
+                Location = new System.Drawing.Point(162, 112),
+                Size = new System.Drawing.Size(26, 29),
+            };
             okButton.Click += (sender, e) => ClearParentControls(true);
             cancelButton.Click += (sender, e) => ClearParentControls(false);
             Controls.Add(okButton);

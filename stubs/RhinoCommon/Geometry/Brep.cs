@@ -5,8 +5,7 @@ using System.Collections.Generic;
 
 namespace Rhino.Geometry
 {
-    // A Brep is its list of faces, each an untrimmed surface (a grid of points); its edges are
-    // the faces' boundaries, shared ones counted once.
+    // A Brep is its list of faces, each an untrimmed surface (a grid of points).
     [Serializable]
     public class BrepFace : Surface
     {
@@ -16,7 +15,6 @@ namespace Rhino.Geometry
             m_domains = (Interval[])surface.m_domains.Clone();
         }
 
-        public Brep Brep { get; internal set; }
         public bool IsSurface => true;
     }
 
@@ -68,7 +66,7 @@ namespace Rhino.Geometry
 
         internal BrepFace AddFace(Surface surface)
         {
-            var face = new BrepFace(surface) { Brep = this };
+            var face = new BrepFace(surface);
             m_faces.Add(face);
             return face;
         }
@@ -114,7 +112,7 @@ namespace Rhino.Geometry
                         var quad = MergeQuads(m_faces[a], m_faces[b], Math.Max(tolerance, RhinoMath.ZeroTolerance));
                         if (quad == null)
                             continue;
-                        m_faces[a] = new BrepFace(quad) { Brep = this };
+                        m_faces[a] = new BrepFace(quad);
                         m_faces.RemoveAt(b);
                         merged = again = true;
                     }

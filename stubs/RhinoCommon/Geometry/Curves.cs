@@ -39,7 +39,7 @@ namespace Rhino.Geometry
 
         public override bool IsValid => m_points.Count >= 2 && m_domain.IsIncreasing && m_points[0].IsValid;
 
-        public virtual bool IsClosed => m_points.Count >= 3 && m_points[0].DistanceTo(m_points[m_points.Count - 1]) <= RhinoMath.ZeroTolerance;
+        public bool IsClosed => m_points.Count >= 3 && m_points[0].DistanceTo(m_points[m_points.Count - 1]) <= RhinoMath.ZeroTolerance;
 
         public Point3d PointAtStart => PointAt(m_domain.T0);
         public Point3d PointAtEnd => PointAt(m_domain.T1);
@@ -66,7 +66,7 @@ namespace Rhino.Geometry
             return m_domain.ParameterAt((segment + s) / n);
         }
 
-        public virtual Point3d PointAt(double t)
+        public Point3d PointAt(double t)
         {
             if (m_points.Count == 0)
                 return Point3d.Unset;
@@ -77,7 +77,7 @@ namespace Rhino.Geometry
             return m_points[i] + (m_points[i + 1] - m_points[i]) * s;
         }
 
-        public virtual Vector3d TangentAt(double t)
+        public Vector3d TangentAt(double t)
         {
             if (m_points.Count < 2)
                 return Vector3d.Zero;
@@ -246,7 +246,7 @@ namespace Rhino.Geometry
             return ok && (maximumDistance <= 0 || PointAt(t).DistanceTo(testPoint) <= maximumDistance);
         }
 
-        public virtual bool Reverse()
+        public bool Reverse()
         {
             if (m_points.Count == 0)
                 return false;
@@ -377,7 +377,7 @@ namespace Rhino.Geometry
             return CurveOrientation.Undefined;
         }
 
-        public virtual Curve Trim(Interval domain)
+        public Curve Trim(Interval domain)
         {
             if (m_points.Count < 2 || domain.Length <= 0)
                 return null;

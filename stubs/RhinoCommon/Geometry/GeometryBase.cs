@@ -13,12 +13,6 @@ namespace Rhino.Geometry
 
         public void Dispose()
         {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
         }
     }
 
@@ -47,7 +41,7 @@ namespace Rhino.Geometry
             return key != null && m_userStrings.TryGetValue(key, out value) ? value : null;
         }
 
-        public virtual GeometryBase Duplicate()
+        public GeometryBase Duplicate()
         {
             var copy = (GeometryBase)MemberwiseClone();
             copy.CopyFrom(this);

@@ -135,16 +135,6 @@ namespace Rhino.Geometry
             return new Circle(m_plane, m_radius).PointAt(t);
         }
 
-        public bool Transform(Transform xform)
-        {
-            var c = new Circle(m_plane, m_radius);
-            if (!c.Transform(xform))
-                return false;
-            m_plane = c.Plane;
-            m_radius = c.Radius;
-            return true;
-        }
-
         internal List<Point3d> Sample(int segments)
         {
             var pts = new List<Point3d>();

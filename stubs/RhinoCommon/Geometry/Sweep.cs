@@ -10,8 +10,8 @@ namespace Rhino.Geometry
     {
         private Vector3d m_roadlikeUp = Vector3d.Unset;
 
-        public double AngleToleranceRadians { get; set; } = RhinoMath.DefaultAngleTolerance;
-        public double SweepTolerance { get; set; } = 0.001;
+        public double AngleToleranceRadians { get; set; }
+        public double SweepTolerance { get; set; }
         public bool ClosedSweep { get; set; }
 
         public void SetToRoadlikeTop()
