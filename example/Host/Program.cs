@@ -58,7 +58,15 @@ namespace Host
                 }
                 window.Invoke(new Action(() =>
                 {
-                    RhinoApp.RunScript(line, true);
+                    // As the host's command line does, a command's failure is reported and the next line runs.
+                    try
+                    {
+                        RhinoApp.RunScript(line, true);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine("Command failed: " + ex.Message);
+                    }
                     PrintObjects(doc);
                 }));
             }

@@ -72,7 +72,7 @@ namespace SurfaceTools
 				while (enumerator.MoveNext())
 				{
 					Alsatia.Kernel.Geometry.AlsatiaSurfaceObject alsatiaSurfaceObject = enumerator.Current;
-					// The selected items are deleted from each duplicate, not from the document
+					// The selected faces are turned over on each duplicate, not on the document
 					// object. The edited copies are handed to SetSelection for the commit, and
 					// whole-selected objects are included.
 					SurfaceSelection surfaceSelection = new SurfaceSelection(alsatiaSurfaceObject.Id, alsatiaSurfaceObject.Duplicate(true));

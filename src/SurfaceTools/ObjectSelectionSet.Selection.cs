@@ -58,9 +58,12 @@ namespace SurfaceTools
         public List<AlsatiaSurfaceObject> SelectedSurfaceObjs { get { return GetSelectedSurfaces(_mDoc); } }
 
         /// <summary>
-        /// The surfaces found selected the last time any were.
+        /// The surfaces found selected the last time any were, as the document holds them now.
         /// </summary>
-        public List<AlsatiaSurfaceObject> SelectedValidObjectList { get { return _mLastValidSelection; } }
+        public List<AlsatiaSurfaceObject> SelectedValidObjectList
+        {
+            get { return _mLastValidSelection.ConvertAll(s => _mDoc.Objects.Find(s.Id) as AlsatiaSurfaceObject).FindAll(s => s != null); }
+        }
 
         public bool HasSelection { get { return GetSelectedSurfaces(_mDoc).Count > 0; } }
 

@@ -6,8 +6,8 @@ namespace SurfaceTools
     public enum SelectionMode2
     {
         None,
-        Object,
         Light,
+        Object = Light,
         Edge2,
         Face2,
         Maximum

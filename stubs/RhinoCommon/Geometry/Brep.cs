@@ -213,7 +213,13 @@ namespace Rhino.Geometry
                 if (rows[i].Count == 1)
                     while (rows[i].Count < count)
                         rows[i].Add(rows[i][0]);
-            return new[] { CreateFromSurface(NurbsSurface.CreateFromRows(rows)) };
+            // A loft runs u from curve to curve and v along each curve.
+            var alongCurves = NurbsSurface.CreateFromRows(rows).m_grid;
+            var grid = new Point3d[alongCurves.GetLength(1), alongCurves.GetLength(0)];
+            for (int i = 0; i < grid.GetLength(0); i++)
+                for (int j = 0; j < grid.GetLength(1); j++)
+                    grid[i, j] = alongCurves[j, i];
+            return new[] { CreateFromSurface(new NurbsSurface(grid)) };
         }
 
         public static Brep[] JoinBreps(IEnumerable<Brep> brepsToJoin, double tolerance)

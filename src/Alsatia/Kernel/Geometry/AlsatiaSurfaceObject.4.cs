@@ -198,7 +198,7 @@ namespace Alsatia.Kernel.Geometry
             var selItems = new List<int>(SelectedItems);
             List<List<int>> oDissolve;
             List<List<int>> oUnder;
-            _mPrimitiveSurface.FindFaceRegions(out oDissolve, out oUnder, selItems);
+            _mPrimitiveSurface.FindFaceRegions(out oUnder, out oDissolve, selItems);
 
             var valEdges = new List<int>();
 

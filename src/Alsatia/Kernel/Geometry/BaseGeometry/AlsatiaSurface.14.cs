@@ -151,15 +151,11 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         }
 
         /// <summary>
-        /// Moves each vertex onto the vertex of c with the same index; c needs at least as many
-        /// vertices.
+        /// Appends c after this surface, so c's vertices, edges and faces follow this surface's own.
         /// </summary>
         public void TransformMesh(AlsatiaSurface c)
         {
-            for (int i = 0; i < _mVertexs.Count; i++)
-            {
-                _mVertexs[i].MPoint = c._mVertexs[i].MPoint;
-            }
+            Combine(c);
         }
 
         /// <summary>
@@ -272,9 +268,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return _mFaces.AddFace(vertices);
         }
 
+        /// <summary>
+        /// Turns the given faces over (ClayFlip).
+        /// </summary>
         public void DeleteSelectedItems(List<int> faces)
         {
-            RemoveFaces(new List<int>(faces));
+            DagerousJion(faces);
         }
 
         public void FlipAllFacesNormal()

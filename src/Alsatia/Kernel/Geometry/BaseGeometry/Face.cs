@@ -119,7 +119,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         public List<int> GetCornerIndices()
         {
-            return new List<int>(MVertex);
+            return new List<int>(MEdges);
         }
 
         public List<int> GetEdgeList()

@@ -1,0 +1,484 @@
+using System.Collections.Generic;
+using System.Linq;
+using Alsatia.Kernel.Geometry;
+using Rhino;
+using Rhino.Commands;
+using Rhino.DocObjects;
+using Xunit;
+
+namespace SurfaceTools.Tests
+{
+    // The selection and editing jobs, from where each command goes on after its licence check.
+    [Collection("PlugIn")]
+    public class EditJobTests
+    {
+        private static readonly object loadLock = new object();
+
+        // The loaded plug-in over an emptied document, in the given selection mode.
+        private static ObjectSelectionSet Documents(SelectionMode2 mode)
+        {
+            lock (loadLock)
+            {
+                if (MainPlugIn.Instance == null || MainPlugIn.Instance.Licensing == null)
+                {
+                    Rhino.PlugIns.PlugIn.LoadPlugIn(typeof(MainPlugIn).Assembly);
+                }
+            }
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            foreach (RhinoObject obj in doc.Objects.ToList())
+            {
+                doc.Objects.Delete(obj.Id, true);
+            }
+            ObjectSelectionSet documents = MainPlugIn.Instance.Documents;
+            documents.OnInputClearAfterHandle();
+            documents.SelectionMode2 = mode;
+            return documents;
+        }
+
+        private static AlsatiaSurfaceObject AddBox(ObjectSelectionSet documents, int div, params int[] selected)
+        {
+            var settings = new BoxSettings { DivX = div, DivY = div, DivZ = div };
+            AlsatiaSurfaceObject box = documents.AddSurface(new SurfaceMeshBuilder(settings).GetSurface(), 2);
+            if (selected.Length > 0)
+            {
+                box.SetSelection(selected.ToList());
+            }
+            return box;
+        }
+
+        private static AlsatiaSurfaceObject InDoc(AlsatiaSurfaceObject surface)
+        {
+            return (AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(surface.Id);
+        }
+
+        // The surface's display mode has no public getter.
+        private static VisualizationMode2 Display(AlsatiaSurfaceObject surface)
+        {
+            return (VisualizationMode2)typeof(AlsatiaSurfaceObject).GetField("_mVisualizationMode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(surface);
+        }
+
+        // What DeleteCommand.DeleteSelected does after its licence check.
+        private static void Delete(ObjectSelectionSet documents)
+        {
+            List<SurfaceSelection> selections;
+            documents.GetRemovableData(RhinoDoc.ActiveDoc, out selections);
+            selections.ForEach(s => s.SelectedIndices = new List<int>());
+            documents.SetSelection(selections);
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+        }
+
+        [Fact]
+        public void SelectAllSelectsEveryFaceAndSelectNoneClearsThem()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1);
+
+            documents.SelectAll();
+            Assert.Equal(6, box.GetSelectedItemIndices().Count);
+
+            documents.ClearSelection();
+            Assert.Empty(box.GetSelectedItemIndices());
+            Assert.Empty(documents.SelectedSurfaces);
+        }
+
+        [Fact]
+        public void EdgeLoopRunsAroundTheBox()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var box = AddBox(documents, 2);
+            var surface = box.PrimitiveSurface;
+            int edge = Enumerable.Range(0, surface.Edges.Count).First(e => surface.Edges.GetEdgeVertices(e).All(v => surface.Vertices.ConnectedVertexs[v].Count == 4));
+            box.SetSelection(new List<int> { edge });
+
+            documents.ContractSelection();
+
+            Assert.Equal(8, box.GetSelectedItemIndices().Distinct().Count());
+        }
+
+        [Fact]
+        public void RingEdgesCrossTheQuadStripAroundTheBox()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var box = AddBox(documents, 2);
+            var surface = box.PrimitiveSurface;
+            int edge = Enumerable.Range(0, surface.Edges.Count).First(e => surface.Edges.GetEdgeVertices(e).All(v => surface.Vertices.ConnectedVertexs[v].Count == 4));
+            box.SetSelection(new List<int> { edge });
+
+            documents.SelectRingEdges();
+
+            var ring = box.GetSelectedItemIndices();
+            Assert.Equal(8, ring.Distinct().Count());
+            Assert.Equal(16, ring.SelectMany(e => surface.Edges.GetEdgeVertices(e)).Distinct().Count());
+        }
+
+        [Fact]
+        public void SelectUAndSelectVTakeTheTwoFaceStripsThroughTheFace()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 2, 0);
+
+            documents.ToggleUvSelection(false);
+            var u = box.GetSelectedItemIndices().ToList();
+            box.SetSelection(new List<int> { 0 });
+            documents.ToggleUvSelectionAlternate(false);
+            var v = box.GetSelectedItemIndices().ToList();
+
+            Assert.Equal(8, u.Distinct().Count());
+            Assert.Equal(8, v.Distinct().Count());
+            Assert.Equal(2, u.Intersect(v).Count());
+        }
+
+        [Fact]
+        public void RepeatedSelectUTogglesBetweenTheTwoStrips()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 2, 0);
+            documents.ToggleUvSelection(false);
+            var u = box.GetSelectedItemIndices().OrderBy(i => i).ToList();
+
+            documents.ToggleUvSelection(true);
+            var other = box.GetSelectedItemIndices().OrderBy(i => i).ToList();
+            documents.ToggleUvSelection(true);
+
+            Assert.Equal(8, other.Count);
+            Assert.Equal(2, u.Intersect(other).Count());
+            Assert.Equal(u, box.GetSelectedItemIndices().OrderBy(i => i));
+        }
+
+        [Fact]
+        public void SelectUncreasedSelectsTheEdgesWithoutACrease()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+            box.AddCreaseEdges(new[] { 0, 1 });
+
+            documents.SelectUncreased();
+
+            Assert.Equal(SelectionMode2.Edge2, documents.SelectionMode2);
+            Assert.Equal(Enumerable.Range(2, 10), box.GetSelectedItemIndices().OrderBy(i => i));
+        }
+
+        [Fact]
+        public void SelectCreaseSpreadsTheSelectionUpToTheCreases()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var box = AddBox(documents, 1, 5);
+            box.AddCreaseEdges(new[] { 0, 1 });
+
+            documents.SelectCreases(false);
+
+            Assert.Equal(Enumerable.Range(2, 10), box.GetSelectedItemIndices().OrderBy(i => i));
+        }
+
+        [Fact]
+        public void CreaseInFaceModeCreasesTheBorderOfTheSelectedFace()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+
+            // Face mode with one face: each duplicate is creased along its border and committed.
+            var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
+            selections.ForEach(s => s.surface.SetCreaseEdges(true));
+            documents.SetSelection(selections);
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            var edges = InDoc(box).PrimitiveSurface.Edges;
+            Assert.Equal(4, edges.CreaseEdges.Count);
+            Assert.Equal(4, edges.CreaseEdges.SelectMany(e => edges.GetEdgeVertices(e)).Distinct().Count());
+        }
+
+        [Fact]
+        public void CreaseOfTwoFacesTakesAllTheirEdgesOrOnlyTheBorder()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 2);
+            var surface = box.PrimitiveSurface;
+            int second = Enumerable.Range(1, surface.Faces.Count - 1).First(f => surface.Faces[f].MVertex.Intersect(surface.Faces[0].MVertex).Count() == 2);
+            box.SetSelection(new List<int> { 0, second });
+
+            AlsatiaSurfaceObject all = box.Duplicate(true);
+            all.SetCreaseEdges(false);
+            AlsatiaSurfaceObject border = box.Duplicate(true);
+            border.SetCreaseEdges(true);
+
+            Assert.Equal(7, all.PrimitiveSurface.Edges.CreaseEdges.Count);
+            Assert.Equal(6, border.PrimitiveSurface.Edges.CreaseEdges.Count);
+            Assert.Empty(border.PrimitiveSurface.Edges.CreaseEdges.Except(all.PrimitiveSurface.Edges.CreaseEdges));
+        }
+
+        [Fact]
+        public void UncreaseRemovesTheSelectedCreases()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var box = AddBox(documents, 1, 0);
+            box.AddCreaseEdges(new[] { 0, 1, 2 });
+
+            documents.RemoveCreaseEdges(documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc));
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            Assert.Equal(new[] { 1, 2 }, InDoc(box).PrimitiveSurface.Edges.CreaseEdges.OrderBy(i => i));
+        }
+
+        [Fact]
+        public void FlipTurnsOverOnlyTheSelectedFaces()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+            var before = Enumerable.Range(0, 6).Select(f => box.PrimitiveSurface.Faces[f].MVertex.ToList()).ToList();
+
+            var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
+            selections.ForEach(s => s.surface.DeleteSelectedItems());
+            documents.SetSelection(selections);
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            var faces = InDoc(box).PrimitiveSurface.Faces;
+            Assert.Equal(6, faces.Count);
+            Assert.Equal(Enumerable.Reverse(before[0]), faces[0].MVertex);
+            Assert.All(Enumerable.Range(1, 5), f => Assert.Equal(before[f], faces[f].MVertex));
+        }
+
+        [Fact]
+        public void ExtractAddsTheSelectedFacesAsANewSelectedSurface()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0, 1);
+
+            foreach (AlsatiaSurfaceObject part in documents.ExtractSelectedFaces(documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc)))
+            {
+                RhinoDoc.ActiveDoc.Objects.AddRhinoObject(part, part.Basic);
+                part.Select(true);
+            }
+
+            var extracted = documents.SurfaceObjects.Single(s => s.Id != box.Id);
+            Assert.Equal(2, extracted.PrimitiveSurface.Faces.Count);
+            Assert.True(extracted.IsSelected(true) > 0);
+            Assert.Equal(6, InDoc(box).PrimitiveSurface.Faces.Count);
+        }
+
+        [Fact]
+        public void DeleteRemovesSelectedFacesOrWholeObjects()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+            Delete(documents);
+            Assert.Equal(5, InDoc(box).PrimitiveSurface.Faces.Count);
+            Assert.Empty(InDoc(box).GetSelectedItemIndices());
+
+            documents.SelectionMode2 = SelectionMode2.Light;
+            InDoc(box).Select(true);
+            Delete(documents);
+            Assert.Null(RhinoDoc.ActiveDoc.Objects.Find(box.Id));
+        }
+
+        [Fact]
+        public void InsetPutsARingOfFacesAroundTheSelectedFace()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+
+            var selections = new List<SurfaceSelection>();
+            foreach (AlsatiaSurfaceObject surface in documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc))
+            {
+                var data = new SurfaceSelection(surface.Id, surface.Duplicate(true));
+                data.surface.ApplyFaceSelection();
+                data.SelectedIndices = new List<int>(data.surface.SelectedItems);
+                selections.Add(data);
+            }
+            documents.SetSelection(selections);
+            CommitSmoothedCommand.ApplySmoothedResults(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            Assert.Equal(10, InDoc(box).PrimitiveSurface.Faces.Count);
+            Assert.Single(InDoc(box).GetSelectedItemIndices());
+        }
+
+        [Fact]
+        public void OffsetAddsTheSelectedFacesMovedOutByTheDefaultDistance()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+            var face = box.PrimitiveSurface.Faces[0].MVertex.Select(v => box.PrimitiveSurface.Vertices[v].MPoint).ToList();
+
+            List<AlsatiaSurfaceObject> offsets;
+            Assert.True(new PreviewCommand(documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc)).TryGetSurfaces(out offsets));
+            offsets.ForEach(o => RhinoDoc.ActiveDoc.Objects.AddRhinoObject(o, o.Basic));
+
+            Assert.Equal(2, documents.SurfaceObjects.Count);
+            var moved = offsets.Single().PrimitiveSurface;
+            Assert.Equal(1, moved.Faces.Count);
+            var plane = new Rhino.Geometry.Plane(face[0], face[1] - face[0], face[2] - face[0]);
+            Assert.All(Enumerable.Range(0, moved.Vertices.Count), v => Assert.Equal(1.0, System.Math.Abs(plane.DistanceTo(moved.Vertices[v].MPoint)), 3));
+        }
+
+        [Fact]
+        public void ShellMovesTheSelectedFaceInward()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+
+            var before = Enumerable.Range(0, box.PrimitiveSurface.Vertices.Count).Select(v => box.PrimitiveSurface.Vertices[v].MPoint).ToList();
+
+            var surfaces = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
+            Assert.True(new OffsetDistanceTool(surfaces, RhinoDoc.ActiveDoc).RunDistanceInput(out surfaces));
+            documents.SetSelection(surfaces);
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            var after = InDoc(box).PrimitiveSurface;
+            var centre = new Rhino.Geometry.BoundingBox(before).Center;
+            var corners = after.Faces[0].MVertex;
+            Assert.Equal(6, after.Faces.Count);
+            Assert.True(corners.Average(v => after.Vertices[v].MPoint.DistanceTo(centre)) < corners.Average(v => before[v].DistanceTo(centre)) - 0.5);
+        }
+
+        [Fact]
+        public void SurfaceModeCommandsSwitchEverySurfacesDisplay()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1);
+
+            Assert.True(RhinoApp.RunScript("SecondarySurfaceModeCommand", false));
+            Assert.Equal(VisualizationMode2.Box, Display(InDoc(box)));
+
+            Assert.True(RhinoApp.RunScript("SurfaceModeCommand", false));
+            Assert.Equal(VisualizationMode2.Smooth, Display(InDoc(box)));
+        }
+
+        [Fact]
+        public void SyncLiveCommitsTheStagedSurfaces()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0);
+            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(box.Id, null) });
+
+            Assert.True(RhinoApp.RunScript("SyncLive", false));
+
+            Assert.Null(RhinoDoc.ActiveDoc.Objects.Find(box.Id));
+        }
+
+        [Fact]
+        public void SubdividerAndDecimatorStepTheSmoothLevelOfTheSelection()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            if (ClayPanel.GetInstance() == null)
+            {
+                new ClayPanel();
+            }
+            var box = AddBox(documents, 1, 0);
+
+            Assert.True(RhinoApp.RunScript("Subdivider", false));
+            Assert.Equal(3, InDoc(box).GetSmoothLevel());
+            Assert.Equal(3, documents.SmoothLevel);
+
+            // The selection was cleared, so the last selected surfaces are taken.
+            Assert.True(RhinoApp.RunScript("Decimator", false));
+            Assert.Equal(2, InDoc(box).GetSmoothLevel());
+        }
+
+        [Fact]
+        public void MeshSelectTurnsThePickedMeshIntoASurface()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var mesh = new Rhino.Geometry.Mesh();
+            mesh.Append(AddBox(documents, 1).Basic);
+            Documents(SelectionMode2.Face2);
+            System.Guid id = RhinoDoc.ActiveDoc.Objects.Add(mesh, new ObjectAttributes());
+
+            Assert.True(RhinoApp.RunScript("MeshSelectCommand " + id, false));
+
+            Assert.IsType<AlsatiaSurfaceObject>(RhinoDoc.ActiveDoc.Objects.Find(id));
+            Assert.Single(documents.SurfaceObjects);
+        }
+
+        [Fact]
+        public void ClayEditGivesTaggedMeshesACageAndLeavesOthers()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1).Basic;
+            Documents(SelectionMode2.Face2);
+            var tagged = new Rhino.Geometry.Mesh();
+            tagged.Append(box);
+            tagged.SetUserString("ClayType", "Box");
+            var plain = new Rhino.Geometry.Mesh();
+            plain.Append(box);
+            System.Guid taggedId = RhinoDoc.ActiveDoc.Objects.Add(tagged, new ObjectAttributes());
+            System.Guid plainId = RhinoDoc.ActiveDoc.Objects.Add(plain, new ObjectAttributes());
+
+            // What ClayEditCommand does when edit mode is off.
+            documents.IsEditMode = true;
+            foreach (RhinoObject r in RhinoDoc.ActiveDoc.Objects.GetObjectList(ObjectType.Mesh).ToList())
+            {
+                var m = (Rhino.Geometry.Mesh)r.Geometry;
+                if (m.GetUserString("ClayType") == "Ellipsoid" || m.GetUserString("ClayType") == "Box")
+                {
+                    documents.GenerateClayObject(m, r.Id);
+                }
+            }
+            documents.IsEditMode = false;
+
+            Assert.IsType<AlsatiaSurfaceObject>(RhinoDoc.ActiveDoc.Objects.Find(taggedId));
+            Assert.IsNotType<AlsatiaSurfaceObject>(RhinoDoc.ActiveDoc.Objects.Find(plainId));
+        }
+
+        [Fact]
+        public void SurfaceSelectRefreshesTheSelectedSurfacesInPlace()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 2);
+
+            var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
+            selections.ForEach(s => s.surface.RefreshSurface());
+            documents.SetSelection(selections);
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            Assert.NotSame(box, InDoc(box));
+            Assert.Equal(new[] { 2 }, InDoc(box).GetSelectedItemIndices());
+            Assert.Equal(6, InDoc(box).PrimitiveSurface.Faces.Count);
+        }
+
+        [Fact]
+        public void GumballModeBuildsItsGizmoAndSetOriginLocksItAtThePoint()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            AddBox(documents, 1, 0);
+            GizmoController gizmo = GizmoController.GetInstance();
+            var gumball = typeof(GizmoController).GetField("_gumball", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            try
+            {
+                gizmo.SetModeForDocument(GumballMode.Scale, RhinoDoc.ActiveDoc);
+                Assert.IsType<GumballScaleConduit>(gumball.GetValue(gizmo));
+
+                Assert.True(RhinoApp.RunScript("ClayGumballSetOriginCommand 1,2,3", false));
+                Assert.True(gizmo.LockPlane);
+                Assert.Equal(new Rhino.Geometry.Point3d(1, 2, 3), ((GizmoBase)gumball.GetValue(gizmo)).GetPlane().Origin);
+                Assert.True(RhinoApp.RunScript("ClayGumballSetOriginCommand", false));
+                Assert.False(gizmo.LockPlane);
+            }
+            finally
+            {
+                gizmo.SetModeForDocument(GumballMode.Move, RhinoDoc.ActiveDoc);
+            }
+        }
+
+        private static void Click(SelectionBarControl row, string handler)
+        {
+            typeof(SelectionBarControl).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(row, new object[] { null, System.EventArgs.Empty });
+        }
+
+        [Fact]
+        public void SetsStoreTheSelectionInARowAndPlayItBack()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            documents.SetManager = new SelectionSetManager();
+            var box = AddBox(documents, 1, 2);
+            var list = new ItemListControl();
+            list.RebuildRows();
+
+            Click(list.Controls.OfType<SelectionBarControl>().Single(), "toolStripButton_Edit_Click");
+            documents.ClearSelection();
+            var rows = list.Controls.OfType<SelectionBarControl>().ToList();
+            Click(rows[0], "toolStripButton_Play_Click");
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(new[] { 2 }, box.GetSelectedItemIndices());
+        }
+    }
+}

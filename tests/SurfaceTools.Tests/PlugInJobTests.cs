@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.Display;
+using Rhino.Geometry;
+using Xunit;
+
+namespace SurfaceTools.Tests
+{
+    [Collection("PlugIn")]
+    public class PlugInJobTests
+    {
+        // The start's load path, run in a domain of its own so that it loads the plug-in afresh
+        // whatever the other tests have loaded.
+        public class HostLoad : MarshalByRefObject
+        {
+            public string[] Load()
+            {
+                var form = new Form();
+                RhinoApp.SetMainWindow(form);
+                var plugIn = Rhino.PlugIns.PlugIn.LoadPlugIn(typeof(MainPlugIn).Assembly) as MainPlugIn;
+                RhinoApp.RaiseInitialized();
+                bool ran = RhinoApp.RunScript("HidePanelCommand", false);
+                bool unknown = RhinoApp.RunScript("NoSuchCommand", false);
+                return new[]
+                {
+                    (plugIn != null && plugIn == MainPlugIn.Instance).ToString(),
+                    ran.ToString(),
+                    unknown.ToString(),
+                    plugIn.Licensing.State.ToString(),
+                    Directory.Exists(plugIn.TempFolder).ToString(),
+                    plugIn.serverReachable.ToString(),
+                    Application.OpenForms.OfType<WelcomeForm>().Count().ToString(),
+                };
+            }
+
+            // A file's mesh saved from a blueprint, opened as the host opens a document.
+            public string[] OpenSavedBluePrint()
+            {
+                Rhino.PlugIns.PlugIn.LoadPlugIn(typeof(MainPlugIn).Assembly);
+                RhinoDoc doc = RhinoDoc.ActiveDoc;
+                var seed = new Mesh();
+                seed.Vertices.Add(new Point3d(0, 0, 0));
+                seed.Vertices.Add(new Point3d(4, 2, 3));
+                Mesh saved = new BluePrintMeshObject(seed).GetDisplayMesh().DuplicateMesh();
+                saved.SetUserString("Alsatia", "UsedMesh");
+                Guid id = doc.Objects.Add(saved, null);
+                doc.RaiseBeginOpenDocument("saved.3dm", false);
+                doc.RaiseEndOpenDocument("saved.3dm", false);
+                var blueprints = doc.Objects.OfType<BluePrintMeshObject>().ToList();
+                doc.RaiseBeginSaveDocument("saved.3dm");
+                return new[]
+                {
+                    saved.GetBoundingBox(true).ToString(),
+                    (doc.Objects.Find(id) == null).ToString(),
+                    blueprints.Count.ToString(),
+                    blueprints.Select(b => b.GetDisplayMesh().GetBoundingBox(true).ToString()).FirstOrDefault(),
+                    (MainPlugIn.Instance.Documents.GetActiveDocument() == doc).ToString(),
+                    blueprints.Select(b => b.Geometry.GetUserString("Prefix")).FirstOrDefault(),
+                };
+            }
+        }
+
+        private static string[] InFreshHost(Func<HostLoad, string[]> run)
+        {
+            string folder = Path.GetDirectoryName(new Uri(typeof(HostLoad).Assembly.CodeBase).LocalPath);
+            AppDomain domain = AppDomain.CreateDomain("Host", null, new AppDomainSetup { ApplicationBase = folder });
+            try
+            {
+                return run((HostLoad)domain.CreateInstanceAndUnwrap(typeof(HostLoad).Assembly.FullName, typeof(HostLoad).FullName));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static MainPlugIn LoadedPlugIn()
+        {
+            if (MainPlugIn.Instance == null || MainPlugIn.Instance.Licensing == null)
+            {
+                Rhino.PlugIns.PlugIn.LoadPlugIn(typeof(MainPlugIn).Assembly);
+            }
+            return MainPlugIn.Instance;
+        }
+
+        [Fact]
+        public void HostLoadsThePlugInRegistersItsCommandsAndRefusesTheLicence()
+        {
+            string[] result = InFreshHost(host => host.Load());
+
+            Assert.Equal(new[] { "True", "True", "False", LicenseManager.LicenseState.LicenseInvalidProductKey.ToString(), "True", "False", "1" }, result);
+        }
+
+        [Fact]
+        public void OpeningADocumentTurnsSavedBluePrintMeshesBackIntoBluePrintsThatSavingMarks()
+        {
+            string[] result = InFreshHost(host => host.OpenSavedBluePrint());
+
+            Assert.Equal(new[] { result[0], "True", "1", result[0], "True", "Save" }, result);
+        }
+
+        [Fact]
+        public void HideAndShowPanelCommandsTurnTheGizmoOffAndOn()
+        {
+            LoadedPlugIn();
+            GizmoController gizmo = GizmoController.GetInstance();
+
+            Assert.True(RhinoApp.RunScript("HidePanelCommand", false));
+            Assert.False(gizmo.IsEnabled);
+            Assert.True(RhinoApp.RunScript("ShowPanelCommand", false));
+            Assert.True(gizmo.IsEnabled);
+        }
+
+        [Fact]
+        public void LaunchToolCommandsSetTheGizmoMode()
+        {
+            LoadedPlugIn();
+            GizmoController gizmo = GizmoController.GetInstance();
+            var modes = new Dictionary<string, GumballMode>
+            {
+                { "LaunchFirstToolCommand", GumballMode.FirstTool },
+                { "LaunchSecondToolCommand", GumballMode.SecondTool },
+                { "LaunchThirdToolCommand", GumballMode.ThirdTool },
+                { "Clear", GumballMode.Clear },
+            };
+            foreach (var mode in modes)
+            {
+                Assert.True(RhinoApp.RunScript(mode.Key, false));
+                Assert.Equal(mode.Value, gizmo.Mode);
+            }
+        }
+
+        [Fact]
+        public void AboutLicenceAndCrashReportCommandsOpenOneWindowEach()
+        {
+            LoadedPlugIn();
+            var commands = new Dictionary<string, Type>
+            {
+                { "SurfaceCommand", typeof(AboutForm) },
+                { "LicenseCommand", typeof(ActivationForm) },
+                { "CrashReportCommand", typeof(CrashReportForm) },
+            };
+            foreach (var command in commands)
+            {
+                List<Form> before = Application.OpenForms.Cast<Form>().ToList();
+                Assert.True(RhinoApp.RunScript(command.Key, false));
+                Assert.True(RhinoApp.RunScript(command.Key, false));
+                List<Form> opened = Application.OpenForms.Cast<Form>().Except(before).ToList();
+                opened.ForEach(form => form.Close());
+
+                Assert.Equal(command.Value, Assert.Single(opened).GetType());
+            }
+        }
+
+        [Fact]
+        public void UpdateCommandOpensTheUpdateDialogOnlyForANewVersionFromTheServer()
+        {
+            MainPlugIn plugIn = LoadedPlugIn();
+            List<UpdateDialog> before = Application.OpenForms.OfType<UpdateDialog>().ToList();
+            Assert.True(RhinoApp.RunScript("UpdateCommand", false));
+            Assert.Empty(Application.OpenForms.OfType<UpdateDialog>().Except(before));
+
+            // What CheckForUpdates keeps when the server names a newer version.
+            FieldInfo version = typeof(MainPlugIn).GetField("latestVersion", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo url = typeof(MainPlugIn).GetField("downloadUrl", BindingFlags.NonPublic | BindingFlags.Instance);
+            plugIn.serverReachable = true;
+            version.SetValue(plugIn, "9.9");
+            url.SetValue(plugIn, "http://updates.example/9.9");
+            try
+            {
+                Assert.True(RhinoApp.RunScript("UpdateCommand", false));
+            }
+            finally
+            {
+                plugIn.serverReachable = false;
+                version.SetValue(plugIn, string.Empty);
+                url.SetValue(plugIn, string.Empty);
+            }
+            List<UpdateDialog> opened = Application.OpenForms.OfType<UpdateDialog>().Except(before).ToList();
+            opened.ForEach(dialog => dialog.Close());
+
+            Assert.Single(opened);
+        }
+
+        [Fact]
+        public void OptionsPageShowsTheDisplaySettingsAndWritesThemBack()
+        {
+            MainPlugIn plugIn = LoadedPlugIn();
+            Alsatia.Kernel.Settings settings = plugIn.Documents.Settings;
+            try
+            {
+                settings.VertexSize = 4;
+                settings.EdgeOverSize = 2;
+                settings.MaxSmoothLevel = 4;
+                settings.MergeTolerance = 0.05;
+                var pages = new List<Rhino.UI.OptionsDialogPage>();
+                typeof(MainPlugIn).GetMethod("OptionsDialogPages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(plugIn, new object[] { pages });
+                var panel = (DisplaySettingsPanel)Assert.Single(pages).PageControl;
+                settings.ResetToDefaults();
+                panel.SaveControlsToSettings();
+
+                Assert.IsType<LicensingOptionsPage>(Assert.Single(pages[0].Children));
+                Assert.Equal(new object[] { 4, 2, 4, 0.05 }, new object[] { settings.VertexSize, settings.EdgeOverSize, settings.MaxSmoothLevel, settings.MergeTolerance });
+            }
+            finally
+            {
+                settings.ResetToDefaults();
+            }
+        }
+
+        [Fact]
+        public void DistanceOverlayDrawsLinesOnlyFromCurvePointsWithinRangeOfTheMesh()
+        {
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            var mesh = new Mesh();
+            mesh.Vertices.Add(new Point3d(-10, -10, 0));
+            mesh.Vertices.Add(new Point3d(10, -10, 0));
+            mesh.Vertices.Add(new Point3d(10, 10, 0));
+            mesh.Vertices.Add(new Point3d(-10, 10, 0));
+            mesh.Faces.AddFace(0, 1, 2, 3);
+            var ids = new List<Guid>
+            {
+                doc.Objects.Add(mesh, null),
+                doc.Objects.Add(new LineCurve(new Line(new Point3d(-5, 0, 3), new Point3d(5, 0, 3))), null),
+                doc.Objects.Add(new LineCurve(new Line(new Point3d(-5, 0, 50), new Point3d(5, 0, 50))), null),
+            };
+            var overlay = new DistanceOverlay(doc) { CurveIds = ids.Skip(1).ToList(), MeshIds = ids.Take(1).ToList() };
+            BoundingBox drawn = BoundingBox.Empty;
+            EventHandler<CalculateBoundingBoxEventArgs> bounds = (s, e) => drawn = e.BoundingBox;
+            overlay.OverlayEnabled = true;
+            DisplayPipeline.CalculateBoundingBox += bounds;
+            try
+            {
+                doc.Views.Redraw();
+            }
+            finally
+            {
+                DisplayPipeline.CalculateBoundingBox -= bounds;
+                overlay.OverlayEnabled = false;
+                ids.ForEach(id => doc.Objects.Delete(id, true));
+            }
+
+            Assert.Equal(0, drawn.Min.DistanceTo(new Point3d(-5, 0, 0)), 6);
+            Assert.Equal(0, drawn.Max.DistanceTo(new Point3d(5, 0, 3)), 6);
+        }
+    }
+}

@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Alsatia.Kernel.Geometry;
+using Rhino;
+using Rhino.Commands;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using Xunit;
+using AlsatiaSurface = Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface;
+
+namespace SurfaceTools.Tests
+{
+    [Collection("PlugIn")]
+    public class ShapeJobTests
+    {
+        // Each job starts on an empty document with nothing selected.
+        private static ObjectSelectionSet Documents(SelectionMode2 mode)
+        {
+            if (MainPlugIn.Instance == null || MainPlugIn.Instance.Licensing == null)
+            {
+                Rhino.PlugIns.PlugIn.LoadPlugIn(typeof(MainPlugIn).Assembly);
+            }
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            doc.Objects.Delete(doc.Objects.Select(o => o.Id).ToList(), true);
+            ObjectSelectionSet documents = MainPlugIn.Instance.Documents;
+            documents.OnInputClearAfterHandle();
+            documents.SelectionMode2 = mode;
+            return documents;
+        }
+
+        private static AlsatiaSurfaceObject AddBox(ObjectSelectionSet documents, double x = 0)
+        {
+            var settings = new BoxSettings { DivX = 1, DivY = 1, DivZ = 1 };
+            settings.Plane = new Plane(new Point3d(x, 0, 0), Vector3d.ZAxis);
+            return documents.AddSurface(new SurfaceMeshBuilder(settings).GetSurface(), 2);
+        }
+
+        // One quad of side 10 at height z.
+        private static AlsatiaSurfaceObject AddSquare(ObjectSelectionSet documents, double z)
+        {
+            var mesh = new Mesh();
+            mesh.Vertices.AddVertices(new[] { new Point3d(0, 0, z), new Point3d(10, 0, z), new Point3d(10, 10, z), new Point3d(0, 10, z) });
+            mesh.Faces.AddFace(0, 1, 2, 3);
+            return documents.AddSurface(new AlsatiaSurface(mesh), 2);
+        }
+
+        // Two quads side by side at height z: vertices 0, 1, 2 along y = 0 and 3, 4, 5 along y = 10.
+        private static AlsatiaSurfaceObject AddStrip(ObjectSelectionSet documents, double z)
+        {
+            var mesh = new Mesh();
+            mesh.Vertices.AddVertices(new[] { new Point3d(0, 0, z), new Point3d(10, 0, z), new Point3d(20, 0, z), new Point3d(0, 10, z), new Point3d(10, 10, z), new Point3d(20, 10, z) });
+            mesh.Faces.AddFace(0, 1, 4, 3);
+            mesh.Faces.AddFace(1, 2, 5, 4);
+            return documents.AddSurface(new AlsatiaSurface(mesh), 2);
+        }
+
+        private static void SelectChain(AlsatiaSurfaceObject surface, params int[] vertices)
+        {
+            var edges = surface.PrimitiveSurface.Edges;
+            surface.SetSelection(Enumerable.Range(1, vertices.Length - 1).Select(i => edges.FindEdgeIndex(vertices[i - 1], vertices[i])).ToList());
+        }
+
+        // Words typed at the host's command line for the next prompts.
+        private static void Type(params string[] words)
+        {
+            var input = (Queue<string>)typeof(RhinoApp).GetField("s_input", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            input.Clear();
+            foreach (string word in words)
+            {
+                input.Enqueue(word);
+            }
+        }
+
+        private static List<AlsatiaSurfaceObject> Surfaces()
+        {
+            return RhinoDoc.ActiveDoc.Objects.OfType<AlsatiaSurfaceObject>().ToList();
+        }
+
+        [Fact]
+        public void MergeJoinsTheSelectedSurfacesIntoOne()
+        {
+            var documents = Documents(SelectionMode2.Light);
+            AddBox(documents).Select(true);
+            AddBox(documents, 5).Select(true);
+
+            documents.MergedMesh(documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc));
+
+            var merged = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(new[] { 16, 12 }, new[] { merged.Vertices.Count, merged.Faces.Count });
+        }
+
+        [Fact]
+        public void AddFaceFromThreeSelectedVerticesWeldsThemIntoOne()
+        {
+            var documents = Documents(SelectionMode2.Maximum);
+            var box = AddBox(documents);
+            box.SetSelection(new List<int> { 0, 1, 2 });
+            var edited = box.Duplicate(true);
+            Assert.True(edited.TryMergeSelection());
+
+            documents.AddTransform(new List<AlsatiaSurfaceObject> { box }, edited);
+            Assert.Equal(Result.Success, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
+
+            var result = (AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(box.Id);
+            Assert.Equal(6, result.PrimitiveSurface.Vertices.Count);
+            Assert.Equal(Result.Nothing, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
+        }
+
+        [Fact]
+        public void JoinBridgesTheBorderLoopsOfTwoSquaresIntoABox()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var bottom = AddSquare(documents, 0);
+            var top = AddSquare(documents, 10);
+            bottom.SetSelection(new List<int> { 0, 1, 2, 3 });
+            top.SetSelection(new List<int> { 0, 1, 2, 3 });
+            Type();
+
+            Assert.True(new JoinSurfaceCommand(RhinoDoc.ActiveDoc).Run());
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            var joined = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(new[] { 8, 12, 6 }, new[] { joined.Vertices.Count, joined.Edges.Count, joined.Faces.Count });
+        }
+
+        [Fact]
+        public void MatchMovesTheFirstSurfacesEdgeOntoTheSecondsEdge()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var first = AddStrip(documents, 0);
+            var second = AddStrip(documents, 5);
+            SelectChain(first, 0, 1, 2);
+            SelectChain(second, 3, 4, 5);
+            var match = new ClayMatchCommand();
+            var check = typeof(ClayMatchCommand).GetMethod("RunCommand_CheckSelectedObjs", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True((bool)check.Invoke(match, new object[] { documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc) }));
+            Func<string, List<int>> loop = name => (List<int>)typeof(ClayMatchCommand).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(match);
+
+            var matched = first.Duplicate(true);
+            Dictionary<int, Point3d> moved;
+            Assert.True(matched.BlendSurfaceVertices(second.PrimitiveSurface, loop("facesOneBoundaryEdgesIndice"), loop("facesTwoBoundaryEdgesIndice"), out moved));
+            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(first.Id, matched), new SurfaceSelection(second.Id, second.Duplicate(true)) });
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            var result = ((AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(first.Id)).PrimitiveSurface;
+            Assert.Equal(new[] { new Point3d(0, 10, 5), new Point3d(10, 10, 5) }, new[] { 0, 1 }.Select(v => result.Vertices[v].MPoint));
+        }
+
+        [Fact]
+        public void OffsetCopiesTheSelectedFaceAtTheTypedDistance()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents);
+            box.SetSelection(new List<int> { 0 });
+            Point3d faceCenter = box.GetSelectionCenter();
+            var preview = new PreviewCommand(new List<AlsatiaSurfaceObject> { box });
+            Type("3", "3");
+
+            List<AlsatiaSurfaceObject> offsets;
+            Assert.True(preview.TryGetSurfaces(out offsets));
+
+            var offset = offsets.Single().PrimitiveSurface;
+            Assert.Equal(1, offset.Faces.Count);
+            var center = new Point3d(Enumerable.Range(0, 4).Average(v => offset.Vertices[v].MPoint.X), Enumerable.Range(0, 4).Average(v => offset.Vertices[v].MPoint.Y), Enumerable.Range(0, 4).Average(v => offset.Vertices[v].MPoint.Z));
+            Assert.Equal(3, center.DistanceTo(faceCenter), 6);
+        }
+
+        [Fact]
+        public void ProjectToPlaneFlattensTheSurfaceOntoThePickedWorldPlane()
+        {
+            var documents = Documents(SelectionMode2.Light);
+            var box = AddBox(documents);
+            box.Select(true);
+            var picker = new ConstructionPlaneCommand();
+            Type("3,4,0");
+            picker.Run();
+            Assert.Equal(Plane.WorldXY, picker.Plane);
+
+            var projected = box.Duplicate(true);
+            projected.TransformSelectionByPlane(picker.Plane);
+            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(box.Id, projected) });
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            var result = (AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(box.Id);
+            Assert.All(Enumerable.Range(0, result.PrimitiveSurface.Vertices.Count), v => Assert.Equal(0, result.PrimitiveSurface.Vertices[v].MPoint.Z, 9));
+        }
+
+        [Fact]
+        public void ExtrudeRaisesSideWallsAroundTheSelectedFace()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents);
+            box.SetSelection(new List<int> { 0 });
+            var panel = new SurfaceExtrudePanel(RhinoDoc.ActiveDoc, new WallSettings(), box);
+            panel.CreateControl();
+
+            panel.ClearParentControls(true);
+
+            var extruded = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(new[] { 12, 10 }, new[] { extruded.Vertices.Count, extruded.Faces.Count });
+        }
+
+        [Fact]
+        public void PolylineCirclesPutsACircleOnEveryVertexOfThePickedPolyline()
+        {
+            Documents(SelectionMode2.Light);
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            var vertices = new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 0), new Point3d(10, 10, 10) };
+            Guid polyline = doc.Objects.Add(new PolylineCurve(vertices), new ObjectAttributes());
+
+            Assert.True(RhinoApp.RunScript("InteriorEdgeVertexnormalsCmd " + polyline, false));
+
+            var centres = doc.Objects.OfType<CurveObject>().Where(o => o.Id != polyline).Select(o => o.Geometry.GetBoundingBox(true).Center).ToList();
+            Assert.Equal(vertices.Length, centres.Count);
+            Assert.All(vertices, v => Assert.Contains(centres, c => c.DistanceTo(v) < 1e-6));
+        }
+
+        [Fact]
+        public void SetPlanePutsTheConstructionPlaneOnThePickedFace()
+        {
+            BoundingBox box = AddBox(Documents(SelectionMode2.Light)).BoundingBox;
+            var top = new Point3d(box.Center.X, box.Center.Y, box.Max.Z);
+            var picker = new MeshPlanePicker();
+            Type(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2}", top.X, top.Y, top.Z));
+
+            Assert.True(picker.PickPlane());
+            RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetConstructionPlane(picker.Plane);
+
+            Plane plane = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ConstructionPlane();
+            // The pick lands on the smoothed top face, a little below the cage.
+            Assert.True(plane.Normal.Z > 0.99 && plane.Origin.DistanceTo(top) < 1);
+            RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetConstructionPlane(Plane.WorldXY);
+        }
+
+        [Fact(Skip = "Needs the mend in SubdivisionBrepBuilder.CollectGridPoints (src/SurfaceTools/Alsatia.cs) asked of the lead")]
+        public void ConvertToNurbsTurnsTheSurfaceIntoBreps()
+        {
+            var documents = Documents(SelectionMode2.Light);
+            var box = AddBox(documents);
+            var progress = new ConversionProgressForm(RhinoDoc.ActiveDoc, box, 1, 1);
+            progress.ShowDialog();
+
+            Assert.False(progress.IsCancelled);
+            Assert.NotEmpty(progress.ResultBreps);
+            Assert.All(progress.ResultBreps, b => Assert.NotEqual(Guid.Empty, RhinoDoc.ActiveDoc.Objects.AddBrep(b, new ObjectAttributes())));
+        }
+
+        [Fact]
+        public void SweepAlongTwoRailsAddsTheSweptSurface()
+        {
+            Documents(SelectionMode2.Light);
+            var settings = new RailSweepSettings(new LineCurve(new Point3d(0, 0, 0), new Point3d(0, 20, 0)), new LineCurve(new Point3d(10, 0, 0), new Point3d(10, 20, 0)));
+            settings.Curves.Add(new Arc(new Point3d(0, 0, 0), new Point3d(5, 0, 5), new Point3d(10, 0, 0)).ToNurbsCurve());
+            var panel = new SweepPanel(RhinoDoc.ActiveDoc, settings);
+
+            panel.ClearParentControls(true);
+
+            var swept = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(settings.DivSegmentAlongCurve * settings.DivSegmentsProfile, swept.Faces.Count);
+        }
+
+        [Fact]
+        public void LoftedPanelWeldsItsFourStripsIntoAClosedTube()
+        {
+            var corners = new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 0), new Point3d(0, 10, 0) };
+            var curves = corners.Select(c => (Curve)new LineCurve(c, c + new Vector3d(0, 0, 20))).ToList();
+
+            var tube = new LoftedPanel(curves, 4, 1, 2, 3, 1).Surface;
+
+            // Seven faces round times four along; the shared sides are welded.
+            Assert.Equal(new[] { 35, 28 }, new[] { tube.Vertices.Count, tube.Faces.Count });
+        }
+
+        [Fact]
+        public void RevolveTurnsTheCurveIntoARingOfFaces()
+        {
+            Documents(SelectionMode2.Light);
+            var settings = new RadialFillSettings(new LineCurve(new Point3d(2, 0, 0), new Point3d(6, 0, 0)), Plane.WorldXY);
+            var panel = new SurfaceDivisionPanel(RhinoDoc.ActiveDoc, settings);
+            panel.CreateControl();
+
+            panel.ClearParentControls(true);
+
+            var revolved = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(settings.DivX * settings.DivY, revolved.Faces.Count);
+        }
+    }
+}
