@@ -147,8 +147,8 @@ namespace SurfaceTools
                 int num = list2.RemoveAll(firstRing.Contains);
                 // Builds the grid one row at a time, starting from the first ring. Each vertex in
                 // the current row steps to its first neighbour that belongs to this face and is
-                // not yet placed. The loop stops once columnCount or fewer vertices remain.
-                while (list2.Count > columnCount)
+                // not yet placed.
+                while (list2.Count > 0)
                 {
                     List<int> list4 = new List<int>();
                     foreach (int item in list3)

@@ -234,7 +234,7 @@ namespace SurfaceTools.Tests
             RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetConstructionPlane(Plane.WorldXY);
         }
 
-        [Fact(Skip = "Needs the mend in SubdivisionBrepBuilder.CollectGridPoints (src/SurfaceTools/Alsatia.cs) asked of the lead")]
+        [Fact]
         public void ConvertToNurbsTurnsTheSurfaceIntoBreps()
         {
             var documents = Documents(SelectionMode2.Light);
