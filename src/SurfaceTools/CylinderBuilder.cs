@@ -180,7 +180,7 @@ namespace SurfaceTools
         public Mesh ToMesh(bool normal = false)
         {
             Mesh mesh;
-            if (this._surface.TryCreateMesh(out mesh, false))
+            if (this._surface.CreateMesh(out mesh, false))
             {
                 mesh.Compact();
                 // Merges vertices that coincide along shared quad edges and the seam.

@@ -300,7 +300,7 @@ namespace SurfaceTools
             {
                 if (surface != null)
                 {
-                    surface.GetMesh(out previewMesh, true);
+                    surface.CreateMesh(out previewMesh, true);
                 }
                 if (surface != null)
                 {

@@ -383,7 +383,7 @@ namespace SurfaceTools
             {
                 if (_alsatiaSurface != null)
                 {
-                    _alsatiaSurface.ToMesh(out _previewMesh, true);
+                    _alsatiaSurface.CreateMesh(out _previewMesh, true);
                 }
                 if (_alsatiaSurface != null)
                 {

@@ -466,7 +466,7 @@ namespace SurfaceTools
       else
       {
         if (m_surface != null)
-          m_surface.ToMesh(out m_mesh, true);
+          m_surface.CreateMesh(out m_mesh, true);
 
         if (m_surface != null)
           m_surface.TryGetPolylines(out m_polyline_list);

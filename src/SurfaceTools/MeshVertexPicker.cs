@@ -65,7 +65,7 @@ namespace SurfaceTools
 		{
 			get
 			{
-				Mesh e = null; if (surface != null) surface.GetMesh(out e, false);
+				Mesh e = null; if (surface != null) surface.CreateMesh(out e, false);
 				return e;
 			}
 		}

@@ -70,7 +70,7 @@ namespace SurfaceTools
         {
             Mesh mesh;
             // Returns null when the surface gives no mesh.
-            if( surface.TryGetMesh( out mesh , false ) ) {
+            if( surface.CreateMesh( out mesh , false ) ) {
                 bool compacted = mesh.Compact();
                 // Coincident vertices from neighbouring quads are merged before normals are
                 // computed, so shared points get one normal.

@@ -421,7 +421,7 @@ namespace SurfaceTools
                 // If the builder returns null, preMesh and lPoints keep their previous values, so
                 // the last valid preview stays on screen.
                 if (_AlsatiaSurface != null)
-                    _AlsatiaSurface.toMesh(out preMesh, true);
+                    _AlsatiaSurface.CreateMesh(out preMesh, true);
 
                 if (_AlsatiaSurface != null)
                     _AlsatiaSurface.TryGetPolylines(out lPoints);

@@ -288,7 +288,7 @@ namespace SurfaceTools
 
             if (surface == null)  return null;
 
-            if (surface.TryGetMesh(out Mesh mesh, false))
+            if (surface.CreateMesh(out Mesh mesh, false))
             {
                 mesh.Compact();
                 // Welds coincident vertices so neighbouring faces share them. This runs before any

@@ -192,7 +192,7 @@ namespace SurfaceTools
                 // BASICMESH
 
                 // Cache mesh
-                var meshCreated = _surface.TryGetMesh(out _previewMesh, false);
+                var meshCreated = _surface.CreateMesh(out _previewMesh, false);
 
                 // Cache centerlines
                 if (_surface != null)

@@ -360,7 +360,7 @@ namespace SurfaceTools
             else
             {
                 if (m_sphere_surf != null)
-                    m_sphere_surf.ToMesh(out m_sphere_mesh,true);
+                    m_sphere_surf.CreateMesh(out m_sphere_mesh,true);
 
                 if (m_sphere_surf != null)
                     m_sphere_surf.TryGetPolylines(out m_crease_lines);

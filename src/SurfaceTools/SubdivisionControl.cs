@@ -54,7 +54,7 @@ namespace SurfaceTools {
                 previewMesh = Alsatia.Kernel.Geometry.CatmullClark.SubdivideToMesh(surface, 2, out polylines);
             } else {
                 if (surface != null) {
-                    surface.TryGetMesh(out previewMesh, true);
+                    surface.CreateMesh(out previewMesh, true);
                     surface.TryGetPolylines(out polylines);
                 }
                 if (previewMesh != null) {

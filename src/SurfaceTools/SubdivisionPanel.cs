@@ -348,7 +348,7 @@ namespace SurfaceTools {
                     // come from the same call.
                     previewMesh = Alsatia.Kernel.Geometry.CatmullClark.SubdivideToMesh(surface, 2, out previewPolylines);
                 } else {
-                    if (surface != null) surface.TryGetMesh(out previewMesh, true);
+                    if (surface != null) surface.CreateMesh(out previewMesh, true);
                     if (surface != null) surface.TryGetPolylines(out previewPolylines);
                 }
                 doc.Views.Redraw();

@@ -480,7 +480,7 @@ namespace SurfaceTools
             {
                 if (surface != null)
                 {
-                    surface.TryGetMesh(out mesh, true);
+                    surface.CreateMesh(out mesh, true);
                 }
                 if (surface != null)
                 {

@@ -189,7 +189,7 @@ namespace SurfaceTools
                         mesh = CatmullClark.SubdivideToMesh(alsatiaSurface, 2, out uIsocurves);
                     }
                     else
-                        alsatiaSurface.Extrusion(out mesh, false);
+                        alsatiaSurface.CreateMesh(out mesh, false);
                 }
                 
             }

@@ -176,7 +176,7 @@ namespace SurfaceTools
             }
             else
             {
-                m_B_rep_surface.ToClassicMesh(out m_mesh, false);
+                m_B_rep_surface.CreateMesh(out m_mesh, false);
                 if (m_B_rep_surface != null)
                 {
                     m_B_rep_surface.TryGetPolylines(out m_plylns);

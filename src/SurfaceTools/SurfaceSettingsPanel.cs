@@ -195,7 +195,7 @@ namespace SurfaceTools
             else
             {
                 if (m_base_geometry != null)
-                    m_base_geometry.CreateRenderMesh(out m_renderMesh, false);
+                    m_base_geometry.CreateMesh(out m_renderMesh, false);
                 if (m_renderMesh != null)
                     m_renderMesh.FaceNormals.ComputeFaceNormals();
             }

@@ -41,7 +41,7 @@ namespace SurfaceTools
             previewMesh = null;
             if (surface != null)
             {
-                surface.TryGetMesh(out previewMesh, true);
+                surface.CreateMesh(out previewMesh, true);
             }
         }
 

@@ -302,7 +302,7 @@ namespace Alsatia.Kernel.Geometry
         {
             // The tag is written only when conversion succeeded. The method returns false for a
             // null or invalid mesh.
-            if (_mCatMull.GetSurface().ToRhinoMesh(out mesh, false))
+            if (_mCatMull.GetSurface().CreateMesh(out mesh, false))
             {
                 bool f = mesh.SetUserString(StringResources.GetString(3509), StringResources.GetString(3529));
             }

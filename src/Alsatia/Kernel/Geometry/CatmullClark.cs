@@ -858,7 +858,7 @@ namespace Alsatia.Kernel.Geometry
             }
             catch
             {
-                surface.GetMesh(out mesh, false);
+                surface.CreateMesh(out mesh, false);
                 surface.TryGetPolylines(out restAgrugate);
             }
             mesh?.Normals.ComputeNormals();

@@ -60,55 +60,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         #endregion
 
-        #region meshes
-
-        public bool TryGetMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool GetMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool ToMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool toMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool ToRhinoMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool ToClassicMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool TryCreateMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool CreateRenderMesh(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        public bool Extrusion(out Mesh mesh, bool calculateVertexNormals)
-        {
-            return CreateMesh(out mesh, calculateVertexNormals);
-        }
-
-        #endregion
-
         #region vertices
 
         public List<Point3d> GetRhinoPoints()
