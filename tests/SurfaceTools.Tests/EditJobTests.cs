@@ -51,6 +51,41 @@ namespace SurfaceTools.Tests
             return (AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(surface.Id);
         }
 
+        // A grid of n by n quads of side 10 in the XY plane; vertex j * (n + 1) + i lies at (10i, 10j).
+        internal static AlsatiaSurfaceObject AddGrid(ObjectSelectionSet documents, int n)
+        {
+            var mesh = new Rhino.Geometry.Mesh();
+            for (int j = 0; j <= n; j++)
+            {
+                for (int i = 0; i <= n; i++)
+                {
+                    mesh.Vertices.Add(new Rhino.Geometry.Point3d(10 * i, 10 * j, 0));
+                }
+            }
+            for (int j = 0; j < n; j++)
+            {
+                for (int i = 0; i < n; i++)
+                {
+                    int v = j * (n + 1) + i;
+                    mesh.Faces.AddFace(v, v + 1, v + n + 2, v + n + 1);
+                }
+            }
+            return documents.AddSurface(new Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface(mesh), 2);
+        }
+
+        // Every edge of every face is in the edge table and joins that face's consecutive vertices.
+        internal static void AssertFacesMatchEdges(Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface surface)
+        {
+            for (int f = 0; f < surface.Faces.Count; f++)
+            {
+                var face = surface.Faces[f];
+                for (int k = 0; k < face.MVertex.Count; k++)
+                {
+                    Assert.Equal(new[] { face.MVertex[k], face.MVertex[(k + 1) % face.MVertex.Count] }.OrderBy(v => v), surface.Edges.GetEdgeVertices(face.MEdges[k]).OrderBy(v => v));
+                }
+            }
+        }
+
         // The surface's display mode has no public getter.
         private static VisualizationMode2 Display(AlsatiaSurfaceObject surface)
         {
@@ -259,10 +294,25 @@ namespace SurfaceTools.Tests
         public void DeleteRemovesSelectedFacesOrWholeObjects()
         {
             var documents = Documents(SelectionMode2.Face2);
-            var box = AddBox(documents, 1, 0);
+            var box = AddBox(documents, 1);
             Delete(documents);
-            Assert.Equal(5, InDoc(box).PrimitiveSurface.Faces.Count);
+            Assert.Equal(6, InDoc(box).PrimitiveSurface.Faces.Count);
+            int second = Enumerable.Range(1, 5).First(f => box.PrimitiveSurface.Faces[f].MVertex.Intersect(box.PrimitiveSurface.Faces[0].MVertex).Count() == 2);
+            box.SetSelection(new List<int> { 0, second });
+            Delete(documents);
+            var left = InDoc(box).PrimitiveSurface;
+            Assert.Equal(new[] { 8, 11, 4 }, new[] { left.Vertices.Count, left.Edges.Count, left.Faces.Count });
+            AssertFacesMatchEdges(left);
             Assert.Empty(InDoc(box).GetSelectedItemIndices());
+
+            // Edge mode: the two edges from (10,10) to (30,10) go, and the quads on each side merge.
+            documents.SelectionMode2 = SelectionMode2.Edge2;
+            var grid = AddGrid(documents, 3);
+            grid.SetSelection(new List<int> { grid.PrimitiveSurface.Edges.FindEdgeIndex(5, 6), grid.PrimitiveSurface.Edges.FindEdgeIndex(6, 7) });
+            Delete(documents);
+            var merged = InDoc(grid).PrimitiveSurface;
+            Assert.Equal(new[] { 15, 7 }, new[] { merged.Vertices.Count, merged.Faces.Count });
+            AssertFacesMatchEdges(merged);
 
             documents.SelectionMode2 = SelectionMode2.Light;
             InDoc(box).Select(true);
@@ -289,6 +339,75 @@ namespace SurfaceTools.Tests
 
             Assert.Equal(10, InDoc(box).PrimitiveSurface.Faces.Count);
             Assert.Single(InDoc(box).GetSelectedItemIndices());
+        }
+
+        [Fact]
+        public void EdgeExtrudeAddsAFaceOnEachSelectedBorderEdge()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var grid = AddGrid(documents, 2);
+            grid.SetSelection(new List<int> { grid.PrimitiveSurface.Edges.FindEdgeIndex(0, 1), grid.PrimitiveSurface.Edges.FindEdgeIndex(1, 2) });
+
+            // What ClayExtrudeCommand does in edge mode.
+            var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
+            selections.ForEach(s => s.SelectedIndices = s.surface.GetPrimitiveSelection());
+            documents.SetSelection(selections);
+            CommitSmoothedCommand.ApplySmoothedResults(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            var extruded = InDoc(grid).PrimitiveSurface;
+            Assert.Equal(new[] { 12, 6 }, new[] { extruded.Vertices.Count, extruded.Faces.Count });
+            AssertFacesMatchEdges(extruded);
+        }
+
+        [Fact]
+        public void DivideSplitsFacesAlongTheirPickedLinesAndEdgesAtTheirMiddles()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents, 1, 0, 1);
+
+            // What DivideCommand does in face mode once a line of each face is picked.
+            var sets = box.GetSelectedItemIndices().Select(f =>
+            {
+                List<Rhino.Geometry.Line> lines;
+                box.TryGetFaceLines(f, out lines);
+                return new FaceLineSet(0, f, lines) { Direction = f };
+            }).ToList();
+            var divided = box.Duplicate(false);
+            divided.ApplyDirectedFaces(sets);
+            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(box.Id, divided) { SelectedIndices = new List<int>() } });
+            CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+            var faces = InDoc(box).PrimitiveSurface;
+            Assert.Equal(new[] { 12, 8 }, new[] { faces.Vertices.Count, faces.Faces.Count });
+            AssertFacesMatchEdges(faces);
+
+            // Edge mode: each selected edge gets a vertex at its middle.
+            documents.SelectionMode2 = SelectionMode2.Edge2;
+            var edges = AddBox(documents, 1, 0, 2).Duplicate(true);
+            edges.DeleteSelection();
+            Assert.Equal(new[] { 10, 6 }, new[] { edges.PrimitiveSurface.Vertices.Count, edges.PrimitiveSurface.Faces.Count });
+            AssertFacesMatchEdges(edges.PrimitiveSurface);
+
+            // A break picked from the middle of one edge to the middle of the opposite edge.
+            var cut = AddBox(documents, 1).Duplicate(false);
+            var face = cut.PrimitiveSurface.Faces[0].MEdges;
+            cut.InsertBreak(new EdgeBreakInfo { CooSurface = cut, EdgeIndex1 = face[0], EdgeIndex2 = face[2], PBreak1 = cut.PrimitiveSurface.Edges.GetEdgeMidpoint(face[0]), PBreak2 = cut.PrimitiveSurface.Edges.GetEdgeMidpoint(face[2]) });
+            Assert.Equal(new[] { 10, 7 }, new[] { cut.PrimitiveSurface.Vertices.Count, cut.PrimitiveSurface.Faces.Count });
+            AssertFacesMatchEdges(cut.PrimitiveSurface);
+        }
+
+        [Fact]
+        public void SplitSidesOffsetsAStripAlongTheSelectedBorderEdge()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var grid = AddGrid(documents, 3);
+            grid.SetSelection(new List<int> { grid.PrimitiveSurface.Edges.FindEdgeIndex(1, 2) });
+
+            Assert.True(RhinoApp.RunScript("ClaySplitSidesCommand 15,2,0", false));
+
+            var split = InDoc(grid).PrimitiveSurface;
+            Assert.Equal(new[] { 18, 10 }, new[] { split.Vertices.Count, split.Faces.Count });
+            AssertFacesMatchEdges(split);
+            Assert.Equal(new[] { 2.0, 2.0 }, Enumerable.Range(16, 2).Select(v => split.Vertices[v].MPoint.Y));
         }
 
         [Fact]

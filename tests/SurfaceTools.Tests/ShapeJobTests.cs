@@ -91,21 +91,44 @@ namespace SurfaceTools.Tests
             Assert.Equal(new[] { 16, 12 }, new[] { merged.Vertices.Count, merged.Faces.Count });
         }
 
+        // Two quads of side 10 with a gap of 10 between them: vertices 0 to 3 along y = 0, 4 to 7 along y = 10.
+        private static AlsatiaSurfaceObject AddGap(ObjectSelectionSet documents)
+        {
+            var mesh = new Mesh();
+            mesh.Vertices.AddVertices(Enumerable.Range(0, 8).Select(v => new Point3d(v % 4 * 10, v / 4 * 10, 0)));
+            mesh.Faces.AddFace(0, 1, 5, 4);
+            mesh.Faces.AddFace(2, 3, 7, 6);
+            return documents.AddSurface(new AlsatiaSurface(mesh), 2);
+        }
+
         [Fact]
-        public void AddFaceFromThreeSelectedVerticesWeldsThemIntoOne()
+        public void AddFaceFillsTheGapThroughTheSelectedVerticesOrEdges()
         {
             var documents = Documents(SelectionMode2.Maximum);
-            var box = AddBox(documents);
-            box.SetSelection(new List<int> { 0, 1, 2 });
-            var edited = box.Duplicate(true);
+            var gap = AddGap(documents);
+            gap.SetSelection(new List<int> { 1, 2, 6, 5 });
+            var edited = gap.Duplicate(true);
             Assert.True(edited.TryMergeSelection());
-
-            documents.AddTransform(new List<AlsatiaSurfaceObject> { box }, edited);
+            documents.AddTransform(new List<AlsatiaSurfaceObject> { gap }, edited);
             Assert.Equal(Result.Success, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
 
-            var result = (AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(box.Id);
-            Assert.Equal(6, result.PrimitiveSurface.Vertices.Count);
+            var filled = ((AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(gap.Id)).PrimitiveSurface;
+            Assert.Equal(new[] { 8, 3 }, new[] { filled.Vertices.Count, filled.Faces.Count });
+            Assert.Equal(new[] { 1, 2, 5, 6 }, filled.Faces[2].MVertex.OrderBy(v => v));
             Assert.Equal(Result.Nothing, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
+
+            // Edge mode: the two edges that face each other across the gap.
+            documents = Documents(SelectionMode2.Edge2);
+            gap = AddGap(documents);
+            gap.SetSelection(new List<int> { gap.PrimitiveSurface.Edges.FindEdgeIndex(1, 5), gap.PrimitiveSurface.Edges.FindEdgeIndex(2, 6) });
+            edited = gap.Duplicate(true);
+            Assert.True(edited.TryRemoveEdges());
+            documents.AddTransform(new List<AlsatiaSurfaceObject> { gap }, edited);
+            MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted);
+
+            filled = ((AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(gap.Id)).PrimitiveSurface;
+            Assert.Equal(3, filled.Faces.Count);
+            Assert.Equal(new[] { 1, 2, 5, 6 }, filled.Faces[2].MVertex.OrderBy(v => v));
         }
 
         [Fact]

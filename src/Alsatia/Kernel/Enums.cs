@@ -57,9 +57,9 @@ namespace SurfaceTools
         Horizontal,
         Vertical,
         Equal,
-        Face,
-        VertexLeftToTop,
-        VertexLeftToBottom
+        Face = Equal,
+        VertexLeftToTop = Vertical,
+        VertexLeftToBottom = Horizontal
     }
 
     /// <summary>

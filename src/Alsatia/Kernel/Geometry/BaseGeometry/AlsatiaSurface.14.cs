@@ -129,15 +129,11 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         }
 
         /// <summary>
-        /// Moves the selected vertices onto their common centre and welds them into one.
+        /// Adds the face through the selected vertices, in the order they were picked.
         /// </summary>
         public void ExcenticVertices(List<int> vertexIndices)
         {
-            AlsatiaSurface collapsed = CollapseVertices(vertexIndices);
-            if (collapsed != null)
-            {
-                Set(collapsed);
-            }
+            _mFaces.FindAndAddNewFace(vertexIndices);
         }
 
         /// <summary>
@@ -325,7 +321,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// </summary>
         public void GetBorderAndCorner(out List<int> corners, out List<List<int>> borders, List<int> vertices)
         {
-            corners = vertices.Where(v => _mFaces.GetFCindicesByVertex(v).Count == 1).ToList();
+            corners = vertices.Where(v => _mVertexs.VertexFaces[v].Count == 1).ToList();
             borders = vertices.Select(v => _mVertexs.ConnectedVertexs[v]
                 .Where(u => _mFaces.GetEdgeFaces(_mEdges.FindEdgeIndex(v, u)).Count == 1).ToList()).ToList();
         }
@@ -383,11 +379,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         }
 
         /// <summary>
-        /// A connected group of edges is big enough for a face when it has at least three edges.
+        /// A connected group of more than one edge is merged as a chain; a single edge is removed
+        /// on its own.
         /// </summary>
         private static bool IsBigger(List<int> edges)
         {
-            return edges.Count > 2;
+            return edges.Count > 1;
         }
 
         /// <summary>

@@ -31,8 +31,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             }
 
             //删除边索引
-            List<int> faceEdges = _mFaces[faceIndex].GetEdgeList().Where(e => e != -1).ToList();
-            // Every edge listed on this face is removed. The -1 entries were filtered out above.
+            List<int> faceEdges = _mFaces[faceIndex].GetEdgeList().Where(e => e != -1 && _mFaces.GetEdgeFaces(e).Count == 0).OrderByDescending(e => e).ToList();
+            // Only the edges of this face that no remaining face uses are removed, highest index
+            // first. The -1 entries were filtered out above.
             for (int i = 0; i < faceEdges.Count; i++)
             {
                 _mEdges.RemoveEdge(faceEdges[i]);
@@ -246,7 +247,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             }
 
             //删除边索引
-            List<int> faceEdges = _mFaces[faceIndex].GetEdgeList().Where(e => e != -1).ToList();
+            List<int> faceEdges = _mFaces[faceIndex].GetEdgeList().Where(e => e != -1 && _mFaces.GetEdgeFaces(e).Count == 0).OrderByDescending(e => e).ToList();
             for (int i = 0; i < faceEdges.Count; i++)
             {
                 _mEdges.RemoveEdge(faceEdges[i]);

@@ -421,7 +421,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     var ay = new[] { edgeVertices[0], edgeVertices[1], ax[1], ax[0] };
                     newFace = new List<int>(ay);
                 }
-                var faceIndex1 = _mFaces.GetIndex(newFace);
+                var faceIndex1 = _mFaces.FindAndAddNewFace(newFace);
 
                 bool ser;
                 var edgeKey = new EdgeKey(ax[0], ax[1], out ser);
@@ -509,7 +509,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                             Faces.AddRange(b1);
                         }
 
-                        var index = _mFaces.GetIndex(Faces);
+                        var index = _mFaces.FindAndAddNewFace(Faces);
 
                         var faceCollection = new List<int>();
                         faceCollection.Add(index);
@@ -549,7 +549,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             var edgeIndexes = OrderLoopVertices(border, true);
 
-            var index = _mFaces.GetIndex(edgeIndexes);
+            var index = _mFaces.FindAndAddNewFace(edgeIndexes);
 
             var ff = Faces[index].GetEdges();
 

@@ -137,16 +137,8 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// </summary>
         public int FindAndAddNewFace(List<int> vertices)
         {
-            int index = GetIndex(vertices);
+            int index = _mFaces.FindIndex(f => f.MVertex.Count == vertices.Count && vertices.All(v => f.MVertex.Contains(v)));
             return index != -1 ? index : AddFace(vertices);
-        }
-
-        /// <summary>
-        /// The first face over exactly these vertices, in any order or direction, or -1.
-        /// </summary>
-        public int GetIndex(List<int> vertices)
-        {
-            return _mFaces.FindIndex(f => f.MVertex.Count == vertices.Count && vertices.All(v => f.MVertex.Contains(v)));
         }
 
         /// <summary>
@@ -226,13 +218,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return GetEdgeFaces(edgeIndex);
         }
 
-        /// <summary>
-        /// The faces around a vertex, as a new list.
-        /// </summary>
-        public List<int> GetFCindicesByVertex(int vertexIndex)
+        public List<int> GetFCindicesByVertex(int edgeIndex)
         {
-            List<int> faces;
-            return _mVertexs.VertexFaces.TryGetValue(vertexIndex, out faces) ? new List<int>(faces) : new List<int>();
+            return GetEdgeFaces(edgeIndex);
         }
 
         public List<int> GetFaceVertexMeshIndices(int faceIndex)
