@@ -67,10 +67,16 @@ namespace SurfaceTools
 
         public bool HasSelection { get { return GetSelectedSurfaces(_mDoc).Count > 0; } }
 
+        /// <summary>
+        /// Each deselect reaches the gizmo controller, which reads the selection again, so the last
+        /// valid selection is kept across the clear.
+        /// </summary>
         public void ClearSelection()
         {
+            List<AlsatiaSurfaceObject> lastValid = _mLastValidSelection;
             foreach (AlsatiaSurfaceObject surface in SurfaceObjects)
                 surface.ClearSelection();
+            _mLastValidSelection = lastValid;
         }
 
         /// <summary>

@@ -337,9 +337,11 @@ namespace SurfaceTools.Tests
 
             Assert.True(RhinoApp.RunScript("SecondarySurfaceModeCommand", false));
             Assert.Equal(VisualizationMode2.Box, Display(InDoc(box)));
+            Assert.Equal(6, InDoc(box).Basic.Faces.Count);
 
             Assert.True(RhinoApp.RunScript("SurfaceModeCommand", false));
             Assert.Equal(VisualizationMode2.Smooth, Display(InDoc(box)));
+            Assert.Equal(96, InDoc(box).Basic.Faces.Count);
         }
 
         [Fact]
@@ -362,15 +364,21 @@ namespace SurfaceTools.Tests
             {
                 new ClayPanel();
             }
-            var box = AddBox(documents, 1, 0);
+            var boxes = new[] { AddBox(documents, 1, 0), AddBox(documents, 1, 0) };
 
             Assert.True(RhinoApp.RunScript("Subdivider", false));
-            Assert.Equal(3, InDoc(box).GetSmoothLevel());
+            Assert.Equal(new[] { 3, 3 }, boxes.Select(b => InDoc(b).GetSmoothLevel()));
+            Assert.Equal(new[] { 384, 384 }, boxes.Select(b => InDoc(b).Basic.Faces.Count));
             Assert.Equal(3, documents.SmoothLevel);
 
-            // The selection was cleared, so the last selected surfaces are taken.
-            Assert.True(RhinoApp.RunScript("Decimator", false));
-            Assert.Equal(2, InDoc(box).GetSmoothLevel());
+            // The selection was cleared, so the last selected surfaces are taken; level 1 is the
+            // lowest, and a copy kept at it is drawn at it.
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(RhinoApp.RunScript("Decimator", false));
+            }
+            Assert.Equal(new[] { 1, 1 }, boxes.Select(b => InDoc(b).GetSmoothLevel()));
+            Assert.Equal(new[] { 24, 24 }, boxes.Select(b => InDoc(b).Basic.Faces.Count));
         }
 
         [Fact]
@@ -432,6 +440,7 @@ namespace SurfaceTools.Tests
             Assert.NotSame(box, InDoc(box));
             Assert.Equal(new[] { 2 }, InDoc(box).GetSelectedItemIndices());
             Assert.Equal(6, InDoc(box).PrimitiveSurface.Faces.Count);
+            Assert.Equal(96, InDoc(box).Basic.Faces.Count);
         }
 
         [Fact]

@@ -20,14 +20,14 @@ namespace SurfaceTools
     {
         Object,
         Basic,
-        Box,
-        Mesh,
-        JustMesh,
-        Edit,
-        Smooth,
-        Smoothed,
-        Solid,
-        RenderObjects
+        Box = Basic,
+        Mesh = Basic,
+        JustMesh = Basic,
+        Edit = Basic,
+        Smooth = Object,
+        Smoothed = Basic,
+        Solid = Basic,
+        RenderObjects = Object
     }
 
     /// <summary>
