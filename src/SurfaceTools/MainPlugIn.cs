@@ -214,6 +214,7 @@ namespace SurfaceTools
             }
 
             GizmoController.GetInstance();
+            new GumballToolbar().OverlayEnabled = true;
 
             Rhino.UI.Panels.RegisterPanel(Instance, typeof(ClayPanel), UiStrings.Alsatia, IconResources.Alsatia_icon);
 

@@ -26,6 +26,18 @@ namespace SurfaceTools.Tests
                 RhinoApp.RaiseInitialized();
                 bool ran = RhinoApp.RunScript("HidePanelCommand", false);
                 bool unknown = RhinoApp.RunScript("NoSuchCommand", false);
+                // The toolbar's rotate, scale and move buttons, clicked before and after a redraw.
+                int left = form.ClientSize.Width / 2 - 200;
+                Func<int, string> click = x =>
+                {
+                    foreach (string name in new[] { "OnMouseMove", "OnMouseDown" })
+                    {
+                        typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, left + x, 25, 0) });
+                    }
+                    return ((int)GizmoController.GetInstance().Mode).ToString();
+                };
+                string before = click(50);
+                RhinoDoc.ActiveDoc.Views.Redraw();
                 return new[]
                 {
                     (plugIn != null && plugIn == MainPlugIn.Instance).ToString(),
@@ -35,6 +47,7 @@ namespace SurfaceTools.Tests
                     Directory.Exists(plugIn.TempFolder).ToString(),
                     plugIn.serverReachable.ToString(),
                     Application.OpenForms.OfType<WelcomeForm>().Count().ToString(),
+                    string.Join(" ", before, click(50), click(85), click(15)),
                 };
             }
 
@@ -93,7 +106,8 @@ namespace SurfaceTools.Tests
         {
             string[] result = InFreshHost(host => host.Load());
 
-            Assert.Equal(new[] { "True", "True", "False", LicenseManager.LicenseState.LicenseInvalidProductKey.ToString(), "True", "False", "1" }, result);
+            string modes = string.Join(" ", new[] { GumballMode.Move, GumballMode.Rotate, GumballMode.Scale, GumballMode.Move }.Select(m => (int)m));
+            Assert.Equal(new[] { "True", "True", "False", LicenseManager.LicenseState.LicenseInvalidProductKey.ToString(), "True", "False", "1", modes }, result);
         }
 
         [Fact]
