@@ -32,7 +32,7 @@ namespace SurfaceTools
             for (int index = 0; index < MainPlugIn.Core.ActiveSettings.Objects.Count; index++)
             {
                 Mesh mesh;
-                if (MainPlugIn.Core.ActiveSettings.Objects[index].PrimitiveSurface.CreateMesh(out mesh, false))
+                if (MainPlugIn.Core.ActiveSettings.Objects[index].TryExportMesh(out mesh))
                 {
                     if (null != mesh)
                     {

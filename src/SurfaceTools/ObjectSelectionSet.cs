@@ -165,20 +165,6 @@ namespace SurfaceTools
         }
 
         /// <summary>
-        /// The new surface takes the place of the selected surfaces; with none selected it is added.
-        /// </summary>
-        public AlsatiaSurfaceObject ReplaceObject(AlsatiaSurface surface, int smoothLevel)
-        {
-            List<AlsatiaSurfaceObject> selected = GetSelectedSurfaces(_mDoc);
-            if (selected.Count == 0)
-                return AddSurface(surface, smoothLevel);
-
-            AlsatiaSurfaceObject obj = new AlsatiaSurfaceObject(surface, SelectionMode2, VisualizationMode, smoothLevel);
-            ReplaceObjects(selected, obj);
-            return obj;
-        }
-
-        /// <summary>
         /// The replacement takes the first original's place; the other originals are deleted.
         /// </summary>
         public void ReplaceObjects(List<AlsatiaSurfaceObject> originals, AlsatiaSurfaceObject replacement)

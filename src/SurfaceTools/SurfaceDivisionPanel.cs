@@ -206,16 +206,15 @@ namespace SurfaceTools
         {
             if (Accept)
             {
-                // Forced off so the final build takes the rough path before the surface is written
-                // back.
+                // Forced off so the final build takes the rough path before the surface is added.
                 preview = false;
                 DoPreview();
 
                 if (alsatiaSurface != null)
                 {
-                    // Wrapping the replacement in an undo record makes Apply a single undo step.
+                    // Wrapping the addition in an undo record makes Apply a single undo step.
                     uint undoRecord = rhinoPlanetarium.BeginUndoRecord(UiStrings.Editing_surface);
-                    MainPlugIn.Instance.Documents.ReplaceObject(alsatiaSurface, 2);
+                    MainPlugIn.Instance.Documents.AddSurface(alsatiaSurface, 2);
 
                     bool r = rhinoPlanetarium.EndUndoRecord(undoRecord);
                 }

@@ -229,9 +229,10 @@ namespace SurfaceTools.Tests
             RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetConstructionPlane(picker.Plane);
 
             Plane plane = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ConstructionPlane();
-            // The pick lands on the smoothed top face, a little below the cage.
-            Assert.True(plane.Normal.Z > 0.99 && plane.Origin.DistanceTo(top) < 1);
             RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetConstructionPlane(Plane.WorldXY);
+            // The pick lands on the drawn top, 0.3 below the cage's, on one of the faces that
+            // slope away from its middle.
+            Assert.True(plane.Normal.Z > 0.95 && plane.Origin.DistanceTo(top) < 0.1);
         }
 
         [Fact]
@@ -276,15 +277,17 @@ namespace SurfaceTools.Tests
         [Fact]
         public void RevolveTurnsTheCurveIntoARingOfFaces()
         {
-            Documents(SelectionMode2.Light);
+            var box = AddBox(Documents(SelectionMode2.Light));
+            box.Select(true);
             var settings = new RadialFillSettings(new LineCurve(new Point3d(2, 0, 0), new Point3d(6, 0, 0)), Plane.WorldXY);
             var panel = new SurfaceDivisionPanel(RhinoDoc.ActiveDoc, settings);
             panel.CreateControl();
 
             panel.ClearParentControls(true);
 
-            var revolved = Surfaces().Single().PrimitiveSurface;
+            var revolved = Surfaces().Single(s => s.Id != box.Id).PrimitiveSurface;
             Assert.Equal(settings.DivX * settings.DivY, revolved.Faces.Count);
+            Assert.Same(box, RhinoDoc.ActiveDoc.Objects.Find(box.Id));
         }
     }
 }
