@@ -197,6 +197,14 @@ namespace SurfaceTools.Tests
             Assert.Equal(0, extent.Min.DistanceTo(new Point3d(-10, -10, -10)), 6);
             Assert.Equal(0, extent.Max.DistanceTo(new Point3d(10, 10, 10)), 6);
             Assert.Empty(ClayPanel.GetInstance().Controls);
+
+            // The host reports a failing draw on its error output and goes on.
+            var errors = new System.IO.StringWriter();
+            System.IO.TextWriter stderr = System.Console.Error;
+            System.Console.SetError(errors);
+            doc.Views.Redraw();
+            System.Console.SetError(stderr);
+            Assert.Equal("", errors.ToString());
         }
 
     }

@@ -349,8 +349,11 @@ namespace Rhino.Geometry.Collections
 
         private List<Vector3f> Items => m_mesh.m_normals;
 
+        // As the host's: the face normals are computed first when the mesh has none.
         public bool ComputeNormals()
         {
+            if (m_mesh.m_faceNormals.Count != m_mesh.m_faces.Count)
+                m_mesh.ComputeFaceNormalsInternal();
             return m_mesh.ComputeVertexNormals();
         }
 
