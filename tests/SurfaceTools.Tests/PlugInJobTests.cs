@@ -214,8 +214,9 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
-        public void DistanceOverlayDrawsLinesOnlyFromCurvePointsWithinRangeOfTheMesh()
+        public void AnalyseDistancesPanelDrawsLinesOnlyFromCurvePointsWithinRangeOfTheMeshUntilOk()
         {
+            LoadedPlugIn();
             RhinoDoc doc = RhinoDoc.ActiveDoc;
             var mesh = new Mesh();
             mesh.Vertices.Add(new Point3d(-10, -10, 0));
@@ -229,24 +230,38 @@ namespace SurfaceTools.Tests
                 doc.Objects.Add(new LineCurve(new Line(new Point3d(-5, 0, 3), new Point3d(5, 0, 3))), null),
                 doc.Objects.Add(new LineCurve(new Line(new Point3d(-5, 0, 50), new Point3d(5, 0, 50))), null),
             };
-            var overlay = new DistanceOverlay(doc) { CurveIds = ids.Skip(1).ToList(), MeshIds = ids.Take(1).ToList() };
-            BoundingBox drawn = BoundingBox.Empty;
+            // What ClayAnalyzeDistances does behind the licence check: the registered panel hosts a
+            // DistancePanel, whose buttons pick the curves and the meshes from typed ids.
+            Rhino.UI.Panels.OpenPanel(typeof(ThemedPanel).GUID);
+            var editor = new DistancePanel(doc);
+            ThemedPanel.GetInstance().Controls.Add(editor);
+            Action<string, IEnumerable<Guid>> click = (button, typed) =>
+            {
+                var input = (Queue<string>)typeof(RhinoApp).GetField("s_input", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                typed.ToList().ForEach(id => input.Enqueue(id.ToString()));
+                typeof(DistancePanel).GetMethod(button, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { null, EventArgs.Empty });
+            };
+            click("SelectCurvesButton_Click", ids.Skip(1));
+            click("SelectGeometryButton_Click", ids.Take(1));
+            BoundingBox drawn = BoundingBox.Empty, lines;
             EventHandler<CalculateBoundingBoxEventArgs> bounds = (s, e) => drawn = e.BoundingBox;
-            overlay.OverlayEnabled = true;
             DisplayPipeline.CalculateBoundingBox += bounds;
             try
             {
                 doc.Views.Redraw();
+                lines = drawn;
+                click("OkButton_Click", new Guid[0]);
             }
             finally
             {
                 DisplayPipeline.CalculateBoundingBox -= bounds;
-                overlay.OverlayEnabled = false;
                 ids.ForEach(id => doc.Objects.Delete(id, true));
             }
 
-            Assert.Equal(0, drawn.Min.DistanceTo(new Point3d(-5, 0, 0)), 6);
-            Assert.Equal(0, drawn.Max.DistanceTo(new Point3d(5, 0, 3)), 6);
+            Assert.Equal(0, lines.Min.DistanceTo(new Point3d(-5, 0, 0)), 6);
+            Assert.Equal(0, lines.Max.DistanceTo(new Point3d(5, 0, 3)), 6);
+            Assert.False(drawn.IsValid);
+            Assert.Empty(ThemedPanel.GetInstance().Controls);
         }
     }
 }

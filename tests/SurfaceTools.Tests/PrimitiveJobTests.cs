@@ -141,6 +141,27 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
+        public void ClaySphereCommitsAQuadSphereOfThePanelsRadius()
+        {
+            var settings = new SphereSettings();
+            var sphere = Commit(Host(new SphereEditorPanel(RhinoDoc.ActiveDoc, settings))).PrimitiveSurface;
+
+            int n = settings.DivY;
+            var r = new Point3d(settings.Radius, settings.Radius, settings.Radius);
+            AssertShape(sphere, new[] { 6 * n * n + 2, 12 * n * n, 6 * n * n }, -1 * r, r);
+        }
+
+        [Fact]
+        public void ClayPlaneCommitsAFlatGridOfThePanelsSizeAndDivisions()
+        {
+            var settings = new BoxSettings2();
+            var grid = Commit(Host(new SubdivisionPanel2(RhinoDoc.ActiveDoc, settings))).PrimitiveSurface;
+
+            int u = settings.DivX, v = settings.DivY;
+            AssertShape(grid, new[] { (u + 1) * (v + 1), u * (v + 1) + v * (u + 1), u * v }, new Point3d(-settings.X, -settings.Y, 0), new Point3d(settings.X, settings.Y, 0));
+        }
+
+        [Fact]
         public void ClayTorusCommitsAClosedGridRoundTheRing()
         {
             var settings = new GridSettings();
@@ -159,6 +180,17 @@ namespace SurfaceTools.Tests
 
             int around = settings.DivRadial;
             AssertShape(pipe, new[] { 3 * around, 5 * around, 2 * around }, new Point3d(-6, -6, 0), new Point3d(6, 6, 10));
+        }
+
+        [Fact]
+        public void ClaySweep1CommitsAGridOfTheEditorsRowsAndColumnsAlongTheRail()
+        {
+            var grid = new CurveGrid(new LineCurve(new Point3d(0, 0, 0), new Point3d(0, 20, 0)));
+            grid.Curves.Add(new Arc(new Point3d(0, 0, 0), new Point3d(5, 0, 5), new Point3d(10, 0, 0)).ToNurbsCurve());
+            var swept = Commit(Host(new SurfaceEditorPanel(grid))).PrimitiveSurface;
+
+            Assert.Equal(grid.Rows * grid.Columns, swept.Faces.Count);
+            Assert.Equal(20, new BoundingBox(Enumerable.Range(0, swept.Vertices.Count).Select(i => swept.Vertices[i].MPoint)).Diagonal.Y, 6);
         }
 
         [Fact]

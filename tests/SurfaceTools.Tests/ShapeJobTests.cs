@@ -262,6 +262,39 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
+        public void CreateByCurveAddsTheArcsBetweenTheTwoCurves()
+        {
+            Documents(SelectionMode2.Light);
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            Curve first = new LineCurve(new Point3d(0, 0, 0), new Point3d(0, 20, 0));
+            Curve second = new LineCurve(new Point3d(10, 0, 0), new Point3d(10, 20, 0));
+            var settings = new ClayExtrudeSettings(Plane.WorldXY, first, second) { Id1 = doc.Objects.Add(first, null), Id2 = doc.Objects.Add(second, null) };
+            var panel = new SlashSurfaceControl(doc, settings);
+            panel.CreateControl();
+
+            panel.ClearParentControls(true);
+
+            var arcs = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(settings.Divisions * settings.Sides, arcs.Faces.Count);
+        }
+
+        [Fact]
+        public void BridgeCommitsItsWorkingCopyThroughMergeSurfaces()
+        {
+            var documents = Documents(SelectionMode2.Face2);
+            var box = AddBox(documents);
+            box.Select(true);
+            var panel = new SurfaceDivisionPanel2(documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Single());
+            panel.CreateControl();
+
+            panel.ClearParentControls(true);
+
+            Assert.NotSame(box, Surfaces().Single());
+            Assert.Equal(box.Id, Surfaces().Single().Id);
+            Assert.Equal(Result.Nothing, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
+        }
+
+        [Fact]
         public void LoftedPanelWeldsItsFourStripsIntoAClosedTube()
         {
             var corners = new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 0), new Point3d(0, 10, 0) };
