@@ -17,5 +17,15 @@ namespace SurfaceTools
         }
 
         public override Control PageControl => this.settingsPanel;
+
+        /// <summary>
+        /// The host's OK: the controls go into the settings, which are then stored and read back.
+        /// </summary>
+        public override bool OnApply()
+        {
+            this.settingsPanel.SaveControlsToSettings();
+            this.settingsPanel.SaveAndReloadSettings();
+            return true;
+        }
     }
 }

@@ -188,7 +188,7 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
-        public void OptionsPageShowsTheDisplaySettingsAndWritesThemBack()
+        public void OptionsPageShowsTheDisplaySettingsAndItsApplyWritesThemBack()
         {
             MainPlugIn plugIn = LoadedPlugIn();
             Alsatia.Kernel.Settings settings = plugIn.Documents.Settings;
@@ -202,7 +202,7 @@ namespace SurfaceTools.Tests
                 typeof(MainPlugIn).GetMethod("OptionsDialogPages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(plugIn, new object[] { pages });
                 var panel = (DisplaySettingsPanel)Assert.Single(pages).PageControl;
                 settings.ResetToDefaults();
-                panel.SaveControlsToSettings();
+                Assert.True(pages[0].OnApply());
 
                 Assert.IsType<LicensingOptionsPage>(Assert.Single(pages[0].Children));
                 Assert.Equal(new object[] { 4, 2, 4, 0.05 }, new object[] { settings.VertexSize, settings.EdgeOverSize, settings.MaxSmoothLevel, settings.MergeTolerance });

@@ -68,6 +68,14 @@ namespace Rhino.UI
         public virtual void OnSizeParent(int cx, int cy)
         {
         }
+
+        /// <summary>
+        /// Called by the host's options dialog on each page when it is closed with OK.
+        /// </summary>
+        public virtual bool OnApply()
+        {
+            return true;
+        }
     }
 
     public class MouseCallbackEventArgs : EventArgs
