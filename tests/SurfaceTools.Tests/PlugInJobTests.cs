@@ -165,6 +165,20 @@ namespace SurfaceTools.Tests
             Assert.True(RhinoApp.RunScript("UpdateCommand", false));
             Assert.Empty(Application.OpenForms.OfType<UpdateDialog>().Except(before));
 
+            // Offline it asks whether to visit the site; the word typed after the command answers.
+            TextWriter console = Console.Out;
+            var written = new StringWriter();
+            Console.SetOut(written);
+            try
+            {
+                Assert.True(RhinoApp.RunScript("UpdateCommand No", false));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Equal("No", written.ToString().Trim().Split('\n').Last().Trim());
+
             // What CheckForUpdates keeps when the server names a newer version.
             FieldInfo version = typeof(MainPlugIn).GetField("latestVersion", BindingFlags.NonPublic | BindingFlags.Instance);
             FieldInfo url = typeof(MainPlugIn).GetField("downloadUrl", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -1,6 +1,6 @@
 // Stand-in of the CAD host's API (RhinoCommon), written from the plug-in's calls.
-// Message boxes are written to standard output and answered with their first button
-// (a host without a screen user cannot click).
+// Message boxes are written to standard output with their buttons, as a prompt is, and
+// answered by the next word typed at the host's command line that names one of them.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -28,22 +28,47 @@ namespace Rhino.UI
             return ShowMessageBox(message, title, MessageBoxButtons.OK, MessageBoxIcon.None);
         }
 
+        /// <summary>
+        /// An empty line or no word left takes the first button, as Enter would; other words are
+        /// reported and the next one is read.
+        /// </summary>
         public static DialogResult ShowMessageBox(string message, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            RhinoApp.WriteLine(string.Format("{0}: {1}", title, message));
+            DialogResult[] answers = Answers(buttons);
+            RhinoApp.WriteLine(string.Format("{0}: {1} ( {2} ):", title, message, string.Join(" ", answers)));
+            for (; ; )
+            {
+                string word = RhinoApp.NextInput();
+                if (string.IsNullOrWhiteSpace(word))
+                    return answers[0];
+                foreach (DialogResult answer in answers)
+                {
+                    if (string.Equals(word.Trim(), answer.ToString(), StringComparison.OrdinalIgnoreCase))
+                    {
+                        RhinoApp.WriteLine(answer.ToString());
+                        return answer;
+                    }
+                }
+                RhinoApp.WriteLine("Unknown input: " + word);
+            }
+        }
+
+        private static DialogResult[] Answers(MessageBoxButtons buttons)
+        {
             switch (buttons)
             {
                 case MessageBoxButtons.OKCancel:
-                    return DialogResult.OK;
+                    return new[] { DialogResult.OK, DialogResult.Cancel };
                 case MessageBoxButtons.AbortRetryIgnore:
-                    return DialogResult.Abort;
+                    return new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
                 case MessageBoxButtons.YesNo:
+                    return new[] { DialogResult.Yes, DialogResult.No };
                 case MessageBoxButtons.YesNoCancel:
-                    return DialogResult.Yes;
+                    return new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
                 case MessageBoxButtons.RetryCancel:
-                    return DialogResult.Retry;
+                    return new[] { DialogResult.Retry, DialogResult.Cancel };
                 default:
-                    return DialogResult.OK;
+                    return new[] { DialogResult.OK };
             }
         }
     }
