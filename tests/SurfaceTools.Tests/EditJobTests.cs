@@ -548,8 +548,14 @@ namespace SurfaceTools.Tests
         [Fact]
         public void SurfaceSelectRefreshesTheSelectedSurfacesInPlace()
         {
+            // A surface made from a plain cage mesh, as ClayEdit makes it, drawn at level 0.
             var documents = Documents(SelectionMode2.Face2);
-            var box = AddBox(documents, 1, 2);
+            Rhino.Geometry.Mesh cage;
+            AddBox(documents, 1).PrimitiveSurface.CreateMesh(out cage, false);
+            Documents(SelectionMode2.Face2);
+            documents.GenerateClayObject(cage, RhinoDoc.ActiveDoc.Objects.Add(cage, new ObjectAttributes()));
+            var box = documents.SurfaceObjects.Single();
+            box.SetSelection(new List<int> { 2 });
 
             var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
             selections.ForEach(s => s.surface.RefreshSurface());
@@ -559,6 +565,7 @@ namespace SurfaceTools.Tests
             Assert.NotSame(box, InDoc(box));
             Assert.Equal(new[] { 2 }, InDoc(box).GetSelectedItemIndices());
             Assert.Equal(6, InDoc(box).PrimitiveSurface.Faces.Count);
+            Assert.Equal(2, InDoc(box).GetSmoothLevel());
             Assert.Equal(96, InDoc(box).Basic.Faces.Count);
         }
 

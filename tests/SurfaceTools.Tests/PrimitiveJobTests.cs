@@ -162,6 +162,19 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
+        public void ClayRingCommitsARingOfThePanelsSize()
+        {
+            var ring = Commit(Host(new SurfaceSettingsPanel(RhinoDoc.ActiveDoc))).PrimitiveSurface;
+
+            // A closed grid: each of the segments round the ring has a face per division of the profile.
+            var c = new ModelingParameters();
+            int n = c.SegmentCount * (c.ProfileDivisions + c.PathDivisions + c.WallDivisions + c.CapDivisions);
+            Assert.Equal(new[] { n, 2 * n, n }, new[] { ring.Vertices.Count, ring.Edges.Count, ring.Faces.Count });
+            var extent = new BoundingBox(Enumerable.Range(0, ring.Vertices.Count).Select(i => ring.Vertices[i].MPoint));
+            Assert.True(extent.Diagonal.X > c.ScaleFactor && extent.Diagonal.Z > c.ScaleFactor);
+        }
+
+        [Fact]
         public void ClayTorusCommitsAClosedGridRoundTheRing()
         {
             var settings = new GridSettings();

@@ -303,18 +303,21 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
-        public void BridgeCommitsItsWorkingCopyThroughMergeSurfaces()
+        public void BridgeJoinsTheFacingFacesOfTwoBoxesWithATunnel()
         {
             var documents = Documents(SelectionMode2.Face2);
-            var box = AddBox(documents);
-            box.Select(true);
-            var panel = new SurfaceDivisionPanel2(documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Single());
+            var left = AddBox(documents);
+            var right = AddBox(documents, 20);
+            left.SetSelection(new List<int> { Enumerable.Range(0, 6).OrderBy(f => -left.PrimitiveSurface.Faces[f].Center.X).First() });
+            right.SetSelection(new List<int> { Enumerable.Range(0, 6).OrderBy(f => right.PrimitiveSurface.Faces[f].Center.X).First() });
+            var panel = new SurfaceDivisionPanel2(left, right);
             panel.CreateControl();
 
             panel.ClearParentControls(true);
 
-            Assert.NotSame(box, Surfaces().Single());
-            Assert.Equal(box.Id, Surfaces().Single().Id);
+            // Both boxes lose the facing faces; four faces join their rims.
+            var bridged = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(new[] { 16, 28, 14 }, new[] { bridged.Vertices.Count, bridged.Edges.Count, bridged.Faces.Count });
             Assert.Equal(Result.Nothing, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
         }
 

@@ -65,7 +65,17 @@ namespace Rhino.Geometry
             }
             if (ClosedSweep && rows.Count > 1)
                 rows[rows.Count - 1] = rows[0];
-            return new[] { Brep.CreateFromSurface(NurbsSurface.CreateFromRows(rows)) };
+            // As the host's, the surface's u runs along the rail: a grid row follows one point of
+            // the shapes along it.
+            var alongRail = new List<List<Point3d>>();
+            for (int i = 0; i < count; i++)
+            {
+                var row = new List<Point3d>();
+                foreach (var shape in rows)
+                    row.Add(shape[i]);
+                alongRail.Add(row);
+            }
+            return new[] { Brep.CreateFromSurface(NurbsSurface.CreateFromRows(alongRail)) };
         }
 
         private Plane[] Frames(Curve rail, List<double> parameters)

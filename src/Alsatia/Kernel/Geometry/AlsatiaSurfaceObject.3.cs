@@ -577,12 +577,12 @@ namespace Alsatia.Kernel.Geometry
                 throw new ArgumentNullException(StringResources.GetString(17370));
             }
 
-            // The old selection and face count are read before Set replaces the surface, because
-            // both change afterwards.
+            // The old selection and face count are read before cs is appended, because both
+            // change afterwards.
             List<int> oldSelectedItems = new List<int>(SelectedItems);
             int oldTotalFaces = _mPrimitiveSurface.Faces.Count;
 
-            _mPrimitiveSurface.Set(cs);
+            _mPrimitiveSurface.Combine(cs);
             bool success = RebuildDisplay(true, false);
             
             for (int i = 0; i < newSelectionIndexs.Count; ++i)

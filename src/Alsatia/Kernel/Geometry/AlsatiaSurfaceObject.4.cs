@@ -464,7 +464,7 @@ namespace Alsatia.Kernel.Geometry
                 // The subdivision and the drawer are built on the copy's surface, so later edits
                 // to the copy do not reach the original.
                 retMesh._mCatMull = new CatmullClark(ref retMesh._mPrimitiveSurface);
-                retMesh._mCatMull.SetSmoothingLevel(_mSmoothingLevel);
+                retMesh._mCatMull.SetSmoothingLevel(retMesh._mSmoothingLevel);
 
                 retMesh._mSelectionMode = _mSelectionMode;
                 retMesh._mVisualizationMode = _mVisualizationMode;
