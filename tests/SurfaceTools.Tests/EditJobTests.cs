@@ -164,10 +164,13 @@ namespace SurfaceTools.Tests
             var documents = Documents(SelectionMode2.Edge2);
             var box = AddBox(documents, 1, 5);
             box.AddCreaseEdges(new[] { 0, 1 });
+            // A seed edge past the face count (24) of a box of 24 faces and 48 edges.
+            var fine = AddBox(documents, 2, 47);
 
             documents.SelectCreases(false);
 
             Assert.Equal(Enumerable.Range(2, 10), box.GetSelectedItemIndices().OrderBy(i => i));
+            Assert.Equal(Enumerable.Range(0, 48), fine.GetSelectedItemIndices().OrderBy(i => i));
         }
 
         [Fact]

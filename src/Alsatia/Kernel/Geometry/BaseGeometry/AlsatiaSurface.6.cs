@@ -27,8 +27,8 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 throw new ArgumentNullException(StringResources.GetString(22718));
             }
             vertexIds = new List<int>();
-            // remove first face IDs that don't exist
-            var removedCount = faceIds.RemoveAll(id => id < 0 || id > Faces.Count - 1);
+            // remove first edge IDs that don't exist
+            var removedCount = faceIds.RemoveAll(id => id < 0 || id > Edges.Count - 1);
             if (faceIds.Count == 0)
             { return false; }
             var usedVertexIds = new List<int>();
