@@ -37,6 +37,21 @@ namespace SurfaceTools.Tests
             return documents.AddSurface(new SurfaceMeshBuilder(settings).GetSurface(), 2);
         }
 
+        // A box as ClayBox makes it (side 5, centred at height z) without its face open.
+        private static AlsatiaSurfaceObject AddOpenBox(ObjectSelectionSet documents, double z, int open)
+        {
+            var settings = new BoxSettings { DivX = 1, DivY = 1, DivZ = 1 };
+            settings.Plane = new Plane(new Point3d(0, 0, z), Vector3d.ZAxis);
+            var box = new SurfaceMeshBuilder(settings).GetSurface();
+            var mesh = new Mesh();
+            mesh.Vertices.AddVertices(Enumerable.Range(0, box.Vertices.Count).Select(v => box.Vertices[v].MPoint));
+            foreach (var loop in Enumerable.Range(0, box.Faces.Count).Where(f => f != open).Select(f => box.Faces[f].MVertex))
+            {
+                mesh.Faces.AddFace(loop[0], loop[1], loop[2], loop[3]);
+            }
+            return documents.AddSurface(new AlsatiaSurface(mesh), 2);
+        }
+
         // One quad of side 10 at height z.
         private static AlsatiaSurfaceObject AddSquare(ObjectSelectionSet documents, double z)
         {
@@ -125,17 +140,15 @@ namespace SurfaceTools.Tests
             Assert.Equal(new[] { 8, 12, 6 }, new[] { joined.Vertices.Count, joined.Edges.Count, joined.Faces.Count });
         }
 
-        [Fact]
-        public void MatchMovesTheFirstSurfacesEdgeOntoTheSecondsEdge()
+        // What ClayMatchCommand does after its check for two surfaces; false when the check refuses.
+        private static bool Match(ObjectSelectionSet documents, AlsatiaSurfaceObject first, AlsatiaSurfaceObject second)
         {
-            var documents = Documents(SelectionMode2.Edge2);
-            var first = AddStrip(documents, 0);
-            var second = AddStrip(documents, 5);
-            SelectChain(first, 0, 1, 2);
-            SelectChain(second, 3, 4, 5);
             var match = new ClayMatchCommand();
             var check = typeof(ClayMatchCommand).GetMethod("RunCommand_CheckSelectedObjs", BindingFlags.NonPublic | BindingFlags.Instance);
-            Assert.True((bool)check.Invoke(match, new object[] { documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc) }));
+            if (!(bool)check.Invoke(match, new object[] { documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc) }))
+            {
+                return false;
+            }
             Func<string, List<int>> loop = name => (List<int>)typeof(ClayMatchCommand).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(match);
 
             var matched = first.Duplicate(true);
@@ -143,9 +156,45 @@ namespace SurfaceTools.Tests
             Assert.True(matched.BlendSurfaceVertices(second.PrimitiveSurface, loop("facesOneBoundaryEdgesIndice"), loop("facesTwoBoundaryEdgesIndice"), out moved));
             documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(first.Id, matched), new SurfaceSelection(second.Id, second.Duplicate(true)) });
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
+            return true;
+        }
+
+        [Fact]
+        public void MatchMovesTheFirstSurfacesEdgeOntoTheSecondsEdge()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            var first = AddStrip(documents, 0);
+            var second = AddStrip(documents, 5);
+            // Loops of one edge on two surfaces are refused.
+            SelectChain(first, 0, 1);
+            SelectChain(second, 3, 4);
+            Assert.False(Match(documents, first, second));
+            SelectChain(first, 0, 1, 2);
+            SelectChain(second, 3, 4, 5);
+            Assert.True(Match(documents, first, second));
 
             var result = ((AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(first.Id)).PrimitiveSurface;
-            Assert.Equal(new[] { new Point3d(0, 10, 5), new Point3d(10, 10, 5) }, new[] { 0, 1 }.Select(v => result.Vertices[v].MPoint));
+            Assert.Equal(new[] { new Point3d(0, 10, 5), new Point3d(10, 10, 5), new Point3d(20, 10, 5) }, new[] { 0, 1, 2 }.Select(v => result.Vertices[v].MPoint));
+        }
+
+        [Fact]
+        public void MatchMovesEveryRimVertexOfAnOpenBoxOntoTheOtherBoxsRim()
+        {
+            var documents = Documents(SelectionMode2.Edge2);
+            // A ClayBox box without its top (face 5) under one without its bottom (face 4).
+            var first = AddOpenBox(documents, 0, 5);
+            var second = AddOpenBox(documents, 10, 4);
+            Func<AlsatiaSurface, List<int>> rim = s => Enumerable.Range(0, s.Edges.Count).Where(e => s.Faces.GetEdgeFaces(e).Count == 1).ToList();
+            first.SetSelection(rim(first.PrimitiveSurface));
+            second.SetSelection(rim(second.PrimitiveSurface));
+            Func<AlsatiaSurface, double, List<Point3d>> at = (s, z) => Enumerable.Range(0, s.Vertices.Count).Select(v => s.Vertices[v].MPoint).Where(p => p.Z == z).OrderBy(p => p.X).ThenBy(p => p.Y).ToList();
+            var target = at(second.PrimitiveSurface, 7.5);
+
+            Assert.True(Match(documents, first, second));
+
+            var result = ((AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(first.Id)).PrimitiveSurface;
+            Assert.Equal(target, at(result, 7.5));
+            Assert.Empty(at(result, 2.5));
         }
 
         [Fact]

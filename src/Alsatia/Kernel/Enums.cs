@@ -36,7 +36,7 @@ namespace SurfaceTools
     public enum LoopKind
     {
         None,
-        Invalid,
+        Invalid = None,
         Closed,
         OpenBoundary
     }

@@ -302,11 +302,19 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         }
 
         /// <summary>
-        /// Keeps the entries at even positions, or at odd ones when keepOdd is set.
+        /// The edges of a loop in the order they follow one another, each once: an open chain from
+        /// one of its ends, a closed loop from its first edge. Every call passes false for keepOdd,
+        /// which is not read.
         /// </summary>
         public List<int> RemoveOddIndices(List<int> items, bool keepOdd)
         {
-            return items.Where((item, i) => (i % 2 == 1) == keepOdd).ToList();
+            List<int> ends = items.Where(e => _mEdges.GetAdjacentEdges(e).Count(items.Contains) < 2).ToList();
+            var ordered = new List<int> { ends.Count > 0 ? ends[0] : items[0] };
+            while (ordered.Count < items.Count)
+            {
+                ordered.Add(_mEdges.GetAdjacentEdges(ordered.Last()).First(e => items.Contains(e) && !ordered.Contains(e)));
+            }
+            return ordered;
         }
 
         public void GetSelectionRegions(out List<List<int>> regions, out List<List<int>> boundaries, List<int> faces)
