@@ -237,18 +237,27 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
-        public void ExtrudeRaisesSideWallsAroundTheSelectedFace()
+        public void ExtrudeRaisesSideWallsAroundTheSelectedFaces()
         {
-            var documents = Documents(SelectionMode2.Face2);
-            var box = AddBox(documents);
-            box.SetSelection(new List<int> { 0 });
-            var panel = new SurfaceExtrudePanel(RhinoDoc.ActiveDoc, new WallSettings(), box);
-            panel.CreateControl();
+            // One face, two neighbouring faces, two faces apart: vertex and face counts after.
+            var cases = new[] { new[] { 0 }, new[] { 0, 1 }, new[] { 0, 2 } };
+            var counts = new[] { new[] { 12, 10 }, new[] { 14, 12 }, new[] { 16, 14 } };
+            for (int i = 0; i < cases.Length; i++)
+            {
+                var documents = Documents(SelectionMode2.Face2);
+                var box = AddBox(documents);
+                box.SetSelection(cases[i].ToList());
+                List<List<int>> regions, boundaries;
+                box.PrimitiveSurface.GetSelectionRegions(out regions, out boundaries, new List<int>(box.GetSelectedItemIndices()));
+                Assert.True(box.PrimitiveSurface.IsExtrudable(boundaries));
+                var panel = regions.Count <= 1 ? new SurfaceExtrudePanel(RhinoDoc.ActiveDoc, new WallSettings(), box) : new CreaseSettingsPanel(RhinoDoc.ActiveDoc, new WallSettings(), box);
+                panel.CreateControl();
 
-            panel.ClearParentControls(true);
+                panel.ClearParentControls(true);
 
-            var extruded = Surfaces().Single().PrimitiveSurface;
-            Assert.Equal(new[] { 12, 10 }, new[] { extruded.Vertices.Count, extruded.Faces.Count });
+                var extruded = Surfaces().Single().PrimitiveSurface;
+                Assert.Equal(counts[i], new[] { extruded.Vertices.Count, extruded.Faces.Count });
+            }
         }
 
         [Fact]

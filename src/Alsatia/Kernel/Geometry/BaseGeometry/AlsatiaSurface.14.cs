@@ -322,9 +322,13 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             FindFaceRegions(out regions, out boundaries, faces);
         }
 
+        /// <summary>
+        /// Each region needs a border to raise its walls from: a region that closes on itself
+        /// (a whole closed part) has none.
+        /// </summary>
         public bool IsExtrudable(List<List<int>> boundaries)
         {
-            return boundaries.All(b => ClassifyFaceLoop(b) != LoopKind.Invalid);
+            return boundaries.All(b => b.Count > 0);
         }
 
         /// <summary>
