@@ -313,23 +313,28 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
-        public void ShellMovesTheSelectedFaceInward()
+        public void ShellLeavesTheSelectedFaceOpenAndAddsTheInnerWallAtTheDefaultDistance()
         {
             var documents = Documents(SelectionMode2.Face2);
-            var box = AddBox(documents, 1, 0);
-
-            var before = Enumerable.Range(0, box.PrimitiveSurface.Vertices.Count).Select(v => box.PrimitiveSurface.Vertices[v].MPoint).ToList();
+            var boxes = new[] { AddBox(documents, 1, 0), AddBox(documents, 1, 0) };
+            var opened = boxes[0].PrimitiveSurface.Faces[0].Points;
 
             var surfaces = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
             Assert.True(new OffsetDistanceTool(surfaces, RhinoDoc.ActiveDoc).RunDistanceInput(out surfaces));
             documents.SetSelection(surfaces);
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
-            var after = InDoc(box).PrimitiveSurface;
-            var centre = new Rhino.Geometry.BoundingBox(before).Center;
-            var corners = after.Faces[0].MVertex;
-            Assert.Equal(6, after.Faces.Count);
-            Assert.True(corners.Average(v => after.Vertices[v].MPoint.DistanceTo(centre)) < corners.Average(v => before[v].DistanceTo(centre)) - 0.5);
+            foreach (var box in boxes)
+            {
+                var shell = InDoc(box).PrimitiveSurface;
+                var points = Enumerable.Range(0, shell.Vertices.Count).Select(v => shell.Vertices[v].MPoint).ToList();
+                // 5 outer faces, 5 inner ones and a rim of 4 round the opening at y = -2.5.
+                Assert.Equal(new[] { 16, 14 }, new[] { points.Count, shell.Faces.Count });
+                Assert.DoesNotContain(Enumerable.Range(0, shell.Faces.Count), f => opened.All(shell.Faces[f].Points.Contains));
+                var inner = points.Where(p => System.Math.Abs(p.X) < 2.5).ToList();
+                Assert.Equal(8, inner.Count);
+                Assert.All(inner, p => Assert.Equal(new[] { 2.4, p.Y < 0 ? 2.5 : 2.4, 2.4 }, new[] { p.X, p.Y, p.Z }.Select(c => System.Math.Round(System.Math.Abs(c), 9))));
+            }
         }
 
         [Fact]

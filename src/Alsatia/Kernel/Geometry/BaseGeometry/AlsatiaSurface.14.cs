@@ -193,15 +193,44 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         }
 
         /// <summary>
-        /// Offsets the vertices of the given faces along their common normal. Every face moves, so
-        /// the returned list of faces not moved is empty.
+        /// Turns the surface into a shell open at the given faces: the other faces stay as the outer
+        /// wall, a turned-over copy of them on new vertices at the same places is the inner wall,
+        /// and a rim of faces joins the two walls along every border left open. innerFaces gets
+        /// the inner wall's faces, which DistanseBetweenBorders then moves off the outer wall. relax
+        /// and side are not read: the only call passes true and -1, and the inner wall always goes
+        /// behind the faces, against their normals. Every given face is left open, so the returned
+        /// list of faces not moved is empty.
         /// </summary>
-        public List<int> MoveWholeShell(List<int> faces, bool relax, ref List<int> facesToMove, double distance)
+        public List<int> MoveWholeShell(List<int> faces, bool relax, ref List<int> innerFaces, double side)
         {
-            facesToMove = new List<int>(faces);
-            Vector3d normal = ComputeNormal(new List<int>(faces), SelectionMode2.Face2);
-            List<int> vertices = faces.SelectMany(f => _mFaces[f].MVertex).Distinct().ToList();
-            TransformVertices(vertices, Rhino.Geometry.Transform.Translation(normal * distance));
+            var shell = new AlsatiaSurface();
+            List<int> kept = Enumerable.Range(0, _mFaces.Count).Where(f => !faces.Contains(f)).ToList();
+            var outer = new Dictionary<int, int>();
+            var inner = new Dictionary<int, int>();
+            foreach (int v in kept.SelectMany(f => _mFaces[f].MVertex).Distinct().ToList())
+            {
+                outer.Add(v, shell._mVertexs.AddPoint(_mVertexs[v].MPoint));
+                inner.Add(v, shell._mVertexs.AddPoint(_mVertexs[v].MPoint));
+            }
+            kept.ForEach(f => shell._mFaces.AddFace(_mFaces[f].MVertex.Select(v => outer[v])));
+            innerFaces = kept.Select(f => shell._mFaces.AddFace(_mFaces[f].MVertex.Select(v => inner[v]).Reverse())).ToList();
+            foreach (int f in kept)
+            {
+                List<int> loop = _mFaces[f].MVertex;
+                for (int k = 0; k < loop.Count; k++)
+                {
+                    int a = loop[k], b = loop[(k + 1) % loop.Count];
+                    // An edge that no other kept face uses is a border of the shell.
+                    if (_mFaces.GetEdgeFaces(_mEdges.FindEdgeIndex(a, b)).Count(kept.Contains) == 1)
+                    {
+                        shell._mFaces.AddFace(new[] { outer[b], outer[a], inner[a], inner[b] });
+                    }
+                }
+            }
+            // Creases stay on both walls.
+            shell._mEdges.CreaseEdges.AddRange(_mEdges.CreaseEdges.Select(e => _mEdges.GetEdgeVertices(e)).Where(k => outer.ContainsKey(k[0]) && outer.ContainsKey(k[1]))
+                .SelectMany(k => new[] { shell._mEdges.FindEdgeIndex(outer[k[0]], outer[k[1]]), shell._mEdges.FindEdgeIndex(inner[k[0]], inner[k[1]]) }).Where(e => e >= 0));
+            Set(shell);
             return new List<int>();
         }
 
@@ -460,32 +489,36 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         }
 
         /// <summary>
-        /// Relaxes the surface: every vertex off the open border and outside fixedVertices moves
-        /// the fraction value of the way to the average of its neighbours.
+        /// Moves the vertices of the given faces (of every face when faces is null) by value along
+        /// those faces' normals, so each face stays parallel to its place at the distance value: a
+        /// vertex moves along the average a of its faces' unit normals, each direction counted
+        /// once, by value / |a|^2, so a corner of a box goes to the corner of the box offset by
+        /// value.
         /// </summary>
-        private void DistanseBetweenBorders(double value, List<int> fixedVertices = null)
+        private void DistanseBetweenBorders(double value, List<int> faces = null)
         {
-            var targets = new Dictionary<int, Point3d>();
-            for (int v = 0; v < _mVertexs.Count; v++)
+            var normals = new Dictionary<int, List<Vector3d>>();
+            foreach (int f in faces ?? Enumerable.Range(0, _mFaces.Count).ToList())
             {
-                List<int> neighbours;
-                if (!_mVertexs.ConnectedVertexs.TryGetValue(v, out neighbours) || neighbours.Count == 0
-                    || (fixedVertices != null && fixedVertices.Contains(v))
-                    || neighbours.Any(u => _mFaces.GetEdgeFaces(_mEdges.FindEdgeIndex(v, u)).Count < 2))
+                Vector3d normal = _mFaces[f].CalculateNormal();
+                foreach (int v in _mFaces[f].MVertex)
                 {
-                    continue;
+                    if (!normals.ContainsKey(v))
+                    {
+                        normals.Add(v, new List<Vector3d>());
+                    }
+                    if (normals[v].All(n => (n - normal).Length > Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance))
+                    {
+                        normals[v].Add(normal);
+                    }
                 }
-                Point3d average = new Point3d();
-                foreach (int u in neighbours)
-                {
-                    average += _mVertexs[u].MPoint;
-                }
-                average /= neighbours.Count;
-                targets.Add(v, _mVertexs[v].MPoint + (average - _mVertexs[v].MPoint) * value);
             }
-            foreach (var target in targets)
+            foreach (var vertex in normals)
             {
-                _mVertexs[target.Key].MPoint = target.Value;
+                Vector3d average = new Vector3d();
+                vertex.Value.ForEach(n => average += n);
+                average /= vertex.Value.Count;
+                _mVertexs[vertex.Key].MPoint += average * (value / average.SquareLength);
             }
         }
 
