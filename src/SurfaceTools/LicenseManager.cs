@@ -118,7 +118,7 @@ namespace SurfaceTools
         private bool isIllegalComputer;
         private string productKey;
         private string computerKey;
-        private bool isExpired;
+        private bool isExpired = true;
         private int daysLeft = -1;
         private readonly string defaultProductKey = StringResources.GetString(20820);
 

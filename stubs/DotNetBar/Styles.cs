@@ -127,10 +127,6 @@ namespace DevComponents.DotNetBar
     /// <summary>Chooses the look of the library's controls; the controls keep the plain Windows Forms look.</summary>
     public class StyleManager : Component
     {
-        public StyleManager()
-        {
-        }
-
         public StyleManager(IContainer container)
         {
             container.Add(this);

@@ -94,22 +94,6 @@ namespace Rhino
             return true;
         }
 
-        /// <summary>
-        /// The host's Undo: drops the last ended undo record and raises Command.UndoRedo around it. Objects are
-        /// not restored. False when there is no record.
-        /// </summary>
-        public bool Undo()
-        {
-            if (m_endedRecords.Count == 0)
-            {
-                return false;
-            }
-            m_endedRecords.Pop();
-            Command.RaiseUndoRedo(true, true);
-            Command.RaiseUndoRedo(true, false);
-            return true;
-        }
-
         /// <summary>The host raises these around opening a file into the document (merge: into the open model).</summary>
         public void RaiseBeginOpenDocument(string fileName, bool merge)
         {

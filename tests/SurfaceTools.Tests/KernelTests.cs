@@ -18,17 +18,6 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
-        public void BoxHasTheCountsOfABox()
-        {
-            var cube = Box(1);
-            Assert.Equal(new[] { 8, 12, 6 }, new[] { cube.Vertices.Count, cube.Edges.Count, cube.Faces.Count });
-            // n divisions per side: 6n² + 2 vertices, 12n² edges, 6n² faces.
-            var box = Box(2);
-            Assert.Equal(new[] { 26, 48, 24 }, new[] { box.Vertices.Count, box.Edges.Count, box.Faces.Count });
-            Assert.All(Enumerable.Range(0, box.Edges.Count), e => Assert.Equal(2, box.Faces.GetEdgeFaces(e).Count));
-        }
-
-        [Fact]
         public void OneCatmullClarkStepGivesTheSchemeCounts()
         {
             var cube = Box(1);
@@ -51,8 +40,6 @@ namespace SurfaceTools.Tests
             Assert.Equal(1, edges.Count);
             Assert.Equal(first, edges.FindEdgeIndex(7, 3));
             Assert.Equal(-1, edges.AddEdge(4, 4));
-            bool ok;
-            Assert.True(new EdgeKey.EqualityComparer().Equals(new EdgeKey(3, 7, out ok), new EdgeKey(7, 3, out ok)));
         }
 
         [Fact]

@@ -14,12 +14,13 @@ namespace SurfaceTools.Tests
         private static readonly object loadLock = new object();
 
         [Fact]
-        public void RefusedKeyLeavesTheLicenceInvalidAndNothingAllowed()
+        public void RefusedKeyLeavesTheLicenceExpiredAndNothingAllowed()
         {
             var licence = new LicenseManager();
             licence.Initialize("ANY-KEY", string.Empty, Environment.MachineName);
 
-            Assert.Equal(LicenseManager.LicenseState.LicenseInvalidProductKey, licence.State);
+            // The licence starts out expired, and a refused key leaves it so.
+            Assert.Equal(LicenseManager.LicenseState.LicenseExpired, licence.State);
             Assert.False(licence.IsAllowed());
         }
 

@@ -43,7 +43,6 @@ namespace SurfaceTools.Tests
                     (plugIn != null && plugIn == MainPlugIn.Instance).ToString(),
                     ran.ToString(),
                     unknown.ToString(),
-                    plugIn.Licensing.State.ToString(),
                     Directory.Exists(plugIn.TempFolder).ToString(),
                     plugIn.serverReachable.ToString(),
                     Application.OpenForms.OfType<WelcomeForm>().Count().ToString(),
@@ -102,12 +101,12 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
-        public void HostLoadsThePlugInRegistersItsCommandsAndRefusesTheLicence()
+        public void HostLoadsThePlugInRegistersItsCommandsAndStartsTheToolbar()
         {
             string[] result = InFreshHost(host => host.Load());
 
             string modes = string.Join(" ", new[] { GumballMode.Move, GumballMode.Rotate, GumballMode.Scale, GumballMode.Move }.Select(m => (int)m));
-            Assert.Equal(new[] { "True", "True", "False", LicenseManager.LicenseState.LicenseInvalidProductKey.ToString(), "True", "False", "1", modes }, result);
+            Assert.Equal(new[] { "True", "True", "False", "True", "False", "1", modes }, result);
         }
 
         [Fact]

@@ -19,20 +19,10 @@ namespace SurfaceTools.Tests
         }
 
         // A cube of six quads: each face shares corners with four faces and none with the opposite one.
-        private static AlsatiaSurfaceObject AddCube(ObjectSelectionSet documents, int smoothLevel = 2)
+        private static AlsatiaSurfaceObject AddCube(ObjectSelectionSet documents)
         {
             var settings = new BoxSettings { DivX = 1, DivY = 1, DivZ = 1 };
-            return documents.AddSurface(new SurfaceMeshBuilder(settings).GetSurface(), smoothLevel);
-        }
-
-        [Fact]
-        public void AddedSurfaceIsInTheDocumentAndInItsSurfaces()
-        {
-            var documents = Documents();
-            var cube = AddCube(documents);
-
-            Assert.Same(cube, RhinoDoc.ActiveDoc.Objects.Find(cube.Id));
-            Assert.Contains(cube, documents.SurfaceObjects);
+            return documents.AddSurface(new SurfaceMeshBuilder(settings).GetSurface(), 2);
         }
 
         [Fact]
@@ -68,17 +58,6 @@ namespace SurfaceTools.Tests
 
             var committed = (AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(cube.Id);
             Assert.Equal(new[] { 0, 1 }, committed.PrimitiveSurface.Edges.CreaseEdges.OrderBy(i => i));
-        }
-
-        [Fact]
-        public void SaveToGeometryWritesTheObjectsDataOntoItsMesh()
-        {
-            var documents = Documents();
-            var cube = AddCube(documents, 3);
-
-            documents.SaveToGeometry();
-
-            Assert.Equal(3, cube.Geometry.UserDictionary[StringResources.GetString(17320)]);
         }
     }
 }

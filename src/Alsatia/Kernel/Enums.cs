@@ -45,8 +45,8 @@ namespace SurfaceTools
     {
         NextEdge,
         PreviousEdge,
-        ToFaces,
-        ToVertices
+        ToFaces = PreviousEdge,
+        ToVertices = NextEdge
     }
 
     /// <summary>

@@ -143,11 +143,6 @@ namespace Rhino.Commands
             return result;
         }
 
-        internal static void RaiseUndoRedo(bool undo, bool begin)
-        {
-            UndoRedo?.Invoke(null, new UndoRedoEventArgs(undo, begin));
-        }
-
         public static MostRecentCommandDescription[] GetMostRecentCommands()
         {
             return s_recent.ToArray();

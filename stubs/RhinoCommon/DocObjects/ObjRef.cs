@@ -49,10 +49,5 @@ namespace Rhino.DocObjects
         {
             return Geometry() as Brep;
         }
-
-        public Surface Surface()
-        {
-            return Geometry() as Surface;
-        }
     }
 }

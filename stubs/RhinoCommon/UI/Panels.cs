@@ -61,13 +61,6 @@ namespace Rhino.UI
             return open.Contains(panelId);
         }
 
-        public static void ClosePanel(Guid panelId)
-        {
-            Control panel;
-            if (open.Remove(panelId) && created.TryGetValue(panelId, out panel))
-                panel.Visible = false;
-        }
-
         private static Control GetOrCreate(Guid panelId)
         {
             Control panel;

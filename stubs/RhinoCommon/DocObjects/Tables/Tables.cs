@@ -35,7 +35,6 @@ namespace Rhino.DocObjects.Tables
 
     public class MaterialTable
     {
-        readonly List<Material> m_materials = new List<Material>();
         readonly Material m_default = new Material();
 
         internal MaterialTable()
@@ -43,19 +42,12 @@ namespace Rhino.DocObjects.Tables
             CurrentMaterialIndex = -1;
         }
 
-        // -1 (and any index out of range) reads the default material.
+        // The plug-in adds no material, so every index reads the default one.
         public Material this[int index]
         {
-            get { return index >= 0 && index < m_materials.Count ? m_materials[index] : m_default; }
+            get { return m_default; }
         }
 
         public int CurrentMaterialIndex { get; set; }
-
-        public int Add(Material material)
-        {
-            material.Index = m_materials.Count;
-            m_materials.Add(material);
-            return material.Index;
-        }
     }
 }

@@ -444,15 +444,13 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             List<int> cEdges = new List<int>(_mFaces[face].MEdges);
             int selectEdge = -1;
             // The direction picks the edge used to enter the start face: MEdges[1] for NextEdge
-            // and ToVertices, MEdges[0] for PreviousEdge and ToFaces.
+            // and MEdges[0] for PreviousEdge.
             switch (type)
             {
                 case GrowDirection.NextEdge:
-                case GrowDirection.ToVertices:
                     selectEdge = cEdges[1];
                     break;
                 case GrowDirection.PreviousEdge:
-                case GrowDirection.ToFaces:
                     selectEdge = cEdges[0];
                     break;
             }
