@@ -112,7 +112,7 @@ namespace SurfaceTools
                ObjectSelectionSet controller = MainPlugIn.Instance.Documents;
                List<AlsatiaSurfaceObject> tco = new List<AlsatiaSurfaceObject>();
 tco.Add(rco);
-               controller.AddTransform(tco, rco2);
+               controller.PrepareMerge(tco, rco2);
                 
                     Result r = MergeSurfacesCommand.MergeSurfaces(doc, mode);
 
@@ -159,7 +159,7 @@ tco.Add(rco);
                   ObjectSelectionSet controller = MainPlugIn.Instance.Documents;
                   List<AlsatiaSurfaceObject> tco = new List<AlsatiaSurfaceObject>();
                   tco.Add(rco);
-                  controller.AddTransform(tco, rco2);
+                  controller.PrepareMerge(tco, rco2);
                     Result r = MergeSurfacesCommand.MergeSurfaces(doc, mode);
                     int hjj = doc.Objects.UnselectAll();
                 }

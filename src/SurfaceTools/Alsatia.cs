@@ -89,7 +89,7 @@ namespace SurfaceTools
 			AlsatiaSurface subdividedSurface,
 			SortedDictionary<int, List<int>> faceGroups, List<Brep> patches, int faceIndex)
 		{
-			List<int> faceIndices = sourceSurface.Faces[faceIndex].GetCornerIndices();
+			List<int> faceIndices = sourceSurface.Faces[faceIndex].GetEdgeList();
             Task<List<int>>[] array = new Task<List<int>>[2];
 			array[0] = Task<List<int>>.Factory.StartNew(delegate
 			{
@@ -199,7 +199,7 @@ namespace SurfaceTools
 
             SortedDictionary<int, int> saveVertexMapping;
 		    AlsatiaSurface subdividedSurface = CatmullClark.SubdivideWithFacesAndEdges(
-		        surface.Duplicate(), SubdivisionLevel, out saveVertexMapping,
+		        surface.DeepCopy(), SubdivisionLevel, out saveVertexMapping,
 		        out SortedDictionary<int, List<int>> vertexRings);
             var faceGroups = InvertMapping(saveVertexMapping);
 		    var concurrentBag = new ConcurrentBag<Brep>();

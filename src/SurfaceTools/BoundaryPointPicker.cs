@@ -62,7 +62,7 @@ namespace SurfaceTools
             //remainingBorders - все Id выбранных бордеров
             int firstBorder = remainingBorders.First();
             remainingBorders.RemoveAt(0);
-            List<int> connectedEdges = surface.Edges.GetConnectedBorders(firstBorder);
+            List<int> connectedEdges = surface.Edges.GetAdjacentEdges(firstBorder);
 
             //connectedEdges - все Id Эджей полученных из первого border (firstBorder).
 
@@ -75,7 +75,7 @@ namespace SurfaceTools
                 connectedEdges.RemoveAt(0);
                 if (remainingBorders.Contains(edgeIndex))
                 {
-                    connectedEdges.AddRange(surface.Edges.GetConnectedBorders(edgeIndex));
+                    connectedEdges.AddRange(surface.Edges.GetAdjacentEdges(edgeIndex));
 
                     remainingBorders.Remove(edgeIndex);
                 }

@@ -207,7 +207,7 @@ namespace SurfaceTools
 				}
 				// Regions and boundaries come from the selected item indices. Only the boundaries
 				// decide whether extrusion is allowed.
-				MainPlugIn.Instance.Documents.SurfaceObjects[selectedIndex].PrimitiveSurface.GetSelectionRegions(out System.Collections.Generic.List<System.Collections.Generic.List<int>> regions, out System.Collections.Generic.List<System.Collections.Generic.List<int>> boundaries, new System.Collections.Generic.List<int>(MainPlugIn.Instance.Documents.SurfaceObjects[selectedIndex].GetSelectedItemIndices()));
+				MainPlugIn.Instance.Documents.SurfaceObjects[selectedIndex].PrimitiveSurface.FindFaceRegions(out System.Collections.Generic.List<System.Collections.Generic.List<int>> regions, out System.Collections.Generic.List<System.Collections.Generic.List<int>> boundaries, new System.Collections.Generic.List<int>(MainPlugIn.Instance.Documents.SurfaceObjects[selectedIndex].GetSelectedItemIndices()));
 				bool valid = MainPlugIn.Instance.Documents.SurfaceObjects[selectedIndex].PrimitiveSurface.IsExtrudable(boundaries);
 				if (!valid)
 				{

@@ -127,7 +127,7 @@ namespace SurfaceTools
                         ObjectSelectionSet alsatiaDataController = MainPlugIn.Instance.Documents;
                         var ret = new List<AlsatiaSurfaceObject> { FacesOneSurfaceObj };
 
-                        alsatiaDataController.SetSelection(ret, clayoofaceB);
+                        alsatiaDataController.PrepareMerge(ret, clayoofaceB);
                         Rhino.Commands.Result cmdresult = MergeSurfacesCommand.MergeSurfaces(doc, mode);
                     }
 
@@ -225,8 +225,8 @@ namespace SurfaceTools
                     return false;
 
 
-                LoopKind domainDirection = FacesOneSurfaceObj.PrimitiveSurface.CheckBoundaryEdgesType(facesOneBoundaryEdgesIndice);
-                LoopKind domainDirection2 = FacesTwoSurfaceObj.PrimitiveSurface.CheckBoundaryEdgesType(facesTwoBoundaryEdgesIndice);
+                LoopKind domainDirection = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesOneBoundaryEdgesIndice);
+                LoopKind domainDirection2 = FacesTwoSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesTwoBoundaryEdgesIndice);
                 // Both loops must be of the same kind, and that kind must not be None.
                 if (domainDirection2 != domainDirection || domainDirection == LoopKind.None)
                     return false;
@@ -307,8 +307,8 @@ namespace SurfaceTools
                     return true;
                 }
 
-                LoopKind domainDirection = FacesOneSurfaceObj.PrimitiveSurface.CheckBoundaryEdgesType(facesOneBoundaryEdgesIndice);
-                LoopKind domainDirection2 = FacesOneSurfaceObj.PrimitiveSurface.CheckBoundaryEdgesType(facesTwoBoundaryEdgesIndice);
+                LoopKind domainDirection = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesOneBoundaryEdgesIndice);
+                LoopKind domainDirection2 = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesTwoBoundaryEdgesIndice);
 
                 if (domainDirection2 != domainDirection)
                 {
@@ -317,7 +317,7 @@ namespace SurfaceTools
                 }
 
                 // The two kinds are already equal here, so this rejects only when both are None.
-                if (FacesOneSurfaceObj.PrimitiveSurface.CheckBoundaryEdgesType(facesTwoBoundaryEdgesIndice) == LoopKind.None)
+                if (FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesTwoBoundaryEdgesIndice) == LoopKind.None)
                 {
                     return false;
                 }

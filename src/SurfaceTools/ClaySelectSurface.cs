@@ -54,7 +54,7 @@ namespace SurfaceTools
                                 {
                                     AlsatiaSurfaceObject coo = brushedSurfaces1[i].Duplicate(false);
                                     coo.RemoveFaces(brushedSurfaces1[i].SelectedItems, false);
-                                    MainPlugIn.Instance.Documents.SetSelection(new List<AlsatiaSurfaceObject> { brushedSurfaces1[i] }, coo);
+                                    MainPlugIn.Instance.Documents.PrepareMerge(new List<AlsatiaSurfaceObject> { brushedSurfaces1[i] }, coo);
                                     Result r = MergeSurfacesCommand.MergeSurfaces(doc, mode);
                                     doc.Objects.UnselectAll();
                                     return Result.Success;
@@ -144,7 +144,7 @@ namespace SurfaceTools
           test = test.CooSurface.InsertBreak(test);
           if (test == null) { return Result.Success; }
 
-          MainPlugIn.Instance.Documents.SetSelection(brushedSurfaces, test.CooSurface);
+          MainPlugIn.Instance.Documents.PrepareMerge(brushedSurfaces, test.CooSurface);
           Result r1 = MergeSurfacesCommand.MergeSurfaces(doc, mode);
           int i1 = doc.Objects.UnselectAll();
         }

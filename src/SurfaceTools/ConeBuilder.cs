@@ -102,17 +102,17 @@ namespace SurfaceTools
                     // far end of V as the collapsed point, where corners three and four meet.
                     if (j == this._settings.DivY - 1)
                     {
-                        var ss = bhd.Vertices.AddVertex(pointOne, true, 0);
-                        var sss = bhd.Vertices.AddVertex(pointTwo, true, 0);
-                        var ssss = bhd.Vertices.AddVertex(pointTree, true, 0);
+                        var ss = bhd.Vertices.AddPoint(pointOne, true, 0);
+                        var sss = bhd.Vertices.AddPoint(pointTwo, true, 0);
+                        var ssss = bhd.Vertices.AddPoint(pointTree, true, 0);
                         var index = bhd.Faces.AddFace(new List<int> { ss, sss, ssss });
                     }
                     else
                     {
-                        var ss = bhd.Vertices.AddVertex(pointOne, true, 0);
-                        var sss = bhd.Vertices.AddVertex(pointTwo, true, 0);
-                        var ssss = bhd.Vertices.AddVertex(pointTree, true, 0);
-                        var sssss = bhd.Vertices.AddVertex(pointFour, true, 0);
+                        var ss = bhd.Vertices.AddPoint(pointOne, true, 0);
+                        var sss = bhd.Vertices.AddPoint(pointTwo, true, 0);
+                        var ssss = bhd.Vertices.AddPoint(pointTree, true, 0);
+                        var sssss = bhd.Vertices.AddPoint(pointFour, true, 0);
                         var index = bhd.Faces.AddFace(new List<int> { ss, sss, ssss, sssss });
                     }
                 }
@@ -128,7 +128,7 @@ namespace SurfaceTools
                     var j = 0;
 
                     var point = ncs.PointAt(domainU.Min + i * uu, domainV.Min + j * vv);
-                    ver.Add(bhd.Vertices.AddVertex(point, true, 0));
+                    ver.Add(bhd.Vertices.AddPoint(point, true, 0));
                 }
 
                 // The ring is reversed so that the cap winds opposite to the side faces along the
@@ -138,7 +138,7 @@ namespace SurfaceTools
 
                 if (this._settings.Crease)
                 {
-                    var creaseIndex = bhd.Faces[bIndex].GetEdgeIndices();
+                    var creaseIndex = bhd.Faces[bIndex].GetEdgeList();
                     bhd.Edges.CreaseEdges.AddRange(creaseIndex);
                 }
             }

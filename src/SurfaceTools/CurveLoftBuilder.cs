@@ -233,7 +233,7 @@ namespace SurfaceTools
                         }
                     }
 
-                    List<int> indices = mAlsatiaSurface.Vertices.AddRange(vertices, 0.0);
+                    List<int> indices = mAlsatiaSurface.Vertices.AddPointsWithTolerance(vertices, 0.0);
                     mAlsatiaSurface.AddFace(indices);
 
                     // Edges on the first and last line are recorded so a closed pair can be
@@ -338,13 +338,13 @@ namespace SurfaceTools
                                 // edges are creased.
                                 if (mCreaseStart && firstFace != -1)
                                 {
-                                    List<int> firstEdges = mAlsatiaSurface.Faces[firstFace].GetEdgeIndices();
+                                    List<int> firstEdges = mAlsatiaSurface.Faces[firstFace].GetEdgeList();
 
                                     mAlsatiaSurface.Edges.CreaseEdges.AddRange(firstEdges);
                                 }
                                 if (mCreaseEnd && lastFace != -1)
                                 {
-                                    List<int> lastEdges = mAlsatiaSurface.Faces[lastFace].GetEdgeIndices();
+                                    List<int> lastEdges = mAlsatiaSurface.Faces[lastFace].GetEdgeList();
                                     mAlsatiaSurface.Edges.CreaseEdges.AddRange(lastEdges);
                                 }
                             }

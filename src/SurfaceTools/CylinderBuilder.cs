@@ -104,10 +104,10 @@ namespace SurfaceTools
                     var pointTree = nurbsSurface.PointAt(domainU.Min + (i + 1) * uu, domainV.Min + (j + 1) * vv);
                     var pointFour = nurbsSurface.PointAt(domainU.Min + i * uu, domainV.Min + (j + 1) * vv);
 
-                    var ss = bhd.Vertices.AddVertex(pointOne, true, 0);
-                    var sss = bhd.Vertices.AddVertex(pointTwo, true, 0);
-                    var ssss = bhd.Vertices.AddVertex(pointTree, true, 0);
-                    var sssss = bhd.Vertices.AddVertex(pointFour, true, 0);
+                    var ss = bhd.Vertices.AddPoint(pointOne, true, 0);
+                    var sss = bhd.Vertices.AddPoint(pointTwo, true, 0);
+                    var ssss = bhd.Vertices.AddPoint(pointTree, true, 0);
+                    var sssss = bhd.Vertices.AddPoint(pointFour, true, 0);
 
                     var index = bhd.Faces.AddFace(new List<int> { ss, sss, ssss, sssss });
                 }
@@ -123,14 +123,14 @@ namespace SurfaceTools
                     // The cap ring samples v from Min up to one step short of Max, so the seam
                     // point is not repeated.
                     var point = nurbsSurface.PointAt(domainU.Min + j * uu, domainV.Min + i * vv);
-                    ver.Add(bhd.Vertices.AddVertex(point, true, 0));
+                    ver.Add(bhd.Vertices.AddPoint(point, true, 0));
                 }
 
                 var bIndex = bhd.Faces.AddFace(ver);
 
                 if (this._settings.CreaseBottom)
                 {
-                    var creaseIndex = bhd.Faces[bIndex].GetEdgeIndices();
+                    var creaseIndex = bhd.Faces[bIndex].GetEdgeList();
                     bhd.Edges.CreaseEdges.AddRange(creaseIndex);
                 }
             }
@@ -143,7 +143,7 @@ namespace SurfaceTools
                     var j = this._settings.DivY;
 
                     var point = nurbsSurface.PointAt(domainU.Min + j * uu, domainV.Min + i * vv);
-                    ver.Add(bhd.Vertices.AddVertex(point, true, 0));
+                    ver.Add(bhd.Vertices.AddPoint(point, true, 0));
                 }
 
                 // The top ring is reversed so that it winds opposite to the bottom cap.
@@ -152,7 +152,7 @@ namespace SurfaceTools
 
                 if (this._settings.CreaseTop)
                 {
-                    var creaseIndex = bhd.Faces[index].GetEdgeIndices();
+                    var creaseIndex = bhd.Faces[index].GetEdgeList();
                     bhd.Edges.CreaseEdges.AddRange(creaseIndex);
                 }
             }

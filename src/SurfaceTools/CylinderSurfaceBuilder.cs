@@ -76,10 +76,10 @@ namespace SurfaceTools
                     Point3d p1 = nurbs.PointAt( domainU.Min + ( indexU + 1 ) * stepU , domainV.Min + indexV * stepV );
                     Point3d p2 = nurbs.PointAt( domainU.Min + ( indexU + 1 ) * stepU , domainV.Min + ( indexV + 1 ) * stepV );
                     Point3d p3 = nurbs.PointAt( domainU.Min + indexU * stepU , domainV.Min + ( indexV + 1 ) * stepV );
-                    int i0 = clay.Vertices.AddVertex( p0 , true , 0 );
-                    int i1 = clay.Vertices.AddVertex( p1 , true , 0 );
-                    int i2 = clay.Vertices.AddVertex( p2 , true , 0 );
-                    int i3 = clay.Vertices.AddVertex( p3 , true , 0 );
+                    int i0 = clay.Vertices.AddPoint( p0 , true , 0 );
+                    int i1 = clay.Vertices.AddPoint( p1 , true , 0 );
+                    int i2 = clay.Vertices.AddPoint( p2 , true , 0 );
+                    int i3 = clay.Vertices.AddPoint( p3 , true , 0 );
                     int faceIndex = clay.Faces.AddFace( new List<int>() { i0 , i1 , i2 , i3 } );
                 }
             }
@@ -90,14 +90,14 @@ namespace SurfaceTools
                 for( int indexU = 0 ; indexU < divRadius ; indexU++ ) {
                     int indexV = 0;
                     Point3d point = nurbs.PointAt( domainU.Min + indexU * stepU , domainV.Min + indexV * stepV );
-                    bottomVertices.Add( clay.Vertices.AddVertex( point , true , 0 ) );
+                    bottomVertices.Add( clay.Vertices.AddPoint( point , true , 0 ) );
                 }
                 // Reversing the ring flips the winding of the cap face.
                 bottomVertices.Reverse();
                 int bottomFace = clay.Faces.AddFace( bottomVertices );
                 if( this.creaseBottom ) {
                     // Every edge of the cap is marked as a crease.
-                    List<int> bottomEdges = clay.Faces[ bottomFace ].GetEdgeIndices();
+                    List<int> bottomEdges = clay.Faces[ bottomFace ].GetEdgeList();
                     clay.Edges.CreaseEdges.AddRange( bottomEdges );
                 }
             }
@@ -108,12 +108,12 @@ namespace SurfaceTools
                     // of the V domain.
                     int indexV = this.divHeight;
                     Point3d point = nurbs.PointAt( domainU.Min + indexU * stepU , domainV.Min + indexV * stepV );
-                    topVertices.Add( clay.Vertices.AddVertex( point , true , 0 ) );
+                    topVertices.Add( clay.Vertices.AddPoint( point , true , 0 ) );
                 }
                 bottomVertices.Reverse();
                 int topFace = clay.Faces.AddFace( topVertices );
                 if( this.creaseTop ) {
-                    List<int> topEdges = clay.Faces[ topFace ].GetEdgeIndices();
+                    List<int> topEdges = clay.Faces[ topFace ].GetEdgeList();
                     clay.Edges.CreaseEdges.AddRange( topEdges );
                 }
             }

@@ -141,12 +141,12 @@ namespace SurfaceTools
                     var fourPoint = cs.PointAt(m, c + nss);
 
                     // Vertices
-                    var firstIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(firstPoint, true, 0.0);
+                    var firstIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(firstPoint, true, 0.0);
                     // The index tests below rely on AddVertex returning an existing index when a
                     // point coincides with one already added, as happens at the poles.
-                    var secondIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(secondPoint, true, 0.0);
-                    var treeIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(treePoint, true, 0.0);
-                    var fourIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(fourPoint, true, 0.0);
+                    var secondIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(secondPoint, true, 0.0);
+                    var treeIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(treePoint, true, 0.0);
+                    var fourIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(fourPoint, true, 0.0);
                     
                     // A corner is dropped when a later corner has the same index, so collapsed
                     // quads at the poles become triangles. The fourth corner is always kept.
@@ -247,7 +247,7 @@ namespace SurfaceTools
                         pts.Add(face.Faces[i].Points[j]);
                     }
 
-                    var vts = bhd.Vertices.AddVertices(pts, 0);
+                    var vts = bhd.Vertices.AddPointsWithTolerance(pts, 0);
                     bhd.Faces.AddFace(vts);
                 }
             }
@@ -323,10 +323,10 @@ namespace SurfaceTools
                     var intersectionFour = Intersection.LineSphere(lineFour, circle, out pointFour1, out pointFour2);
                     pointFour = pointFour1;
 
-                    var firstIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(pointOne, true, 0);
-                    var secondIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(pointTwo, true, 0);
-                    var treeIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(pointThree, true, 0);
-                    var fourIndex = nurbsSurfacesToForLigth.Vertices.AddVertex(pointFour, true, 0);
+                    var firstIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointOne, true, 0);
+                    var secondIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointTwo, true, 0);
+                    var treeIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointThree, true, 0);
+                    var fourIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointFour, true, 0);
 
                     // The corner order one, two, three, four matches the winding used by the
                     // sphere faces.

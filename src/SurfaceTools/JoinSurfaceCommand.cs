@@ -106,7 +106,7 @@ namespace SurfaceTools
                                 // If the combined selection does not split into two loops, the
                                 // index access fails and the error is reported through the catch
                                 // below.
-                                joined.PrimitiveSurface.BridgeLoops(loops[0], loops[1]);
+                                joined.PrimitiveSurface.StitchLoops(loops[0], loops[1]);
                                 joined.RefreshMesh(true);
                             }
                             catch (Exception ex)
@@ -139,7 +139,7 @@ namespace SurfaceTools
                         if (loops[0].Count == loops[1].Count)
                         {
                             selections.Add(new SurfaceSelection(surfaceObjects[0].Id, surfaceObjects[0].Duplicate(true)));
-                            selections[0].surface.PrimitiveSurface.BridgeLoops(loops[0], loops[1]);
+                            selections[0].surface.PrimitiveSurface.StitchLoops(loops[0], loops[1]);
                             selections[0].surface.RefreshMesh(true);
                             selections[0].SelectedIndices = new List<int>();
 

@@ -251,8 +251,8 @@ namespace SurfaceTools
 
 
                     // The returned indices follow the order of the points list.
-                    List<int> faces = roofSurface.Vertices.addPoints(points, 0);
-                    roofSurface.addFace(faces);
+                    List<int> faces = roofSurface.Vertices.AddPointsWithTolerance(points, 0);
+                    roofSurface.AddFace(faces);
 
                     if (i == 0)
                     {
@@ -308,7 +308,7 @@ namespace SurfaceTools
 
                                 // Each seam quad is first rail z+1, first rail z, last rail z,
                                 // last rail z+1.
-                                int v = roofSurface.Faces.addFace(verts);
+                                int v = roofSurface.Faces.AddFace(verts);
                             }
 
                             
@@ -338,7 +338,7 @@ namespace SurfaceTools
                                         verticesOneTwo.Add(kp.Value);
                                 }
 
-                                actIndTwo = roofSurface.Faces.addFace(verticesOneTwo);
+                                actIndTwo = roofSurface.Faces.AddFace(verticesOneTwo);
 
                             }
 
@@ -356,18 +356,18 @@ namespace SurfaceTools
 
                                 // Reversed so this cap winds opposite to the other one.
                                 verticesOneTwo.Reverse();
-                                actIndOne = roofSurface.Faces.addFace(verticesOneTwo);
+                                actIndOne = roofSurface.Faces.AddFace(verticesOneTwo);
                             }
 
                             // -1 means that cap face was not added, so there is nothing to crease.
                             if (creaseFirstCap && actIndOne != -1){
-                                List<int> creaseEdgesOne = roofSurface.Faces[actIndOne].getEdges();
+                                List<int> creaseEdgesOne = roofSurface.Faces[actIndOne].GetEdgeList();
                                 roofSurface.Edges.CreaseEdges.AddRange(creaseEdgesOne);
                             } 
 
                             if (creaseSecondCap && actIndTwo != -1)
                             {
-                                List<int> creaseEdgesTwo = roofSurface.Faces[actIndTwo].getEdges();
+                                List<int> creaseEdgesTwo = roofSurface.Faces[actIndTwo].GetEdgeList();
                                 roofSurface.Edges.CreaseEdges.AddRange(creaseEdgesTwo);
                             }
 

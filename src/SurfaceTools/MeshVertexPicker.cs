@@ -120,7 +120,7 @@ namespace SurfaceTools
 						if (!isColorChangeMode) AddPickedVertex();
 						else
 						{
-							int vertexIndex = surface.Vertices.Find(currentPoint, 0d);
+							int vertexIndex = surface.Vertices.IndexOfPoint(currentPoint, 0d);
 							if (vertexIndex != -1) RemoveVertex(vertexIndex);
 							else RemoveFaceUnderCursor();
 							isColorChangeMode = false; SetCommandPrompt(StringResources.GetString(18402));
@@ -138,7 +138,7 @@ namespace SurfaceTools
 						// The snapshot precedes face creation, so Undo restores the pending vertex
 						// list as well.
 						PushUndo();
-						int faceIndex = surface.Faces.CreateFace(pickedVertices); pickedVertices.Clear();
+						int faceIndex = surface.Faces.AddFace(pickedVertices); pickedVertices.Clear();
 					}
 					else
 					{
@@ -178,7 +178,7 @@ namespace SurfaceTools
 					{ trimmed.Add(new KeyValuePair<AlsatiaSurface, List<int>>(undoStack[i + 1].Key, undoStack[i + 1].Value)); }
 					undoStack.Clear(); undoStack.AddRange(trimmed);
 				}
-				undoStack.Add(new KeyValuePair<AlsatiaSurface, List<int>>(surface.Duplicate(), new List<int>(pickedVertices)));
+				undoStack.Add(new KeyValuePair<AlsatiaSurface, List<int>>(surface.DeepCopy(), new List<int>(pickedVertices)));
 			}
 		}
 
@@ -199,7 +199,7 @@ namespace SurfaceTools
 			PushUndo();
 			Point3d e1 = new Point3d(); Point3d e2 = new Point3d();
 			List<Line> ll = new List<Line>(); List<double> ld = new List<double>();
-			List<int> le = surface.Faces[pullFaceIndex].GetEdgeInFaceIndex();
+			List<int> le = surface.Faces[pullFaceIndex].GetEdgeList();
 			for (int i = 0; i < le.Count; i++)
 			{
 				Point3d t1 = surface.Vertices[surface.Edges[le[i]].I].MPoint;
@@ -228,7 +228,7 @@ namespace SurfaceTools
 			}
 			// The old face is removed before its replacement is built from the extended point
 			// list.
-			surface.RemoveFace(pullFaceIndex); List<int> lvi = surface.Vertices.AddVertics(ovp, 0d); int ci = surface.Faces.CreateFace(lvi);
+			surface.RemoveFace(pullFaceIndex); List<int> lvi = surface.Vertices.AddPointsWithTolerance(ovp, 0d); int ci = surface.Faces.AddFace(lvi);
 		}
 
 		void RemoveFaceUnderCursor()
@@ -255,7 +255,7 @@ namespace SurfaceTools
 			surface.RemoveFaces(lint);
 			foreach (var l in lp3d)
 			{
-				List<int> lvi = surface.Vertices.AddVertics(l, 0d); var faceIndex = surface.Faces.CreateFace(lvi);
+				List<int> lvi = surface.Vertices.AddPointsWithTolerance(l, 0d); var faceIndex = surface.Faces.AddFace(lvi);
 			}
 			if (pickedVertices.Contains(vertexIndex)) { pickedVertices.Remove(vertexIndex); }
 		}
@@ -265,11 +265,11 @@ namespace SurfaceTools
 			// The snapshot is taken before the branch, so both closing a face and adding a vertex
 			// can be undone.
 			PushUndo();
-			int vertexIndex = surface.Vertices.Find(currentPoint, 0d);
+			int vertexIndex = surface.Vertices.IndexOfPoint(currentPoint, 0d);
 			// Clicking a vertex that is already pending closes the face, for example clicking the
 			// first vertex again.
 			if (pickedVertices.Contains(vertexIndex))
-			{ var faceIndex = surface.Faces.CreateFace(pickedVertices); pickedVertices.Clear(); return; }
+			{ var faceIndex = surface.Faces.AddFace(pickedVertices); pickedVertices.Clear(); return; }
 			Point3d p3 = currentPoint;
 			vertexIndex = surface.Vertices.AddPoint(p3, true, 0d); pickedVertices.Add(vertexIndex); SetBasePoint(p3, true);
 		}
@@ -324,7 +324,7 @@ namespace SurfaceTools
 				var p = surface.Vertices[i];
 				if (pickedVertices.Count > 0)
 				{
-					int ii = surface.Vertices.Find(p.MPoint, 0d);
+					int ii = surface.Vertices.IndexOfPoint(p.MPoint, 0d);
 					if (pickedVertices[0] == ii) { args.Display.DrawPoint(new Point3d(p.MPoint), PointStyle.ControlPoint, 3, Color.Green); }
 					else { args.Display.DrawPoint(new Point3d(p.MPoint), PointStyle.ControlPoint, 3, Color.Red); }
 					List<Point3d> lp = new List<Point3d>();

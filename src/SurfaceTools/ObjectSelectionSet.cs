@@ -149,21 +149,6 @@ namespace SurfaceTools
             return obj;
         }
 
-        public AlsatiaSurfaceObject addItem(AlsatiaSurface surface, int smoothLevel)
-        {
-            return AddSurface(surface, smoothLevel);
-        }
-
-        public AlsatiaSurfaceObject CommitSurface(AlsatiaSurface surface, int smoothLevel)
-        {
-            return AddSurface(surface, smoothLevel);
-        }
-
-        public AlsatiaSurfaceObject SetNURBS(AlsatiaSurface surface, int smoothLevel)
-        {
-            return AddSurface(surface, smoothLevel);
-        }
-
         /// <summary>
         /// The replacement takes the first original's place; the other originals are deleted.
         /// </summary>
@@ -182,16 +167,6 @@ namespace SurfaceTools
         {
             _mMergeSources = new List<AlsatiaSurfaceObject>(sources);
             _mMergeResult = result;
-        }
-
-        public void AddTransform(List<AlsatiaSurfaceObject> originals, AlsatiaSurfaceObject transformed)
-        {
-            PrepareMerge(originals, transformed);
-        }
-
-        public void SetSelection(List<AlsatiaSurfaceObject> sources, AlsatiaSurfaceObject result)
-        {
-            PrepareMerge(sources, result);
         }
 
         /// <summary>
@@ -271,7 +246,7 @@ namespace SurfaceTools
         /// <summary>
         /// Turns the mesh object with the given Id into a surface object in place.
         /// </summary>
-        private AlsatiaSurfaceObject ConvertMesh(Mesh mesh, Guid id)
+        public AlsatiaSurfaceObject AddMergedMesh(Mesh mesh, Guid id)
         {
             AlsatiaSurfaceObject obj = new AlsatiaSurfaceObject(mesh, SelectionMode2, VisualizationMode);
             if (!_mDoc.Objects.Replace(new ObjRef(id), obj))
@@ -282,17 +257,12 @@ namespace SurfaceTools
 
         public int GenerateClayObject(Mesh mesh, Guid id)
         {
-            return ConvertMesh(mesh, id) != null ? 1 : 0;
-        }
-
-        public void AddMergedMesh(Mesh mesh, Guid id)
-        {
-            ConvertMesh(mesh, id);
+            return AddMergedMesh(mesh, id) != null ? 1 : 0;
         }
 
         public void StartMeshEdit(Mesh mesh, Guid id)
         {
-            IsEditingMesh = ConvertMesh(mesh, id) != null;
+            IsEditingMesh = AddMergedMesh(mesh, id) != null;
         }
 
         public void ExitEditMode(RhinoDoc doc)

@@ -50,7 +50,7 @@ namespace SurfaceTools
             if (!selectionVector.IsValid || selectionVector.Length == 0)
             {
                 // A zero or invalid vector is retried once after the normals are rebuilt.
-                selections[0].surface.PrimitiveSurface.UpdateNormals();
+                selections[0].surface.PrimitiveSurface.UpdateVertexNormals();
                 selectionVector = selections[0].surface.GetSelectionVector(firstItem);
             }
             // The Y axis is used only when the vector is Unset; a zero vector from the retry is

@@ -50,16 +50,16 @@ namespace SurfaceTools
                     p1.Transform( move1 );
                     p2.Transform( move2 );
                     p3.Transform( move3 );
-                    int i0 = clay.Vertices.AddVertex( p0 , true , 0 );
-                    int i1 = clay.Vertices.AddVertex( p1 , true , 0 );
-                    int i2 = clay.Vertices.AddVertex( p2 , true , 0 );
-                    int i3 = clay.Vertices.AddVertex( p3 , true , 0 );
+                    int i0 = clay.Vertices.AddPoint( p0 , true , 0 );
+                    int i1 = clay.Vertices.AddPoint( p1 , true , 0 );
+                    int i2 = clay.Vertices.AddPoint( p2 , true , 0 );
+                    int i3 = clay.Vertices.AddPoint( p3 , true , 0 );
                     int faceIndex = clay.Faces.AddFace( new List<int>() { i0 , i1 , i2 , i3 } );
                 }
             }
             // The grid is built in world XY and then mapped so its centre sits on the settings
             // plane origin.
-            clay.ApplyTransform( Transform.PlaneToPlane( Plane.WorldXY , this.settings.Plane ) );
+            clay.TransformVertices( Transform.PlaneToPlane( Plane.WorldXY , this.settings.Plane ) );
             this.surface = clay;
         }
         public AlsatiaSurface GetSurface()

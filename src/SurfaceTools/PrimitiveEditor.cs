@@ -510,7 +510,7 @@ namespace SurfaceTools
             if (preMesh != null)
             {
                 MainPlugIn.Instance.Documents.Modified = true;
-                MainPlugIn.Instance.Documents.addItem(_AlsatiaSurface, 2);
+                MainPlugIn.Instance.Documents.AddSurface(_AlsatiaSurface, 2);
                 MainPlugIn.Instance.Documents.SelectionMode2 = SelectionMode2.Light;
 
                 doc.Views.Redraw();

@@ -204,10 +204,10 @@ namespace SurfaceTools
                         var     corner2         = new Point3f((float)nextFollow.X, (float)nextFollow.Y, (float)nextFollow.Z);
                         var     corner3         = new Point3f((float)currentFollow.X, (float)currentFollow.Y, (float)currentFollow.Z);
 
-                        var     index0          = newSurface.Vertices.AddVertex(corner0, true);
-                        var     index1          = newSurface.Vertices.AddVertex(corner1, true);
-                        var     index2          = newSurface.Vertices.AddVertex(corner2, true);
-                        var     index3          = newSurface.Vertices.AddVertex(corner3, true);
+                        var     index0          = newSurface.Vertices.AddPoint(corner0, true);
+                        var     index1          = newSurface.Vertices.AddPoint(corner1, true);
+                        var     index2          = newSurface.Vertices.AddPoint(corner2, true);
+                        var     index3          = newSurface.Vertices.AddPoint(corner3, true);
 
                                 // This corner order fixes the winding and therefore the side each
                                 // quad's normal faces.
@@ -237,14 +237,14 @@ namespace SurfaceTools
                     {
                         var             point   = firstSection[i];
 
-                                        endCapIndices.Add(newSurface.Vertices.AddVertex(point, true));
+                                        endCapIndices.Add(newSurface.Vertices.AddPoint(point, true));
                     }
 
                     var endFace = newSurface.Faces.AddFace(endCapIndices);
 
                     if (creaseEnd)
                     {
-                        var endEdges = newSurface.Faces[endFace].GetEdgeIndices();
+                        var endEdges = newSurface.Faces[endFace].GetEdgeList();
                                        newSurface.Edges.CreaseEdges.AddRange(endEdges);
                     }
                 }
@@ -262,14 +262,14 @@ namespace SurfaceTools
                     {
                         var             point   = lastSection[i];
 
-                                        startCapIndices.Add(newSurface.Vertices.AddVertex(point, true));
+                                        startCapIndices.Add(newSurface.Vertices.AddPoint(point, true));
                     }
 
                     var startFace = newSurface.Faces.AddFace(startCapIndices);
 
                     if (creaseStart)
                     {
-                        var startEdges = newSurface.Faces[startFace].GetEdgeIndices();
+                        var startEdges = newSurface.Faces[startFace].GetEdgeList();
                                          newSurface.Edges.CreaseEdges.AddRange(startEdges);
                     }
                 }

@@ -385,9 +385,9 @@ namespace SurfaceTools
             if (m_sphere_mesh != null)
             {
                 if (m_smooth)
-                    MainPlugIn.Core.ActiveSettings.SetNURBS(m_sphere_surf, 2);
+                    MainPlugIn.Core.ActiveSettings.AddSurface(m_sphere_surf, 2);
                 else
-                    MainPlugIn.Core.ActiveSettings.SetNURBS(m_sphere_surf, 2);
+                    MainPlugIn.Core.ActiveSettings.AddSurface(m_sphere_surf, 2);
 
                 MainPlugIn.Core.ActiveSettings.SelectionMode2 = SelectionMode2.Light;
                 MainPlugIn.Core.ActiveSettings.ModifyGeometry = true;

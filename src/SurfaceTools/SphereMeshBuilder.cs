@@ -133,10 +133,10 @@ namespace SurfaceTools
                     if (!facePoints.Contains(corner2)) { facePoints.Add(corner2); }
                     if (!facePoints.Contains(corner3)) { facePoints.Add(corner3); }
 
-                    List<int> vertexIndices = surface.Vertices.c4ece5f76f909e4093481e129e8ac97e9(
+                    List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(
                         facePoints, 0d);
 
-                    int faceIndex = surface.Faces.c09e9594700b3bb3d6f75da425c279326(vertexIndices);
+                    int faceIndex = surface.Faces.AddFace(vertexIndices);
 
                     countV++;
                 }
@@ -210,8 +210,8 @@ namespace SurfaceTools
                         facePoints.Add(cubeFace.Faces[faceIndex].Points[pointIndex]);
                     }
 
-                    List<int> vertexIndices = merged.Vertices.c4ece5f76f909e4093481e129e8ac97e9(facePoints, 0d);
-                    int newFaceIndex = merged.Faces.c09e9594700b3bb3d6f75da425c279326(vertexIndices);
+                    List<int> vertexIndices = merged.Vertices.AddPointsWithTolerance(facePoints, 0d);
+                    int newFaceIndex = merged.Faces.AddFace(vertexIndices);
                 }
             }
 
@@ -310,10 +310,10 @@ namespace SurfaceTools
 
                     corner3 = hitPoint3;
 
-                    int id0 = face.Vertices.cbd57200d1484603f7b473554a65aeb4b(corner0, true, 0d);
-                    int id1 = face.Vertices.cbd57200d1484603f7b473554a65aeb4b(corner1, true, 0d);
-                    int id2 = face.Vertices.cbd57200d1484603f7b473554a65aeb4b(corner2, true, 0d);
-                    int id3 = face.Vertices.cbd57200d1484603f7b473554a65aeb4b(corner3, true, 0d);
+                    int id0 = face.Vertices.AddPoint(corner0, true, 0d);
+                    int id1 = face.Vertices.AddPoint(corner1, true, 0d);
+                    int id2 = face.Vertices.AddPoint(corner2, true, 0d);
+                    int id3 = face.Vertices.AddPoint(corner3, true, 0d);
 
                     List<int> faceIndices = new List<int>();
                     faceIndices.Add(id0);
@@ -321,7 +321,7 @@ namespace SurfaceTools
                     faceIndices.Add(id2);
                     faceIndices.Add(id3);
 
-                    face.Faces.c09e9594700b3bb3d6f75da425c279326(faceIndices);
+                    face.Faces.AddFace(faceIndices);
                 }
             }
 

@@ -67,7 +67,7 @@ namespace SurfaceTools
                 // other rather than add up.
                 if (isSmoothed)
                 {
-                    smoothedCopy = workingSurface.Duplicate();
+                    smoothedCopy = workingSurface.DeepCopy();
                 }
             }
         }
@@ -79,7 +79,7 @@ namespace SurfaceTools
                 if (IsSmoothed)
                 {
                     workingSurface = new AlsatiaSurface();
-                    workingSurface = smoothedCopy.Duplicate();
+                    workingSurface = smoothedCopy.DeepCopy();
                 }
                 // Vertices must be moved before subdividing, because Subdivide reads
                 // workingSurface.

@@ -73,7 +73,7 @@ namespace SurfaceTools
                     // The commit sits between BeginUndoRecord and EndUndoRecord so the whole edit
                     // is a single undo step.
                     var hist = doc.BeginUndoRecord(UiStrings.Editing_surface);
-                    MainPlugIn.Instance.Documents.CommitSurface(this.surface, 2);
+                    MainPlugIn.Instance.Documents.AddSurface(this.surface, 2);
                     var bo = doc.EndUndoRecord(hist);
                     MainPlugIn.Instance.Documents.SelectionMode2 = SelectionMode2.Light;
                     MainPlugIn.Instance.Documents.HasChanged = true;

@@ -129,7 +129,7 @@ namespace SurfaceTools
 
 				// MergeSurfaces is run in scripted mode on the current selection, so the originals
 				// and the previewed copy must be selected first.
-				MainPlugIn.Instance.Documents.SetSelection(listSurfaceObject, m_alsatiaSurfaceObject);
+				MainPlugIn.Instance.Documents.PrepareMerge(listSurfaceObject, m_alsatiaSurfaceObject);
 
 				Result res = MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
@@ -648,7 +648,7 @@ namespace SurfaceTools
 					m_curvePrePlanes4Curve[i] = initPlanes;
 
 					Transform xform = Rhino.Geometry.Transform.PlaneToPlane(initPlanes, prePlanes);
-					m_alsatiaSurfaceObject.PrimitiveSurface.TransformUsingBorder(m_coonsBorder[i], xform);
+					m_alsatiaSurfaceObject.PrimitiveSurface.TransformVertices(m_coonsBorder[i], xform);
 				}
 				// Rebuilt once, after every border row has moved.
 				m_alsatiaSurfaceObject.RefreshMesh(true);

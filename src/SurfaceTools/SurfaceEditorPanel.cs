@@ -162,7 +162,7 @@ namespace SurfaceTools
             {
                 // The surface is rebuilt fresh on every call, so the flip is applied once per
                 // rebuild and is never cumulative.
-                m_B_rep_surface.Normals_Flip();
+                m_B_rep_surface.FlipAllFacesNormal();
             }
 
 

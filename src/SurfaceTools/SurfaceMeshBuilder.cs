@@ -76,16 +76,16 @@ namespace SurfaceTools
                     p3.Transform(move3);
                     // The face stores whatever index Add returns, not a running count of added
                     // points.
-                    var v0 = result.Vertices.Add(p0, true, 0.0);
-                    var v1 = result.Vertices.Add(p1, true, 0.0);
-                    var v2 = result.Vertices.Add(p2, true, 0.0);
-                    var v3 = result.Vertices.Add(p3, true, 0.0);
+                    var v0 = result.Vertices.AddPoint(p0, true, 0.0);
+                    var v1 = result.Vertices.AddPoint(p1, true, 0.0);
+                    var v2 = result.Vertices.AddPoint(p2, true, 0.0);
+                    var v3 = result.Vertices.AddPoint(p3, true, 0.0);
                     var face = new List<int>();
                     face.Add(v0);
                     face.Add(v1);
                     face.Add(v2);
                     face.Add(v3);
-                    result.Faces.Add(face);
+                    result.Faces.AddFace(face);
 
                 }
             }
@@ -112,16 +112,16 @@ namespace SurfaceTools
                     p1.Transform(move1);
                     p2.Transform(move2);
                     p3.Transform(move3);
-                    var v0 = result.Vertices.Add(p0, true, 0.0);
-                    var v1 = result.Vertices.Add(p1, true, 0.0);
-                    var v2 = result.Vertices.Add(p2, true, 0.0);
-                    var v3 = result.Vertices.Add(p3, true, 0.0);
+                    var v0 = result.Vertices.AddPoint(p0, true, 0.0);
+                    var v1 = result.Vertices.AddPoint(p1, true, 0.0);
+                    var v2 = result.Vertices.AddPoint(p2, true, 0.0);
+                    var v3 = result.Vertices.AddPoint(p3, true, 0.0);
                     var face = new List<int>();
                     face.Add(v0);
                     face.Add(v1);
                     face.Add(v2);
                     face.Add(v3);
-                    result.Faces.Add(face);
+                    result.Faces.AddFace(face);
                 }
             }
             //面B
@@ -147,17 +147,17 @@ namespace SurfaceTools
                     p1.Transform(move2);
                     p2.Transform(move1);
                     p3.Transform(move0);
-                    var v0 = result.Vertices.Add(p0, true, 0.0);
-                    var v1 = result.Vertices.Add(p1, true, 0.0);
-                    var v2 = result.Vertices.Add(p2, true, 0.0);
-                    var v3 = result.Vertices.Add(p3, true, 0.0);
+                    var v0 = result.Vertices.AddPoint(p0, true, 0.0);
+                    var v1 = result.Vertices.AddPoint(p1, true, 0.0);
+                    var v2 = result.Vertices.AddPoint(p2, true, 0.0);
+                    var v3 = result.Vertices.AddPoint(p3, true, 0.0);
                     var face = new List<int> ();
                     face.Add(v0);
                     face.Add(v1);
                     face.Add(v2);
                     face.Add(v3);
                     var faceIndices = face;
-                    result.Faces.Add(faceIndices);
+                    result.Faces.AddFace(faceIndices);
                 }
             }
 
@@ -182,10 +182,10 @@ namespace SurfaceTools
                     p1.Transform(move1);
                     p2.Transform(move2);
                     p3.Transform(move3);
-                    var v0 = result.Vertices.Add(p0, true, 0.0);
-                    var v1 = result.Vertices.Add(p1, true, 0.0);
-                    var v2 = result.Vertices.Add(p2, true, 0.0);
-                    var v3 = result.Vertices.Add(p3, true, 0.0);
+                    var v0 = result.Vertices.AddPoint(p0, true, 0.0);
+                    var v1 = result.Vertices.AddPoint(p1, true, 0.0);
+                    var v2 = result.Vertices.AddPoint(p2, true, 0.0);
+                    var v3 = result.Vertices.AddPoint(p3, true, 0.0);
                     var face = new List<int> ();
                     // Same corners as the Max.X face but listed in reverse, giving a -X normal for
                     // the Min.X side.
@@ -194,7 +194,7 @@ namespace SurfaceTools
                     face.Add(v1);
                     face.Add(v0);
                     var faceIndices = face;
-                    result.Faces.Add(faceIndices);
+                    result.Faces.AddFace(faceIndices);
                 }
             }
             //面D
@@ -217,17 +217,17 @@ namespace SurfaceTools
                     p1.Transform(move1);
                     p2.Transform(move2);
                     p3.Transform(move3);
-                    var v0 = result.Vertices.Add(p0, true, 0.0);
-                    var v1 = result.Vertices.Add(p1, true, 0.0);
-                    var v2 = result.Vertices.Add(p2, true, 0.0);
-                    var v3 = result.Vertices.Add(p3, true, 0.0);
+                    var v0 = result.Vertices.AddPoint(p0, true, 0.0);
+                    var v1 = result.Vertices.AddPoint(p1, true, 0.0);
+                    var v2 = result.Vertices.AddPoint(p2, true, 0.0);
+                    var v3 = result.Vertices.AddPoint(p3, true, 0.0);
                     var face = new List<int> ();
                     face.Add(v3);
                     face.Add(v2);
                     face.Add(v1);
                     face.Add(v0);
                     var faceIndices = face;
-                    result.Faces.Add(faceIndices);
+                    result.Faces.AddFace(faceIndices);
                 }
             }
             //面E
@@ -250,17 +250,17 @@ namespace SurfaceTools
                     p1.Transform(move1);
                     p2.Transform(move2);
                     p3.Transform(move3);
-                    var v0 = result.Vertices.Add(p0, true, 0.0);
-                    var v1 = result.Vertices.Add(p1, true, 0.0);
-                    var v2 = result.Vertices.Add(p2, true, 0.0);
-                    var v3 = result.Vertices.Add(p3, true, 0.0);
+                    var v0 = result.Vertices.AddPoint(p0, true, 0.0);
+                    var v1 = result.Vertices.AddPoint(p1, true, 0.0);
+                    var v2 = result.Vertices.AddPoint(p2, true, 0.0);
+                    var v3 = result.Vertices.AddPoint(p3, true, 0.0);
                     var face = new List<int> ();
                     face.Add(v0);
                     face.Add(v1);
                     face.Add(v2);
                     face.Add(v3);
                     var faceIndices = face;
-                    result.Faces.Add(faceIndices);
+                    result.Faces.AddFace(faceIndices);
                 }
             }
             return result;

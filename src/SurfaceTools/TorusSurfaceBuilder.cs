@@ -86,15 +86,15 @@ namespace SurfaceTools
                     Point3d p3 = nurbs.PointAt( u , v + stepV );
                     // Each quad adds its own four corners, so neighbouring faces get separate
                     // vertices at the same positions.
-                    int i0 = clay.Vertices.AddVertex( p0 , true , 0 );
-                    int i1 = clay.Vertices.AddVertex( p1 , true , 0 );
-                    int i2 = clay.Vertices.AddVertex( p2 , true , 0 );
-                    int i3 = clay.Vertices.AddVertex( p3 , true , 0 );
+                    int i0 = clay.Vertices.AddPoint( p0 , true , 0 );
+                    int i1 = clay.Vertices.AddPoint( p1 , true , 0 );
+                    int i2 = clay.Vertices.AddPoint( p2 , true , 0 );
+                    int i3 = clay.Vertices.AddPoint( p3 , true , 0 );
                     List<int> faceVertices = new List<int>() { i0 , i1 , i2 , i3 };
                     int faceIndex = clay.Faces.AddFace( faceVertices );
                 }
             }
-            this.surface = clay.Rebuild();
+            this.surface = clay.DeepCopy();
             return;
         }
         public AlsatiaSurface GetSurface()

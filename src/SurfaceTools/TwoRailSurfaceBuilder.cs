@@ -61,7 +61,7 @@ namespace SurfaceTools
                 }
                 if (m_data.FlipSurface)
                 {
-                    m_surface.FlipNormal();
+                    m_surface.FlipAllFacesNormal();
                 }
                 return true;
             }

@@ -124,7 +124,7 @@ namespace SurfaceTools.Tests
             gap.SetSelection(new List<int> { 1, 2, 6, 5 });
             var edited = gap.Duplicate(true);
             Assert.True(edited.TryMergeSelection());
-            documents.AddTransform(new List<AlsatiaSurfaceObject> { gap }, edited);
+            documents.PrepareMerge(new List<AlsatiaSurfaceObject> { gap }, edited);
             Assert.Equal(Result.Success, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
 
             var filled = ((AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(gap.Id)).PrimitiveSurface;
@@ -138,7 +138,7 @@ namespace SurfaceTools.Tests
             gap.SetSelection(new List<int> { gap.PrimitiveSurface.Edges.FindEdgeIndex(1, 5), gap.PrimitiveSurface.Edges.FindEdgeIndex(2, 6) });
             edited = gap.Duplicate(true);
             Assert.True(edited.TryRemoveEdges());
-            documents.AddTransform(new List<AlsatiaSurfaceObject> { gap }, edited);
+            documents.PrepareMerge(new List<AlsatiaSurfaceObject> { gap }, edited);
             MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             filled = ((AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(gap.Id)).PrimitiveSurface;
@@ -271,7 +271,7 @@ namespace SurfaceTools.Tests
                 var box = AddBox(documents);
                 box.SetSelection(cases[i].ToList());
                 List<List<int>> regions, boundaries;
-                box.PrimitiveSurface.GetSelectionRegions(out regions, out boundaries, new List<int>(box.GetSelectedItemIndices()));
+                box.PrimitiveSurface.FindFaceRegions(out regions, out boundaries, new List<int>(box.GetSelectedItemIndices()));
                 Assert.True(box.PrimitiveSurface.IsExtrudable(boundaries));
                 var panel = regions.Count <= 1 ? new SurfaceExtrudePanel(RhinoDoc.ActiveDoc, new WallSettings(), box) : new CreaseSettingsPanel(RhinoDoc.ActiveDoc, new WallSettings(), box);
                 panel.CreateControl();

@@ -173,7 +173,7 @@ namespace Alsatia.Kernel
             // unchanged.
             foreach (Rhino.Geometry.Point3d point in vertices)
             {
-                twd_model.Vertices.AddVertex(point, false, 0.0);
+                twd_model.Vertices.AddPoint(point, false, 0.0);
             }
 
             for (int i = 0; i < AlsatiaSurface.Faces.Count; i++)

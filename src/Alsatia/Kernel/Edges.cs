@@ -337,32 +337,11 @@ namespace Alsatia.Kernel
         }
         #region other methods
         /// <summary>
-        /// 根据两个顶点获取边索引（同 FindEdgeIndex）
-        /// </summary>
-        public int Edgeonvertex(int i, int j)
-        {
-            return FindEdgeIndex(i, j);
-        }
-        /// <summary>
-        /// 边的中点
-        /// </summary>
-        public Point3d PointAt(int edgeIndex_)
-        {
-            return GetEdgeMidpoint(edgeIndex_);
-        }
-        /// <summary>
         /// 边起点坐标
         /// </summary>
         public Point3d GetStartPoint(int edgeIndex_)
         {
             return m_Vertexs[m_Edges[edgeIndex_].StartVertex].MPoint;
-        }
-        /// <summary>
-        /// 与边共享顶点的边（同 GetAdjacentEdges）
-        /// </summary>
-        public List<Int32> GetConnectedBorders(Int32 edgeIndex)
-        {
-            return GetAdjacentEdges(edgeIndex);
         }
         internal int FindEdgeIndex(int i, int j)
         {

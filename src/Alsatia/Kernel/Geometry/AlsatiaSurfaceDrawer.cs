@@ -225,7 +225,7 @@ namespace Alsatia.Kernel.Geometry {
                         var plane = new Plane(p, v);
                         List<Point3d> myPoints = new List<Point3d>(_mNgMesh.Faces[i].Points);
                         var face2Tri = new FaceTriangulator(myPoints, plane);
-                        List<List<int>> mTris = face2Tri.SeperateOutAllTriangles();
+                        List<List<int>> mTris = face2Tri.GetTriangles();
                         var integerList = new List<int>();
                         NgMfaceToDM.Add(i, integerList);
                         foreach(List<int> tri in mTris) {

@@ -242,7 +242,7 @@ namespace Alsatia.Kernel.Geometry
             if (_mSelectionMode != SelectionMode2.Face2)
                 return;
 
-            _mPrimitiveSurface.DeleteSelectedItems(SelectedItems);
+            _mPrimitiveSurface.DagerousJion(SelectedItems);
             SelectedItems.Clear();
             _transformed = true;
             RebuildDisplay(true, true);
@@ -310,7 +310,7 @@ namespace Alsatia.Kernel.Geometry
                     // While scaling, the surface is retaken from _scaleSurface, so t is applied to
                     // that surface rather than to the result of the previous call.
                     _mPrimitiveSurface = new AlsatiaSurface();
-                    _mPrimitiveSurface = _scaleSurface.GetCurrentSurface();
+                    _mPrimitiveSurface = _scaleSurface.DeepCopy();
                 }
                 _mPrimitiveSurface.TransformVertices(newcomp,
                                                      t);
@@ -331,7 +331,7 @@ namespace Alsatia.Kernel.Geometry
                 if (_mOnScale)
                 {
                     _mPrimitiveSurface = new AlsatiaSurface();
-                    _mPrimitiveSurface = _scaleSurface.GetCurrentSurface();
+                    _mPrimitiveSurface = _scaleSurface.DeepCopy();
                     // The smoothed mesh is recloned from _scaleCatmull and rebound to the new
                     // surface, so both stay paired.
                     _mCatMull = _scaleCatmull.Clone(true);
@@ -364,7 +364,7 @@ namespace Alsatia.Kernel.Geometry
             if (_mOnScale)
             {
                 _mPrimitiveSurface = new AlsatiaSurface();
-                _mPrimitiveSurface = _scaleSurface.GetCurrentSurface();
+                _mPrimitiveSurface = _scaleSurface.DeepCopy();
             }
             // The control vertices and the cached smoothed points must receive the same t, or the
             // preview drifts from the surface.
@@ -537,7 +537,7 @@ namespace Alsatia.Kernel.Geometry
 
         internal AlsatiaSurface CloneSurface()
         {
-            return _mPrimitiveSurface.GetCurrentSurface();
+            return _mPrimitiveSurface.DeepCopy();
         }
 
         internal void ReplaceSurface(AlsatiaSurface c, bool uvVertices = false)
@@ -548,7 +548,7 @@ namespace Alsatia.Kernel.Geometry
                 _mPrimitiveSurface.RecalculateUVsForFollowingMesh(c,
                                                                   MainPlugIn.Instance.Documents.Settings.MergeTolerance);
             else
-                _mPrimitiveSurface.TransformMesh(c);
+                _mPrimitiveSurface.Combine(c);
             // The selection is cleared because its indices may not refer to the same items after
             // the replacement.
             ClearSelection();

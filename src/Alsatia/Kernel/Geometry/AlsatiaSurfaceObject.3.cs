@@ -62,7 +62,7 @@ namespace Alsatia.Kernel.Geometry
                 return Point3d.Unset;
             }
 
-            Point3d point = _mPrimitiveSurface.QuadriSelectionToPoint3D(_mSelectionMode, SelectedItems);
+            Point3d point = _mPrimitiveSurface.GetCenterPoint(_mSelectionMode, SelectedItems);
             // If no center can be computed for the selection, the object is deselected as a whole.
             if (point == Point3d.Unset) {
                 Select(false);
@@ -96,7 +96,7 @@ namespace Alsatia.Kernel.Geometry
                 {
                     // Snapshot of the surface and smoothed mesh taken when scaling starts. Setting
                     // the flag to false drops both.
-                    _scaleSurface = _mPrimitiveSurface.Copy();
+                    _scaleSurface = _mPrimitiveSurface.DeepCopy();
                     _scaleCatmull = IsWholeSelected ? _mCatMull.Clone(true) : _mCatMull.Clone(false);
                 }
                 else
@@ -285,11 +285,11 @@ namespace Alsatia.Kernel.Geometry
                 //if just mesh, return the ones in the primitive surface
                 if (_mVisualizationMode == VisualizationMode2.JustMesh 
                     || _mSmoothingLevel == 0) {
-                        return _mPrimitiveSurface.GetRhinoPoints();
+                        return _mPrimitiveSurface.Vertices.GetPoints();
                 }
                 // When smoothed, the first N points of the subdivided surface are taken as the
                 // moved control vertices, where N is the control vertex count.
-                return _mCatMull.GetSurface().GetRhinoPoints().GetRange(0, _mPrimitiveSurface.Vertices.Count);
+                return _mCatMull.GetSurface().Vertices.GetPoints().GetRange(0, _mPrimitiveSurface.Vertices.Count);
             }
         }
 
@@ -462,7 +462,7 @@ namespace Alsatia.Kernel.Geometry
             if (_mVisualizationMode == VisualizationMode2.JustMesh || _mSmoothingLevel == 0) {
                 // With no smoothing, the drawer gets the control surface itself and empty face and
                 // edge maps. Its indices are then the surface's own indices.
-                _mDrawer.Reinitialize(_mPrimitiveSurface, new SortedDictionary<int, int>(), new SortedDictionary<int, List<int>>(), _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetNormals());
+                _mDrawer.Reinitialize(_mPrimitiveSurface, new SortedDictionary<int, int>(), new SortedDictionary<int, List<int>>(), _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetIndexes());
             } else {
                 if(recalculateCatmull || recreateMR)
                 {
@@ -473,7 +473,7 @@ namespace Alsatia.Kernel.Geometry
                     if (!_mCatMull.TryRecompute())
                         return false;
                 }
-                _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary, _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetNormals());
+                _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary, _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetIndexes());
             }
             SetSonToParentFaces(_mCatMull.FaceDictionary);
 
@@ -648,7 +648,7 @@ namespace Alsatia.Kernel.Geometry
             _mPrimitiveSurface.UpdateVertexNormals();
             if (_mSelectionMode == SelectionMode2.Light)
             {
-                AlsatiaSurface newCs = _mPrimitiveSurface.Copy();
+                AlsatiaSurface newCs = _mPrimitiveSurface.DeepCopy();
                 newCs.UpdateVertexNormals();
                 return newCs;
             }

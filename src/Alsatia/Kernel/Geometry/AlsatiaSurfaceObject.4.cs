@@ -102,7 +102,7 @@ namespace Alsatia.Kernel.Geometry
             var proDict = new Dictionary<int, List<int>>();
             foreach (var k in extraEdgeIds)
             {
-                var fIds = Faces.GetIndexesFromEdgeIndex(k);
+                var fIds = Faces.GetEdgeFaces(k);
                 foreach (var fId in fIds)
                 {
                     // Faces that were already split are skipped, so each face is replaced at most
@@ -204,7 +204,7 @@ namespace Alsatia.Kernel.Geometry
 
             foreach (var v in SelectedItems)
             {
-                var fEdges = _mPrimitiveSurface.Faces[v].GetMeshEdgeIndices();
+                var fEdges = _mPrimitiveSurface.Faces[v].GetEdgeList();
                 foreach (var e in fEdges)
                 {
                     if (!valEdges.Contains(e))
@@ -259,7 +259,7 @@ namespace Alsatia.Kernel.Geometry
 
             foreach (var v in SelectedItems)
             {
-                var fEdges = _mPrimitiveSurface.Faces[v].GetMeshEdgeIndices();
+                var fEdges = _mPrimitiveSurface.Faces[v].GetEdgeList();
                 foreach (var e in fEdges)
                 {
                     if (!allAdditionalEdges.Contains(e))
@@ -337,7 +337,7 @@ namespace Alsatia.Kernel.Geometry
                     {
                         foreach (var expFaceIndex in dIds)
                         {
-                            var expEdgeIndices = _mPrimitiveSurface.Faces[expFaceIndex].GetMeshEdgeIndices();
+                            var expEdgeIndices = _mPrimitiveSurface.Faces[expFaceIndex].GetEdgeList();
                             foreach (var expEdgeIndex in expEdgeIndices)
                             {
                                 if (!retIds.Contains(expEdgeIndex))
@@ -453,7 +453,7 @@ namespace Alsatia.Kernel.Geometry
         {
             try
             {
-                var retMesh = new AlsatiaSurfaceObject(_mPrimitiveSurface.CloneSurface(), SelectionMode, VisualizationMode, _mSmoothingLevel);
+                var retMesh = new AlsatiaSurfaceObject(_mPrimitiveSurface.DeepCopy(), SelectionMode, VisualizationMode, _mSmoothingLevel);
                 if (_mUndoObjects != null)
                 {
                     // Only the dictionary is new. The AlsatiaSurface values are the same instances
@@ -476,7 +476,7 @@ namespace Alsatia.Kernel.Geometry
                 // crease indices are read from this object's surface.
                 if (VisualizationMode == VisualizationMode2.Object)
                 {
-                    retMesh._mDrawer.Reinitialize(retMesh._mCatMull.GetSurface(), retMesh._mCatMull.FaceDictionary, retMesh._mCatMull.EdgeDictionary, retMesh._mPrimitiveSurface.Vertices.Count, retMesh._mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetFaceCreaseIndices());
+                    retMesh._mDrawer.Reinitialize(retMesh._mCatMull.GetSurface(), retMesh._mCatMull.FaceDictionary, retMesh._mCatMull.EdgeDictionary, retMesh._mPrimitiveSurface.Vertices.Count, retMesh._mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetIndexes());
                 }
 
                 if (_materialIndex != -1)

@@ -302,7 +302,7 @@ namespace Alsatia.Kernel.Geometry
             if (_mPrimitiveSurface == null)
                 return Point3d.Unset;
 
-            return _mPrimitiveSurface.GetSelectionCentroid(selectionMode, coordinateIndex);
+            return _mPrimitiveSurface.GetCenterPoint(selectionMode, coordinateIndex);
         }
 
         public void ExtractSelectedSurface()
@@ -400,7 +400,7 @@ namespace Alsatia.Kernel.Geometry
 
         protected override void OnSpaceMorph(SpaceMorph morph)
         {
-            _mPrimitiveSurface.RotationMorph(morph);
+            _mPrimitiveSurface.MorphPoints(morph);
             var movedVertexSpaceMorph = RebuildDisplay(true, false);
             RefreshMesh();
         }
@@ -410,7 +410,7 @@ namespace Alsatia.Kernel.Geometry
             var osource = (AlsatiaSurfaceObject) source;
             // The copy gets its own cloned surface. The smoother and drawer are rebuilt on that
             // clone so they share nothing with the source.
-            _mPrimitiveSurface = osource._mPrimitiveSurface.CloneSurface();
+            _mPrimitiveSurface = osource._mPrimitiveSurface.DeepCopy();
             _mCatMull = new CatmullClark(ref _mPrimitiveSurface);
             _mSmoothingLevel = osource._mSmoothingLevel;
             _mCatMull.SetSmoothingLevel(_mSmoothingLevel);
@@ -424,7 +424,7 @@ namespace Alsatia.Kernel.Geometry
             // smoothed surface and face/edge maps from it.
             _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary,
                 _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges,
-                _mPrimitiveSurface.Faces.OriginalFaceToQuadFace());
+                _mPrimitiveSurface.Faces.GetIndexes());
             // Sub-selection is not copied to the duplicate.
             _mSelectedItems = new List<int>();
 

@@ -441,7 +441,7 @@ namespace Alsatia.Kernel.Geometry
                         // return the face's edge curves in the order of GetPolylineEdges.
                         // ClosestPoint fails beyond _mEdgeSelectionThreeshold, so only edges
                         // within that distance compete.
-                        List<int> curveFacesIndex = Faces[item].GetPolylineEdges();
+                        List<int> curveFacesIndex = Faces[item].GetEdgeList();
                         List<PolylineCurve> curves = GetFaceCurves(item);
 
                         int curveIndex = -1;
@@ -778,11 +778,11 @@ namespace Alsatia.Kernel.Geometry
                                     switch (VisualizationMode)
                                     {
                                         case VisualizationMode2.Mesh:
-                                            vertices = _mPrimitiveSurface.GetVertexPoints();
+                                            vertices = _mPrimitiveSurface.Vertices.GetPoints();
                                             break;
                                             
                                         default:
-                                                vertices = _mCatMull.GetSurface().GetVertexPoints();
+                                                vertices = _mCatMull.GetSurface().Vertices.GetPoints();
                                                 var numVertices = vertices.Count;
                                                 var totRemove = numVertices - _mPrimitiveSurface.Vertices.Count;
                                                 // Only the first _mPrimitiveSurface.Vertices.Count

@@ -26,7 +26,7 @@ namespace Alsatia.Kernel.Geometry
 
         private List<PolylineCurve> GetFaceCurves(int faceIndex)
         {
-            List<int> completeFace = Faces[faceIndex].GetUnshadedFaceProjectionSet();
+            List<int> completeFace = Faces[faceIndex].GetEdgeList();
             return _mDrawer.GetBasicEdges(completeFace);
         }
 
@@ -128,7 +128,7 @@ namespace Alsatia.Kernel.Geometry
 
         private IEnumerable<int> GetFaceIndices(int index)
         {
-            return Faces.GetVertexMeshIndices(index);
+            return Faces.GetEdgeFaces(index);
         }
 
         private static IndexPair2<int, int> MakePair(int index, int value)

@@ -51,7 +51,7 @@ namespace Alsatia.Kernel.Geometry
             try
             {
                 MBaseSurface = surface;
-                MInputSurface = MBaseSurface.DuplicateAlsatiaSurface();
+                MInputSurface = MBaseSurface.DeepCopy();
                 _mFaceDictionary = new SortedDictionary<int, int>();
                 _mCreaseEdgeDictionary = new SortedDictionary<int, int[]>();
                 _mEdgeDictionary = new SortedDictionary<int, List<int>>();
@@ -144,7 +144,7 @@ namespace Alsatia.Kernel.Geometry
                     }
                     #region Smoothing Level=0
 
-                    var face1 = MInputSurface.Faces.FacesonEdges(e);
+                    var face1 = MInputSurface.Faces.GetEdgeFaces(e);
                     // Crease and border edges take the midpoint of their ends. Interior edges
                     // average both face points and both ends, using only the first two faces. An
                     // edge with no face keeps (0,0,0).
@@ -195,7 +195,7 @@ namespace Alsatia.Kernel.Geometry
                     #region Smoothing Level!=0
 
 
-                    var face1 = MInputSurface.Faces.FacesonEdges(e);
+                    var face1 = MInputSurface.Faces.GetEdgeFaces(e);
                     if (_mCreaseEdges.Contains(e) || face1.Count == 1)
                     {
                         edgePoint = (MInputSurface.Vertices[edge.I].MPoint + MInputSurface.Vertices[edge.J].MPoint) / 2;
@@ -298,8 +298,8 @@ namespace Alsatia.Kernel.Geometry
 
                         foreach (var v in MInputSurface.Vertices.ConnectedVertexs[x])
                         {
-                            var edge = MInputSurface.Edges.Edgeonvertex(x, v);
-                            avgE += (MInputSurface.Edges.PointAt(edge));
+                            var edge = MInputSurface.Edges.FindEdgeIndex(x, v);
+                            avgE += (MInputSurface.Edges.GetEdgeMidpoint(edge));
                             countE++;
                         }
                         avgE /= countE;
@@ -314,7 +314,7 @@ namespace Alsatia.Kernel.Geometry
 
                         foreach (var v in MInputSurface.Vertices.ConnectedVertexs[x])
                         {
-                            var edge = MInputSurface.Edges.Edgeonvertex(x, v);
+                            var edge = MInputSurface.Edges.FindEdgeIndex(x, v);
                             if (_mCreaseEdges.Contains(edge))
                             {
                                 sharp += (edgePoints[edge]);
@@ -368,7 +368,7 @@ namespace Alsatia.Kernel.Geometry
                     int edge;
                     if (y == 0)
                     {
-                        edge = MInputSurface.Edges.Edgeonvertex(vertices[y], vertices[y + 1]);
+                        edge = MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[y + 1]);
                         quad.Add(vertices[y]);
                         quad.Add(vertexoffset + edge);
                         quad.Add(vertexOfFaces + x);
@@ -378,18 +378,18 @@ namespace Alsatia.Kernel.Geometry
                     else if (y == vertices.Count - 1)
                     {
                         quad.Add(vertices[y]);
-                        quad.Add(vertexoffset + MInputSurface.Edges.Edgeonvertex(vertices[y], vertices[0]));
+                        quad.Add(vertexoffset + MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[0]));
                         quad.Add(vertexOfFaces + x);
-                        quad.Add(vertexoffset + MInputSurface.Edges.Edgeonvertex(vertices[y - 1], vertices[y]));
-                        edge = MInputSurface.Edges.Edgeonvertex(vertices[y], vertices[0]);
+                        quad.Add(vertexoffset + MInputSurface.Edges.FindEdgeIndex(vertices[y - 1], vertices[y]));
+                        edge = MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[0]);
                     }
                     else
                     {
-                        edge = MInputSurface.Edges.Edgeonvertex(vertices[y], vertices[y + 1]);
+                        edge = MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[y + 1]);
                         quad.Add(vertices[y]);
                         quad.Add(vertexoffset + edge);
                         quad.Add(vertexOfFaces + x);
-                        quad.Add(vertexoffset + MInputSurface.Edges.Edgeonvertex(vertices[y - 1], vertices[y]));
+                        quad.Add(vertexoffset + MInputSurface.Edges.FindEdgeIndex(vertices[y - 1], vertices[y]));
                     }
                     if (edge != -1)
                     {
@@ -421,7 +421,7 @@ namespace Alsatia.Kernel.Geometry
                             }
                         }
                     }
-                    var faceindex = newSurface.Faces.Addface(quad);
+                    var faceindex = newSurface.Faces.AddFace(quad);
                     newFaceDictionary.Add(faceindex, oldFaceNum);
                 }
             }
@@ -500,8 +500,8 @@ namespace Alsatia.Kernel.Geometry
             var creaseEdges = new List<int>();
             foreach (var keyValuePair in edgeofCreasedPolygon1)
             {
-                var edge = MInputSurface.Edges.Edgeonvertex(keyValuePair.Value[0], keyValuePair.Value[1]);
-                var edge1 = MInputSurface.Edges.Edgeonvertex(keyValuePair.Value[1], keyValuePair.Value[2]);
+                var edge = MInputSurface.Edges.FindEdgeIndex(keyValuePair.Value[0], keyValuePair.Value[1]);
+                var edge1 = MInputSurface.Edges.FindEdgeIndex(keyValuePair.Value[1], keyValuePair.Value[2]);
                 creaseEdges.Add(edge);
                 creaseEdges.Add(edge1);
             }
@@ -515,8 +515,8 @@ namespace Alsatia.Kernel.Geometry
                 {
                     var temp = edgeOfCreasedPolygon[v];
 
-                    var edge = MInputSurface.Edges.Edgeonvertex(temp[0], temp[1]);
-                    var edge1 = MInputSurface.Edges.Edgeonvertex(temp[1], temp[2]);
+                    var edge = MInputSurface.Edges.FindEdgeIndex(temp[0], temp[1]);
+                    var edge1 = MInputSurface.Edges.FindEdgeIndex(temp[1], temp[2]);
                     newedgelist.Add(edge);
                     newedgelist.Add(edge1);
                 }
@@ -536,8 +536,8 @@ namespace Alsatia.Kernel.Geometry
             var creaseEdges = new SortedList<int, int>();
             foreach (var keyValuePair in edgeofCreasedPolygon1)
             {
-                var edge = MInputSurface.Edges.Edgeonvertex(keyValuePair.Value[0], keyValuePair.Value[1]);
-                var edge1 = MInputSurface.Edges.Edgeonvertex(keyValuePair.Value[1], keyValuePair.Value[2]);
+                var edge = MInputSurface.Edges.FindEdgeIndex(keyValuePair.Value[0], keyValuePair.Value[1]);
+                var edge1 = MInputSurface.Edges.FindEdgeIndex(keyValuePair.Value[1], keyValuePair.Value[2]);
                 if (edge != -1)
                 {
                     creaseEdges.Add(edge, edge);
@@ -557,8 +557,8 @@ namespace Alsatia.Kernel.Geometry
                 {
                     var temp = edgeofCreasedPolygon1[v];
 
-                    var edge = MInputSurface.Edges.Edgeonvertex(temp[0], temp[1]);
-                    var edge1 = MInputSurface.Edges.Edgeonvertex(temp[1], temp[2]);
+                    var edge = MInputSurface.Edges.FindEdgeIndex(temp[0], temp[1]);
+                    var edge1 = MInputSurface.Edges.FindEdgeIndex(temp[1], temp[2]);
                     newedgelist.Add(edge);
                     newedgelist.Add(edge1);
                 }
@@ -574,8 +574,8 @@ namespace Alsatia.Kernel.Geometry
             {
                 var temp = edgeofCreasedPolygon1[edgeMap[x]];
                 if (temp == null) return;
-                var edge = MInputSurface.Edges.Edgeonvertex(temp[0], temp[1]);
-                var edge1 = MInputSurface.Edges.Edgeonvertex(temp[1], temp[2]);
+                var edge = MInputSurface.Edges.FindEdgeIndex(temp[0], temp[1]);
+                var edge1 = MInputSurface.Edges.FindEdgeIndex(temp[1], temp[2]);
                 if (edge != -1)
                 {
                     creasedEdgesCollector.Add(edge);
@@ -595,8 +595,8 @@ namespace Alsatia.Kernel.Geometry
                 {
                     var temp = edgeofCreasedPolygon1[v];
 
-                    var edge = MInputSurface.Edges.Edgeonvertex(temp[0], temp[1]);
-                    var edge1 = MInputSurface.Edges.Edgeonvertex(temp[1], temp[2]);
+                    var edge = MInputSurface.Edges.FindEdgeIndex(temp[0], temp[1]);
+                    var edge1 = MInputSurface.Edges.FindEdgeIndex(temp[1], temp[2]);
                     newedgelist.Add(edge);
                     newedgelist.Add(edge1);
                 }
@@ -626,8 +626,8 @@ namespace Alsatia.Kernel.Geometry
                     var countE = 0;
                     foreach (var v in MInputSurface.Vertices.ConnectedVertexs[x])
                     {
-                        var edge = MInputSurface.Edges.Edgeonvertex(x, v);
-                        avgE += (MInputSurface.Edges.PointAt(edge));
+                        var edge = MInputSurface.Edges.FindEdgeIndex(x, v);
+                        avgE += (MInputSurface.Edges.GetEdgeMidpoint(edge));
                         countE++;
                     }
                     avgE /= countE;
@@ -641,7 +641,7 @@ namespace Alsatia.Kernel.Geometry
                     var count = 0;
                     foreach (var v in MInputSurface.Vertices.ConnectedVertexs[x])
                     {
-                        var edge = MInputSurface.Edges.Edgeonvertex(x, v);
+                        var edge = MInputSurface.Edges.FindEdgeIndex(x, v);
                         if (_mCreaseEdges.Contains(edge))
                         {
                             sharp += (edgePoints[edge]);
@@ -673,7 +673,7 @@ namespace Alsatia.Kernel.Geometry
                 _mCreaseEdgeDictionary.Clear();
                 _mCreaseEdges = new List<int>(_mBasicCreaseEdges);
                 _mCreaseVertex.Clear();
-                MInputSurface = MBaseSurface.DuplicateAlsatiaSurface();
+                MInputSurface = MBaseSurface.DeepCopy();
             }
             else if (SmoothingLevel > 0)
             {
@@ -685,7 +685,7 @@ namespace Alsatia.Kernel.Geometry
                 _mCreaseEdgeDictionary.Clear();
                 _mCreaseEdges = new List<int>(_mBasicCreaseEdges);
                 _mCreaseVertex.Clear();
-                MInputSurface = MBaseSurface.DuplicateAlsatiaSurface();
+                MInputSurface = MBaseSurface.DeepCopy();
                 SubdivideLevels(tempLevel);
             }
             else
@@ -707,7 +707,7 @@ namespace Alsatia.Kernel.Geometry
             var newObj = new CatmullClark(this);
             if (useInputSurface)
             {
-                newObj.MInputSurface = MInputSurface.DuplicateAlsatiaSurface();
+                newObj.MInputSurface = MInputSurface.DeepCopy();
             }
             return newObj;
         }
@@ -726,7 +726,7 @@ namespace Alsatia.Kernel.Geometry
             }
             var snapshot = SmoothingLevel;
             SmoothingLevel = 0;
-            MInputSurface = MBaseSurface.DuplicateAlsatiaSurface();
+            MInputSurface = MBaseSurface.DeepCopy();
             _mFaceDictionary.Clear();
             _mCreaseEdgeDictionary.Clear();
             _mCreaseEdges = new List<int>(MBaseSurface.Edges.CreaseEdges);
@@ -750,7 +750,7 @@ namespace Alsatia.Kernel.Geometry
             var snapshot = SmoothingLevel;
             SmoothingLevel = 0;
             MBaseSurface = newInputSurface;
-            MInputSurface = MBaseSurface.DuplicateAlsatiaSurface();
+            MInputSurface = MBaseSurface.DeepCopy();
             _mFaceDictionary.Clear();
             _mCreaseEdgeDictionary.Clear();
             _mBasicEdges = new SortedList<int, int>();
@@ -781,7 +781,7 @@ namespace Alsatia.Kernel.Geometry
                     _mCreaseEdgeDictionary.Clear();
                     _mCreaseEdges = new List<int>(_mBasicCreaseEdges);
                     _mCreaseVertex.Clear();
-                    MInputSurface = MBaseSurface.DuplicateAlsatiaSurface();
+                    MInputSurface = MBaseSurface.DeepCopy();
                     SubdivideLevels(newsmoothlevel);
                 }
                 // if requestedSmoothLev==SmoothingLevel nothing to do!
@@ -824,7 +824,7 @@ namespace Alsatia.Kernel.Geometry
         /// </summary>
         internal void ResetSurface(ref AlsatiaSurface backupsurface)
         {
-            MBaseSurface = backupsurface.DuplicateAlsatiaSurface();
+            MBaseSurface = backupsurface.DeepCopy();
         }
         #region StaticMethods
 

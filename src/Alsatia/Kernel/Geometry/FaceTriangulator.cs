@@ -56,11 +56,6 @@ namespace SurfaceTools
             return triangles;
         }
 
-        public List<List<int>> SeperateOutAllTriangles()
-        {
-            return GetTriangles();
-        }
-
         private double Cross(int a, int b, int c)
         {
             return (_x[b] - _x[a]) * (_y[c] - _y[a]) - (_y[b] - _y[a]) * (_x[c] - _x[a]);

@@ -127,7 +127,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     hasBoundary = true;
                 }
-                List<int> temp1 = Faces.GetFacesByEdegIndex(list[i]);
+                List<int> temp1 = Faces.GetEdgeFaces(list[i]);
                 foreach (int item in temp1)
                 {
                     // If a face is reached from two loop edges, the edges cut across the same face
@@ -362,7 +362,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 foreach (int edge in _mFaces[item].GetEdgeList())
                 {
-                    List<int> faces = _mFaces.GetFacesByEdegIndex(edge);
+                    List<int> faces = _mFaces.GetEdgeFaces(edge);
                     List<int> otherFaces = faces.Where(f => f != item).ToList();
                     if (otherFaces.Any(f => !cSelectedList.Contains(f)))
                     {
@@ -511,7 +511,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         // branch.
                         break;
                     }
-                    List<int> cFaces = _mFaces.GetFacesByEdegIndex(orderEdge);
+                    List<int> cFaces = _mFaces.GetEdgeFaces(orderEdge);
                     foreach (int item in cFaces)
                     {
                         if (!result.Contains(item))
@@ -531,7 +531,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     }
                     // Faces across the entry edge are queued as well, so the walk spreads both
                     // ways from the start face.
-                    List<int> nCFaces = _mFaces.GetFacesByEdegIndex(edge);
+                    List<int> nCFaces = _mFaces.GetEdgeFaces(edge);
                     foreach (int item in nCFaces)
                     {
                         if (!result.Contains(item))

@@ -472,12 +472,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         private bool FaceCountIsZero(int ed)
         {
-            return _mFaces.GetFacesEdgeLink(ed).Count == 0;
+            return _mFaces.GetEdgeFaces(ed).Count == 0;
         }
 
         private bool EdgeFaceHasZeroFace(int ed)
         {
-            return _mFaces.GetFacesEdgeLink(ed).Count == 0;
+            return _mFaces.GetEdgeFaces(ed).Count == 0;
         }
 
         private int[] GetEdgeVertIndices(int ed)
@@ -497,7 +497,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         private bool HasTwoLinkedFaces(int vind)
         {
-            return Faces.GetFacesEdgeLink(vind).Count == 2;
+            return Faces.GetEdgeFaces(vind).Count == 2;
         }
 
         private bool IsNotCreaseEdge(int edge)
@@ -523,7 +523,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         private bool HalfEdgeCount(int ed)
         {
-            return Faces.GetFacesEdgeLink(ed).Count == 2;
+            return Faces.GetEdgeFaces(ed).Count == 2;
         }
 
         private IEnumerable<int> GetEdgeFLinks(int eid)

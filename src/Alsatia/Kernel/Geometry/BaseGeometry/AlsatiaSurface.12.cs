@@ -41,17 +41,17 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// </summary>
         private bool IsSharedFace(int index)
         {
-            return _mFaces.cb10ce8b7366e61a92de8e24ad36e1196(index).Count > 1;
+            return _mFaces.GetEdgeFaces(index).Count > 1;
         }
 
         private bool IsBoundaryFace(int index)
         {
-            return _mFaces.cb10ce8b7366e61a92de8e24ad36e1196(index).Count == 1;
+            return _mFaces.GetEdgeFaces(index).Count == 1;
         }
 
         private bool IsUnsharedFace(int index)
         {
-            return _mFaces.cb10ce8b7366e61a92de8e24ad36e1196(index).Count == 1;
+            return _mFaces.GetEdgeFaces(index).Count == 1;
         }
 
         private List<int> GetEdgeNeighbours(int index)

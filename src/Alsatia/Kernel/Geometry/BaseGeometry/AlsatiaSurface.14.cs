@@ -10,36 +10,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
     {
         #region copies
 
-        public AlsatiaSurface DuplicateAlsatiaSurface()
-        {
-            return DeepCopy();
-        }
-
-        public AlsatiaSurface Duplicate()
-        {
-            return DeepCopy();
-        }
-
-        public AlsatiaSurface Copy()
-        {
-            return DeepCopy();
-        }
-
-        public AlsatiaSurface CloneSurface()
-        {
-            return DeepCopy();
-        }
-
-        public AlsatiaSurface GetCurrentSurface()
-        {
-            return DeepCopy();
-        }
-
-        public AlsatiaSurface Rebuild()
-        {
-            return DeepCopy();
-        }
-
         /// <summary>
         /// Takes over the vertices, edges and faces of cs; cs must not be used afterwards.
         /// </summary>
@@ -62,21 +32,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         #region vertices
 
-        public List<Point3d> GetRhinoPoints()
-        {
-            return _mVertexs.GetPoints();
-        }
-
-        public List<Point3d> GetVertexPoints()
-        {
-            return _mVertexs.GetPoints();
-        }
-
-        public void ApplyTransform(Transform xform)
-        {
-            TransformVertices(xform);
-        }
-
         public void TransformVertices(Transform xform)
         {
             for (int i = 0; i < _mVertexs.Count; i++)
@@ -96,19 +51,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             }
         }
 
-        public void TransformUsingBorder(List<int> border, Transform xform)
-        {
-            TransformVertices(border, xform);
-        }
-
-        /// <summary>
-        /// Appends c after this surface, so c's vertices, edges and faces follow this surface's own.
-        /// </summary>
-        public void TransformMesh(AlsatiaSurface c)
-        {
-            Combine(c);
-        }
-
         /// <summary>
         /// As TransformMesh, but vertices closer than tolerance to their new place stay put.
         /// </summary>
@@ -121,11 +63,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     _mVertexs[i].MPoint = c._mVertexs[i].MPoint;
                 }
             }
-        }
-
-        public void RotationMorph(SpaceMorph morph)
-        {
-            MorphPoints(morph);
         }
 
         /// <summary>
@@ -171,21 +108,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 center += _mVertexs[v].MPoint;
             }
             return center / vertices.Count;
-        }
-
-        public Point3d GetSelectionCentroid(SelectionMode2 mode, IEnumerable<int> selection)
-        {
-            return GetCenterPoint(mode, selection);
-        }
-
-        public Point3d QuadriSelectionToPoint3D(SelectionMode2 mode, List<int> selection)
-        {
-            return GetCenterPoint(mode, selection);
-        }
-
-        public Point3d GetSurfaceCenter(SelectionMode2 mode, List<int> selection)
-        {
-            return GetCenterPoint(mode, selection);
         }
 
         /// <summary>
@@ -239,40 +161,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return _mFaces.AddFace(vertices);
         }
 
-        public int addFace(List<int> vertices)
-        {
-            return _mFaces.AddFace(vertices);
-        }
-
-        /// <summary>
-        /// Turns the given faces over (ClayFlip).
-        /// </summary>
-        public void DeleteSelectedItems(List<int> faces)
-        {
-            DagerousJion(faces);
-        }
-
         public void FlipAllFacesNormal()
         {
             for (int i = 0; i < _mFaces.Count; i++)
             {
                 _mFaces[i].ReverseFaceVertexNormal();
             }
-        }
-
-        public void FlipNormal()
-        {
-            FlipAllFacesNormal();
-        }
-
-        public void Normals_Flip()
-        {
-            FlipAllFacesNormal();
-        }
-
-        public void UpdateNormals()
-        {
-            UpdateVertexNormals();
         }
 
         /// <summary>
@@ -296,11 +190,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             Set(joined);
         }
 
-        public void AddMesh(AlsatiaSurface other, double tolerance)
-        {
-            appendSurface(other, tolerance);
-        }
-
         private static IEnumerable<int[]> CreaseEdgeKeys(AlsatiaSurface surface, List<int> map)
         {
             return surface._mEdges.CreaseEdges.Select(e => surface._mEdges.GetEdgeVertices(e)).Select(v => new[] { map[v[0]], map[v[1]] });
@@ -314,16 +203,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         public List<int> GetSilhouetteOfPolygon(int faceIndex)
         {
             return _mFaces[faceIndex].GetEdgeList();
-        }
-
-        public void BridgeLoops(List<int> loop1, List<int> loop2)
-        {
-            StitchLoops(loop1, loop2);
-        }
-
-        public LoopKind CheckBoundaryEdgesType(List<int> edges)
-        {
-            return ClassifyFaceLoop(edges);
         }
 
         /// <summary>
@@ -340,11 +219,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 ordered.Add(_mEdges.GetAdjacentEdges(ordered.Last()).First(e => items.Contains(e) && !ordered.Contains(e)));
             }
             return ordered;
-        }
-
-        public void GetSelectionRegions(out List<List<int>> regions, out List<List<int>> boundaries, List<int> faces)
-        {
-            FindFaceRegions(out regions, out boundaries, faces);
         }
 
         /// <summary>
@@ -431,7 +305,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// Turns the given faces over, so they run their shared edges opposite to their neighbours.
         /// </summary>
-        private void DagerousJion(List<int> faces)
+        internal void DagerousJion(List<int> faces)
         {
             foreach (int f in faces)
             {

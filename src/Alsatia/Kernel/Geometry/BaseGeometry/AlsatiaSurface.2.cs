@@ -561,7 +561,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 return;
 
             // Adjacent faces are captured before any face is added or removed.
-            List<int> edgeFaces = _mFaces.GetFacesAdjacentToEdge(edgeIndex);
+            List<int> edgeFaces = _mFaces.GetEdgeFaces(edgeIndex);
             int vfIndex = _mVertexs.AddPoint(pt, false, 0.0);
             int[] edgeVerts = _mEdges.GetEdgeVertices(edgeIndex);
 
@@ -572,7 +572,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 InsertVertexIntoLoop(vfIndex, edgeVerts, oneFaceVerts, out newVerts);
                 // New faces are appended after all existing ones, so the indices in edgeFaces stay
                 // valid until RemoveFaces runs.
-                this.Faces.Add(newVerts);
+                this.Faces.AddFace(newVerts);
             }
 
             // For an edge with no adjacent faces, the list is empty and RemoveFaces throws, after

@@ -594,7 +594,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         {
                             if (i >= 0 && i < _mFaces.Count)
                             {
-                                _mFaces[i].UpdateNormal();
+                                _mFaces[i].CalculateNormal();
                                 returnVec += _mFaces[i].Normal;
                                 iCount++;
                             }

@@ -47,7 +47,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         connVtxsList1.AddRange(Vertices.ConnectedVertexs[edge[1]]);
                         connVtxsList1.Remove(edge[0]);
 
-                        var listOfFaces = Faces.GetListOfFacesAreConnectedToEdge(freeEdge);
+                        var listOfFaces = Faces.GetEdgeFaces(freeEdge);
                         var faceVertexsCollection = new List<int>();
                         foreach (var f in listOfFaces)
                         {
@@ -298,7 +298,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     // First() throws InvalidOperationException when the edge borders no face, so
                     // every input edge needs at least one face. An edge already returned by an
                     // earlier strip is not walked again.
-                    var firstFace = _mFaces.GetListOfFacesAreConnectedToEdge(faceIndex).First();
+                    var firstFace = _mFaces.GetEdgeFaces(faceIndex).First();
                     helper.AddRange(WalkQuadStrip(firstFace, faceIndex, false));
                 }
             }
@@ -377,7 +377,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     ax[1] = vertsHelper[Vertices[edgeVertices[1]].MPoint];
                 }
-                var faces = Faces.GetListOfFacesAreConnectedToEdge(faceIndex);
+                var faces = Faces.GetEdgeFaces(faceIndex);
                 List<int> newFace;
                 if (faces.Count == 1)
                 {
@@ -433,7 +433,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 }
                 if (isCrease)
                 {
-                    foreach (var edgeIndex in Faces[faceIndex1].GetEdges())
+                    foreach (var edgeIndex in Faces[faceIndex1].GetEdgeList())
                     {
                         if (!Edges.CreaseEdges.Contains(edgeIndex))
                         {
@@ -551,7 +551,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             var index = _mFaces.FindAndAddNewFace(edgeIndexes);
 
-            var ff = Faces[index].GetEdges();
+            var ff = Faces[index].GetEdgeList();
 
             var cr = ff.Find(CheckEdgeIsCrease);
             if (cr != -1)

@@ -170,7 +170,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 }
                 _mVertexs.ConnectedVertexs[k].Clear();
 
-                List<int> delFaces = _mFaces.GetFacesDependsOnEdge(iEdge);
+                List<int> delFaces = _mFaces.GetEdgeFaces(iEdge);
                 foreach (int iFace in delFaces)
                 {
                     _mVertexs.VertexFaces[k].Remove(iFace);
@@ -274,7 +274,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 throw new Exception("Topology.Trim.JudgeNullFace-EdgeIndexError");
             }
-            List<int> Faceindex = _mFaces.GetFacesDependsOnEdge(EdgeIndex);
+            List<int> Faceindex = _mFaces.GetEdgeFaces(EdgeIndex);
             // A single face means a boundary edge, which is left alone.
             if (Faceindex.Count == 1)
             {
@@ -321,7 +321,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 throw new Exception("Topology.Trim.JoinClosingFaces-EdgeIndexError");
             }
 
-            List<int> AdjoinFaces = _mFaces.GetFacesDependsOnEdge(EdgeIndex);
+            List<int> AdjoinFaces = _mFaces.GetEdgeFaces(EdgeIndex);
             // Only an edge shared by exactly two faces is handled; with any other count nothing
             // happens.
             if (AdjoinFaces.Count != 2)
@@ -542,7 +542,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                     if (tempList.Count > 2)
                     {
-                        int tempFaceIndex = tempMActiveSurFace.Faces.AllocateNewFace(tempList);
+                        int tempFaceIndex = tempMActiveSurFace.Faces.AddFace(tempList);
                     }
                 }
 
@@ -564,7 +564,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // the midpoint from being added twice.
             foreach (int iFacen in _mNewLine)
             {
-                List<int> tedge = _mFaces[iFacen].GetFacedgelist();
+                List<int> tedge = _mFaces[iFacen].GetEdgeList();
                 for (int a = 0; a < tedge.Count; a++)
                 {
                     // Copied so that RemoveAll leaves EdgeFaces unchanged.
@@ -584,7 +584,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             foreach (int i in _mNewLine)
             {
-                List<int> tempedge = _mFaces[i].GetFacedgelist();
+                List<int> tempedge = _mFaces[i].GetEdgeList();
                 tempedge.RemoveAll(iE => !tcol.Contains(iE));
                 // Each strip face must have exactly two such edges; a face that touches only one
                 // other strip face raises.

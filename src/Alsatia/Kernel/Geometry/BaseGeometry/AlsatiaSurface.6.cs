@@ -107,7 +107,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 flatPoints.Add(flatPoints[0]);
             alsatiaMesh = new AlsatiaSurface();
             List<int> vertexIDs = alsatiaMesh.Vertices.AddPointsWithTolerance(flatPoints, 0d);
-            int faceIdx = alsatiaMesh.Faces.AddFaceVertices(vertexIDs);
+            int faceIdx = alsatiaMesh.Faces.AddFace(vertexIDs);
         }
 
         private static bool BuildSweptSurface(Plane plane, Curve c1, double distance, int divisions, bool bothSides, bool cap, bool creaseStart, bool creaseEnd, out AlsatiaSurface alsatiaMesh)
@@ -186,12 +186,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     tmpVertexIndices.Add(alsatiaMesh.Vertices.AddPoint(vrt, true, 0));
                 }
 
-                var lastAddedFaceIndex = alsatiaMesh.Faces.AddFaceVertices(tmpVertexIndices);
+                var lastAddedFaceIndex = alsatiaMesh.Faces.AddFace(tmpVertexIndices);
                 // creaseEnd applies to the cap built from pts[0], and creaseStart to the cap built
                 // from the last ring.
                 if (creaseEnd)
                 {
-                    var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeVertices();
+                    var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeList();
                     alsatiaMesh.Edges.CreaseEdges.AddRange(lastFaceEdgesIndices);
                 }
                 // Reversed so the top cap winds opposite to the bottom cap.
@@ -202,10 +202,10 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     tmpVertexIndices.Add(alsatiaMesh.Vertices.AddPoint(vrt, true, 0));
                 }
 
-                lastAddedFaceIndex = alsatiaMesh.Faces.AddFaceVertices(tmpVertexIndices);
+                lastAddedFaceIndex = alsatiaMesh.Faces.AddFace(tmpVertexIndices);
                 if (creaseStart)
                 {
-                    var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeVertices();
+                    var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeList();
                     alsatiaMesh.Edges.CreaseEdges.AddRange(lastFaceEdgesIndices);
                 }
             }
@@ -393,7 +393,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             alsatiaMesh = meshList[0];
             for (var x = 1; x < meshList.Count; x++)
             {
-                alsatiaMesh.AddMesh(meshList[x], 0.01);
+                alsatiaMesh.appendSurface(meshList[x], 0.01);
             }
             #endregion
             #region Cap Slash
@@ -412,10 +412,10 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     var surface = alsatiaMesh;
                     var vertexIndices = capCrv2.Select(item => surface.Vertices.AddPoint(item, true, 0)).ToList();
-                    var lastAddedFaceIndex = alsatiaMesh.Faces.AddFaceVertices(vertexIndices);
+                    var lastAddedFaceIndex = alsatiaMesh.Faces.AddFace(vertexIndices);
                     if (sA.CreaseEnd)
                     {
-                        var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeVertices();
+                        var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeList();
                         alsatiaMesh.Edges.CreaseEdges.AddRange(lastFaceEdgesIndices);
                     }
                 }
@@ -425,10 +425,10 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     capCrv1.Reverse();
                     var surface = alsatiaMesh;
                     var vertexIndices = capCrv1.Select(item => surface.Vertices.AddPoint(item, true, 0)).ToList();
-                    var lastAddedFaceIndex = alsatiaMesh.Faces.AddFaceVertices(vertexIndices);
+                    var lastAddedFaceIndex = alsatiaMesh.Faces.AddFace(vertexIndices);
                     if (sA.CreaseStart)
                     {
-                        var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeVertices();
+                        var lastFaceEdgesIndices = alsatiaMesh.Faces[lastAddedFaceIndex].GetEdgeList();
                         alsatiaMesh.Edges.CreaseEdges.AddRange(lastFaceEdgesIndices);
                     }
                 }

@@ -358,7 +358,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // region.
             if (fas.Count > 1 || fas.Count == 0) return;
             var rpt = 0;
-            var face_all = Faces.GetAllFacesNum();
+            var face_all = Faces.GetFaceIds();
             var edsAll = new List<int>();
             foreach (var ed in eds[0])
             {
@@ -415,7 +415,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             RemoveFaces(new List<int>(faIndices));
 
             var ff = Faces.Count - 1;
-            SimplifyEdge(Faces[ff].GetEdgesNumber().First());
+            SimplifyEdge(Faces[ff].GetEdgeList().First());
         }
 
         public void FindFaceRegions(out List<List<int>> vFaceIdList,
@@ -448,10 +448,10 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     }
 
                     faNew.Add(id);
-                    var lines = _mFaces[id].GetEdgesNumber();
+                    var lines = _mFaces[id].GetEdgeList();
                     foreach (var eID in lines)
                     {
-                        var faces1 = _mFaces.GetFaceNumbersByEdgeNumber(eID);
+                        var faces1 = _mFaces.GetEdgeFaces(eID);
                         // An edge used by this face alone lies on the open border of the mesh and
                         // bounds the region.
                         if (faces1.Count == 1)
@@ -525,7 +525,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 var lines = new List<int>(_mFaces[vFaceIdFirst].MEdges);
                 foreach (var i in lines)
                 {
-                    var fas = new List<int>(_mFaces.GetFaceNumbersByEdgeNumber(i));
+                    var fas = new List<int>(_mFaces.GetEdgeFaces(i));
                     // Only edges used by a single face are collected, so a closed region ends with
                     // an empty edge list.
                     if (fas.Count == 1)

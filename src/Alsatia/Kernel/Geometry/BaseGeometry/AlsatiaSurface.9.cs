@@ -33,8 +33,8 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     pL1,
                     pL2
                 };
-                Point3d cp1 = GetSurfaceCenter(SelectionMode2.Edge2, pL1);
-                Point3d cp2 = GetSurfaceCenter(SelectionMode2.Edge2, pL2);
+                Point3d cp1 = GetCenterPoint(SelectionMode2.Edge2, pL1);
+                Point3d cp2 = GetCenterPoint(SelectionMode2.Edge2, pL2);
                 Dictionary<int, int> dic = ComputeFacesIndex(l, ref cp1, ref cp2); // Key = index Edge 1 // Value = index Edge 2
                 // On a tous les tuples 
                 foreach (int el in pL1)
@@ -79,7 +79,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <returns></returns>
         private Plane GetLoopPlane(List<int> c1)
         {
-            var crenter = GetSurfaceCenter(SelectionMode2.Face2, c1);
+            var crenter = GetCenterPoint(SelectionMode2.Face2, c1);
             var v = ComputeNormal(c1, SelectionMode2.Face2);
             return new Plane(crenter, v);
         }

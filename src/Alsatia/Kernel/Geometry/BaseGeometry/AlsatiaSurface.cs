@@ -112,7 +112,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         {
             // With no faces, the edge is deleted and indices are renumbered. With one face, that
             // face is removed, and with two, they are merged. With more than two, nothing changes.
-            List<int> faceCounter = new List<int>(Faces.FacesOfEdges(indexToDelete));
+            List<int> faceCounter = new List<int>(Faces.GetEdgeFaces(indexToDelete));
             //Když už se k hraně nepřiřazuje nic, tak by to teoreticky nemělo nastávat, ale třeba v budoucnosti by se to mohlo udělat, že se teda ta hrana hodí pryč
             if (faceCounter.Count == 0)
             {
@@ -349,7 +349,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         private bool TryCollectEdgeFaces(int indexOfEdge, ref List<List<int>> indexesOfNewPolygons,
                                              ref List<int> faceIndexes)
         {
-            List<int> faceCounter = Faces.FacesOfEdges(indexOfEdge);
+            List<int> faceCounter = Faces.GetEdgeFaces(indexOfEdge);
             if (faceCounter.Count == 2)
             {
                 faceIndexes.AddRange(faceCounter);
@@ -394,7 +394,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             if (indexesOfNewPolygons == null)
                 throw new ArgumentNullException(ConstBackLang.NENI_NIC_PRO_SMAZANI);
             if (faceIndexes == null) throw new ArgumentNullException(ConstBackLang.NENI_NIC_PRO_SMAZANI);
-            List<int> faceCounter = Faces.FacesOfEdges(indexOfEdge);
+            List<int> faceCounter = Faces.GetEdgeFaces(indexOfEdge);
             if (faceCounter.Count == 2)
             {
                 //vytvoření vektorů jednotlivých ploch u hrany, kterou chceme smazat

@@ -105,7 +105,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     {
                         // build a front face for a bevel edge(with segment == 1)
                         Point3d pvs = this._mVertexs[this._mEdges[ped].I].MPoint, pve = this._mVertexs[this._mEdges[ped].J].MPoint;
-                        pvds = this._mFaces.FindhomoFaces(ped);
+                        pvds = this._mFaces.GetEdgeFaces(ped);
                         // The owning face must belong to this region. If no adjacent face is in
                         // loops[loopIndex], FindIndex gives -1 and the indexer throws.
                         var fi = pvds[pvds.FindIndex(f => loops[loopIndex].Contains(f))];
@@ -132,7 +132,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         {
                             pfVes.Reverse();
                         }
-                        this._mFaces.Add(pfVes);
+                        this._mFaces.AddFace(pfVes);
                         //find the origin vertices which define the wall surface (except edges of the bevel surface)
 
                         var inED = new EdgeKey(generateT[pve], bvptsE[pve], out bool isforEdges);
@@ -163,7 +163,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     {
                         var pvs = this._mVertexs[this._mEdges[ped].I].MPoint;
                         var pve = this._mVertexs[this._mEdges[ped].J].MPoint;
-                        pvds = this._mFaces.FindhomoFaces(ped);
+                        pvds = this._mFaces.GetEdgeFaces(ped);
                         //find the face of the current group that includes side-line ped
                         var fi = pvds[pvds.FindIndex(f => loops[loopIndex].Contains(f))];
                         int id0 = this._mFaces[fi].MVertex.FindIndex(pv => pvs == this._mVertexs[pv].MPoint), id1 = this._mFaces[fi].MVertex.FindIndex(pv => pve == this._mVertexs[pv].MPoint);
@@ -179,7 +179,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                             List<int> id2p = new List<int>();
                             for (int j = 0; j < surfacePara.Segments - 1; j++)
                             {
-                                int idv_ped = this._mVertexs.AddVertex(pvs, false, 0d);
+                                int idv_ped = this._mVertexs.AddPoint(pvs, false, 0d);
                                 id2p.Add(idv_ped);
                                 idvsInSegments[j].Add(idv_ped);
                             }
@@ -191,7 +191,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                             List<int> id2t = new List<int>();
                             for (int j = 0; j < surfacePara.Segments - 1; j++)
                             {
-                                int idv_ped = this._mVertexs.AddVertex(pve, false, 0d);
+                                int idv_ped = this._mVertexs.AddPoint(pve, false, 0d);
                                 id2t.Add(idv_ped);
                                 idvsInSegments[j].Add(idv_ped);
                             }
@@ -308,7 +308,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                             // prefix.
                             try
                             {
-                                int _1500 = this._mFaces.Add(pfVes);
+                                int _1500 = this._mFaces.AddFace(pfVes);
                             }
                             catch (Exception ex)
                             {

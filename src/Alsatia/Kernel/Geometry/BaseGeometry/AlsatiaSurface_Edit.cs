@@ -69,7 +69,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                 newLine.Add(lineMosify);
 
-                var faces = this.Faces.GetFCindicesByVertex(edge);
+                var faces = this.Faces.GetEdgeFaces(edge);
 
                 var vertexLine = new Line(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
 
@@ -83,7 +83,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                     var self = 0;
 
-                    var selfEdges = new List<int>(this.Faces[f].GetFaceEdges());
+                    var selfEdges = new List<int>(this.Faces[f].GetEdgeList());
 
                     //删除自身
                     selfEdges.Remove(edge);
@@ -212,7 +212,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             foreach (var ind in cacheVertexIndex)
             {
                 var they_same = ind;
-                var faceOfPoint = this.Faces.GetFCindicesByVertex(they_same);
+                var faceOfPoint = this.Faces.GetEdgeFaces(they_same);
 
                 var index = faceOfPoint.FindIndex(f => !newFace.Contains(f));
 
@@ -273,7 +273,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // once.
             foreach (var f in cacheFacesIndex) //创建面
             {
-              var    newf = this.Faces.AddNewfaceByIndexCollect(f);
+              var    newf = this.Faces.AddFace(f);
             }
 
             RemoveFaces(newFace);
@@ -338,7 +338,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                 newLine.Add(lineMosify);
 
-                var faces = this.Faces.GetFCindicesByVertex(edge);
+                var faces = this.Faces.GetEdgeFaces(edge);
 
                 var vertexLine = new Line(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
 
@@ -352,7 +352,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                     var self = 0;
 
-                    var selfEdges = new List<int>(this.Faces[f].GetFaceEdges());
+                    var selfEdges = new List<int>(this.Faces[f].GetEdgeList());
 
                     selfEdges.Remove(edge);
 

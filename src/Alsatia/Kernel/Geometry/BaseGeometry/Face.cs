@@ -83,11 +83,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return Normal;
         }
 
-        public Vector3d UpdateNormal()
-        {
-            return CalculateNormal();
-        }
-
         /// <summary>
         /// Reverses the loop, so the normal turns over. The closing edge stays last.
         /// </summary>
@@ -117,69 +112,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return normal;
         }
 
-        public List<int> GetCornerIndices()
-        {
-            return new List<int>(MEdges);
-        }
-
         public List<int> GetEdgeList()
         {
             return new List<int>(MEdges);
-        }
-
-        public List<int> GetEdgeIndices()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> getEdges()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetEdges()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetFacedgelist()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetFaceEdges()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetEdgesNumber()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetEdgeVertices()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetMeshEdgeIndices()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetPolylineEdges()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetUnshadedFaceProjectionSet()
-        {
-            return GetEdgeList();
-        }
-
-        public List<int> GetEdgeInFaceIndex()
-        {
-            return GetEdgeList();
         }
     }
 }

@@ -92,46 +92,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return faceIndex;
         }
 
-        public int Add(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
-        public int addFace(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
-        public int Addface(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
-        public int CreateFace(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
-        public int AddFaceVertices(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
-        public int AllocateNewFace(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
-        public int AddNewfaceByIndexCollect(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
-        public int c09e9594700b3bb3d6f75da425c279326(List<int> vertices)
-        {
-            return AddFace(vertices);
-        }
-
         /// <summary>
         /// Returns the index of a face over the same vertices, or adds the face when none exists.
         /// </summary>
@@ -158,71 +118,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return EdgeFaces.TryGetValue(edgeIndex, out faces) ? new List<int>(faces) : new List<int>();
         }
 
-        public List<int> FacesOfEdges(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> FacesonEdges(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetFacesByEdegIndex(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetFacesEdgeLink(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetListOfFacesAreConnectedToEdge(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetIndexesFromEdgeIndex(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetFaceNumbersByEdgeNumber(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetFacesAdjacentToEdge(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetFacesDependsOnEdge(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> FindhomoFaces(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetVertexMeshIndices(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> cb10ce8b7366e61a92de8e24ad36e1196(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
-        public List<int> GetFCindicesByVertex(int edgeIndex)
-        {
-            return GetEdgeFaces(edgeIndex);
-        }
-
         public List<int> GetFaceVertexMeshIndices(int faceIndex)
         {
             return _mFaces[faceIndex].GetEdgeList();
@@ -233,32 +128,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return Enumerable.Range(0, _mFaces.Count).ToList();
         }
 
-        public List<int> GetAllFacesNum()
-        {
-            return GetFaceIds();
-        }
-
         /// <summary>
         /// Border edges: edges used by exactly one face, in ascending order.
         /// </summary>
         public List<int> GetIndexes()
         {
             return EdgeFaces.Where(p => p.Value.Count == 1).Select(p => p.Key).OrderBy(e => e).ToList();
-        }
-
-        public List<int> GetNormals()
-        {
-            return GetIndexes();
-        }
-
-        public List<int> GetFaceCreaseIndices()
-        {
-            return GetIndexes();
-        }
-
-        public List<int> OriginalFaceToQuadFace()
-        {
-            return GetIndexes();
         }
 
         /// <summary>

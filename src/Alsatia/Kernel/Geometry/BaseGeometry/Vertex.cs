@@ -128,57 +128,6 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
 
         /// <summary>
-        /// Addes a vertex in the collection, as AddPoint does.
-        /// </summary>
-        public int AddVertex(Point3d iPoint, bool isCombine = false, double iDistTolerance = 0)
-        {
-            return AddPoint(iPoint, isCombine, iDistTolerance);
-        }
-
-        public int Add(Point3d iPoint, bool isCombine = false, double iDistTolerance = 0)
-        {
-            return AddPoint(iPoint, isCombine, iDistTolerance);
-        }
-
-        public int cbd57200d1484603f7b473554a65aeb4b(Point3d iPoint, bool isCombine = false, double iDistTolerance = 0)
-        {
-            return AddPoint(iPoint, isCombine, iDistTolerance);
-        }
-
-        public int Find(Point3d iPoint, double iDistTolerance = 0)
-        {
-            return IndexOfPoint(iPoint, iDistTolerance);
-        }
-
-        /// <summary>
-        /// Adds vertexs, merging as AddPointsWithTolerance does.
-        /// </summary>
-        public List<int> AddVertices(List<Point3d> iPoints, double iDistTolerance)
-        {
-            return AddPointsWithTolerance(iPoints, iDistTolerance);
-        }
-
-        public List<int> AddVertics(List<Point3d> iPoints, double iDistTolerance)
-        {
-            return AddPointsWithTolerance(iPoints, iDistTolerance);
-        }
-
-        public List<int> AddRange(List<Point3d> iPoints, double iDistTolerance)
-        {
-            return AddPointsWithTolerance(iPoints, iDistTolerance);
-        }
-
-        public List<int> addPoints(List<Point3d> iPoints, double iDistTolerance)
-        {
-            return AddPointsWithTolerance(iPoints, iDistTolerance);
-        }
-
-        public List<int> c4ece5f76f909e4093481e129e8ac97e9(List<Point3d> iPoints, double iDistTolerance)
-        {
-            return AddPointsWithTolerance(iPoints, iDistTolerance);
-        }
-
-        /// <summary>
         /// Adds vertexs 
         /// </summary>
         /// <param name="iPoints">Enumable vertexs</param>
