@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Alsatia.Kernel.Geometry;
 using Rhino;
@@ -20,22 +19,9 @@ namespace SurfaceTools
                 return Result.Success;
             }
 
-            Rhino.UI.Panels.OpenPanel(new Guid("fafd7627-5f99-4bc8-a536-a6415698fe98"));
-            ClayPanel DockableControl = ClayPanel.GetInstance();
-            if (DockableControl == null) return Result.Failure;
-
-            // As in the other Clay commands, a second run commits the hosted editor and any other
-            // editor is cleared first.
-            if (DockableControl.Controls.Count > 0)
-            {
-                HostPanel UC = (HostPanel)DockableControl.Controls[0];
-                if (UC is SurfaceDivisionPanel2)
-                {
-                    UC.ClearParentControls(true);
-                    return Result.Success;
-                }
-                UC.ClearParentControls(false);
-            }
+            Result result;
+            ClayPanel DockableControl = ClayPanel.OpenForEditor<SurfaceDivisionPanel2>(out result);
+            if (DockableControl == null) return result;
 
             // Face mode first, as the face commands do, so the items read below are faces: the
             // editor bridges the faces selected on one surface or on two.

@@ -1,4 +1,3 @@
-using System;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;
@@ -20,22 +19,9 @@ namespace SurfaceTools
                 return Result.Success;
             }
 
-            Rhino.UI.Panels.OpenPanel(new Guid("fafd7627-5f99-4bc8-a536-a6415698fe98"));
-            ClayPanel DockableControl = ClayPanel.GetInstance();
-            if (DockableControl == null) return Result.Failure;
-
-            // As in the other Clay commands, a second run commits the hosted editor and any other
-            // editor is cleared first.
-            if (DockableControl.Controls.Count > 0)
-            {
-                HostPanel UC = (HostPanel)DockableControl.Controls[0];
-                if (UC is SlashSurfaceControl)
-                {
-                    UC.ClearParentControls(true);
-                    return Result.Success;
-                }
-                UC.ClearParentControls(false);
-            }
+            Result result;
+            ClayPanel DockableControl = ClayPanel.OpenForEditor<SlashSurfaceControl>(out result);
+            if (DockableControl == null) return result;
 
             ObjRef[] curveRef;
             RhinoGet.GetMultipleObjects(UiStrings.Select_two_curves, false, ObjectType.Curve, out curveRef);

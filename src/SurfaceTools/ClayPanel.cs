@@ -33,6 +33,34 @@ namespace SurfaceTools
             return instance;
         }
 
+        /// <summary>
+        /// What the added Clay commands do after their licence check, as the other Clay commands
+        /// do it: opens the panel; a second run commits the hosted editor of type T, and any other
+        /// editor is cleared. Returns the panel to host a new T in, or null and the command's
+        /// result.
+        /// </summary>
+        internal static ClayPanel OpenForEditor<T>(out Rhino.Commands.Result result) where T : HostPanel
+        {
+            Panels.OpenPanel(new Guid("fafd7627-5f99-4bc8-a536-a6415698fe98"));
+            result = Rhino.Commands.Result.Success;
+            if (instance == null)
+            {
+                result = Rhino.Commands.Result.Failure;
+                return null;
+            }
+            if (instance.Controls.Count > 0)
+            {
+                HostPanel hosted = (HostPanel)instance.Controls[0];
+                if (hosted is T)
+                {
+                    hosted.ClearParentControls(true);
+                    return null;
+                }
+                hosted.ClearParentControls(false);
+            }
+            return instance;
+        }
+
         void ClayPanel_Load(object sender, EventArgs e)
         {
             // Load runs after InitializeComponent, so this host paint colour replaces the
