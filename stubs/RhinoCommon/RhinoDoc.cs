@@ -37,9 +37,8 @@ namespace Rhino
     {
         static RhinoDoc s_activeDoc;
 
-        // Undo records as plain bookkeeping: the serial numbers of the records begun and of those ended.
+        // Undo records as plain bookkeeping: the serial numbers of the records begun and not yet ended.
         readonly List<uint> m_openRecords = new List<uint>();
-        readonly Stack<uint> m_endedRecords = new Stack<uint>();
         uint m_undoSerialNumber;
 
         RhinoDoc()
@@ -86,12 +85,7 @@ namespace Rhino
 
         public bool EndUndoRecord(uint undoRecordSerialNumber)
         {
-            if (!m_openRecords.Remove(undoRecordSerialNumber))
-            {
-                return false;
-            }
-            m_endedRecords.Push(undoRecordSerialNumber);
-            return true;
+            return m_openRecords.Remove(undoRecordSerialNumber);
         }
 
         /// <summary>The host raises these around opening a file into the document (merge: into the open model).</summary>

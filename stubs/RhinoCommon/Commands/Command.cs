@@ -52,14 +52,9 @@ namespace Rhino.Commands
         public Result CommandResult { get; private set; }
     }
 
+    // The stand-in keeps no undo history, so it raises no UndoRedo.
     public class UndoRedoEventArgs : EventArgs
     {
-        internal UndoRedoEventArgs(bool undo, bool begin)
-        {
-            IsEndUndo = undo && !begin;
-            IsEndRedo = !undo && !begin;
-        }
-
         public bool IsEndUndo { get; private set; }
         public bool IsEndRedo { get; private set; }
     }
