@@ -390,27 +390,35 @@ namespace SurfaceTools.Tests
             Assert.Equal(new[] { 10, 6 }, new[] { edges.PrimitiveSurface.Vertices.Count, edges.PrimitiveSurface.Faces.Count });
             AssertFacesMatchEdges(edges.PrimitiveSurface);
 
-            // A break picked from the middle of one edge to the middle of the opposite edge.
+            // A break picked from the middle of one edge to the middle of the opposite edge, then,
+            // from the vertex where it ended (9, past the face count), one to the top face's far edge.
             var cut = AddBox(documents, 1).Duplicate(false);
             var face = cut.PrimitiveSurface.Faces[0].MEdges;
-            cut.InsertBreak(new EdgeBreakInfo { CooSurface = cut, EdgeIndex1 = face[0], EdgeIndex2 = face[2], PBreak1 = cut.PrimitiveSurface.Edges.GetEdgeMidpoint(face[0]), PBreak2 = cut.PrimitiveSurface.Edges.GetEdgeMidpoint(face[2]) });
-            Assert.Equal(new[] { 10, 7 }, new[] { cut.PrimitiveSurface.Vertices.Count, cut.PrimitiveSurface.Faces.Count });
+            var next = cut.InsertBreak(new EdgeBreakInfo { CooSurface = cut, EdgeIndex1 = face[0], EdgeIndex2 = face[2], PBreak1 = cut.PrimitiveSurface.Edges.GetEdgeMidpoint(face[0]), PBreak2 = cut.PrimitiveSurface.Edges.GetEdgeMidpoint(face[2]) });
+            Assert.Equal(new[] { 10, 7, 9 }, new[] { cut.PrimitiveSurface.Vertices.Count, cut.PrimitiveSurface.Faces.Count, next.VertexIndex1 });
+            ShapeJobTests.Type("0,1.4,1.5");
+            Assert.True(new SurfaceVertexPicker(cut, next, PickSettings.Default).TryPickBreak(ref next));
+            Assert.Equal(cut.PrimitiveSurface.Edges.FindEdgeIndex(5, 6), next.EdgeIndex2);
+            cut.InsertBreak(next);
+            Assert.Equal(new[] { 11, 8 }, new[] { cut.PrimitiveSurface.Vertices.Count, cut.PrimitiveSurface.Faces.Count });
             AssertFacesMatchEdges(cut.PrimitiveSurface);
         }
 
         [Fact]
-        public void SplitSidesOffsetsAStripAlongTheSelectedBorderEdge()
+        public void SplitSidesOffsetsAStripAlongTheSelectedBorderEdges()
         {
             var documents = Documents(SelectionMode2.Edge2);
             var grid = AddGrid(documents, 3);
-            grid.SetSelection(new List<int> { grid.PrimitiveSurface.Edges.FindEdgeIndex(1, 2) });
+            var edges = grid.PrimitiveSurface.Edges;
+            // The top border, whose edge indices (18, 21, 23) are all past the nine faces.
+            grid.SetSelection(new List<int> { edges.FindEdgeIndex(12, 13), edges.FindEdgeIndex(13, 14), edges.FindEdgeIndex(14, 15) });
 
-            Assert.True(RhinoApp.RunScript("ClaySplitSidesCommand 15,2,0", false));
+            Assert.True(RhinoApp.RunScript("ClaySplitSidesCommand 15,28,0", false));
 
             var split = InDoc(grid).PrimitiveSurface;
-            Assert.Equal(new[] { 18, 10 }, new[] { split.Vertices.Count, split.Faces.Count });
+            Assert.Equal(new[] { 20, 12 }, new[] { split.Vertices.Count, split.Faces.Count });
             AssertFacesMatchEdges(split);
-            Assert.Equal(new[] { 2.0, 2.0 }, Enumerable.Range(16, 2).Select(v => split.Vertices[v].MPoint.Y));
+            Assert.Equal(new[] { 28.0, 28.0, 28.0, 28.0 }, Enumerable.Range(16, 4).Select(v => split.Vertices[v].MPoint.Y));
         }
 
         [Fact]

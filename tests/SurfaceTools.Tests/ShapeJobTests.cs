@@ -78,7 +78,7 @@ namespace SurfaceTools.Tests
         }
 
         // Words typed at the host's command line for the next prompts.
-        private static void Type(params string[] words)
+        internal static void Type(params string[] words)
         {
             var input = (Queue<string>)typeof(RhinoApp).GetField("s_input", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             input.Clear();

@@ -195,14 +195,21 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return surface._mEdges.CreaseEdges.Select(e => surface._mEdges.GetEdgeVertices(e)).Select(v => new[] { map[v[0]], map[v[1]] });
         }
 
-        public List<int> GetCompleteEdgeSilhouette(int faceIndex)
+        /// <summary>
+        /// The edges of the faces that hold the edge, but the edge itself.
+        /// </summary>
+        public List<int> GetCompleteEdgeSilhouette(int edgeIndex)
         {
-            return _mFaces[faceIndex].GetEdgeList();
+            return _mFaces.GetEdgeFaces(edgeIndex).SelectMany(f => _mFaces[f].GetEdgeList()).Where(e => e != edgeIndex).Distinct().ToList();
         }
 
-        public List<int> GetSilhouetteOfPolygon(int faceIndex)
+        /// <summary>
+        /// The edges of the faces round the vertex that do not end at it.
+        /// </summary>
+        public List<int> GetSilhouetteOfPolygon(int vertexIndex)
         {
-            return _mFaces[faceIndex].GetEdgeList();
+            return _mVertexs.VertexFaces[vertexIndex].SelectMany(f => _mFaces[f].GetEdgeList())
+                .Where(e => !_mEdges.GetEdgeVertices(e).Contains(vertexIndex)).Distinct().ToList();
         }
 
         /// <summary>
