@@ -414,7 +414,7 @@ namespace Alsatia.Kernel
             {
                 int oldIndex=pair.Key;
                 int newIndex=-1;
-                if(oldIndex>=VertexId_)
+                if(oldIndex>VertexId_)
                 {
                     newIndex=oldIndex-1;
                 }
