@@ -491,8 +491,7 @@ namespace Alsatia.Kernel.Geometry {
                     }
                 }
                 if (e.Viewport.DisplayMode.EnglishName != "Wireframe") {
-                    // This list is built on first use and kept. Neither Reinitialize nor a change
-                    // of SelectedItems rebuilds it.
+                    // This list is built on first use and kept until a face-mode draw rebuilds it.
                     if (_conduitNonSelectedFaces == null) {
                         _conduitNonSelectedFaces = new List<int>();
                         for (int i = 0; i < DrawMesh.Faces.Count; i++) {
@@ -515,6 +514,7 @@ namespace Alsatia.Kernel.Geometry {
                         e.DrawMeshShaded(DrawMesh, _matSelected, _mSelectedItems.ToArray());
                     }
                     if (e.Viewport.DisplayMode.EnglishName != "Wireframe") {
+                        _conduitNonSelectedFaces = null;
                         if (_conduitNonSelectedFaces == null) {
                             _conduitNonSelectedFaces = new List<int>();
                             for (int i = 0; i < DrawMesh.Faces.Count; i++) {
