@@ -440,7 +440,7 @@ namespace Alsatia.Kernel.Geometry
 
             // Copied first so the edge list stays fixed while the surface changes.
             List<int> selectedEdges = new List<int>(SelectedItems);
-            SelectedItems.Clear();
+            SelectedItems = new List<int>();
             if (selectedEdges.Count == 0)
             {
                 return;
@@ -560,7 +560,7 @@ namespace Alsatia.Kernel.Geometry
 
             List<int> facesToDrag = _mPrimitiveSurface.BridgeLoops(out multiresolutionDictionary, listOfSelectedObjects, ref pNumberOfVertices, ref pNumberOfFaces, ref pNumberOfEdges, ref pEdgesIteratorSize, out plane4DMapping, divisions);
             bool success = RebuildDisplay(true, true);
-            SelectedItems.Clear();
+            SelectedItems = new List<int>();
         }
 
         /// <summary>
