@@ -622,11 +622,13 @@ namespace Alsatia.Kernel.Geometry
                                             else
                                             {
                                                 MouseOver = new List<int>();
+                                                index = -1;
                                             }
                                         }
                                         else
                                         {
                                             MouseOver = new List<int>();
+                                            index = -1;
                                         }
                                     }
                                     else
@@ -643,9 +645,10 @@ namespace Alsatia.Kernel.Geometry
                                         else
                                         {
                                             MouseOver = new List<int>();
+                                            index = -1;
                                         }
                                     }
-                                    if (!this._mItemOver.HasValue || index != this._mItemOver)
+                                    if (index != -1 && (!this._mItemOver.HasValue || index != this._mItemOver))
                                     {
                                         this._mItemOver = index;
                                         MouseOver = new List<int>(new[] { index });
@@ -943,7 +946,7 @@ namespace Alsatia.Kernel.Geometry
 
             int count = 0;
             int selected = -1;
-            double minParameter = Double.MaxValue;
+            double minDistance = Double.MaxValue;
 
             foreach (PolylineCurve polylineCurve in curves)
             {
@@ -952,16 +955,17 @@ namespace Alsatia.Kernel.Geometry
 
                 if (value)
                 {
-                    // Curves are compared by their closest-point parameter t, not by distance. The
-                    // lowest t wins, and an equal t keeps the earlier curve. Curves farther than a
-                    // quarter of the threshold never compete.
-                    if (minParameter != -1 && t >= minParameter)
+                    // Curves are compared by their distance to the point. The nearest wins, and an
+                    // equal distance keeps the earlier curve. Curves farther than a quarter of the
+                    // threshold never compete.
+                    double distance = point.DistanceTo(polylineCurve.PointAt(t));
+                    if (distance >= minDistance)
                     {
                         count++;
                         continue;
                     }
 
-                    minParameter = t;
+                    minDistance = distance;
                     // The result is the curve's position in the enumeration, and callers use it as
                     // an edge index. GetBasicEdges must therefore list curves in edge-index order.
                     selected = count;
