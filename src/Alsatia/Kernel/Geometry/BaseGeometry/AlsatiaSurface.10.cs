@@ -207,12 +207,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             List<int> trueReturn = new List<int>();
 
-            // trueReturn is reassigned for every region, so the returned list holds the edges of
-            // the last region. When mIsTatol is set, the edges of every region are added to
+            // The edges of every region are appended to trueReturn, so the returned list holds
+            // the edges of all regions. When mIsTatol is set, the edges of every region are added to
             // CreaseEdges without duplicates. With no regions, an empty list is returned.
             foreach (List<int> buffer in result)
             {
-                CollapseLoop(buffer, out trueReturn);
+                List<int> regionEdges;
+                CollapseLoop(buffer, out regionEdges);
+                trueReturn.AddRange(regionEdges);
                 if (mIsTatol)
                 {
                     foreach (int item2 in trueReturn)
