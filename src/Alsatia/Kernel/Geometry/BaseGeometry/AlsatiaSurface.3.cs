@@ -418,7 +418,11 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                 // index0 is the first face the two edges share. index1 and index2 are the faces
                 // across each edge, or -1 where the edge lies on the boundary.
-                int index0 = tEdge1AdjFaceIndices.Find(index => tEdge2AdjFaceIndices.Contains(index));
+                int index0 = tEdge1AdjFaceIndices.Exists(tEdge2AdjFaceIndices.Contains) ? tEdge1AdjFaceIndices.Find(index => tEdge2AdjFaceIndices.Contains(index)) : -1;
+                if (index0 == -1)
+                {
+                    return null;
+                }
 
                 int iFacesCount = tEdge1AdjFaceIndices.Count;
                 int kFacesCount = tEdge2AdjFaceIndices.Count;
