@@ -104,7 +104,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                                 // smallest δ wins, because the comparison is strict.
                                 if (dX < dY && dX < dZ)
                                 {
-                                    var αX = Math.Abs((Vertices[edge[0]].MPoint.X + Vertices[edge[1]].MPoint.X) / 2);
+                                    var αX = (Vertices[edge[0]].MPoint.X + Vertices[edge[1]].MPoint.X) / 2;
                                     double min = int.MaxValue;
                                     var index = -1;
                                     var j = 0;
@@ -159,7 +159,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                                 }
                                 else if (dY < dX && dY < dZ)
                                 {
-                                    var αY = Math.Abs((Vertices[edge[0]].MPoint.Y + Vertices[edge[1]].MPoint.Y) / 2);
+                                    var αY = (Vertices[edge[0]].MPoint.Y + Vertices[edge[1]].MPoint.Y) / 2;
                                     double min = int.MaxValue;
                                     var index = -1;
                                     var j = 0;
@@ -214,7 +214,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                                 }
                                 else
                                 {
-                                    var αZ = Math.Abs((Vertices[edge[0]].MPoint.Z + Vertices[edge[1]].MPoint.Z) / 2);
+                                    var αZ = (Vertices[edge[0]].MPoint.Z + Vertices[edge[1]].MPoint.Z) / 2;
                                     double min = int.MaxValue;
                                     var index = -1;
                                     var j = 0;
@@ -553,7 +553,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             var ff = Faces[index].GetEdgeList();
 
-            var cr = ff.Find(CheckEdgeIsCrease);
+            var cr = ff.Exists(CheckEdgeIsCrease) ? ff.Find(CheckEdgeIsCrease) : -1;
             if (cr != -1)
             {
                 var nf = new List<int>();
@@ -639,7 +639,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     vertexIndexs.Remove(vtxIndex);
 
                     var nextCon = Edges.GetAdjacentEdges(vtxIndex);
-                    border.AddRange(nextCon.Where(t => vertexIndexs.Contains(t) && !borderColl.Contains(t)));
+                    border.AddRange(nextCon.Where(t => vertexIndexs.Contains(t) && !borderColl.Contains(t) && !border.Contains(t)));
                     if (border.Count != 0)
                     {
                         vtxIndex = border.First();
