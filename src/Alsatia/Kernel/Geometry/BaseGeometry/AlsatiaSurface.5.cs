@@ -402,8 +402,23 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             int PWidth = (_mFaces[current].Vertices).Count;
             int[] EdgeIndex;
             int[] verIndex = BuildFaceEdges(current, PWidth, out EdgeIndex);
-            for (int i = 0; i < EdgeIndex.Length; i++)
+            Stack<Tuple<int, int[], int[], int>> pending = new Stack<Tuple<int, int[], int[], int>>();
+            for (int i = 0; ; i++)
             {
+                if (i >= EdgeIndex.Length)
+                {
+                    if (pending.Count == 0)
+                    {
+                        return;
+                    }
+                    Tuple<int, int[], int[], int> frame = pending.Pop();
+                    current = frame.Item1;
+                    verIndex = frame.Item2;
+                    EdgeIndex = frame.Item3;
+                    i = frame.Item4 - 1;
+                    continue;
+                }
+
                 // One face means a boundary edge. On an edge with more than two faces, only the
                 // first other face is followed.
                 List<int> tempFaceIndex = Faces.EdgeFaces[EdgeIndex[i]];
@@ -467,9 +482,13 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     }
                 }
 
-                // The recursion comes after any flip, so BuildFaceEdges for the neighbour reads
+                // The neighbour is visited after any flip, so BuildFaceEdges for the neighbour reads
                 // its vertex order as it stands after the flip.
-                PropagateOrientation(PStus, PStu2, recursionPF);
+                pending.Push(Tuple.Create(current, verIndex, EdgeIndex, i + 1));
+                current = recursionPF;
+                PStus[current] = true;
+                verIndex = BuildFaceEdges(current, _mFaces[current].Vertices.Count, out EdgeIndex);
+                i = -1;
             }
         }
 
