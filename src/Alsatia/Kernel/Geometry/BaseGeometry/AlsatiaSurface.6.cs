@@ -176,8 +176,11 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 // must stay after BuildFacesFromRings.
                 List<Point3d> firstLayer = pts[pts.Count - 1];
                 List<Point3d> lastLayer = pts[0];
-                firstLayer.RemoveAt(firstLayer.Count - 1);
-                lastLayer.RemoveAt(lastLayer.Count - 1);
+                if (c1.IsClosed)
+                {
+                    firstLayer.RemoveAt(firstLayer.Count - 1);
+                    lastLayer.RemoveAt(lastLayer.Count - 1);
+                }
                 Polyline PlineFirstLayer = new Polyline(firstLayer);
                 Polyline PlineLastLayer = new Polyline(lastLayer);
                 var tmpVertexIndices = new List<int>();
