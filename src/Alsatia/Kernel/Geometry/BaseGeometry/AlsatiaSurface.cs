@@ -429,6 +429,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     List<int> face2ToReverse = new List<int>(face2);
                     face2ToReverse.Reverse();
                     finalFace1.InsertRange(face1StartBegining, face2ToReverse);
+                    finalFace1.RemoveAll(x => x == c);
                 }
                 indexesOfNewPolygons.Add(finalFace1);
                 faceIndexes.AddRange(faceCounter);
