@@ -229,6 +229,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                                 //edges for Surfaces tool
                                 var sideS = new VertexPair(segmentVertexDic[this._mEdges[ped].I][0], bvptsE[pvs]);
                                 var sideE = new VertexPair(bvptsE[pve], segmentVertexDic[this._mEdges[ped].J][0]);
+                                orgInEDs.Add(new VertexPair(segmentVertexDic[this._mEdges[ped].I][0], segmentVertexDic[this._mEdges[ped].J][0]));
                                 if (!orgSurEDs.Contains(sideS))
                                 {
                                     orgSurEDs.Add(sideS);
@@ -364,6 +365,8 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             //linked wall egdes
             targets.Add(orgSurEDs.SelectMany(ik => new[] { ik.Start, ik.End }).ToList());
 
+            var orgVakens = new List<int>(vakenVertexs);
+            var ringMap = new Dictionary<int, int>();
             this.RemoveFacesAndRemap(pedIds, sFes, ref targets);
 
             //Update Edge Index
@@ -376,7 +379,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     var le = pedSegments[i];
                     surfacePara.GroupSegmentVertexs[le[0]][le[1]][le[2]] = targets[0][i];
+                    ringMap[orgVakens[i]] = targets[0][i];
                 }
+                orgInEDs = orgInEDs.Where(se => ringMap.ContainsKey(se.Start) && ringMap.ContainsKey(se.End)).Select(se => new VertexPair(ringMap[se.Start], ringMap[se.End])).ToList();
                 // Top and wall lists hold vertex indices, two per edge, and are read back in
                 // pairs. A pair without an edge in EdgeDirectory is dropped.
                 if (targets.Count > 1)
