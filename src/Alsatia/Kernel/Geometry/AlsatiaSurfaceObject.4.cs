@@ -160,7 +160,7 @@ namespace Alsatia.Kernel.Geometry
             if (retId != null)
                 SelectedItems = retId;
 
-            if (delete)
+            if (delete && retId != null)
             {
                 _mPrimitiveSurface.RemoveEdgeSet(retId);
                 ClearSelection();

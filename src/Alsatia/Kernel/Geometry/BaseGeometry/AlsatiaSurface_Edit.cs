@@ -79,7 +79,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     newFace.Add(f);
 
-                    var face = new EdgeSplit[2];
+                    var face = new EdgeSplit[3];
 
                     var self = 0;
 
