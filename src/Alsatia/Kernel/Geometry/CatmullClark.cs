@@ -58,7 +58,7 @@ namespace Alsatia.Kernel.Geometry
                 _mBasicEdges = new SortedList<int, int>();
                 _mCreaseEdges = new List<int>(surface.Edges.CreaseEdges);
                 _mCreaseVertex = new List<int>();
-                _mBasicCreaseEdges = surface.Edges.CreaseEdges ?? new List<int>();
+                _mBasicCreaseEdges = new List<int>(surface.Edges.CreaseEdges ?? new List<int>());
                 _numThreads = Environment.ProcessorCount;
             }
             catch (Exception e)
