@@ -180,9 +180,9 @@ namespace SurfaceTools
           bool p = false;
           bool q = false;
           bool r = false;
-          p = (_elevatorVector.X - _elevatorDirection.X < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
-          q = (_elevatorVector.Y - _elevatorDirection.Y < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
-          r = (_elevatorVector.Z - _elevatorDirection.Z < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
+          p = (Math.Abs(_elevatorVector.X - _elevatorDirection.X) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
+          q = (Math.Abs(_elevatorVector.Y - _elevatorDirection.Y) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
+          r = (Math.Abs(_elevatorVector.Z - _elevatorDirection.Z) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
           if (p && q != false && r != false)
           {
             // The height is the distance moved since the previous mouse move, not since the drag
@@ -196,7 +196,7 @@ namespace SurfaceTools
 
           // The next step is measured from here.
           _mouse = _elevatorPoint;
-          _elevatorMoved(this, null);
+          _elevatorMoved?.Invoke(this, null);
         }
       }
       else
