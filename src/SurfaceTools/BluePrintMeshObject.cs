@@ -48,8 +48,9 @@ namespace SurfaceTools
 
             if (!isLoaded)
             {
-                Parameters = new BluePrintParameters();
-                Parameters.BoundingBox = m_loadMesh.GetBoundingBox(true);
+                var bluePrintParams = new BluePrintParameters();
+                bluePrintParams.BoundingBox = m_loadMesh.GetBoundingBox(true);
+                Parameters = bluePrintParams;
             }
             else
             {
@@ -156,14 +157,14 @@ namespace SurfaceTools
         private void SetMaterialsFromImages()
         {
             // Materials
-            if (!string.IsNullOrEmpty(m_bluePrintParams.ImageFileFront))
+            if (!string.IsNullOrEmpty(m_bluePrintParams.ImageFileFront) || !string.IsNullOrEmpty(m_bluePrintParams.ImageFileBack))
             {
                 m_matFront = new DisplayMaterial();
                 m_matFront.IsTwoSided = true;
                 // The front material carries the front image on its front side and the back image
-                // on its back side. The back image is therefore only loaded when a front image is
-                // set.
-                m_matFront.SetBitmapTexture(m_bluePrintParams.ImageFileFront, true);
+                // on its back side. The back image is loaded whether or not a front image is set.
+                if (!string.IsNullOrEmpty(m_bluePrintParams.ImageFileFront))
+                    m_matFront.SetBitmapTexture(m_bluePrintParams.ImageFileFront, true);
                 m_matFront.SetBitmapTexture(m_bluePrintParams.ImageFileBack, false);
             }
 
@@ -474,7 +475,7 @@ namespace SurfaceTools
             // as long as the image lives.
             var ms = new MemoryStream(byteArray);
             var bmp = (Bitmap)Image.FromStream(ms);
-            bmp.Save(ms, ImageFormat.Bmp);
+            bmp.Save(new MemoryStream(), ImageFormat.Bmp);
             return bmp;
         }
 
