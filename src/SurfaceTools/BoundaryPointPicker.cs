@@ -71,6 +71,12 @@ namespace SurfaceTools
                 // Search through neighbours: an index already removed from remainingBorders is
                 // skipped when it comes up again. If the queue empties with borders left, the
                 // selection is split, so result becomes 0.
+                if (connectedEdges.Count == 0)
+                {//если в списке остались бордера то выбраны неверные бордеры
+                    RhinoApp.WriteLine(StringResources.GetString(19221));
+                    result = 0;
+                    break;
+                }
                 int edgeIndex = connectedEdges.First();
                 connectedEdges.RemoveAt(0);
                 if (remainingBorders.Contains(edgeIndex))
