@@ -57,7 +57,7 @@ namespace SurfaceTools
                         }
                         if (!keepOrientation)
                         {
-                            mesh.Flip(true, true, true);
+                            faceMesh.Flip(true, true, true);
                         }
                         mesh.Append(faceMesh);
                     }
