@@ -252,6 +252,8 @@ namespace SurfaceTools
 
             Polyline polyline;
             bool gotPolyline = objRef.Curve().TryGetPolyline(out polyline);
+            if (!gotPolyline)
+                return Result.Failure;
             GetCandidatePointsOnPolyline(polyline);
             
             return Result.Success;
@@ -381,6 +383,11 @@ namespace SurfaceTools
                     RhinoGet.GetMultipleObjects(UiStrings.Select_the_Alsatia_surfaces_to_convert_to_Nurbs, true, ObjectType.None, out rh_AlsatiaObs);
                     ConvertSelectedAlsatiaSurfacesToList(ref alsatiaSurfaces);
                     if (alsatiaSurfaces.Count == 0) {
+                        MainPlugIn.Instance.Documents.SelectionMode2 = currentMode;
+                        if (changed)
+                        {
+                            RhinoApp.RunScript(ResourceStrings._ClayEdit, false);
+                        }
                         return Result.Nothing;
                     }
                 }
