@@ -46,8 +46,7 @@ namespace SurfaceTools
                 return Result.Success;
             }
 
-            // The gizmo stays off while the command runs and is switched back on before the normal
-            // exits.
+            // The gizmo stays off while the command runs and is switched back on before every exit.
             GizmoController.GetInstance().SetEnabled(false);
 
             List<Alsatia.Kernel.Geometry.AlsatiaSurfaceObject> selectedSurfaceObjects;
@@ -64,7 +63,11 @@ namespace SurfaceTools
                     // plug-in's document state afterwards.
                     Result res = RhinoGet.GetMultipleObjects(UiStrings.Select_edges_or_faces, true, ObjectType.None, out objRefs);
                     if (res == Result.Cancel)
+                    {
+                        MainPlugIn.Instance.Documents.PickingObjects = false;
+                        GizmoController.GetInstance().SetEnabled(true);
                         return Result.Nothing;
+                    }
 
                     MainPlugIn.Instance.Documents.PickingObjects = false;
                     selectedSurfaceObjects = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
