@@ -46,7 +46,10 @@ namespace SurfaceTools
 			int index = getOption.AddOption(new LocalizeStringPair(ResourceStrings.Scale, UiStrings.Scale));
 			int index2 = getOption.AddOption(new LocalizeStringPair(ResourceStrings.Rotate, UiStrings.Rotate));
 			int index3 = getOption.AddOption(new LocalizeStringPair(ResourceStrings.None, UiStrings.None));
-			getOption.Get();
+			if (getOption.Get() != Rhino.Input.GetResult.Option)
+			{
+				return Rhino.Commands.Result.Cancel;
+			}
 			int optionIndex = getOption.OptionIndex();
 			GizmoController gizmoController = GizmoController.GetInstance();
 			if (optionIndex == 1)
@@ -64,8 +67,8 @@ namespace SurfaceTools
 				gizmoController.SetModeForDocument(GumballMode.Rotate, doc);
 				return Rhino.Commands.Result.Success;
 			}
-			// Any index other than 1 to 3 ends here and sets GumballMode.None, including the None
-			// option itself.
+			// Only the None option ends here; a prompt ended without an option returned above and
+			// left the mode unchanged.
 			gizmoController.SetModeForDocument(GumballMode.None, doc);
 			return Rhino.Commands.Result.Success;
 		}
