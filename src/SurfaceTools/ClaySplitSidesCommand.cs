@@ -30,8 +30,8 @@ namespace SurfaceTools
                 MainPlugIn.Instance.Documents.SelectionMode2 = SelectionMode2.Edge2;
             }
 
-            // The gizmo stays off while edges are picked and confirmed. The empty-selection,
-            // retry, failure and success returns turn it back on.
+            // The gizmo stays off while edges are picked and confirmed. Every return, a cancelled
+            // prompt included, turns it back on.
             GizmoController.GetInstance().SetEnabled(false);
 
             List<AlsatiaSurfaceObject> copies = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
@@ -47,7 +47,10 @@ namespace SurfaceTools
                 MainPlugIn.Instance.Documents.IsSelectingEdges = false;
 
                 if (result == Result.Cancel)
+                {
+                    GizmoController.GetInstance().SetEnabled(true);
                     return Result.Cancel;
+                }
 
                 copies = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
 
