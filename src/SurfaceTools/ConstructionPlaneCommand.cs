@@ -133,6 +133,7 @@ namespace SurfaceTools
                         {
                             // A cancelled line keeps the loop running.
                             plane = Plane.Unset;
+                            RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetConstructionPlane(previousPlane);
                         }
                     }
                     if (optionIndex == positionOption)
