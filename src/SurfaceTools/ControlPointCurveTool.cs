@@ -169,8 +169,13 @@ namespace SurfaceTools
 
         private void UpdateCurve()
         {
-            // Builds from points alone, without the closing duplicate that the Run loop appends.
-            var newCurve = Curve.CreateControlPointCurve(points);
+            // Builds from points, adding the closing duplicate when closed, as the Run loop does.
+            var curvePoints = new List<Point3d>(points);
+
+            if (closed && points.Count > 0)
+                curvePoints.Add(points[0]);
+
+            var newCurve = Curve.CreateControlPointCurve(curvePoints);
 
             if (newCurve != null &&
                 newCurve.IsValid)
