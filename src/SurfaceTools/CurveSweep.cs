@@ -164,11 +164,11 @@ namespace SurfaceTools
         private void RebuildCurve(
         int newPointCount)
         {
-            int lastPointIndex = this.sourceCurve.ToNurbsCurve().Points.Count - 1;
+            int originalPointCount = this.originalCurve.ToNurbsCurve().Points.Count;
 
-            // Compared with the current source curve. For example, with 9 control points a request
-            // for 8 restores a copy of the original instead of rebuilding.
-            if (lastPointIndex == newPointCount)
+            // Compared with the original curve. A request for the original's own control point
+            // count restores a copy of the original instead of rebuilding.
+            if (originalPointCount == newPointCount)
             {
                 this.sourceCurve = this.originalCurve.DuplicateCurve();
                 return;
