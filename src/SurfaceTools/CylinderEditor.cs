@@ -278,11 +278,24 @@ namespace SurfaceTools
         /// </summary>
         private void WriteSettingsToControls()
         {
-            numericUpDown3.Value = Convert.ToDecimal(settings.RadiusBottom);
-            numericUpDown1.Value = Convert.ToDecimal(settings.RadiusTop);
-            numericUpDown2.Value = Convert.ToDecimal(settings.Height);
-            DivX.Value = Convert.ToDecimal(settings.DivX);
-            DivY.Value = Convert.ToDecimal(settings.DivY);
+            numericUpDown3.Value = ClampToControl(numericUpDown3, settings.RadiusBottom);
+            numericUpDown1.Value = ClampToControl(numericUpDown1, settings.RadiusTop);
+            numericUpDown2.Value = ClampToControl(numericUpDown2, settings.Height);
+            DivX.Value = ClampToControl(DivX, settings.DivX);
+            DivY.Value = ClampToControl(DivY, settings.DivY);
+        }
+
+        private static decimal ClampToControl(NumericUpDown control, double value)
+        {
+            if (value <= (double)control.Minimum)
+            {
+                return control.Minimum;
+            }
+            if (value >= (double)control.Maximum)
+            {
+                return control.Maximum;
+            }
+            return Convert.ToDecimal(value);
         }
 
         /// <summary>
