@@ -80,8 +80,8 @@ namespace SurfaceTools
                             }
                             break;
 
-                        // Hovering only Lines[1]: -1 becomes 1 and 0 becomes 2, while 1 and 2 both
-                        // become 0.
+                        // Hovering only Lines[1]: -1 becomes 1 and 0 becomes 2, while 1 becomes -1
+                        // and 2 becomes 0.
                         case 1:
                             {
                                 switch (cur.Direction)
@@ -93,7 +93,7 @@ namespace SurfaceTools
                                         cur.Direction = 2;
                                         break;
                                     case 1:
-                                        cur.Direction = 0;
+                                        cur.Direction = -1;
                                         break;
                                     case 2:
                                         cur.Direction = 0;
