@@ -429,14 +429,30 @@ namespace SurfaceTools
         this.m_numericUpDownR.Maximum = (Decimal)m_ellipsoid.X;
       }
 
+      // Minimum is lowered likewise, since a value below Minimum throws as well.
+      if (this.m_numericUpDownR.Minimum > (Decimal)m_ellipsoid.X)
+      {
+        this.m_numericUpDownR.Minimum = (Decimal)m_ellipsoid.X;
+      }
+
       if (this.m_decimal_xT.Maximum <= (Decimal)m_ellipsoid.Y)
       {
         this.m_decimal_xT.Maximum = (Decimal)m_ellipsoid.Y;
       }
 
+      if (this.m_decimal_xT.Minimum > (Decimal)m_ellipsoid.Y)
+      {
+        this.m_decimal_xT.Minimum = (Decimal)m_ellipsoid.Y;
+      }
+
       if (this.m_decimal_yT.Maximum <= (Decimal)m_ellipsoid.Z)
       {
         this.m_decimal_yT.Maximum = (Decimal)m_ellipsoid.Z;
+      }
+
+      if (this.m_decimal_yT.Minimum > (Decimal)m_ellipsoid.Z)
+      {
+        this.m_decimal_yT.Minimum = (Decimal)m_ellipsoid.Z;
       }
 
       m_numericUpDownR.Value = Convert.ToDecimal(m_ellipsoid.X);
