@@ -198,7 +198,7 @@ namespace SurfaceTools
         /// <param name="selected">The selected surface objects over which gumball operates.</param>
         private void ActivateGumballManipulation(List<AlsatiaSurfaceObject> selected)
         {
-            if (show && _gumballMode != GumballMode.gumballModeNone && _gumball != null)
+            if (show && _gumballMode != GumballMode.gumballModeNone && _gumball != null && selected.Count > 0)
             {
                 // With the plane locked, the gumball stays where it is, except in position mode.
                 if (LockPlane)
@@ -223,7 +223,8 @@ namespace SurfaceTools
                     }
                 }
 
-                center /= count;
+                if (count > 0)
+                    center /= count;
                 // The plane always faces world Z. Only its origin follows the selection.
                 Plane plane = new Plane(center, new Vector3d(0.0, 0.0, 1.0));
 
@@ -242,7 +243,7 @@ namespace SurfaceTools
                     ((GumballTool) _gumball).SetNormal(normal);
                 }
                 // The redraw goes to the first object's document. The list is non-empty here,
-                // because the caller only passes a non-empty selection.
+                // because an empty selection is turned away above.
                 selected[0].Document.Views.Redraw();
             }
         }
@@ -267,20 +268,27 @@ namespace SurfaceTools
             Rhino.ApplicationSettings.ModelAidSettings.AutoGumballEnabled = false;
 
             Plane plane;
-            if (LockPlane)
+            if (LockPlane && _gumballPlane.IsValid)
             {
                 plane = _gumballPlane;
             }
             else
             {
                 Point3d center = new Point3d();
+                int count = 0;
 
                 foreach (AlsatiaSurfaceObject surfaceObject in alsatiaSurfaceObjects)
                 {
-                    center += surfaceObject.GetSelectionCenter();
+                    Point3d pt = surfaceObject.GetSelectionCenter();
+                    if (pt != Point3d.Unset)
+                    {
+                        center += pt;
+                        count++;
+                    }
                 }
 
-                center /= alsatiaSurfaceObjects.Count;
+                if (count > 0)
+                    center /= count;
                 plane = new Plane(center, new Vector3d(0.0, 0.0, 1.0));
             }
 
@@ -579,9 +587,11 @@ namespace SurfaceTools
             {
                 Point3d center = new Point3d();
 
-                center = surfaceObjects.Aggregate(center, (currPlane, surfaceObject) => currPlane + surfaceObject.GetSelectionCenter());
+                List<Point3d> centers = surfaceObjects.Select(surfaceObject => surfaceObject.GetSelectionCenter()).Where(pt => pt != Point3d.Unset).ToList();
+                center = centers.Aggregate(center, (currPlane, pt) => currPlane + pt);
 
-                center /= surfaceObjects.Count;
+                if (centers.Count > 0)
+                    center /= centers.Count;
                 plane = new Plane(center, new Vector3d(0.0, 0.0, 1.0));
             }
 
