@@ -329,22 +329,25 @@ namespace SurfaceTools
             goUpRect = new Rectangle(toolbarRect.Location.X + 290, toolbarRect.Location.Y + 5, 30, 30);
             goDownRect = new Rectangle(toolbarRect.Location.X + 325, toolbarRect.Location.Y + 5, 30, 30);
             displayModeRect = new Rectangle(toolbarRect.Location.X + 365, toolbarRect.Location.Y + 5, 30, 30);
-            // The active mode button gets the "on" frame. Clearing its hover flag means it never
+            // The active mode button gets the "on" frame. Clearing its drawn hover state means it never
             // shows the hover frame, so it gets the plain frame drawn over the "on" one.
+            bool showOverMove = overMove;
+            bool showOverRotate = overRotate;
+            bool showOverScale = overScale;
             switch (instance.Mode)
             {
                 case CommandIdentifiers.Move:
-                    overMove = false;
+                    showOverMove = false;
                     // Sprites are placed by center: rectangle corner plus 15 px, with the size
                     // equal to the 30 px button.
                     e.Display.DrawSprite(buttonOnBitmap, new Point2d(moveRect.Location.X + size2.Width / 2, moveRect.Location.Y + size2.Height / 2), 30f);
                     break;
                 case CommandIdentifiers.Rotate:
-                    overRotate = false;
+                    showOverRotate = false;
                     e.Display.DrawSprite(buttonOnBitmap, new Point2d(rotateRect.Location.X + size2.Width / 2, rotateRect.Location.Y + size2.Height / 2), 30f);
                     break;
                 case CommandIdentifiers.Scale:
-                    overScale = false;
+                    showOverScale = false;
                     e.Display.DrawSprite(buttonOnBitmap, new Point2d(scaleRect.Location.X + size2.Width / 2, scaleRect.Location.Y + size2.Height / 2), 30f);
                     break;
             }
@@ -376,7 +379,7 @@ namespace SurfaceTools
             }
             // Every button gets exactly one of the hover or plain frames, drawn over any "on"
             // frame already there.
-            if (overMove)
+            if (showOverMove)
             {
                 e.Display.DrawSprite(buttonOverBitmap, new Point2d(moveRect.Location.X + size2.Width / 2, moveRect.Location.Y + size2.Height / 2), 30f);
             }
@@ -384,7 +387,7 @@ namespace SurfaceTools
             {
                 e.Display.DrawSprite(buttonBitmap, new Point2d(moveRect.Location.X + size2.Width / 2, moveRect.Location.Y + size2.Height / 2), 30f);
             }
-            if (overRotate)
+            if (showOverRotate)
             {
                 e.Display.DrawSprite(buttonOverBitmap, new Point2d(rotateRect.Location.X + size2.Width / 2, rotateRect.Location.Y + size2.Height / 2), 30f);
             }
@@ -392,7 +395,7 @@ namespace SurfaceTools
             {
                 e.Display.DrawSprite(buttonBitmap, new Point2d(rotateRect.Location.X + size2.Width / 2, rotateRect.Location.Y + size2.Height / 2), 30f);
             }
-            if (overScale)
+            if (showOverScale)
             {
                 e.Display.DrawSprite(buttonOverBitmap, new Point2d(scaleRect.Location.X + size2.Width / 2, scaleRect.Location.Y + size2.Height / 2), 30f);
             }
