@@ -81,7 +81,11 @@ namespace SurfaceTools
 
 
             // Removes the old rows, whose SelectionIds may no longer match the list.
+            Control[] oldRows = new Control[this.Controls.Count];
+            this.Controls.CopyTo(oldRows, 0);
             this.Controls.Clear();
+            foreach (Control oldRow in oldRows)
+                oldRow.Dispose();
 
             for (int i = 0; i < MainPlugIn.Instance.Documents.SetManager.GetSelectionSets().Count; ++i)
             {
