@@ -222,7 +222,7 @@ namespace SurfaceTools
                 // Each rail is cut into the same number of segments, and every quad spans segment
                 // z on rail i and rail i+1.
                 List<double> divCurrCurveOne = curveCurrent.DivideByCount(this.numberOfDivisionsRoofPerSide, true).ToList();
-                List<double> divCurrCurveTwo = curveCurrent.DivideByCount(this.numberOfDivisionsRoofPerSide, true).ToList();
+                List<double> divCurrCurveTwo = curveAfter.DivideByCount(this.numberOfDivisionsRoofPerSide, true).ToList();
 
                 for (int z = 0; z < divCurrCurveOne.Count - 1; z++)
                 { 
