@@ -545,11 +545,8 @@ namespace SurfaceTools
 
                 string plugin_version = s_instance.Version.ToString(CultureInfo.InvariantCulture);
 
-                server_version = server_version.Replace(".", string.Empty);
-                plugin_version = plugin_version.Replace(".", string.Empty);
-
-                int serverVer = Convert.ToInt32(server_version);
-                int pluginVer = Convert.ToInt32(plugin_version);
+                System.Version serverVer = new System.Version(server_version);
+                System.Version pluginVer = new System.Version(plugin_version);
                 bool bres = serverVer > pluginVer;
                 if (!bres)
                 {
