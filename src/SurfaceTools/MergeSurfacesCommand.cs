@@ -56,6 +56,11 @@ namespace SurfaceTools
             objMesh.RefreshMesh();
 
             bool bReplaced = doc.Objects.Replace(sourceObjRef, objMesh);
+            if (!bReplaced)
+            {
+                MainPlugIn.Instance.Documents.OnInputClearAfterHandle();
+                return Result.Failure;
+            }
 
             // Delete all the other selected objects, if any.
             meshList.RemoveAt(0);
@@ -66,7 +71,8 @@ namespace SurfaceTools
                 List<Guid> guids = meshList.Select((m) => m.Id).ToList();
                 int c = doc.Objects.Delete(guids, true);
             }
-            // Pending input state is cleared only after both the replace and the deletes have run.
+            // Pending input state is cleared after both the replace and the deletes have run, or
+            // when the replace is refused.
             MainPlugIn.Instance.Documents.OnInputClearAfterHandle();
 
             return Result.Success;

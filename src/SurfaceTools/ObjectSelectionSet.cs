@@ -155,7 +155,8 @@ namespace SurfaceTools
         public void ReplaceObjects(List<AlsatiaSurfaceObject> originals, AlsatiaSurfaceObject replacement)
         {
             replacement.RefreshMesh();
-            _mDoc.Objects.Replace(new ObjRef(originals[0].Id), replacement);
+            if (!_mDoc.Objects.Replace(new ObjRef(originals[0].Id), replacement))
+                return;
             for (int i = 1; i < originals.Count; ++i)
                 _mDoc.Objects.Delete(originals[i].Id, true);
         }
