@@ -214,6 +214,8 @@ namespace SurfaceTools
 			e2 = surface.Vertices[surface.Edges[mil].J].MPoint;
 			List<Point3d> ovp = new List<Point3d>(); int i1 = surface.Faces[pullFaceIndex].Points.IndexOf(e1);
 			int i2 = surface.Faces[pullFaceIndex].Points.IndexOf(e2);
+			int last = surface.Faces[pullFaceIndex].Points.Count - 1;
+			if (Math.Min(i1, i2) == 0 && Math.Max(i1, i2) == last) { i1 = last; i2 = last + 1; }
 			if (i1 < i2)
 			{
 				for (int i = 0; i <= i1; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
@@ -243,13 +245,13 @@ namespace SurfaceTools
 		void RemoveVertex(int vertexIndex)
 		{
 			List<int> lint = new List<int>(); List<List<Point3d>> lp3d = new List<List<Point3d>>(); PushUndo();
-			// Only faces with more than two points that contain the exact cursor point are
-			// rebuilt; a quad loses the vertex and becomes a triangle.
+			// Faces with more than two points that contain the exact cursor point are removed;
+			// those left with three or more points are rebuilt, so a quad becomes a triangle.
 			for (int i = 0; i < surface.Faces.Count; i++) { if (surface.Faces[i].Points.Contains(currentPoint)) { if (surface.Faces[i].Points.Count > 2) { lint.Add(i); } } }
 			foreach (int i in lint)
 			{
 				var p = surface.Faces[i].Points; var flag = p.Remove(currentPoint);
-				lp3d.Add(p);
+				if (p.Count > 2) lp3d.Add(p);
 			}
 			// All affected faces are removed together before any rebuilt face is created.
 			surface.RemoveFaces(lint);
