@@ -91,7 +91,11 @@ namespace SurfaceTools {
                     Vector3d unitDirection = 
                             this.direction;
                     // Only the direction's sense is kept; its magnitude becomes the new length.
-                    unitDirection.Unitize();
+                    // A zero direction takes its sense from the plane's normal.
+                    if ((unitDirection.Unitize() == false)) {
+                        unitDirection = this.plane.Normal;
+                        unitDirection.Unitize();
+                    }
                     this.direction = (unitDirection * distance);
                     this.length = distance;
                     this.UpdateEndPoint();
