@@ -108,7 +108,7 @@ namespace SurfaceTools
             getNumber.SetCommandPrompt(StringResources.GetString(18947) );
             bool accepted = true;
 
-            GetResult getResult = getNumber.Get();
+            GetResult getResult = GetResult.NoResult;
             while (getResult != GetResult.Nothing)
             {
                 // Holds the distance before this answer. Re-entering the same value ends the loop,
