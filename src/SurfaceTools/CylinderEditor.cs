@@ -225,7 +225,7 @@ namespace SurfaceTools
                     UpdatePreview();
                     smooth = true;
                 }
-                if (previewMesh != null)
+                if (previewMesh != null && surface != null)
                 {
                     // Wrapping the add in one undo record makes the whole creation a single undo
                     // step.

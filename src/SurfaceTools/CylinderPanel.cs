@@ -159,7 +159,7 @@ namespace SurfaceTools
             UpdatePreview();
 
             // プレビューのメッシュを確定する
-            if (_previewMesh != null)
+            if (_previewMesh != null && _alsatiaSurface != null)
             {
                 // Only confirming adds geometry. Cancelling just drops the preview, and no preview
                 // mesh means there is nothing to add.

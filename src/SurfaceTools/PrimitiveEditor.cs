@@ -507,7 +507,7 @@ namespace SurfaceTools
             }
 
             // A null preMesh means no surface was meshed, and then nothing is added.
-            if (preMesh != null)
+            if (preMesh != null && _AlsatiaSurface != null)
             {
                 MainPlugIn.Instance.Documents.Modified = true;
                 MainPlugIn.Instance.Documents.AddSurface(_AlsatiaSurface, 2);
