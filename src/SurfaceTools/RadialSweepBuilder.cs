@@ -165,11 +165,10 @@ namespace SurfaceTools
                 var     section         = new Polyline(CreateCircle(radius, radialDivisions));
 
                                     section.Transform(planeTransform);
-                                    // Moves the ring's bounding-box centre onto the curve point.
-                                    // For an odd count that centre is off the circle centre: with
-                                    // 3 points the X extent is -r/2 to r, so its centre sits at
-                                    // r/4.
-                                    section.Transform(Transform.Translation(curve.PointAt(parameter) - section.BoundingBox.Center));
+                                    // Moves the ring's circle centre, which the plane mapping put
+                                    // at the frame origin, onto the curve point. This holds for
+                                    // odd and even counts alike.
+                                    section.Transform(Transform.Translation(curve.PointAt(parameter) - perpendicularPlane.Origin));
 
                                     sections.Add(section);
             }
