@@ -87,13 +87,13 @@ namespace SurfaceTools
         public bool FlipDirection
         {
             get { return _m_reverse; }
-            set { _m_reverse = value; UpdateLoftCurve(); }
+            set { _m_reverse = value; UpdateLoftCurve(); if (Changed != null) Changed(this, null); }
         }
 
         public double TargetLength
         {
             get { return _userChordlen; }
-            set { _userChordlen = value; UpdateLoftCurve(); }
+            set { _userChordlen = value; UpdateLoftCurve(); if (Changed != null) Changed(this, null); }
         }
 
         Curve Rail1
@@ -304,7 +304,8 @@ namespace SurfaceTools
                 v1.Unitize();
 
                 Plane p;
-                Rail1.TryGetPlane(out p);
+                if (!Rail1.TryGetPlane(out p))
+                    p = _originalPlane;
 
                 // Target frame: origin at the rail 1 point, X pointing away from the rail 2 point,
                 // Y taken from rail 1's plane normal. Y is always reversed once here, and flipping
