@@ -45,6 +45,7 @@ namespace SurfaceTools
                 // whether DataFolder ends with a separator.
                 var NewPath = MainPlugIn.Instance.DataFolder + backupName;
                 Directory.CreateDirectory(NewPath);
+                CopyDirectory(MainPlugIn.Instance.DataFolder, NewPath);
 
                 // Recursive delete of the whole user folder. Directory.Delete throws if the folder
                 // is missing.
@@ -54,6 +55,15 @@ namespace SurfaceTools
 
             // Reports Success whether the user answered Yes or No.
             return  Rhino.Commands.Result.Success;
+        }
+
+        private static void CopyDirectory(string source, string target)
+        {
+            Directory.CreateDirectory(target);
+            foreach (var file in Directory.GetFiles(source))
+                File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+            foreach (var dir in Directory.GetDirectories(source))
+                CopyDirectory(dir, Path.Combine(target, Path.GetFileName(dir)));
         }
     }
 }
