@@ -28,9 +28,9 @@ namespace SurfaceTools
         internal void Reset()
         {
             MSelectInfoList.Clear();
-            // After Reset the list is null: GetSelectionSets returns null and GetNextSetName
-            // throws.
-            MSelectInfoList = null;
+            // After Reset the list is empty: GetSelectionSets returns an empty list and
+            // GetNextSetName starts again from "Selection1".
+            MSelectInfoList = new List<SelectionSet>();
         }
     }
 
