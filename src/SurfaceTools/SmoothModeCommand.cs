@@ -36,20 +36,20 @@ namespace SurfaceTools
             GetOption mainGetOption = new GetOption();
             mainGetOption.SetCommandPrompt("SubSets of the commands --");
 
-            // 1: "Switch to N-Seam UV ShadedNormalTex option"
-            string resultDesc = @"Switch to N-Seam UV ShadedNormalTex option";
+            // 1: "NSeamUVShadedNormalTex"
+            string resultDesc = @"NSeamUVShadedNormalTex";
             mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
 
-            // 2: "Switch to V-Seam UV ShadedNormalTexV option"
-            resultDesc = @"Switch to V-Seam UV ShadedNormalTexV option";
+            // 2: "VSeamUVShadedNormalTexV"
+            resultDesc = @"VSeamUVShadedNormalTexV";
             int enum2Index = mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
 
-            // 3: "Switch tangent transfer OFF"
-            resultDesc = @"Switch tangent transfer OFF";
+            // 3: "TangentTransferOff"
+            resultDesc = @"TangentTransferOff";
             mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
 
-            // 4: "Switch tangent transfer ON"
-            resultDesc = @"Switch tangent transfer ON";
+            // 4: "TangentTransferOn"
+            resultDesc = @"TangentTransferOn";
             int boldReset2Index = mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
 
             GetResult getResult = mainGetOption.Get();
