@@ -143,7 +143,7 @@ namespace SurfaceTools
             updateSurface();
             createConduitPoints(true);
             // The handles take their starting distances from _Surface. This call must stay after
-            // updateNumerics so they start at the doubled sizes.
+            // updateNumerics so they start at the sizes in the fields.
             ceateControlJuncture(true);
             updateUiNumerics();
             doc.Views.Redraw();
@@ -378,11 +378,9 @@ namespace SurfaceTools
         {
             _Surface.DivRadius = Convert.ToInt32(numDivRadius.Value);
             _Surface.DivHeight = Convert.ToInt32(numDivHeight.Value);
-            // Radius and height become twice the field values. With the designer defaults of 1 and
-            // 2, Radius is 2 and Height is 4. updateUiNumerics later writes those doubled values
-            // back into the fields.
-            _Surface.Radius = Convert.ToDouble(numRadius.Value) * 2d;
-            _Surface.Height = Convert.ToDouble(numHeight.Value) * 2d;
+            // Radius and height take the field values, as the handles store them.
+            _Surface.Radius = Convert.ToDouble(numRadius.Value);
+            _Surface.Height = Convert.ToDouble(numHeight.Value);
 
         }
 

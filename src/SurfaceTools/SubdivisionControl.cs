@@ -275,11 +275,11 @@ namespace SurfaceTools {
             settings.DivX = Convert.ToInt32(divXNumeric.Value);
             settings.DivY = Convert.ToInt32(divYNumeric.Value);
             settings.DivZ = Convert.ToInt32(divZNumeric.Value);
-            // Settings take twice the shown size here, so a field showing 5.00 sets that axis to
-            // 10. The size handlers below store the shown value without doubling.
-            settings.X = Convert.ToDouble(sizeXNumeric.Value) * 2d;
-            settings.Y = Convert.ToDouble(sizeYNumeric.Value) * 2d;
-            settings.Z = Convert.ToDouble(sizeZNumeric.Value) * 2d;
+            // Settings take the shown size here, so a field showing 5.00 sets that axis to
+            // 5. The size handlers below store the shown value the same way.
+            settings.X = Convert.ToDouble(sizeXNumeric.Value);
+            settings.Y = Convert.ToDouble(sizeYNumeric.Value);
+            settings.Z = Convert.ToDouble(sizeZNumeric.Value);
         }
 
         private void OnHelpClick(object sender, EventArgs e) {
