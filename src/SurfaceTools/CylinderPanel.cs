@@ -363,8 +363,8 @@ namespace SurfaceTools
             // Setting Value raises ValueChanged when the value differs. Those handlers read every
             // field back into _previewSetting, rebuild the preview and move the gizmos, so one
             // gizmo drag can trigger a full rebuild from here.
-            nudRadius.Value = Convert.ToDecimal(_previewSetting.Radius);
-            nudHeight.Value = Convert.ToDecimal(_previewSetting.Height);
+            nudRadius.Value = Math.Max(nudRadius.Minimum, Math.Min(nudRadius.Maximum, Convert.ToDecimal(_previewSetting.Radius)));
+            nudHeight.Value = Math.Max(nudHeight.Minimum, Math.Min(nudHeight.Maximum, Convert.ToDecimal(_previewSetting.Height)));
         }
 
         // _PreviewSetting を元に、_AlsatiaSurface と _PreviewMesh を更新する

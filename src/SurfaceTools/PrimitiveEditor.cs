@@ -355,15 +355,19 @@ namespace SurfaceTools
             // twice.
             modifyingProcess = false; //annul events
 
-            // NumericUpDown throws if Value is set above Maximum, so Maximum is raised to the new
-            // size before the assignment below. Example: a handle dragged to 5000 lifts Maximum to
-            // 5000 first.
+            // NumericUpDown throws if Value is set outside Minimum to Maximum, so the range is
+            // widened to the new size before the assignment below. Example: a handle dragged to
+            // 5000 lifts Maximum to 5000 first.
             if (numRadius.Maximum <= (decimal)_Surface.Radius)//update numeric max
                 numRadius.Maximum = (decimal)_Surface.Radius;
 
 
             if (numHeight.Maximum <= (decimal)_Surface.Height)//update numeric max
                 numHeight.Maximum = (decimal)_Surface.Height;
+            if (numRadius.Minimum > (decimal)_Surface.Radius)
+                numRadius.Minimum = (decimal)_Surface.Radius;
+            if (numHeight.Minimum > (decimal)_Surface.Height)
+                numHeight.Minimum = (decimal)_Surface.Height;
             numRadius.Value = Convert.ToDecimal(_Surface.Radius);
             numHeight.Value = Convert.ToDecimal(_Surface.Height);
             numDivRadius.Value = Convert.ToDecimal(_Surface.DivRadius);

@@ -324,10 +324,12 @@ namespace SurfaceTools
             // controls from m_atts does not write back into m_atts or rebuild the surface for each
             // field.
             m_updatingControls = true;;
-            // NumericUpDown.Value throws when set above Maximum, and the radius handle can drag
-            // the radius past it, so the ceiling is raised to the radius first.
+            // NumericUpDown.Value throws when set outside its range, and the radius handle can drag
+            // the radius past it, so the range is widened to the radius first.
             if (m_uisphere_radius.Maximum <= (decimal)m_atts.Radius)
                 m_uisphere_radius.Maximum = (decimal)m_atts.Radius;
+            if (m_uisphere_radius.Minimum > (decimal)m_atts.Radius)
+                m_uisphere_radius.Minimum = (decimal)m_atts.Radius;
             m_uisphere_radius.Value = Convert.ToDecimal(m_atts.Radius);
             m_div_radius.Value = Convert.ToDecimal(m_atts.DivX);
             m_div_handle.Value = Convert.ToDecimal(m_atts.DivY);

@@ -550,12 +550,12 @@ namespace SurfaceTools
         {
             // Both commit and drag copy the handle distance into the box; writing an equal value
             // raises no further event.
-            numericY.Value = (decimal)distanceY.Distance;
+            numericY.Value = Math.Max(numericY.Minimum, Math.Min(numericY.Maximum, (decimal)distanceY.Distance));
         }
 
         private void DistanceXCommitted(object sender, EventArgs e)
         {
-            numericX.Value = (decimal)distanceX.Distance;
+            numericX.Value = Math.Max(numericX.Minimum, Math.Min(numericX.Maximum, (decimal)distanceX.Distance));
         }
 
         private void PlaneGizmoChanged(object sender, EventArgs e)
@@ -572,12 +572,12 @@ namespace SurfaceTools
 
         private void DistanceYChanged(object sender, EventArgs e)
         {
-            numericY.Value = (decimal)distanceY.Distance;
+            numericY.Value = Math.Max(numericY.Minimum, Math.Min(numericY.Maximum, (decimal)distanceY.Distance));
         }
 
         private void DistanceXChanged(object sender, EventArgs e)
         {
-            numericX.Value = (decimal)distanceX.Distance;
+            numericX.Value = Math.Max(numericX.Minimum, Math.Min(numericX.Maximum, (decimal)distanceX.Distance));
         }
 
         private void DisplayPostDrawObjects(object sender, DrawEventArgs e)
