@@ -133,6 +133,7 @@ namespace SurfaceTools
             numericUpDownXDiv.Value = (decimal)settings.DivX;
             numericUpDownYDiv.Value = (decimal)settings.DivY;
             numericUpDownC.Value = (decimal)settings.AngleToFill;
+            checkBoxXFlip.Checked = settings.Flip;
 
             // Index 3 is the pick case in Axis_SelectedIndexChanged. That handler returns early
             // until initialized is set, so selecting it here prompts for no line.
