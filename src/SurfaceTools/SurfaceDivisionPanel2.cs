@@ -199,6 +199,11 @@ namespace SurfaceTools
 
 			Reset();
 
+			if (IsDisposed)
+			{
+				return;
+			}
+
 			m_alsatiaSurfaceObject.SetSelection(new List<int>());
 
 			DisplayPipeline.CalculateBoundingBox += OnCalculateBoundingBox;
@@ -571,7 +576,7 @@ namespace SurfaceTools
 							// 一般曲线转TN curve，分段后同时赋值
 							numericUpDown_parDivision.ValueChanged -= OnParDivisionsChanged;
 							NurbsCurve NurbCurve = curve.ToNurbsCurve();
-							m_sectionNumber = NurbCurve.Knots.Count;
+							m_sectionNumber = Math.Min(NurbCurve.Knots.Count, (int)numericUpDown_parDivision.Maximum);
 							numericUpDown_parDivision.Value = m_sectionNumber;
 							numericUpDown_parDivision.ValueChanged += OnParDivisionsChanged;
 
@@ -619,7 +624,7 @@ namespace SurfaceTools
 			double[] generatrixParameters = generatrixCurve.DivideByCount(m_sectionNumber, false);
 			double[] guideParameters = guideCurve.DivideByCount(m_sectionNumber, false);
 
-			m_coonsInitPlanes4Curve = m_curve4Coons.GetPerpendicularFrames(generatrixParameters);
+			m_coonsInitPlanes4Curve = generatrixCurve.GetPerpendicularFrames(generatrixParameters);
 			m_curvePrePlanes4Curve = guideCurve.GetPerpendicularFrames(guideParameters);
 
 			if (m_coonsInitPlanes4Curve == null || m_curvePrePlanes4Curve == null)
