@@ -251,7 +251,7 @@ namespace SurfaceTools
             m_catmullclark = false;
             UpdateDataRelationCurve();
 
-            if (m_mesh != null)
+            if (m_mesh != null && m_B_rep_surface != null)
             {
                 MainPlugIn.Instance.Documents.AddSurface(m_B_rep_surface, 2);
                 MainPlugIn.Instance.Documents.SelectionMode2 = SelectionMode2.Light;
@@ -341,7 +341,7 @@ namespace SurfaceTools
         private void DataGridView_event_color_click(object sender, DataGridViewCellEventArgs e)
         {
             // Column 0 holds the color swatch. Other columns are edited in place.
-            if (e.ColumnIndex == 0)
+            if (e.ColumnIndex == 0 && e.RowIndex >= 0)
             {
                 int index_row = e.RowIndex;
 
