@@ -191,6 +191,8 @@ using Rhino.UI;
       {
         var curve = m_Plane.ExtrudeCurve;
 
+        m_GUI.Distance = distance;
+
         // Rescales the curve about its start point so that its length equals the stored distance.
         // For a length of 4 and a distance of 2 the factor is 0.5. The start point stays fixed
         // because the curve is moved to the origin before scaling and moved back afterwards.
@@ -304,6 +306,7 @@ using Rhino.UI;
       else
       {
         m_extrusionObj.RemoveCreaseEdges(m_Plane.BottomEdges);
+        m_extrusionSurface.RemoveCreaseEdges(m_Plane.BottomEdges);
       }
       
       m_doc.Views.Redraw();
@@ -318,6 +321,7 @@ using Rhino.UI;
       else
       {
         m_extrusionObj.RemoveCreaseEdges(m_Plane.TopEdges);
+        m_extrusionSurface.RemoveCreaseEdges(m_Plane.TopEdges);
       }
       
       m_doc.Views.Redraw();
@@ -332,6 +336,7 @@ using Rhino.UI;
       else
       {
         m_extrusionObj.RemoveCreaseEdges(m_Plane.WallEdges);
+        m_extrusionSurface.RemoveCreaseEdges(m_Plane.WallEdges);
       }
       
       m_doc.Views.Redraw();
@@ -399,7 +404,7 @@ using Rhino.UI;
           m_extrusionSurface.AddCreaseEdges(m_Plane.WallEdges);
         }
 
-        if (m_sldTapered.Value != 10)
+        if (m_sldTapered.Value != 100)
         {
           m_sldTapered_ValueChanged(this, null);
         }
@@ -534,11 +539,11 @@ using Rhino.UI;
         m_extrusionObj.ApplyExtrudeCurve(ref m_Plane);
         m_extrusionSurface = m_extrusionObj.Duplicate(false);
 
-        // Setting 10 silently and then the saved value raises ValueChanged, which rebuilds the
-        // taper from the new snapshot. A saved value of 10 raises no event.
+        // Setting 100 silently and then the saved value raises ValueChanged, which rebuilds the
+        // taper from the new snapshot. A saved value of 100 raises no event and needs no taper.
         var tap = m_sldTapered.Value;
         m_sldTapered.ValueChanged -= m_sldTapered_ValueChanged;
-        m_sldTapered.Value = 10;
+        m_sldTapered.Value = 100;
         m_sldTapered.ValueChanged += m_sldTapered_ValueChanged;
         m_sldTapered.Value = tap;
 
@@ -675,6 +680,7 @@ using Rhino.UI;
         Vector3d distance          = m_PreviousReferencePoint - m_startPoint;
         // The length is never negative, so a drag always shows a positive distance.
         m_numDistance.Value        = (decimal)distance.Length;
+        m_Recalc = false;
 
         Vector3d direction         = m_PreviousReferencePoint - m_referencePoint;
 
