@@ -322,8 +322,8 @@ namespace SurfaceTools
         /// </summary>
         void m_surfaceCtrlPts3_ValuesChanged(object sender, EventArgs e)
         {
-            m_config.RimWidth = m_surfaceCtrlPts3.XLength;
-            m_config.FootWidth = m_surfaceCtrlPts3.YLength;
+            m_config.RimWidth = ClampToControl(nud_slope_U0, m_surfaceCtrlPts3.XLength);
+            m_config.FootWidth = ClampToControl(nud_slope_U1, m_surfaceCtrlPts3.YLength);
             UpdateControlsFromConfig();
             // UpdateControlsFromConfig has to run before the rebuild.
             // CalculateRenderMeshAndPolylines first reads every control back into m_config, so
@@ -334,18 +334,23 @@ namespace SurfaceTools
 
         void m_surfaceCtrlPts2_ValuesChanged(object sender, EventArgs e)
         {
-            m_config.TopOffset = m_surfaceCtrlPts2.XLength;
-            m_config.SideOffset = m_surfaceCtrlPts2.YLength;
+            m_config.TopOffset = ClampToControl(nud_extremity_V0, m_surfaceCtrlPts2.XLength);
+            m_config.SideOffset = ClampToControl(nud_extremity_VN, m_surfaceCtrlPts2.YLength);
             UpdateControlsFromConfig();
             CalculateRenderMeshAndPolylines();
         }
 
         void m_surfaceCtrlPts1_ValuesChanged(object sender, EventArgs e)
         {
-            m_config.WallThickness = m_surfaceCtrlPts1.XLength;
-            m_config.BottomOffset = m_surfaceCtrlPts1.YLength;
+            m_config.WallThickness = ClampToControl(nud_extremity_U0, m_surfaceCtrlPts1.XLength);
+            m_config.BottomOffset = ClampToControl(nud_extremity_U1, m_surfaceCtrlPts1.YLength);
             UpdateControlsFromConfig();
             CalculateRenderMeshAndPolylines();
+        }
+
+        private static double ClampToControl(NumericUpDown nud, double value)
+        {
+            return Math.Min(Math.Max(value, (double)nud.Minimum), (double)nud.Maximum);
         }
 
         private void UpdateDisplayPipeline(bool isConduit)
