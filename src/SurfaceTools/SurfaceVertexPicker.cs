@@ -182,8 +182,11 @@ namespace SurfaceTools
                     if (mesh != null)
                     {
                         this.meshes.Add(mesh);
+                        continue;
                     }
                 }
+                // A placeholder keeps meshes aligned with surfaces when no mesh is available.
+                this.meshes.Add(null);
             }
             this.edgeCurves = new List<List<Curve>>();
             if (this.breakState.CooSurface == null)
@@ -243,6 +246,10 @@ namespace SurfaceTools
             this.IsVertex = false;
             for (int meshIndex = 0; meshIndex < this.meshes.Count; meshIndex++)
             {
+                if (this.meshes[meshIndex] == null)
+                {
+                    continue;
+                }
                 double rayParameter = Rhino.Geometry.Intersect.Intersection.MeshRay(this.meshes[meshIndex], ray);
                 Point3d hitPoint = ray.PointAt(rayParameter);
                 // MeshRay returns a negative parameter when the ray misses, so only positive
