@@ -54,23 +54,7 @@ namespace SurfaceTools.Tests
         // A grid of n by n quads of side 10 in the XY plane; vertex j * (n + 1) + i lies at (10i, 10j).
         internal static AlsatiaSurfaceObject AddGrid(ObjectSelectionSet documents, int n)
         {
-            var mesh = new Rhino.Geometry.Mesh();
-            for (int j = 0; j <= n; j++)
-            {
-                for (int i = 0; i <= n; i++)
-                {
-                    mesh.Vertices.Add(new Rhino.Geometry.Point3d(10 * i, 10 * j, 0));
-                }
-            }
-            for (int j = 0; j < n; j++)
-            {
-                for (int i = 0; i < n; i++)
-                {
-                    int v = j * (n + 1) + i;
-                    mesh.Faces.AddFace(v, v + 1, v + n + 2, v + n + 1);
-                }
-            }
-            return documents.AddSurface(new Alsatia.Kernel.Geometry.BaseGeometry.AlsatiaSurface(mesh), 2);
+            return documents.AddSurface(KernelTests.Grid(n), 2);
         }
 
         // Every edge of every face is in the edge table and joins that face's consecutive vertices.
@@ -389,6 +373,7 @@ namespace SurfaceTools.Tests
             edges.DeleteSelection();
             Assert.Equal(new[] { 10, 6 }, new[] { edges.PrimitiveSurface.Vertices.Count, edges.PrimitiveSurface.Faces.Count });
             AssertFacesMatchEdges(edges.PrimitiveSurface);
+            Assert.Empty(edges.GetSelectedItemIndices());
 
             // A break picked from the middle of one edge to the middle of the opposite edge, then,
             // from the vertex where it ended (9, past the face count), one to the top face's far edge.
@@ -402,6 +387,16 @@ namespace SurfaceTools.Tests
             cut.InsertBreak(next);
             Assert.Equal(new[] { 11, 8 }, new[] { cut.PrimitiveSurface.Vertices.Count, cut.PrimitiveSurface.Faces.Count });
             AssertFacesMatchEdges(cut.PrimitiveSurface);
+        }
+
+        [Fact]
+        public void AnEdgePickTakesTheNearestEdge()
+        {
+            var grid = AddGrid(Documents(SelectionMode2.Edge2), 1);
+            grid.VisualizationMode = VisualizationMode2.Edit;
+            // The hit at (9.98, 0.01) is 0.01 from edge 0-1, near its end, and 0.02 from edge 1-3, near its start.
+            grid.HoverAlongLine(new Rhino.Geometry.Line(new Rhino.Geometry.Point3d(9.98, 0.01, -10), new Rhino.Geometry.Point3d(9.98, 0.01, 10)), true);
+            Assert.Equal(new[] { grid.PrimitiveSurface.Edges.FindEdgeIndex(0, 1) }, grid.GetSelectedItemIndices());
         }
 
         [Fact]
@@ -419,6 +414,19 @@ namespace SurfaceTools.Tests
             Assert.Equal(new[] { 20, 12 }, new[] { split.Vertices.Count, split.Faces.Count });
             AssertFacesMatchEdges(split);
             Assert.Equal(new[] { 28.0, 28.0, 28.0, 28.0 }, Enumerable.Range(16, 4).Select(v => split.Vertices[v].MPoint.Y));
+
+            // Three edges of one inner quad give no strip, and the surface stays whole.
+            grid = AddGrid(documents, 3);
+            edges = grid.PrimitiveSurface.Edges;
+            grid.SetSelection(new List<int> { edges.FindEdgeIndex(5, 6), edges.FindEdgeIndex(6, 10), edges.FindEdgeIndex(10, 9) });
+            grid.OffsetSelection2(2.0, true);
+            AssertFacesMatchEdges(grid.PrimitiveSurface);
+
+            // Cancelled at the edge prompt, it turns the gizmo back on.
+            Documents(SelectionMode2.Edge2);
+            GizmoController.GetInstance().SetEnabled(true);
+            Assert.True(RhinoApp.RunScript("ClaySplitSidesCommand Escape", false));
+            Assert.True(GizmoController.GetInstance().IsEnabled);
         }
 
         [Fact]
@@ -589,7 +597,7 @@ namespace SurfaceTools.Tests
         public void GumballModeBuildsItsGizmoAndSetOriginLocksItAtThePoint()
         {
             var documents = Documents(SelectionMode2.Face2);
-            AddBox(documents, 1, 0);
+            var box = AddBox(documents, 1, 0);
             GizmoController gizmo = GizmoController.GetInstance();
             var gumball = typeof(GizmoController).GetField("_gumball", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             try
@@ -602,6 +610,14 @@ namespace SurfaceTools.Tests
                 Assert.Equal(new Rhino.Geometry.Point3d(1, 2, 3), ((GizmoBase)gumball.GetValue(gizmo)).GetPlane().Origin);
                 Assert.True(RhinoApp.RunScript("ClayGumballSetOriginCommand", false));
                 Assert.False(gizmo.LockPlane);
+
+                // Unlocking after the selection is deleted leaves the gumball where it is.
+                Assert.True(RhinoApp.RunScript("ClayGumballSetOriginCommand 1,2,3", false));
+                RhinoDoc.ActiveDoc.Objects.Delete(box.Id, true);
+                Assert.True(RhinoApp.RunScript("ClayGumballSetOriginCommand", false));
+                Assert.False(gizmo.LockPlane);
+                // Selected again, so that the mode set below builds its gizmo.
+                AddBox(documents, 1, 0);
             }
             finally
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Alsatia.Kernel;
 using Alsatia.Kernel.Geometry;
@@ -15,6 +16,28 @@ namespace SurfaceTools.Tests
         {
             var settings = new BoxSettings { DivX = div, DivY = div, DivZ = div };
             return new SurfaceMeshBuilder(settings).GetSurface();
+        }
+
+        // A grid of n by n quads of side 10 in the XY plane; vertex j * (n + 1) + i lies at (10i, 10j).
+        internal static AlsatiaSurface Grid(int n)
+        {
+            var mesh = new Mesh();
+            for (int j = 0; j <= n; j++)
+            {
+                for (int i = 0; i <= n; i++)
+                {
+                    mesh.Vertices.Add(new Point3d(10 * i, 10 * j, 0));
+                }
+            }
+            for (int j = 0; j < n; j++)
+            {
+                for (int i = 0; i < n; i++)
+                {
+                    int v = j * (n + 1) + i;
+                    mesh.Faces.AddFace(v, v + 1, v + n + 2, v + n + 1);
+                }
+            }
+            return new AlsatiaSurface(mesh);
         }
 
         [Fact]
@@ -57,6 +80,33 @@ namespace SurfaceTools.Tests
             cube.Edges.CreaseEdges.Add(0);
             smooth = CatmullClark.SubdivideWithFaces(cube, 1, out _);
             Assert.Equal(midpoint, smooth.Vertices[edgePoint].MPoint);
+        }
+
+        [Fact]
+        public void FillingBothEndsOfATubeGivesTheEdgesOfBothRims()
+        {
+            var tube = new CylinderSurfaceBuilder(new CylinderSettings()).GetSurface();
+            var rims = Enumerable.Range(0, tube.Edges.Count).Where(e => tube.Faces.GetEdgeFaces(e).Count == 1).ToList();
+            int faces = tube.Faces.Count;
+
+            var edges = tube.GetFaceRegionEdges(false);
+
+            Assert.Equal(faces + 2, tube.Faces.Count);
+            Assert.Equal(rims, edges.OrderBy(e => e));
+        }
+
+        [Fact]
+        public void RemovingAnEdgeChainBesideTurnedFacesGivesAFaceWithoutRepeats()
+        {
+            var grid = Grid(2);
+            grid.Faces[0].ReverseFaceVertexNormal();
+            grid.Faces[1].ReverseFaceVertexNormal();
+
+            grid.RemoveEdgeSet(new List<int> { grid.Edges.FindEdgeIndex(3, 4), grid.Edges.FindEdgeIndex(4, 5) });
+
+            Assert.Equal(2, grid.Faces.Count);
+            Assert.All(Enumerable.Range(0, grid.Faces.Count), f => Assert.Equal(grid.Faces[f].MVertex.Count, grid.Faces[f].MVertex.Distinct().Count()));
+            EditJobTests.AssertFacesMatchEdges(grid);
         }
     }
 }

@@ -118,6 +118,33 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
+        public void ASavedBluePrintWhoseImageFileIsGoneIsRestoredFromItsSavedBytes()
+        {
+            LoadedPlugIn();
+            byte[] bytes;
+            using (var image = new System.Drawing.Bitmap(2, 2))
+            using (var stream = new MemoryStream())
+            {
+                image.SetPixel(1, 0, System.Drawing.Color.Red);
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                bytes = stream.ToArray();
+            }
+            var seed = new Mesh();
+            seed.Vertices.Add(new Point3d(0, 0, 0));
+            seed.Vertices.Add(new Point3d(4, 2, 3));
+            Mesh saved = new BluePrintMeshObject(seed).GetDisplayMesh().DuplicateMesh();
+            saved.UserDictionary.Set("FrontImagePath", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-gone.bmp"));
+            saved.UserDictionary.Set("FrontImage", bytes);
+
+            string file = new BluePrintMeshObject(saved, true).Parameters.ImageFileFront;
+
+            using (var restored = new System.Drawing.Bitmap(file))
+            {
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), restored.GetPixel(1, 0).ToArgb());
+            }
+        }
+
+        [Fact]
         public void HideAndShowPanelCommandsTurnTheGizmoOffAndOn()
         {
             LoadedPlugIn();

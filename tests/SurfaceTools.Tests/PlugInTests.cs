@@ -22,7 +22,7 @@ namespace SurfaceTools.Tests
             typeof(MouseCallback).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(callback, new object[] { args });
         }
 
-        private static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }

@@ -44,6 +44,12 @@ namespace SurfaceTools.Tests
             ((CheckBox)editor.GetType().GetField(checkBox, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor)).Checked = true;
         }
 
+        // Raises one of an editor's handlers as its control or handle does.
+        private static void Raise(HostPanel editor, string handler)
+        {
+            editor.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { null, System.EventArgs.Empty });
+        }
+
         // Commits the hosted editor as its OK button does and returns the surface it added.
         private static AlsatiaSurfaceObject Commit(HostPanel editor)
         {
@@ -65,10 +71,10 @@ namespace SurfaceTools.Tests
         public void ClayBoxCommitsABoxOfThePanelsSizeAndDivisions()
         {
             var settings = new BoxSettings();
+            var half = new Point3d(settings.X, settings.Y, settings.Z) / 2;
             var box = Commit(Host(new SubdivisionControl(RhinoDoc.ActiveDoc, settings))).PrimitiveSurface;
 
             int n = settings.DivX;
-            var half = new Point3d(settings.X, settings.Y, settings.Z) / 2;
             AssertShape(box, new[] { 6 * n * n + 2, 12 * n * n, 6 * n * n }, -1 * half, half);
         }
 
@@ -76,11 +82,11 @@ namespace SurfaceTools.Tests
         public void ClayCylinderCommitsAnOpenTube()
         {
             var settings = new CylinderSettings();
+            double r = settings.Radius, height = settings.Height;
             var tube = Commit(Host(new PrimitiveEditor(RhinoDoc.ActiveDoc, settings))).PrimitiveSurface;
 
             int around = settings.DivRadius, up = settings.DivHeight;
-            double r = settings.Radius;
-            AssertShape(tube, new[] { around * (up + 1), around * (2 * up + 1), around * up }, new Point3d(-r, -r, 0), new Point3d(r, r, settings.Height));
+            AssertShape(tube, new[] { around * (up + 1), around * (2 * up + 1), around * up }, new Point3d(-r, -r, 0), new Point3d(r, r, height));
         }
 
         [Fact]
@@ -193,6 +199,13 @@ namespace SurfaceTools.Tests
 
             int around = settings.DivRadial;
             AssertShape(pipe, new[] { 3 * around, 5 * around, 2 * around }, new Point3d(-6, -6, 0), new Point3d(6, 6, 10));
+
+            // An odd number of points round each ring keeps the rings centred on the curve.
+            settings = new PipeSettings(new LineCurve(new Point3d(0, 0, 0), new Point3d(0, 0, 10))) { DivRadial = 3 };
+            pipe = Commit(Host(new PipeControl(RhinoDoc.ActiveDoc, settings))).PrimitiveSurface;
+            var points = Enumerable.Range(0, pipe.Vertices.Count).Select(i => pipe.Vertices[i].MPoint).ToList();
+            Assert.Equal(0, points.Average(p => p.X), 6);
+            Assert.Equal(0, points.Average(p => p.Y), 6);
         }
 
         [Fact]
@@ -204,6 +217,44 @@ namespace SurfaceTools.Tests
 
             Assert.Equal(grid.Rows * grid.Columns, swept.Faces.Count);
             Assert.Equal(20, new BoundingBox(Enumerable.Range(0, swept.Vertices.Count).Select(i => swept.Vertices[i].MPoint)).Diagonal.Y, 6);
+
+            // With its only profile removed, as the grid's remove button does, OK adds nothing.
+            grid = new CurveGrid(new LineCurve(new Point3d(0, 0, 0), new Point3d(0, 20, 0)));
+            grid.Curves.Add(new Arc(new Point3d(0, 0, 0), new Point3d(5, 0, 5), new Point3d(10, 0, 0)).ToNurbsCurve());
+            var editor = Host(new SurfaceEditorPanel(grid));
+            editor.GetType().GetMethod("UpdateDataRelationCurve", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, null);
+            var profiles = PlugInTests.Field<System.Collections.Generic.List<CurvePreview>>(editor, "m_datarelationcurves");
+            profiles[0].IsActive = false;
+            profiles.RemoveAt(0);
+            int before = MainPlugIn.Instance.Documents.SurfaceObjects.Count;
+            editor.ClearParentControls(true);
+            Assert.Equal(before, MainPlugIn.Instance.Documents.SurfaceObjects.Count);
+        }
+
+        [Fact]
+        public void HandlesMovedPastTheRangeOfTheirBoxesStopTheBoxAtItsEnd()
+        {
+            // A truncated cone's bottom radius handle let go on the axis.
+            var cone = Host(new CylinderEditor(RhinoDoc.ActiveDoc, new TruncatedConeSettings()));
+            PlugInTests.Field<PlaneDistanceCallback>(cone, "bottomRadiusGizmo").Distance = 0.001;
+            Raise(cone, "BottomRadiusGizmo_ValueCommitted");
+            Assert.Equal(0.01m, PlugInTests.Field<NumericUpDown>(cone, "numericUpDown3").Value);
+            cone.ClearParentControls(false);
+
+            // A plane's width handle let go on its centre.
+            var plane = Host(new SubdivisionPanel2(RhinoDoc.ActiveDoc, new BoxSettings2()));
+            PlugInTests.Field<PlaneDistanceCallback>(plane, "distanceX").Distance = 0.001;
+            Raise(plane, "DistanceXCommitted");
+            Assert.Equal(0.01m, PlugInTests.Field<NumericUpDown>(plane, "numericX").Value);
+            plane.ClearParentControls(false);
+
+            // A ring's rim handle dragged past 100: its box stops there, and later edits still rebuild.
+            var ring = Host(new SurfaceSettingsPanel(RhinoDoc.ActiveDoc));
+            PlugInTests.Field<CurveAlignTool>(ring, "m_surfaceCtrlPts3").XLength = 150;
+            Raise(ring, "m_surfaceCtrlPts3_ValuesChanged");
+            Assert.Equal(100m, PlugInTests.Field<NumericUpDown>(ring, "nud_slope_U0").Value);
+            Assert.True(PlugInTests.Field<bool>(ring, "m_is_load"));
+            ring.ClearParentControls(false);
         }
 
         [Fact]

@@ -104,6 +104,16 @@ namespace SurfaceTools.Tests
 
             var merged = Surfaces().Single().PrimitiveSurface;
             Assert.Equal(new[] { 16, 12 }, new[] { merged.Vertices.Count, merged.Faces.Count });
+
+            // A staged merge whose first source is gone keeps the other source and is not left staged.
+            var gone = AddBox(Documents(SelectionMode2.Light));
+            var kept = AddBox(documents, 20);
+            var result = gone.Duplicate(true);
+            RhinoDoc.ActiveDoc.Objects.Delete(gone.Id, true);
+            documents.PrepareMerge(new List<AlsatiaSurfaceObject> { gone, kept }, result);
+            Assert.Equal(Result.Failure, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
+            Assert.Same(kept, Surfaces().Single());
+            Assert.Equal(Result.Nothing, MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted));
         }
 
         // Two quads of side 10 with a gap of 10 between them: vertices 0 to 3 along y = 0, 4 to 7 along y = 10.
@@ -237,6 +247,12 @@ namespace SurfaceTools.Tests
             Assert.Equal(1, offset.Faces.Count);
             var center = new Point3d(Enumerable.Range(0, 4).Average(v => offset.Vertices[v].MPoint.X), Enumerable.Range(0, 4).Average(v => offset.Vertices[v].MPoint.Y), Enumerable.Range(0, 4).Average(v => offset.Vertices[v].MPoint.Z));
             Assert.Equal(3, center.DistanceTo(faceCenter), 6);
+
+            // Cancelled at the first prompt, it offsets nothing.
+            preview = new PreviewCommand(new List<AlsatiaSurfaceObject> { box });
+            Type("Cancel");
+            Assert.True(preview.TryGetSurfaces(out offsets));
+            Assert.Empty(offsets);
         }
 
         [Fact]
@@ -283,6 +299,77 @@ namespace SurfaceTools.Tests
             }
         }
 
+        // An extrude panel on face 0 (the side at y = -2.5) of a box of side 5.
+        private static SurfaceExtrudePanel ExtrudeFirstFace()
+        {
+            var box = AddBox(Documents(SelectionMode2.Face2));
+            box.SetSelection(new List<int> { 0 });
+            var panel = new SurfaceExtrudePanel(RhinoDoc.ActiveDoc, new WallSettings(), box);
+            panel.CreateControl();
+            return panel;
+        }
+
+        // Width across x of the panel's working copy beyond y.
+        private static double WidthBeyond(SurfaceExtrudePanel panel, double y)
+        {
+            var s = PlugInTests.Field<AlsatiaSurfaceObject>(panel, "m_extrusionObj").PrimitiveSurface;
+            var far = Enumerable.Range(0, s.Vertices.Count).Select(i => s.Vertices[i].MPoint).Where(p => p.Y < y).ToList();
+            Assert.NotEmpty(far);
+            return far.Max(p => p.X) - far.Min(p => p.X);
+        }
+
+        [Fact]
+        public void ExtrudeKeepsItsTaperAndCreasesAsTheDivisionsChange()
+        {
+            var panel = ExtrudeFirstFace();
+            PlugInTests.Field<System.Windows.Forms.NumericUpDown>(panel, "m_numDistance").Value = 3;
+            PlugInTests.Field<DevComponents.DotNetBar.Controls.Slider>(panel, "m_sldTapered").Value = 10;
+            PlugInTests.Field<System.Windows.Forms.NumericUpDown>(panel, "m_numDivisions").Value = 2;
+            Assert.True(WidthBeyond(panel, -5) < 1);
+            panel.ClearParentControls(false);
+
+            // A crease ticked before the divisions change and unticked after stays off when the taper moves.
+            foreach (var crease in new[] { new[] { "m_checkBoxBottomFixed", "BottomEdges" }, new[] { "m_checkBoxTopFixed", "TopEdges" }, new[] { "m_checkBoxWallFixed", "WallEdges" } })
+            {
+                panel = ExtrudeFirstFace();
+                var tick = PlugInTests.Field<DevComponents.DotNetBar.Controls.CheckBoxX>(panel, crease[0]);
+                tick.Checked = true;
+                PlugInTests.Field<System.Windows.Forms.NumericUpDown>(panel, "m_numDivisions").Value = 2;
+                tick.Checked = false;
+                PlugInTests.Field<DevComponents.DotNetBar.Controls.Slider>(panel, "m_sldTapered").Value = 90;
+
+                var unticked = (List<int>)typeof(ExtrudedSurfaceData).GetProperty(crease[1]).GetValue(PlugInTests.Field<ExtrudedSurfaceData>(panel, "m_Plane"));
+                Assert.NotEmpty(unticked);
+                Assert.DoesNotContain(PlugInTests.Field<AlsatiaSurfaceObject>(panel, "m_extrusionObj").PrimitiveSurface.Edges.CreaseEdges, unticked.Contains);
+                panel.ClearParentControls(false);
+            }
+            Documents(SelectionMode2.Light);
+        }
+
+        [Fact]
+        public void ExtrudeTakesATypedDistanceAfterAGizmoClickAndAlongAPickedCurve()
+        {
+            // A click on the gizmo that moves nothing, then a typed distance: the face moves out by it.
+            var panel = ExtrudeFirstFace();
+            panel.GetType().GetMethod("m_extrudeSketchPlane_OnPlaneModified", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { null, EventArgs.Empty });
+            PlugInTests.Field<System.Windows.Forms.NumericUpDown>(panel, "m_numDistance").Value = 3;
+            panel.ClearParentControls(true);
+            var extruded = Surfaces().Single().PrimitiveSurface;
+            Assert.Equal(8, new BoundingBox(Enumerable.Range(0, extruded.Vertices.Count).Select(i => extruded.Vertices[i].MPoint)).Diagonal.Y, 6);
+
+            // Along a picked curve the typed distance becomes the curve's length, and a taper of 10 stays.
+            panel = ExtrudeFirstFace();
+            Guid rail = RhinoDoc.ActiveDoc.Objects.Add(new LineCurve(new Point3d(0, -2.5, 0), new Point3d(0, -6.5, 0)), new ObjectAttributes());
+            Type(rail.ToString());
+            PlugInTests.Field<DevComponents.DotNetBar.Controls.CheckBoxX>(panel, "m_checkBoxUseCurve").Checked = true;
+            PlugInTests.Field<DevComponents.DotNetBar.Controls.Slider>(panel, "m_sldTapered").Value = 10;
+            PlugInTests.Field<System.Windows.Forms.NumericUpDown>(panel, "m_numDistance").Value = 6;
+            Assert.Equal(6, PlugInTests.Field<ExtrudedSurfaceData>(panel, "m_Plane").ExtrudeCurve.GetLength(), 6);
+            Assert.True(WidthBeyond(panel, -8) < 1);
+            panel.ClearParentControls(false);
+            Documents(SelectionMode2.Light);
+        }
+
         [Fact]
         public void PolylineCirclesPutsACircleOnEveryVertexOfThePickedPolyline()
         {
@@ -327,6 +414,11 @@ namespace SurfaceTools.Tests
             Assert.False(progress.IsCancelled);
             Assert.NotEmpty(progress.ResultBreps);
             Assert.All(progress.ResultBreps, b => Assert.NotEqual(Guid.Empty, RhinoDoc.ActiveDoc.Objects.AddBrep(b, new ObjectAttributes())));
+
+            // Cancelling the command's pick puts the selection mode back.
+            documents = Documents(SelectionMode2.Face2);
+            Assert.True(RhinoApp.RunScript("ClayToNurbsCommand Escape", false));
+            Assert.Equal(SelectionMode2.Face2, documents.SelectionMode2);
         }
 
         [Fact]
