@@ -78,8 +78,8 @@ namespace Alsatia.Kernel.Geometry
             get { return _mPrimitiveSurface; }
         }
 
-        public double EdgeSelectionThreeshold {
-            set { _mEdgeSelectionThreeshold = value; }
+        public double EdgeSelectionThreshold {
+            set { _mEdgeSelectionThreshold = value; }
         }
 
         /// <summary>

@@ -439,7 +439,7 @@ namespace Alsatia.Kernel.Geometry
                     {
                         // curves[i] must belong to curveFacesIndex[i], so GetFaceCurves has to
                         // return the face's edge curves in the order of GetPolylineEdges.
-                        // ClosestPoint fails beyond _mEdgeSelectionThreeshold, so only edges
+                        // ClosestPoint fails beyond _mEdgeSelectionThreshold, so only edges
                         // within that distance compete.
                         List<int> curveFacesIndex = Faces[item].GetEdgeList();
                         List<PolylineCurve> curves = GetFaceCurves(item);
@@ -450,7 +450,7 @@ namespace Alsatia.Kernel.Geometry
                         for (int i = 0; i < curveFacesIndex.Count; i++)
                         {
                             double parameter;
-                            bool point = curves[i].ClosestPoint(mousePoint, out parameter, _mEdgeSelectionThreeshold);
+                            bool point = curves[i].ClosestPoint(mousePoint, out parameter, _mEdgeSelectionThreshold);
 
                             if (point)
                             {
@@ -496,7 +496,7 @@ namespace Alsatia.Kernel.Geometry
                             double d = points[i].DistanceTo(mousePoint);
                             // The edge threshold also serves as the vertex distance limit.
                             // points[i] must line up with Faces[item].Vertices[i].
-                            if (d < _mEdgeSelectionThreeshold && d < minDistance)
+                            if (d < _mEdgeSelectionThreshold && d < minDistance)
                             {
                                 minDistance = d;
                                 pointIndex = Faces[item].Vertices[i];
@@ -808,7 +808,7 @@ namespace Alsatia.Kernel.Geometry
                                         var vertex = vertices[index];
                                         var d = vertex.DistanceTo(point);
                                         // The cutoff of 1 is in model units and does not follow
-                                        // _mEdgeSelectionThreeshold.
+                                        // _mEdgeSelectionThreshold.
                                         if (d < 1 && d < minDistance)
                                         {
                                             minDistance = d;
@@ -915,7 +915,7 @@ namespace Alsatia.Kernel.Geometry
                 // threshold, with a negative distance. A hit there is pulled back onto Basic, so
                 // the edge search always runs on the real surface. The offset mesh is rebuilt on
                 // every such miss and kept in _mesh.
-                _mesh = Basic.Offset(-_mEdgeSelectionThreeshold / 4);
+                _mesh = Basic.Offset(-_mEdgeSelectionThreshold / 4);
                 d = Intersection.MeshRay(_mesh, r);
                 if (d == -1)
                 {
@@ -951,7 +951,7 @@ namespace Alsatia.Kernel.Geometry
             foreach (PolylineCurve polylineCurve in curves)
             {
                 double t;
-                bool value = polylineCurve.ClosestPoint(point, out t, _mEdgeSelectionThreeshold / 4);
+                bool value = polylineCurve.ClosestPoint(point, out t, _mEdgeSelectionThreshold / 4);
 
                 if (value)
                 {

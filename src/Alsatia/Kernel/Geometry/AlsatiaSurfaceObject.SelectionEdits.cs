@@ -153,7 +153,7 @@ namespace Alsatia.Kernel.Geometry
             if (SelectedItems.Count <= 2)
                 return false;
 
-            _mPrimitiveSurface.ExcenticVertices(SelectedItems);
+            _mPrimitiveSurface.AddFaceThroughVertices(SelectedItems);
             _transformed = true;
             RebuildDisplay(true, true);
             return true;
@@ -242,7 +242,7 @@ namespace Alsatia.Kernel.Geometry
             if (_mSelectionMode != SelectionMode2.Face2)
                 return;
 
-            _mPrimitiveSurface.DagerousJion(SelectedItems);
+            _mPrimitiveSurface.FlipFaces(SelectedItems);
             SelectedItems.Clear();
             _transformed = true;
             RebuildDisplay(true, true);
@@ -542,11 +542,11 @@ namespace Alsatia.Kernel.Geometry
 
         internal void ReplaceSurface(AlsatiaSurface c, bool uvVertices = false)
         {
-            // The merge tolerance from the document settings decides which vertices match when UVs
-            // are recalculated.
+            // The merge tolerance from the document settings decides which vertices match when
+            // positions are followed.
             if (uvVertices)
-                _mPrimitiveSurface.RecalculateUVsForFollowingMesh(c,
-                                                                  MainPlugIn.Instance.Documents.Settings.MergeTolerance);
+                _mPrimitiveSurface.FollowVertexPositions(c,
+                                                         MainPlugIn.Instance.Documents.Settings.MergeTolerance);
             else
                 _mPrimitiveSurface.Combine(c);
             // The selection is cleared because its indices may not refer to the same items after

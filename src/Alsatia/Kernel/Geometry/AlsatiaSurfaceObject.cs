@@ -28,7 +28,7 @@ namespace Alsatia.Kernel.Geometry
 
         #region Private Properties
 
-        private double _mEdgeSelectionThreeshold = 0.2;
+        private double _mEdgeSelectionThreshold = 0.2;
 
         private int _materialIndex = -1;
 

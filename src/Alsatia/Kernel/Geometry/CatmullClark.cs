@@ -477,13 +477,13 @@ namespace Alsatia.Kernel.Geometry
                     _mBasicEdges.Add(edge, edge);
                 }
 
-                EdgesupdateCrease(ref newEdgeDictionary, ref edgeOfCreasedPolygon);
+                UpdateCreaseEdges(ref newEdgeDictionary, ref edgeOfCreasedPolygon);
 
             }
             else
             {
                 Process(ref edgeOfCreasedPolygon1);
-                EdgesupdateCrease(ref newEdgeDictionary, ref edgeOfCreasedPolygon);
+                UpdateCreaseEdges(ref newEdgeDictionary, ref edgeOfCreasedPolygon);
             }
             _mFaceDictionary = newFaceDictionary;
             // Incremented last, because the branches above depend on the level this step started
@@ -495,10 +495,10 @@ namespace Alsatia.Kernel.Geometry
         /// argument carries those records. _mCreaseVertex is cleared so the next level collects it
         /// again.
         /// </summary>
-        private void EdgesupdateCrease(ref Dictionary<int, List<int>> edgeOfCreasedPolygon, ref Dictionary<int, List<int>> edgeofCreasedPolygon1)
+        private void UpdateCreaseEdges(ref Dictionary<int, List<int>> newEdgeDictionary, ref Dictionary<int, List<int>> creaseEdgeRecords)
         {
             var creaseEdges = new List<int>();
-            foreach (var keyValuePair in edgeofCreasedPolygon1)
+            foreach (var keyValuePair in creaseEdgeRecords)
             {
                 var edge = MInputSurface.Edges.FindEdgeIndex(keyValuePair.Value[0], keyValuePair.Value[1]);
                 var edge1 = MInputSurface.Edges.FindEdgeIndex(keyValuePair.Value[1], keyValuePair.Value[2]);
@@ -513,7 +513,7 @@ namespace Alsatia.Kernel.Geometry
 
                 foreach (var v in _mCreaseEdgeDictionary[x])
                 {
-                    var temp = edgeOfCreasedPolygon[v];
+                    var temp = newEdgeDictionary[v];
 
                     var edge = MInputSurface.Edges.FindEdgeIndex(temp[0], temp[1]);
                     var edge1 = MInputSurface.Edges.FindEdgeIndex(temp[1], temp[2]);

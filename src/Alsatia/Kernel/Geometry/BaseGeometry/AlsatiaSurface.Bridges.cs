@@ -35,7 +35,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 };
                 Point3d cp1 = GetCenterPoint(SelectionMode2.Edge2, pL1);
                 Point3d cp2 = GetCenterPoint(SelectionMode2.Edge2, pL2);
-                Dictionary<int, int> dic = ComputeFacesIndex(l, ref cp1, ref cp2); // Key = index Edge 1 // Value = index Edge 2
+                Dictionary<int, int> dic = PairLoopEdges(l, ref cp1, ref cp2); // Key = index Edge 1 // Value = index Edge 2
                 // On a tous les tuples 
                 foreach (int el in pL1)
                 {

@@ -298,15 +298,15 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             bool B2 = (Fi == 0 && Fj == _mFaces[Faceindex[1]].Vertices.Count - 1) || (Fj == 0 && Fi == _mFaces[Faceindex[1]].Vertices.Count - 1);
 
             // The same position order in both faces, with neither wrapping, means both faces run
-            // the edge the same way; the second face is then passed to DagerousJion.
+            // the edge the same way; the second face is then passed to FlipFaces.
             if (Facei > Facej && Fi > Fj && !B1 && !B2)
             {
-                DagerousJion(new List<int> { Faceindex[1] });
+                FlipFaces(new List<int> { Faceindex[1] });
                 return;
             }
             if (Facei < Facej && Fi < Fj && !B1 && !B2)
             {
-                DagerousJion(new List<int> { Faceindex[1] });
+                FlipFaces(new List<int> { Faceindex[1] });
                 //立即返回，必须保证两个重合的面只有一个
                 return;
             }
@@ -358,14 +358,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 if ((!b1 && !b2) || (b1 && b2))
                 {
-                    DagerousJion(new List<int>(FaceIndex1));
+                    FlipFaces(new List<int>(FaceIndex1));
                 }
             }
             else
             {
                 if (b1 && !b2 || (b2 && !b1))
                 {
-                    DagerousJion(new List<int>(FaceIndex1));
+                    FlipFaces(new List<int>(FaceIndex1));
                 }
             }
         }

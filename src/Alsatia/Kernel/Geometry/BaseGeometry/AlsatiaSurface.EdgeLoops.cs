@@ -651,12 +651,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         internal void ApplyRelaxation(double value)
         {
-            DistanseBetweenBorders(value);
+            OffsetAlongFaceNormals(value);
         }
 
         internal void ApplyRelaxation(double value, List<int> borderIndexCollection)
         {
-            DistanseBetweenBorders(value, borderIndexCollection);
+            OffsetAlongFaceNormals(value, borderIndexCollection);
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// As TransformMesh, but vertices closer than tolerance to their new place stay put.
         /// </summary>
-        public void RecalculateUVsForFollowingMesh(AlsatiaSurface c, double tolerance)
+        public void FollowVertexPositions(AlsatiaSurface c, double tolerance)
         {
             for (int i = 0; i < _mVertexs.Count; i++)
             {
@@ -68,7 +68,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// Adds the face through the selected vertices, in the order they were picked.
         /// </summary>
-        public void ExcenticVertices(List<int> vertexIndices)
+        public void AddFaceThroughVertices(List<int> vertexIndices)
         {
             _mFaces.FindAndAddNewFace(vertexIndices);
         }
@@ -114,7 +114,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// Turns the surface into a shell open at the given faces: the other faces stay as the outer
         /// wall, a turned-over copy of them on new vertices at the same places is the inner wall,
         /// and a rim of faces joins the two walls along every border left open. innerFaces gets
-        /// the inner wall's faces, which DistanseBetweenBorders then moves off the outer wall. relax
+        /// the inner wall's faces, which OffsetAlongFaceNormals then moves off the outer wall. relax
         /// and side are not read: the only call passes true and -1, and the inner wall always goes
         /// behind the faces, against their normals. Every given face is left open, so the returned
         /// list of faces not moved is empty.
@@ -280,7 +280,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// The vertices a selection covers, each once: vertices themselves (Maximum), the ends of
         /// edges, the corners of faces, or every vertex for an object selection.
         /// </summary>
-        private List<int> CalculateVertsPointContinus(SelectionMode2 mode, List<int> items)
+        private List<int> CollectSelectionVertices(SelectionMode2 mode, List<int> items)
         {
             switch (mode)
             {
@@ -304,7 +304,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// A connected group of more than one edge is merged as a chain; a single edge is removed
         /// on its own.
         /// </summary>
-        private static bool IsBigger(List<int> edges)
+        private static bool HasSeveralEdges(List<int> edges)
         {
             return edges.Count > 1;
         }
@@ -312,7 +312,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// Turns the given faces over, so they run their shared edges opposite to their neighbours.
         /// </summary>
-        internal void DagerousJion(List<int> faces)
+        internal void FlipFaces(List<int> faces)
         {
             foreach (int f in faces)
             {
@@ -324,7 +324,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// Pairs each edge of the first loop with the edge of the second whose midpoint, taken from
         /// that loop's centre, lies nearest.
         /// </summary>
-        private Dictionary<int, int> ComputeFacesIndex(List<List<int>> loops, ref Point3d center1, ref Point3d center2)
+        private Dictionary<int, int> PairLoopEdges(List<List<int>> loops, ref Point3d center1, ref Point3d center2)
         {
             var pairs = new Dictionary<int, int>();
             Point3d c1 = center1, c2 = center2;
@@ -340,7 +340,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// Copies the faces of a region onto new vertices at the same places. copies maps each
         /// boundary point to its copy.
         /// </summary>
-        private void CornetSurfaceLists(List<int> faces, ref SortedDictionary<Point3d, int> boundary, out SortedDictionary<Point3d, int> copies)
+        private void CopyRegionFaces(List<int> faces, ref SortedDictionary<Point3d, int> boundary, out SortedDictionary<Point3d, int> copies)
         {
             copies = new SortedDictionary<Point3d, int>();
             var copyOf = new Dictionary<int, int>();
@@ -373,7 +373,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// once, by value / |a|^2, so a corner of a box goes to the corner of the box offset by
         /// value.
         /// </summary>
-        private void DistanseBetweenBorders(double value, List<int> faces = null)
+        private void OffsetAlongFaceNormals(double value, List<int> faces = null)
         {
             var normals = new Dictionary<int, List<Vector3d>>();
             foreach (int f in faces ?? Enumerable.Range(0, _mFaces.Count).ToList())

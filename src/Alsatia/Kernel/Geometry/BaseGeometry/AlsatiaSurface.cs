@@ -229,11 +229,11 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                 List<List<int>> edgesToDeleteSeparated = GroupConnectedEdges(edgesToDelete);
 
-                // Only the first connected group for which IsBigger holds is processed, and the
+                // Only the first connected group for which HasSeveralEdges holds is processed, and the
                 // break leaves any other groups untouched.
                 foreach (
                     List<int> edgesToDelete1 in
-                        from n in edgesToDeleteSeparated.Select(n => new {s = n, f = IsBigger(n)})
+                        from n in edgesToDeleteSeparated.Select(n => new {s = n, f = HasSeveralEdges(n)})
                         where n.f == true
                         select n.s)
                 {

@@ -18,7 +18,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// Turns each face region of the selection into walls. Every visible boundary edge of a
         /// region gets Segments stacked quads, running from its original vertices to the copies
-        /// made by CornetSurfaceLists. The results are written back into surfacePara. Segments must
+        /// made by CopyRegionFaces. The results are written back into surfacePara. Segments must
         /// be at least 1: at 0 or below the ring list is indexed at -1 and throws once an edge is
         /// processed.
         /// </summary>
@@ -77,13 +77,13 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         bvptsE.Add(this._mVertexs[this._mEdges[item].J].MPoint, this._mEdges[item].J);
                     }
                 }
-                // Only faces created by CornetSurfaceLists for this region go into sFes, from fNow
+                // Only faces created by CopyRegionFaces for this region go into sFes, from fNow
                 // up to the count right after the call. The wall faces added below are not part of
                 // it, and sFes becomes the new selection.
                 int fNow = this._mFaces.Count;
 
                 SortedDictionary<Point3d, int> generateT;
-                CornetSurfaceLists(groupH, ref bvptsE, out generateT);
+                CopyRegionFaces(groupH, ref bvptsE, out generateT);
 
                 for (int i = fNow, edsc = this._mFaces.Count; i < edsc; i++)
                 {
@@ -171,7 +171,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         // Each corner gets Segments - 1 extra vertices at its own position. They
                         // are made once per original vertex index and shared by both boundary
                         // edges meeting there. Ring j of idvsInSegments takes the j-th extra
-                        // vertex; the last ring takes the CornetSurfaceLists copy. Example:
+                        // vertex; the last ring takes the CopyRegionFaces copy. Example:
                         // Segments = 3 gives two extra vertices per corner and rings 0, 1 and 2.
                         if (!segmentVertexDic.ContainsKey(this._mEdges[ped].I))
                         {
@@ -551,7 +551,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             #endregion
 
             // Regions are recomputed from the new selection so Groups and Normals describe the
-            // faces made by CornetSurfaceLists rather than the removed originals.
+            // faces made by CopyRegionFaces rather than the removed originals.
             FindFaceRegions(out loops, out planarGroups, selectedFaces);
 
             surfacePara.Groups = new List<List<int>>(loops);

@@ -622,7 +622,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 throw new ArgumentNullException(StringResources.GetString(22718));
             }
 
-            calcu_faces = CalculateVertsPointContinus(cps, newlv);
+            calcu_faces = CollectSelectionVertices(cps, newlv);
 
             // True only when the collected list has as many entries as the surface has vertices.
             // The list is returned either way.
