@@ -37,10 +37,10 @@ namespace Alsatia.Kernel.Geometry
             return polylines;
         }
 
-        public List<PolylineCurve> GetFaceCurvesWithMap(int faceIndex, out Dictionary<int, int> meshToFaceMapping, bool draw = false)
+        public List<PolylineCurve> GetFaceCurvesWithMap(int edgeIndex, out Dictionary<int, int> curveToEdge, bool draw = false)
         {
-            meshToFaceMapping = new Dictionary<int, int>();
-            List<int> completeFace = _mPrimitiveSurface.GetCompleteEdgeSilhouette(faceIndex);
+            curveToEdge = new Dictionary<int, int>();
+            List<int> completeFace = _mPrimitiveSurface.GetCompleteEdgeSilhouette(edgeIndex);
             // With draw set, curves are built straight from the polylines and the mapping is
             // returned empty.
             if (draw)
@@ -58,20 +58,20 @@ namespace Alsatia.Kernel.Geometry
             // completeFace[i] throws.
             for (int i = 0; i < curves.Count; i++)
             {
-                meshToFaceMapping.Add(i, completeFace[i]);
+                curveToEdge.Add(i, completeFace[i]);
             }
 
             return curves;
         }
 
-        public List<PolylineCurve> GetCurvesWithMap(int surfaceShape, out Dictionary<int, int> meshToFaceMapping)
+        public List<PolylineCurve> GetCurvesWithMap(int vertexIndex, out Dictionary<int, int> curveToEdge)
         {
-            List<int> completeFace = _mPrimitiveSurface.GetSilhouetteOfPolygon(surfaceShape);
+            List<int> completeFace = _mPrimitiveSurface.GetSilhouetteOfPolygon(vertexIndex);
             List<PolylineCurve> curves = _mDrawer.GetBasicEdges(completeFace);
-            meshToFaceMapping = new Dictionary<int, int>();
+            curveToEdge = new Dictionary<int, int>();
             for (int i = 0; i < curves.Count; i++)
             {
-                meshToFaceMapping.Add(i, completeFace[i]);
+                curveToEdge.Add(i, completeFace[i]);
             }
 
             return curves;

@@ -30,7 +30,7 @@ namespace Alsatia.Kernel.Geometry
             List<int> _lSyncItem;
             List<int> _lSelIndices = GetSelectedItemIndices();
 
-            _lSyncItem = _mPrimitiveSurface.OrientEdgeFaces(_lSelIndices);
+            _lSyncItem = _mPrimitiveSurface.ExtrudeEdges(_lSelIndices);
 
             _transformed = true;
 

@@ -235,9 +235,9 @@ namespace Alsatia.Kernel.Geometry
             }
         }
 
-        internal void SnapVerticesToCurve(List<int> matchingEdgeIs, Curve externalCurve, double paramStart, double paramEnd)
+        internal void SnapVerticesToCurve(List<int> vertexIndices, Curve externalCurve, double paramStart, double paramEnd)
         {
-            if (matchingEdgeIs == null)
+            if (vertexIndices == null)
                 throw new ArgumentNullException(StringResources.GetString(17784));
             if (externalCurve == null) throw new ArgumentNullException(StringResources.GetString(17893));
 
@@ -248,20 +248,20 @@ namespace Alsatia.Kernel.Geometry
             // Count - 1 segments give one parameter per vertex on an open curve: 5 vertices, 4
             // segments, 5 parameters with both ends included. A closed curve gives one parameter
             // fewer, because its end equals its start.
-            var parameters = curve2.DivideByCount(matchingEdgeIs.Count - 1, true);
-            for (var i = 0; i < matchingEdgeIs.Count; i++)
+            var parameters = curve2.DivideByCount(vertexIndices.Count - 1, true);
+            for (var i = 0; i < vertexIndices.Count; i++)
             {
                 if (curve2.IsClosed)
                 {
                     // On a closed curve the last vertex reuses the first parameter, so the chain
                     // ends where it began.
-                    if (i == matchingEdgeIs.Count - 1)
+                    if (i == vertexIndices.Count - 1)
                     {
-                        _mPrimitiveSurface.Vertices[matchingEdgeIs[i]].MPoint = externalCurve.PointAt(parameters[0]);
+                        _mPrimitiveSurface.Vertices[vertexIndices[i]].MPoint = externalCurve.PointAt(parameters[0]);
                         continue;
                     }
                 }
-                _mPrimitiveSurface.Vertices[matchingEdgeIs[i]].MPoint = externalCurve.PointAt(parameters[i]);
+                _mPrimitiveSurface.Vertices[vertexIndices[i]].MPoint = externalCurve.PointAt(parameters[i]);
             }
 
             var combine = RebuildDisplay(true, true);

@@ -36,8 +36,8 @@ namespace Alsatia.Kernel.Geometry
                 _mRedoUvSel = false;
 
                 var comp = SelectedItems;
-                SelectedItems = _mPrimitiveSurface.CollectQuadFaceEdges(comp,
-                                                                        GrowDirection.NextEdge);
+                SelectedItems = _mPrimitiveSurface.CollectQuadStripFaces(comp,
+                                                                         GrowDirection.NextEdge);
             }
             else
             {
@@ -45,10 +45,10 @@ namespace Alsatia.Kernel.Geometry
                 if (_mLastUvSelection == null)
                     return;
                 var comp = new List<int>(_mLastUvSelection);
-                SelectedItems = _mPrimitiveSurface.CollectQuadFaceEdges(comp,
-                                                                        _mRedoUvSel
-                                                                            ? GrowDirection.ToVertices
-                                                                            : GrowDirection.ToFaces);
+                SelectedItems = _mPrimitiveSurface.CollectQuadStripFaces(comp,
+                                                                         _mRedoUvSel
+                                                                             ? GrowDirection.ToVertices
+                                                                             : GrowDirection.ToFaces);
                 // Flipping here makes the next redo use the other direction. The alternate variant
                 // below starts with ToVertices instead.
                 _mRedoUvSel = !_mRedoUvSel;
@@ -66,18 +66,18 @@ namespace Alsatia.Kernel.Geometry
                 _mRedoUvSel = false;
 
                 var comp = SelectedItems;
-                SelectedItems = _mPrimitiveSurface.CollectQuadFaceEdges(comp,
-                                                                        GrowDirection.PreviousEdge);
+                SelectedItems = _mPrimitiveSurface.CollectQuadStripFaces(comp,
+                                                                         GrowDirection.PreviousEdge);
             }
             else
             {
                 if (_mLastUvSelection == null)
                     return;
                 var comp = new List<int>(_mLastUvSelection);
-                SelectedItems = _mPrimitiveSurface.CollectQuadFaceEdges(comp,
-                                                                        _mRedoUvSel
-                                                                            ? GrowDirection.ToFaces
-                                                                            : GrowDirection.ToVertices);
+                SelectedItems = _mPrimitiveSurface.CollectQuadStripFaces(comp,
+                                                                         _mRedoUvSel
+                                                                             ? GrowDirection.ToFaces
+                                                                             : GrowDirection.ToVertices);
                 _mRedoUvSel = !_mRedoUvSel;
             }
 
@@ -91,7 +91,7 @@ namespace Alsatia.Kernel.Geometry
             if (_mSelectionMode != SelectionMode2.Edge2)
                 return;
             var sv = new List<int>(SelectedItems);
-            List<int> final = _mPrimitiveSurface.GetEdgesFromFaces(sv);
+            List<int> final = _mPrimitiveSurface.GetEdgeRings(sv);
             SelectedItems = final;
             SelectionChanged(this, null);
         }

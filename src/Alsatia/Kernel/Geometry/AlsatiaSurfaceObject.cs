@@ -508,7 +508,7 @@ namespace Alsatia.Kernel.Geometry
 
             if (newSelection.Count > 0 && keepSelected == false)
             {
-                var success = _mPrimitiveSurface.CollectConnectedVertices(newSelection, out newSelection);
+                var success = _mPrimitiveSurface.CollectConnectedEdges(newSelection, out newSelection);
                 SelectedItems = success ? new List<int>(newSelection) : new List<int>();
 
                 if (Document != null)

@@ -155,9 +155,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// Get the edges of the face regions.
         /// </summary>
-        /// <param name="mIsTatol">If the result edges are also added to the crease edges</param>
+        /// <param name="addToCreases">If the result edges are also added to the crease edges</param>
         /// <returns>Indices of the edges</returns>
-        internal List<int> GetFaceRegionEdges(bool mIsTatol = false)
+        internal List<int> GetFaceRegionEdges(bool addToCreases = false)
         {
             List<List<int>> allComponents, ringComponents;
             // Get components and rings
@@ -208,14 +208,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             List<int> trueReturn = new List<int>();
 
             // The edges of every region are appended to trueReturn, so the returned list holds
-            // the edges of all regions. When mIsTatol is set, the edges of every region are added to
+            // the edges of all regions. When addToCreases is set, the edges of every region are added to
             // CreaseEdges without duplicates. With no regions, an empty list is returned.
             foreach (List<int> buffer in result)
             {
                 List<int> regionEdges;
                 CollapseLoop(buffer, out regionEdges);
                 trueReturn.AddRange(regionEdges);
-                if (mIsTatol)
+                if (addToCreases)
                 {
                     foreach (int item2 in trueReturn)
                     {
@@ -415,7 +415,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <param name="cFaceList">Face list</param>
         /// <param name="type">Type of search</param>
         /// <returns>Search results</returns>
-        internal List<int> CollectQuadFaceEdges(List<int> cFaceList, GrowDirection type)
+        internal List<int> CollectQuadStripFaces(List<int> cFaceList, GrowDirection type)
         {
             if (cFaceList == null)
                 throw new ArgumentNullException("Face List can't be null!");
@@ -427,7 +427,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 if (_mFaces[item].MIsQuad)
                 {
-                    List<int> temp = GetQuadOppositeEdges(item, type);
+                    List<int> temp = GetQuadStripFaces(item, type);
                     foreach (int jtem in temp)
                     {
                         if (!tempResult.Contains(jtem))
@@ -441,7 +441,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return tempResult;
         }
         // Expand
-        private List<int> GetQuadOppositeEdges(int face, GrowDirection type)
+        private List<int> GetQuadStripFaces(int face, GrowDirection type)
         {
             List<int> cEdges = new List<int>(_mFaces[face].MEdges);
             int selectEdge = -1;
@@ -459,14 +459,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return WalkQuadStrip(face, selectEdge, true);
         }
         // FloodFill
-        private List<int> WalkQuadStrip(int face, int edge, bool mIsResult = true)
+        private List<int> WalkQuadStrip(int face, int edge, bool returnFaces = true)
         {
-            // result collects the faces visited, and ptemp collects the edges crossed.
+            // result collects the faces visited, and crossedEdges collects the edges crossed.
             // faceStackList and edgeStackList form one queue of (face, entry edge) pairs. They are
             // always added to together and read from the front together, so they must stay the
             // same length.
             List<int> result = new List<int>();
-            List<int> ptemp = new List<int>();
+            List<int> crossedEdges = new List<int>();
             List<int> stackList = new List<int>();
             stackList.Add(face);
 
@@ -479,9 +479,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 int tem = faceStackList.First();
                 edge = edgeStackList.First();
-                if (!ptemp.Contains(edge))
+                if (!crossedEdges.Contains(edge))
                 {
-                    ptemp.Add(edge);
+                    crossedEdges.Add(edge);
                 }
                 result.Add(tem);
                 bool Nt = faceStackList.Remove(tem);
@@ -526,9 +526,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                             }
                         }
 
-                        if (!ptemp.Contains(orderEdge))
+                        if (!crossedEdges.Contains(orderEdge))
                         {
-                            ptemp.Add(orderEdge);
+                            crossedEdges.Add(orderEdge);
                         }
                     }
                     // Faces across the entry edge are queued as well, so the walk spreads both
@@ -546,20 +546,20 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                             }
                         }
 
-                        if (!ptemp.Contains(orderEdge))
+                        if (!crossedEdges.Contains(orderEdge))
                         {
-                            ptemp.Add(orderEdge);
+                            crossedEdges.Add(orderEdge);
                         }
                     }
                 }
             }
 
-            if (mIsResult)
+            if (returnFaces)
             {
                 return result;
             }
 
-            return ptemp;
+            return crossedEdges;
         }
 
         /// <summary>

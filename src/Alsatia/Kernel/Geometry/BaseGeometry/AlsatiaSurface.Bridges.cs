@@ -384,20 +384,20 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 throw new ArgumentNullException("Null Pointer");
             }
             List<int> l = new List<int>(pL);
-            walk.ExcludedVertices = new List<int>();
+            walk.PathEdges = new List<int>();
             pPath = new List<int>();
-            // If any input edge matches IsSharedFace, no path is sought. Only the first input edge
+            // If any input edge matches IsSharedEdge, no path is sought. Only the first input edge
             // seeds the walk.
-            if (pL.Any(IsSharedFace))
+            if (pL.Any(IsSharedEdge))
             {
                 return false;
             }
             int source_ed = l.First();
-            // ExcludedVertices holds edge indices here: the seed edge, then each edge walked,
+            // PathEdges holds edge indices here: the seed edge, then each edge walked,
             // ending with target_ed.
-            walk.ExcludedVertices.Add(source_ed);
+            walk.PathEdges.Add(source_ed);
             var s = _mEdges.GetAdjacentEdges(source_ed);
-            s = s.FindAll(IsBoundaryFace);
+            s = s.FindAll(IsBoundaryEdge);
             // The seed needs two boundary neighbours. The walk leaves by the first and succeeds on
             // reaching the last, so the path closes round the seed.
             if (s.Count < 2)
@@ -410,18 +410,18 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 if(source_ed == target_ed)
                 {
-                    walk.ExcludedVertices.Add(target_ed);
-                    pPath = walk.ExcludedVertices;
+                    walk.PathEdges.Add(target_ed);
+                    pPath = walk.PathEdges;
                     return true;
                 }
-                walk.ExcludedVertices.Add(source_ed);
+                walk.PathEdges.Add(source_ed);
                 s = _mEdges.GetAdjacentEdges(source_ed);
-                s = s.FindAll(IsUnsharedFace);
+                s = s.FindAll(IsUnsharedEdge);
                 if(s.Count < 2)
                 {
                     return false;
                 }
-                source_ed = s.Find(walk.IsNotExcludedVertex);
+                source_ed = s.Find(walk.IsNotOnPath);
 
             }
         }

@@ -284,14 +284,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             return helper;
         }
 
-        internal List<int> GetEdgesFromFaces(IEnumerable<int> faceIndexCollection)
+        internal List<int> GetEdgeRings(IEnumerable<int> edges)
         {
-            if (faceIndexCollection == null)
+            if (edges == null)
             {
                 throw new ArgumentNullException(StringResources.GetString(22691));
             }
             var helper = new List<int>();
-            foreach (var faceIndex in faceIndexCollection)
+            foreach (var faceIndex in edges)
             {
                 if (!helper.Contains(faceIndex))
                 {
@@ -334,9 +334,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// edges share their copied vertex and the new faces form a connected strip. Two different
         /// vertices at the same position also share one copy.
         /// </summary>
-        public List<int> OrientEdgeFaces(List<int> faceIndexs)
+        public List<int> ExtrudeEdges(List<int> edges)
         {
-            if (faceIndexs.Count == 0)
+            if (edges.Count == 0)
             {
                 return null;
             }
@@ -344,7 +344,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // New edges become creases only when every input edge is already a crease. A single
             // plain edge turns this off for the whole batch.
             var isCrease = true;
-            foreach (var index in faceIndexs)
+            foreach (var index in edges)
             {
                 if (!Edges.CreaseEdges.Contains(index))
                 {
@@ -352,7 +352,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 }
             }
             var vertsHelper = new Dictionary<Point3d, int>();
-            foreach (var faceIndex in faceIndexs)
+            foreach (var faceIndex in edges)
             {
                 var edgeVertices = Edges.GetEdgeVertices(faceIndex);
                 var ax = new int[2];

@@ -36,20 +36,20 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         }
 
         /// <summary>
-        /// The same neighbour count drives all three face tests. A count of zero makes all three
+        /// The same neighbour count drives all three edge tests. A count of zero makes all three
         /// false, and a count of 1 makes this one false and the other two true.
         /// </summary>
-        private bool IsSharedFace(int index)
+        private bool IsSharedEdge(int index)
         {
             return _mFaces.GetEdgeFaces(index).Count > 1;
         }
 
-        private bool IsBoundaryFace(int index)
+        private bool IsBoundaryEdge(int index)
         {
             return _mFaces.GetEdgeFaces(index).Count == 1;
         }
 
-        private bool IsUnsharedFace(int index)
+        private bool IsUnsharedEdge(int index)
         {
             return _mFaces.GetEdgeFaces(index).Count == 1;
         }

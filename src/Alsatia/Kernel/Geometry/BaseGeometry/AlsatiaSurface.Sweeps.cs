@@ -17,41 +17,41 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// Starting from the given ids, collects every id reachable through adjacent edges, skipping crease edges and ids already collected
         /// </summary>
-        /// <param name="faceIds">Starting ids, ids that don't exist are removed from this list</param>
-        /// <param name="vertexIds">All collected ids</param>
+        /// <param name="seedEdges">Starting ids, ids that don't exist are removed from this list</param>
+        /// <param name="edges">All collected ids</param>
         /// <returns>false when none of the starting ids exist</returns>
-        internal bool CollectConnectedVertices(List<int> faceIds, out List<int> vertexIds)
+        internal bool CollectConnectedEdges(List<int> seedEdges, out List<int> edges)
         {
-            if (faceIds == null)
+            if (seedEdges == null)
             {
                 throw new ArgumentNullException(StringResources.GetString(22718));
             }
-            vertexIds = new List<int>();
+            edges = new List<int>();
             // remove first edge IDs that don't exist
-            var removedCount = faceIds.RemoveAll(id => id < 0 || id > Edges.Count - 1);
-            if (faceIds.Count == 0)
+            var removedCount = seedEdges.RemoveAll(id => id < 0 || id > Edges.Count - 1);
+            if (seedEdges.Count == 0)
             { return false; }
-            var usedVertexIds = new List<int>();
-            var unsufedFaces = new List<int>();
-            unsufedFaces.AddRange(faceIds);
-            while (unsufedFaces.Count > 0)
+            var visitedEdges = new List<int>();
+            var pendingEdges = new List<int>();
+            pendingEdges.AddRange(seedEdges);
+            while (pendingEdges.Count > 0)
             {
                 // The queue is processed first-in first-out, so the result lists ids in the order
                 // they were reached.
-                var faceId = unsufedFaces.First();
-                unsufedFaces.RemoveAt(0);
-                usedVertexIds.Add(faceId);
-                var verts = Edges.GetAdjacentEdges(faceId);
+                var faceId = pendingEdges.First();
+                pendingEdges.RemoveAt(0);
+                visitedEdges.Add(faceId);
+                var adjacentEdges = Edges.GetAdjacentEdges(faceId);
                 // Crease ids are never followed, so creases bound the collected region. Ids
                 // already used are dropped here, and ids already queued are skipped below, so each
                 // id is visited once.
-                removedCount = verts.RemoveAll(id => Edges.CreaseEdges.Contains(id) || usedVertexIds.Contains(id));
-                foreach (var vert in verts)
+                removedCount = adjacentEdges.RemoveAll(id => Edges.CreaseEdges.Contains(id) || visitedEdges.Contains(id));
+                foreach (var vert in adjacentEdges)
                 {
-                    if (!unsufedFaces.Contains(vert)) { unsufedFaces.Add(vert); }
+                    if (!pendingEdges.Contains(vert)) { pendingEdges.Add(vert); }
                 }
             }
-            vertexIds = usedVertexIds;
+            edges = visitedEdges;
             return true;
         }
 

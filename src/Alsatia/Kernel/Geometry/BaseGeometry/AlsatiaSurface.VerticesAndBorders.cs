@@ -414,11 +414,11 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         {
             public AlsatiaSurface Surface;
 
-            public List<int> ExcludedVertices;
+            public List<int> PathEdges;
 
-            public bool IsNotExcludedVertex(int index)
+            public bool IsNotOnPath(int index)
             {
-                return !ExcludedVertices.Contains(index);
+                return !PathEdges.Contains(index);
             }
         }
 

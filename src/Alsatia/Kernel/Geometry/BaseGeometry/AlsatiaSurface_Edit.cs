@@ -117,7 +117,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         selfEdges.Remove(v);
                     }
 
-                    this.Faces[f].CalculateZeroPoint();
+                    this.Faces[f].CalculateCenter();
 
                     var Center_Face = this.Faces[f].Center;
 
@@ -395,7 +395,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                     #region 面上SVGA
 
-                    this.Faces[f].CalculateZeroPoint();
+                    this.Faces[f].CalculateCenter();
 
                     var Center_Face = this.Faces[f].Center;
 

@@ -52,7 +52,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
         public Point3d Center
         {
-            get { return CalculateZeroPoint(); }
+            get { return CalculateCenter(); }
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             }
         }
 
-        public Point3d CalculateZeroPoint()
+        public Point3d CalculateCenter()
         {
             Point3d center = new Point3d();
             foreach (int v in MVertex)
