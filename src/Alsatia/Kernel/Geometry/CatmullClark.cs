@@ -342,11 +342,11 @@ namespace Alsatia.Kernel.Geometry
             newSurface.Vertices.AddPoints(vertPoints[0]);
             newSurface.Vertices.AddPoints(facePoints);
             newSurface.Vertices.AddPoints(edgePoints.Values);
-            // vertexOfFaces is the index where face points start, and vertexoffset is the index
+            // facePointStart is the index where face points start, and edgePointStart is the index
             // where edge points start.
-            var vertexOfFaces = vertPoints[0].Count();
-            var vertexOfEdges = facePoints.Count();
-            var vertexoffset = vertexOfFaces + vertexOfEdges;
+            var facePointStart = vertPoints[0].Count();
+            var facePointCount = facePoints.Count();
+            var edgePointStart = facePointStart + facePointCount;
 
             for (var x = 0; x < MInputSurface.Faces.Count; x++)
             {
@@ -370,26 +370,26 @@ namespace Alsatia.Kernel.Geometry
                     {
                         edge = MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[y + 1]);
                         quad.Add(vertices[y]);
-                        quad.Add(vertexoffset + edge);
-                        quad.Add(vertexOfFaces + x);
-                        quad.Add(vertexoffset + edgeOfFaces.Last());
+                        quad.Add(edgePointStart + edge);
+                        quad.Add(facePointStart + x);
+                        quad.Add(edgePointStart + edgeOfFaces.Last());
 
                     }
                     else if (y == vertices.Count - 1)
                     {
                         quad.Add(vertices[y]);
-                        quad.Add(vertexoffset + MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[0]));
-                        quad.Add(vertexOfFaces + x);
-                        quad.Add(vertexoffset + MInputSurface.Edges.FindEdgeIndex(vertices[y - 1], vertices[y]));
+                        quad.Add(edgePointStart + MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[0]));
+                        quad.Add(facePointStart + x);
+                        quad.Add(edgePointStart + MInputSurface.Edges.FindEdgeIndex(vertices[y - 1], vertices[y]));
                         edge = MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[0]);
                     }
                     else
                     {
                         edge = MInputSurface.Edges.FindEdgeIndex(vertices[y], vertices[y + 1]);
                         quad.Add(vertices[y]);
-                        quad.Add(vertexoffset + edge);
-                        quad.Add(vertexOfFaces + x);
-                        quad.Add(vertexoffset + MInputSurface.Edges.FindEdgeIndex(vertices[y - 1], vertices[y]));
+                        quad.Add(edgePointStart + edge);
+                        quad.Add(facePointStart + x);
+                        quad.Add(edgePointStart + MInputSurface.Edges.FindEdgeIndex(vertices[y - 1], vertices[y]));
                     }
                     if (edge != -1)
                     {
@@ -403,7 +403,7 @@ namespace Alsatia.Kernel.Geometry
                                 // Only the first face visiting an edge records it.
                                 if (!edgeOfCreasedPolygon.ContainsKey(edge))
                                 {
-                                    edgeOfCreasedPolygon.Add(edge, y != vertices.Count - 1 ? new List<int> { vertices[y], vertexoffset + edge, vertices[y + 1] } : new List<int> { vertices[y], vertexoffset + edge, vertices[0] });
+                                    edgeOfCreasedPolygon.Add(edge, y != vertices.Count - 1 ? new List<int> { vertices[y], edgePointStart + edge, vertices[y + 1] } : new List<int> { vertices[y], edgePointStart + edge, vertices[0] });
                                 }
 
                             }
@@ -417,7 +417,7 @@ namespace Alsatia.Kernel.Geometry
                         {
                             if (!edgeOfCreasedPolygon1.ContainsKey(edge))
                             {
-                                edgeOfCreasedPolygon1.Add(edge, y != vertices.Count - 1 ? new List<int> { vertices[y], vertexoffset + edge, vertices[y + 1] } : new List<int> { vertices[y], vertexoffset + edge, vertices[0] });
+                                edgeOfCreasedPolygon1.Add(edge, y != vertices.Count - 1 ? new List<int> { vertices[y], edgePointStart + edge, vertices[y + 1] } : new List<int> { vertices[y], edgePointStart + edge, vertices[0] });
                             }
                         }
                     }
@@ -799,11 +799,11 @@ namespace Alsatia.Kernel.Geometry
         /// Moves vertices of the current, smoothed surface only; any rebuild from the base cage
         /// discards these moves.
         /// </summary>
-        public void SetVertexPoints(Dictionary<int, Point3d> vectorTODo)
+        public void SetVertexPoints(Dictionary<int, Point3d> newPositions)
         {
             try
             {
-                foreach (var newPos in vectorTODo)
+                foreach (var newPos in newPositions)
                 {
                     MInputSurface.Vertices[newPos.Key].MPoint = newPos.Value;
                 }
@@ -815,9 +815,9 @@ namespace Alsatia.Kernel.Geometry
             }
 
         }
-        internal void TransformSelected(List<int> vertexsToDo, Transform moveTransform)
+        internal void TransformSelected(List<int> vertexIndices, Transform moveTransform)
         {
-            MInputSurface.TransformVertices(vertexsToDo, moveTransform);
+            MInputSurface.TransformVertices(vertexIndices, moveTransform);
         }
         /// <summary>
         /// Only replaces the base cage; the current surface and level change on the next rebuild.
@@ -834,7 +834,7 @@ namespace Alsatia.Kernel.Geometry
         /// falls back to the unsmoothed cage mesh and polylines. The mesh may be null, hence the
         /// null check.
         /// </summary>
-        public static Mesh SubdivideToMesh(AlsatiaSurface surface, int nlevel, out List<Polyline> restAgrugate)
+        public static Mesh SubdivideToMesh(AlsatiaSurface surface, int nlevel, out List<Polyline> edgePolylines)
         {
             Mesh mesh;
             try
@@ -842,13 +842,13 @@ namespace Alsatia.Kernel.Geometry
                 var surfaceRenderer = new AlsatiaSurfaceObject(surface, SelectionMode2.Light, VisualizationMode2.RenderObjects, nlevel);
                 var searchList = surfaceRenderer.GetDrawnCurves();
 
-                restAgrugate = new List<Polyline>();
+                edgePolylines = new List<Polyline>();
                 foreach (var curve in searchList)
                 {
                     if (curve != null)
                     {
                         curve.TryGetPolyline(out var poly);
-                        restAgrugate.Add(poly);
+                        edgePolylines.Add(poly);
                     }
 
                 }
@@ -859,7 +859,7 @@ namespace Alsatia.Kernel.Geometry
             catch
             {
                 surface.CreateMesh(out mesh, false);
-                surface.TryGetPolylines(out restAgrugate);
+                surface.TryGetPolylines(out edgePolylines);
             }
             mesh?.Normals.ComputeNormals();
             return mesh;
@@ -868,18 +868,18 @@ namespace Alsatia.Kernel.Geometry
         /// Returns the smoothed surface and each face's level-0 face; the passed surface is
         /// smoothed only through a duplicate.
         /// </summary>
-        public static AlsatiaSurface SubdivideWithFaces(AlsatiaSurface surface, int nlevel, out SortedDictionary<int, int> faceCenterDictionary)
+        public static AlsatiaSurface SubdivideWithFaces(AlsatiaSurface surface, int nlevel, out SortedDictionary<int, int> faceMap)
         {
             var smoother = new CatmullClark(ref surface);
             smoother.SubdivideLevels(nlevel);
-            faceCenterDictionary = smoother.FaceDictionary;
+            faceMap = smoother.FaceDictionary;
             return smoother.MInputSurface;
         }
-        public static AlsatiaSurface SubdivideWithFacesAndEdges(AlsatiaSurface surface, int nlevel, out SortedDictionary<int, int> faceCenterDictionary, out SortedDictionary<int, List<int>> edgesDictionary)
+        public static AlsatiaSurface SubdivideWithFacesAndEdges(AlsatiaSurface surface, int nlevel, out SortedDictionary<int, int> faceMap, out SortedDictionary<int, List<int>> edgesDictionary)
         {
             var smoother = new CatmullClark(ref surface);
             smoother.SubdivideLevels(nlevel);
-            faceCenterDictionary = smoother.FaceDictionary;
+            faceMap = smoother.FaceDictionary;
             edgesDictionary = smoother.EdgeDictionary;
             return smoother.MInputSurface;
         }

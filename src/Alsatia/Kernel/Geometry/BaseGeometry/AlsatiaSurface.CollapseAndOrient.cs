@@ -25,7 +25,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 // Keys are rebuilt with shifted endpoints, and an edge touching i is left out.
                 // E.g. removing 3 turns key (2,5) into (2,4) and drops (3,5). The edge indices
                 // stored as values do not change.
-                Dictionary<EdgeKey, int> tEdgeDictionany = new Dictionary<EdgeKey, int>(new EdgeKey.EqualityComparer());
+                Dictionary<EdgeKey, int> newEdgeDirectory = new Dictionary<EdgeKey, int>(new EdgeKey.EqualityComparer());
                 foreach (KeyValuePair<EdgeKey, int> viEdge in Edges.EdgeDirectory)
                 {
                     int tempi = -1;
@@ -51,10 +51,10 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     if (tempi != -1 && tempj != -1)
                     {
                         bool Rever;
-                        tEdgeDictionany.Add(new EdgeKey(tempi, tempj, out Rever), viEdge.Value);
+                        newEdgeDirectory.Add(new EdgeKey(tempi, tempj, out Rever), viEdge.Value);
                     }
                 }
-                Edges.EdgeDirectory = tEdgeDictionany;
+                Edges.EdgeDirectory = newEdgeDirectory;
 
                 //以下即更新_MEdges
                 Dictionary<int, List<int>> tDic = new Dictionary<int, List<int>>();
@@ -377,31 +377,31 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 return;
             }
 
-            // PStus marks faces already visited; PStu2 marks faces already flipped, so no face is
-            // reversed twice.
-            BitArray PStus = new BitArray(_mFaces.Count, false);
-            BitArray PStu2 = new BitArray(_mFaces.Count, false);
+            // visitedFaces marks faces already visited; flippedFaces marks faces already flipped, so
+            // no face is reversed twice.
+            BitArray visitedFaces = new BitArray(_mFaces.Count, false);
+            BitArray flippedFaces = new BitArray(_mFaces.Count, false);
 
             // A fixed seed makes the start face, and so which faces get flipped, the same on every
             // run. With one face Next(0, 0) returns 0. Only faces reachable from the start face
             // through shared edges are visited.
             Random rem = new Random(4565486);
             int i = rem.Next(0, _mFaces.Count - 1);
-            PropagateOrientation(PStus, PStu2, i);
+            PropagateOrientation(visitedFaces, flippedFaces, i);
         }
 
-        private void PropagateOrientation(BitArray PStus, BitArray PStu2, int current)
+        private void PropagateOrientation(BitArray visitedFaces, BitArray flippedFaces, int current)
         {
-            if (PStus[current])
+            if (visitedFaces[current])
             {
                 return;
             }
 
-            PStus[current] = true;
+            visitedFaces[current] = true;
 
-            int PWidth = (_mFaces[current].Vertices).Count;
+            int vertexCount = (_mFaces[current].Vertices).Count;
             int[] EdgeIndex;
-            int[] verIndex = BuildFaceEdges(current, PWidth, out EdgeIndex);
+            int[] verIndex = BuildFaceEdges(current, vertexCount, out EdgeIndex);
             Stack<Tuple<int, int[], int[], int>> pending = new Stack<Tuple<int, int[], int[], int>>();
             for (int i = 0; ; i++)
             {
@@ -433,16 +433,16 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     continue;
                 }
 
-                int recursionPF = tempFaceIndex[index];
+                int neighbourFace = tempFaceIndex[index];
 
-                if (PStus[recursionPF])
+                if (visitedFaces[neighbourFace])
                 {
                     continue;
                 }
 
-                int currentIndex0 = _mFaces[recursionPF].Vertices.FindIndex(n => n == verIndex[i * 2]);
-                int currentIndex1 = _mFaces[recursionPF].Vertices.FindIndex(n => n == verIndex[i * 2 + 1]);
-                int PF_Vertex_Width = (_mFaces[recursionPF]).Vertices.Count - 1;
+                int currentIndex0 = _mFaces[neighbourFace].Vertices.FindIndex(n => n == verIndex[i * 2]);
+                int currentIndex1 = _mFaces[neighbourFace].Vertices.FindIndex(n => n == verIndex[i * 2 + 1]);
+                int PF_Vertex_Width = (_mFaces[neighbourFace]).Vertices.Count - 1;
 
                 bool B1 = (i == EdgeIndex.Length - 1);
                 // B2 marks a neighbour that holds the edge at its wrap position, where a lower
@@ -456,12 +456,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     if (B1 && currentIndex1 > currentIndex0)
                     {
-                        FlipFaceOnce(PStu2, recursionPF);
+                        FlipFaceOnce(flippedFaces, neighbourFace);
                     }
 
                     if (B2 && currentIndex1 < currentIndex0)
                     {
-                        FlipFaceOnce(PStu2, recursionPF);
+                        FlipFaceOnce(flippedFaces, neighbourFace);
                     }
                 }
                 else
@@ -470,14 +470,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     {
                         if (currentIndex1 < currentIndex0)
                         {
-                            FlipFaceOnce(PStu2, recursionPF);
+                            FlipFaceOnce(flippedFaces, neighbourFace);
                         }
                     }
                     else
                     {
                         if (currentIndex1 > currentIndex0)
                         {
-                            FlipFaceOnce(PStu2, recursionPF);
+                            FlipFaceOnce(flippedFaces, neighbourFace);
                         }
                     }
                 }
@@ -485,32 +485,32 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 // The neighbour is visited after any flip, so BuildFaceEdges for the neighbour reads
                 // its vertex order as it stands after the flip.
                 pending.Push(Tuple.Create(current, verIndex, EdgeIndex, i + 1));
-                current = recursionPF;
-                PStus[current] = true;
+                current = neighbourFace;
+                visitedFaces[current] = true;
                 verIndex = BuildFaceEdges(current, _mFaces[current].Vertices.Count, out EdgeIndex);
                 i = -1;
             }
         }
 
-        private void FlipFaceOnce(BitArray PStu2, int iFace)
+        private void FlipFaceOnce(BitArray flippedFaces, int iFace)
         {
-            if (!PStu2[iFace])
+            if (!flippedFaces[iFace])
             {
                 _mFaces[iFace].ReverseFaceVertexNormal();
-                PStu2[iFace] = true;
+                flippedFaces[iFace] = true;
             }
         }
 
-        private int[] BuildFaceEdges(int current, int PWidth, out int[] EdgeIndex)
+        private int[] BuildFaceEdges(int current, int vertexCount, out int[] EdgeIndex)
         {
-            int[] verIndex = new int[PWidth * 2];
-            EdgeIndex = new int[PWidth];
-            for (int i = 0; i < PWidth; i++)
+            int[] verIndex = new int[vertexCount * 2];
+            EdgeIndex = new int[vertexCount];
+            for (int i = 0; i < vertexCount; i++)
             {
                 verIndex[i * 2] = _mFaces[current].Vertices[i];
                 // The last edge wraps from the final vertex back to the first. E.g. face [4,7,9]
                 // gives verIndex [4,7,7,9,9,4] and the edges (4,7), (7,9), (9,4).
-                verIndex[i * 2 + 1] = i == PWidth - 1 ? _mFaces[current].Vertices[0] : _mFaces[current].Vertices[i + 1];
+                verIndex[i * 2 + 1] = i == vertexCount - 1 ? _mFaces[current].Vertices[0] : _mFaces[current].Vertices[i + 1];
                 EdgeIndex[i] = Edges.FindEdgeIndex(verIndex[i * 2], verIndex[i * 2 + 1]);
             }
             return verIndex;
