@@ -70,7 +70,7 @@ namespace Alsatia.Kernel.Geometry
         }
 
         internal bool BlendSurfaceVertices(AlsatiaSurface first, List<int> matchingEdgeIs,
-            List<int> matchingEdgeIs2, out Dictionary<int, Point3d> snapedVertices, bool clean = false,
+            List<int> matchingEdgeIs2, out Dictionary<int, Point3d> snappedVertices, bool clean = false,
             bool mergetype = false)
         {
             // These checks sit outside the try, so ArgumentNullException reaches the caller
@@ -80,7 +80,7 @@ namespace Alsatia.Kernel.Geometry
 
             try
             {
-                snapedVertices = new Dictionary<int, Point3d>();
+                snappedVertices = new Dictionary<int, Point3d>();
 
                 // Unlike the match methods, no direction check is made here. Pairs follow the
                 // order the two chains are returned in.
@@ -110,7 +110,7 @@ namespace Alsatia.Kernel.Geometry
                         // Keyed by vertex index in `first`. The dictionary is filled only in merge
                         // mode and stays empty otherwise. A repeated index makes Add throw, and
                         // that exception is rewrapped below.
-                        snapedVertices.Add(vertexIndices2[i], newP);
+                        snappedVertices.Add(vertexIndices2[i], newP);
                     }
                 }
                 if (clean)
@@ -318,16 +318,16 @@ namespace Alsatia.Kernel.Geometry
             if (emptyObj) return;
             _mPrimitiveSurface = _mPrimitiveSurface.CollapseVertices(vList);
             if (_mPrimitiveSurface == null) return;
-            var ursetmesh = RebuildDisplay(true, true);
+            var rebuilt = RebuildDisplay(true, true);
             // If the display cannot be rebuilt from the extracted part, the object is left with no
             // surface.
-            if (ursetmesh == false) _mPrimitiveSurface = null;
+            if (rebuilt == false) _mPrimitiveSurface = null;
         }
 
         public void RefreshSurface()
         {
             _mPrimitiveSurface.ReorientFaces();
-            var ursetmesh = RebuildDisplay(true, false);
+            var rebuilt = RebuildDisplay(true, false);
         }
 
         /// <summary>
@@ -360,7 +360,7 @@ namespace Alsatia.Kernel.Geometry
             }
             _mPrimitiveSurface.RebuildEdgeLinks(selectedItems);
             ClearSelection();
-            var ursetmesh = RebuildDisplay(true, true);
+            var rebuilt = RebuildDisplay(true, true);
         }
 
         public void DrawMesh(DisplayPipeline display)

@@ -164,7 +164,7 @@ namespace Alsatia.Kernel.Geometry
                     break;
                 case PickStyle.WindowPick:
                     {
-                        List<int> failedVertices = new List<int>();
+                        List<int> pickedVertices = new List<int>();
                         // Indices run over the primitive surface's vertices, but positions are
                         // read from Basic. Basic must therefore have at least that many vertices,
                         // in the same order. The list collects the vertices that fall inside the
@@ -176,15 +176,15 @@ namespace Alsatia.Kernel.Geometry
 
                             if (vertexInWindow)
                             {
-                                failedVertices.Add(i);
+                                pickedVertices.Add(i);
                             }
                         }
-                        if (failedVertices.Any())
+                        if (pickedVertices.Any())
                         {
                             // The vertices found by the region are converted into items of the
                             // current selection mode. The last argument is the only difference
                             // between window and crossing picking.
-                            _mNewSelection = ResolveSelection(SelectionMode2.Maximum, SelectionMode, failedVertices, false);
+                            _mNewSelection = ResolveSelection(SelectionMode2.Maximum, SelectionMode, pickedVertices, false);
                             if (_mNewSelection.Count > 0)
                             {
                                 newSelect = true;
@@ -194,7 +194,7 @@ namespace Alsatia.Kernel.Geometry
                     }
                 case PickStyle.CrossingPick:
                     {
-                        List<int> failedVertices = new List<int>();
+                        List<int> pickedVertices = new List<int>();
                         for (int i = 0; i < _mPrimitiveSurface.Vertices.Count; i++)
                         {
                             double screenX, screenY;
@@ -202,12 +202,12 @@ namespace Alsatia.Kernel.Geometry
 
                             if (vertexInWindow)
                             {
-                                failedVertices.Add(i);
+                                pickedVertices.Add(i);
                             }
                         }
-                        if (failedVertices.Any())
+                        if (pickedVertices.Any())
                         {
-                            _mNewSelection = ResolveSelection(SelectionMode2.Maximum, SelectionMode, failedVertices, true);
+                            _mNewSelection = ResolveSelection(SelectionMode2.Maximum, SelectionMode, pickedVertices, true);
                             if (_mNewSelection.Count > 0)
                             {
                                 newSelect = true;

@@ -159,18 +159,18 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <returns>Indices of the edges</returns>
         internal List<int> GetFaceRegionEdges(bool addToCreases = false)
         {
-            List<List<int>> allComponents, ringComponents;
+            List<List<int>> allComponents, borderEdgeGroups;
             // Get components and rings
-            FindAllFaceRegions(out allComponents, out ringComponents);
+            FindAllFaceRegions(out allComponents, out borderEdgeGroups);
 
             List<List<int>> result = new List<List<int>>();
             // FloodFill
-            foreach (List<int> ringFaces in ringComponents)
+            foreach (List<int> borderEdges in borderEdgeGroups)
             {
-                while (ringFaces.Count > 0)
+                while (borderEdges.Count > 0)
                 {
                     List<int> resultItem = new List<int>();
-                    int tem = ringFaces[0];
+                    int tem = borderEdges[0];
                     List<int> stackList = new List<int>();
                     stackList.Add(tem);
                     // faceStackList is the same list object as stackList, not a copy.
@@ -179,14 +179,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     {
                         tem = faceStackList.First();
                         faceStackList.Remove(tem);
-                        ringFaces.Remove(tem);
+                        borderEdges.Remove(tem);
                         resultItem.Add(tem);
                         List<int> temp = new List<int>(_mEdges.GetAdjacentEdges(tem));
                         foreach (int item2 in temp)
                         {
                             if (!faceStackList.Contains(item2))
                             {
-                                if (ringFaces.Contains(item2))
+                                if (borderEdges.Contains(item2))
                                 {
                                     if (!resultItem.Contains(item2))
                                     {

@@ -79,9 +79,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <returns></returns>
         private Plane GetLoopPlane(List<int> c1)
         {
-            var crenter = GetCenterPoint(SelectionMode2.Face2, c1);
+            var center = GetCenterPoint(SelectionMode2.Face2, c1);
             var v = ComputeNormal(c1, SelectionMode2.Face2);
-            return new Plane(crenter, v);
+            return new Plane(center, v);
         }
 
         #endregion

@@ -23,12 +23,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         #region # mesh
 
         /// <summary>
-        /// mondeSortie is always assigned, even on a false return. Quads and triangles index the
+        /// mesh is always assigned, even on a false return. Quads and triangles index the
         /// shared vertex list directly; larger faces are meshed as below.
         /// </summary>
-        public bool CreateMesh(out Mesh mondeSortie, bool calculateVertexNormals = false)
+        public bool CreateMesh(out Mesh mesh, bool calculateVertexNormals = false)
         {
-            mondeSortie = new Mesh();
+            mesh = new Mesh();
 
             if (_mVertexs == null) return false;
 
@@ -129,9 +129,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 var ok = cubeMesh.FaceNormals.ComputeFaceNormals();
             }
 
-            mondeSortie = cubeMesh;
+            mesh = cubeMesh;
             // The mesh is handed out even when IsValid is false.
-            return mondeSortie.IsValid;
+            return mesh.IsValid;
         }
 
         #endregion

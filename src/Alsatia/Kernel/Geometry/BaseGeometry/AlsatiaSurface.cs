@@ -112,9 +112,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         {
             // With no faces, the edge is deleted and indices are renumbered. With one face, that
             // face is removed, and with two, they are merged. With more than two, nothing changes.
-            List<int> faceCounter = new List<int>(Faces.GetEdgeFaces(indexToDelete));
+            List<int> edgeFaces = new List<int>(Faces.GetEdgeFaces(indexToDelete));
             //Když už se k hraně nepřiřazuje nic, tak by to teoreticky nemělo nastávat, ale třeba v budoucnosti by se to mohlo udělat, že se teda ta hrana hodí pryč
-            if (faceCounter.Count == 0)
+            if (edgeFaces.Count == 0)
             {
                 Edges.RemoveEdge(indexToDelete);
 
@@ -185,14 +185,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                 return;
             }
-            if (faceCounter.Count == 1)
+            if (edgeFaces.Count == 1)
             {
-                RemoveFace(faceCounter.First());
+                RemoveFace(edgeFaces.First());
                 return;
             }
-            if (faceCounter.Count == 2)
+            if (edgeFaces.Count == 2)
             {
-                JoinFaces(faceCounter.First(), faceCounter.Last(), indexToDelete, false);
+                JoinFaces(edgeFaces.First(), edgeFaces.Last(), indexToDelete, false);
             }
         }
 
@@ -216,12 +216,12 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // removed instead of being merged.
             if (edgesToDelete.Count == Edges.Count)
             {
-                List<int> oddall = new List<int>();
+                List<int> allFaces = new List<int>();
                 for (int i = 0; i < Faces.Count; i++)
                 {
-                    oddall.Add(i);
+                    allFaces.Add(i);
                 }
-               RemoveFaces(oddall);
+               RemoveFaces(allFaces);
                return;
             }
 
@@ -349,13 +349,13 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         private bool TryCollectEdgeFaces(int indexOfEdge, ref List<List<int>> indexesOfNewPolygons,
                                              ref List<int> faceIndexes)
         {
-            List<int> faceCounter = Faces.GetEdgeFaces(indexOfEdge);
-            if (faceCounter.Count == 2)
+            List<int> edgeFaces = Faces.GetEdgeFaces(indexOfEdge);
+            if (edgeFaces.Count == 2)
             {
-                faceIndexes.AddRange(faceCounter);
-                List<int> face1 = new List<int>(Faces[faceCounter[0]].Vertices);
+                faceIndexes.AddRange(edgeFaces);
+                List<int> face1 = new List<int>(Faces[edgeFaces[0]].Vertices);
 
-                List<int> face2 = new List<int>(Faces[faceCounter[1]].Vertices);
+                List<int> face2 = new List<int>(Faces[edgeFaces[1]].Vertices);
                 int[] a = Edges.GetEdgeVertices(indexOfEdge);
                 int firstVertex = a[0];
                 int secondVertex = a[1];
@@ -394,14 +394,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             if (indexesOfNewPolygons == null)
                 throw new ArgumentNullException(ConstBackLang.NENI_NIC_PRO_SMAZANI);
             if (faceIndexes == null) throw new ArgumentNullException(ConstBackLang.NENI_NIC_PRO_SMAZANI);
-            List<int> faceCounter = Faces.GetEdgeFaces(indexOfEdge);
-            if (faceCounter.Count == 2)
+            List<int> edgeFaces = Faces.GetEdgeFaces(indexOfEdge);
+            if (edgeFaces.Count == 2)
             {
                 //vytvoření vektorů jednotlivých ploch u hrany, kterou chceme smazat
                 //za začátort buďto I a pokud není orientovaná správně, tak J
-                List<int> face1 = new List<int>(Faces[faceCounter.First()].Vertices);
+                List<int> face1 = new List<int>(Faces[edgeFaces.First()].Vertices);
 
-                List<int> face2 = new List<int>(Faces[faceCounter[1]].Vertices);
+                List<int> face2 = new List<int>(Faces[edgeFaces[1]].Vertices);
                 int[] a = Edges.GetEdgeVertices(indexOfEdge);
                 // c is the inner endpoint and is removed from the outline. The orientation vertex
                 // is kept once, from face1.
@@ -432,7 +432,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     finalFace1.RemoveAll(x => x == c);
                 }
                 indexesOfNewPolygons.Add(finalFace1);
-                faceIndexes.AddRange(faceCounter);
+                faceIndexes.AddRange(edgeFaces);
                 return true;
             }
             return false;

@@ -334,7 +334,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             var li = 0;
             var vi = 0;
-            var vakenVertexs = new List<int>();
+            var ringVertices = new List<int>();
             // Flattens all rings of all regions into one list so RemoveFacesAndRemap can update
             // them together. pedSegments records, for each flat position, the region, ring and
             // slot to write back to. Example: one region with Segments = 2 and four corners gives
@@ -347,7 +347,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     var ki = 0;
                     foreach (var lk in ls)
                     {
-                        vakenVertexs.Add(lk);
+                        ringVertices.Add(lk);
                         pedSegments.Add(vi, new List<int>(new[] { li, Ni, ki }));
                         vi++;
                         ki++;
@@ -358,14 +358,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                 li++;
             }
-            targets.Add(vakenVertexs);
+            targets.Add(ringVertices);
 
             //linked up egdes
             targets.Add(uppEDs.SelectMany(ik => new[] { ik.Start, ik.End }).ToList());
             //linked wall egdes
             targets.Add(orgSurEDs.SelectMany(ik => new[] { ik.Start, ik.End }).ToList());
 
-            var orgVakens = new List<int>(vakenVertexs);
+            var originalRingVertices = new List<int>(ringVertices);
             var ringMap = new Dictionary<int, int>();
             this.RemoveFacesAndRemap(pedIds, sFes, ref targets);
 
@@ -379,7 +379,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     var le = pedSegments[i];
                     surfacePara.GroupSegmentVertexs[le[0]][le[1]][le[2]] = targets[0][i];
-                    ringMap[orgVakens[i]] = targets[0][i];
+                    ringMap[originalRingVertices[i]] = targets[0][i];
                 }
                 orgInEDs = orgInEDs.Where(se => ringMap.ContainsKey(se.Start) && ringMap.ContainsKey(se.End)).Select(se => new VertexPair(ringMap[se.Start], ringMap[se.End])).ToList();
                 // Top and wall lists hold vertex indices, two per edge, and are read back in

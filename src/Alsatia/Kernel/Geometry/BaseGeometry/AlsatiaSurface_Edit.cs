@@ -57,7 +57,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             var newFace = new List<int>();
 
-            var cacheVertexIndex = new List<int>();
+            var splitEdges = new List<int>();
 
             var cacheFacesIndex = new List<List<int>>();
             
@@ -65,9 +65,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 var eVertex = this.Edges[edge].ToArray();
 
-                var lineMosify = new PointPair(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
+                var edgeLine = new PointPair(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
 
-                newLine.Add(lineMosify);
+                newLine.Add(edgeLine);
 
                 var faces = this.Faces.GetEdgeFaces(edge);
 
@@ -148,24 +148,24 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         foreach (var vInFace in selfEdges)
                         {
                             int[] vert = this.Edges[vInFace].ToArray();
-                            var oringalEdgeLine = new Line(Vertices[vert[0]].MPoint, Vertices[vert[1]].MPoint);
+                            var originalEdgeLine = new Line(Vertices[vert[0]].MPoint, Vertices[vert[1]].MPoint);
 
                             // Another struct copy. Only the copy is projected, and the split point
                             // is taken back on the unprojected edge, so the new vertex lies on the
                             // real edge.
-                            var oringalEdgeLine_v = oringalEdgeLine;
+                            var originalEdgeLine_v = originalEdgeLine;
 
-                            bool res = oringalEdgeLine_v.Transform(Rhino.Geometry.Transform.PlanarProjection(PlaneIntoFace));
+                            bool res = originalEdgeLine_v.Transform(Rhino.Geometry.Transform.PlanarProjection(PlaneIntoFace));
 
                             double a = -1, b = -1;
 
                             // A zero tolerance returns the closest points however far apart they
                             // are. Finite segments keep a within the projected edge.
-                            bool intersectRes = Intersection.LineLine(oringalEdgeLine_v, intersectLine, out a, out b, 0, true);
+                            bool intersectRes = Intersection.LineLine(originalEdgeLine_v, intersectLine, out a, out b, 0, true);
 
                             if (intersectRes)
                             {
-                                Point3d closestPoint = oringalEdgeLine.ClosestPoint(oringalEdgeLine_v.PointAt(a), true);
+                                Point3d closestPoint = originalEdgeLine.ClosestPoint(originalEdgeLine_v.PointAt(a), true);
 
                                 var vertex = Vertices.AddPoint(closestPoint, false, 0d);
 
@@ -178,9 +178,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                                 //面点集
                                 face[self] = new EdgeSplit(vInFace, moveEdgeDomain[vInFace]);
 
-                                if (!cacheVertexIndex.Contains(vInFace))
+                                if (!splitEdges.Contains(vInFace))
                                 {
-                                    cacheVertexIndex.Add(vInFace);
+                                    splitEdges.Add(vInFace);
                                 }
 
                                 self++;
@@ -206,10 +206,10 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             var co = new Dictionary<int, List<int>>();
 
-            // cacheVertexIndex holds edge indices. For each split edge, the first adjacent face
+            // splitEdges holds edge indices. For each split edge, the first adjacent face
             // that was not itself split still has the old edge, so the new vertex is inserted into
             // its loop as well.
-            foreach (var ind in cacheVertexIndex)
+            foreach (var ind in splitEdges)
             {
                 var they_same = ind;
                 var faceOfPoint = this.Faces.GetEdgeFaces(they_same);
@@ -334,9 +334,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 var eVertex = this.Edges[edge].ToArray();
 
-                var lineMosify = new PointPair(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
+                var edgeLine = new PointPair(Vertices[eVertex[0]].MPoint, Vertices[eVertex[1]].MPoint);
 
-                newLine.Add(lineMosify);
+                newLine.Add(edgeLine);
 
                 var faces = this.Faces.GetEdgeFaces(edge);
 
@@ -356,14 +356,14 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
                     selfEdges.Remove(edge);
 
-                    var unicheckEdges = new List<int>();
+                    var skippedEdges = new List<int>();
 
                     //append unchecked edges
                     foreach (var face in selfEdges)
                     {
                         if (!this._mEdges.GetAdjacentEdges(edge).Contains(face))
                         {
-                            unicheckEdges.Add(face);
+                            skippedEdges.Add(face);
                         }
                     }
 
@@ -376,9 +376,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         {
                             faceEdges[self] = new NewVertex(moveEdgeDomain[se]);
 
-                            if (!unicheckEdges.Contains(se))
+                            if (!skippedEdges.Contains(se))
                             {
-                                unicheckEdges.Add(se);
+                                skippedEdges.Add(se);
 
                                 self++;
                             }
@@ -388,7 +388,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                             return null;
                     }
 
-                    foreach (var v in unicheckEdges)
+                    foreach (var v in skippedEdges)
                     {
                         selfEdges.Remove(v);
                     }
@@ -419,19 +419,19 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         {
                             int[] vert = this.Edges[vInFace].ToArray();
 
-                            var oringalEdgeLine = new Line(Vertices[vert[0]].MPoint, Vertices[vert[1]].MPoint);
+                            var originalEdgeLine = new Line(Vertices[vert[0]].MPoint, Vertices[vert[1]].MPoint);
 
-                            var oringalEdgeLine_v = oringalEdgeLine;
+                            var originalEdgeLine_v = originalEdgeLine;
 
-                            bool res = oringalEdgeLine_v.Transform(Rhino.Geometry.Transform.PlanarProjection(PlaneIntoFace));
+                            bool res = originalEdgeLine_v.Transform(Rhino.Geometry.Transform.PlanarProjection(PlaneIntoFace));
 
                             double a = -1, b = -1;
 
-                            bool intersectRes = Intersection.LineLine(oringalEdgeLine_v, intersectLine, out a, out b, 0d, true);
+                            bool intersectRes = Intersection.LineLine(originalEdgeLine_v, intersectLine, out a, out b, 0d, true);
 
                             if (intersectRes)
                             {
-                                var closestPoint = oringalEdgeLine.ClosestPoint(oringalEdgeLine_v.PointAt(a), true);
+                                var closestPoint = originalEdgeLine.ClosestPoint(originalEdgeLine_v.PointAt(a), true);
 
                                 moveEdgeDomain.Add(vInFace, closestPoint);
 
@@ -514,7 +514,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // step forward, so neither loop is reversed.
             if (start_Index > end_Index) { var mark = start_Index; start_Index = end_Index; end_Index = mark; }
 
-            List<int> roolIndex = new List<int>();
+            List<int> loop = new List<int>();
 
             bool key = false;
             //开始插入点
@@ -526,7 +526,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             // the face's winding and share the cut N0–N1.
             while (!key)
             {
-                roolIndex.Add(insertedVerts[J_index]);
+                loop.Add(insertedVerts[J_index]);
 
                 if (J_index == end_Index)
                 {
@@ -536,9 +536,9 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 else { J_index = (J_index + 1) % insertedVerts.Count; }
             }
 
-            newFaceVertex.Add(new List<int>(roolIndex));
+            newFaceVertex.Add(new List<int>(loop));
 
-            roolIndex.Clear();
+            loop.Clear();
 
             J_index = end_Index;
 
@@ -546,7 +546,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
 
             while (!key)
             {
-                roolIndex.Add(insertedVerts[J_index]);
+                loop.Add(insertedVerts[J_index]);
 
                 if (J_index == start_Index)
                 {
@@ -556,7 +556,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 else { J_index = (J_index + 1) % insertedVerts.Count; }
             }
 
-            newFaceVertex.Add(new List<int>(roolIndex));
+            newFaceVertex.Add(new List<int>(loop));
         }
 
         /// <summary>
