@@ -490,7 +490,7 @@ namespace Alsatia.Kernel.Geometry {
                         e.DrawCurve(pCrv, color, MainPlugIn.Instance.Documents.Settings.EdgeSize);
                     }
                 }
-                if (e.Viewport.DisplayMode.EnglishName != "Wireframe") {
+                if (e.Viewport.DisplayMode.EnglishName != Constantes.wire_frame) {
                     // This list is built on first use and kept until a face-mode draw rebuilds it.
                     if (_conduitNonSelectedFaces == null) {
                         _conduitNonSelectedFaces = new List<int>();
@@ -513,7 +513,7 @@ namespace Alsatia.Kernel.Geometry {
                     if (_mSelectedItems.Count != 0) {
                         e.DrawMeshShaded(DrawMesh, _matSelected, _mSelectedItems.ToArray());
                     }
-                    if (e.Viewport.DisplayMode.EnglishName != "Wireframe") {
+                    if (e.Viewport.DisplayMode.EnglishName != Constantes.wire_frame) {
                         _conduitNonSelectedFaces = null;
                         if (_conduitNonSelectedFaces == null) {
                             _conduitNonSelectedFaces = new List<int>();
@@ -535,7 +535,7 @@ namespace Alsatia.Kernel.Geometry {
                                 ApplicationSettings.AppearanceSettings.SelectedObjectColor);
                         }
                     }
-                    if (e.Viewport.DisplayMode.EnglishName != "Wireframe") {
+                    if (e.Viewport.DisplayMode.EnglishName != Constantes.wire_frame) {
                         if (_conduitNonSelectedFaces == null) {
                             _conduitNonSelectedFaces = new List<int>();
                             for (int i = 0; i < DrawMesh.Faces.Count; i++) {
