@@ -140,9 +140,8 @@ namespace Alsatia.Kernel
                 Stream s = new MemoryStream();
                 f.Serialize(s, this);//序列化
                 s.Seek(0, SeekOrigin.Begin);
-                AlsatiaSurface fuzhi = new AlsatiaSurface();
                 //反序列化
-                fuzhi = (AlsatiaSurface)f.Deserialize(s);
+                AlsatiaSurface fuzhi = (AlsatiaSurface)f.Deserialize(s);
                 // The clone gets its own Id so it is not mistaken for the source.
                 fuzhi.m_Id = Guid.NewGuid();       //id更改
                 return fuzhi;

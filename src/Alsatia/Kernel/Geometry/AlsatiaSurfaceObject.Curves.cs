@@ -81,8 +81,7 @@ namespace Alsatia.Kernel.Geometry
         {
             // The result flag is passed back as is; completEdges is whatever the call leaves in
             // it.
-            bool result = _mPrimitiveSurface.TryGetQuadDiagonals(faceIndex, out completEdges);
-            return result;
+            return _mPrimitiveSurface.TryGetQuadDiagonals(faceIndex, out completEdges);
         }
 
         /// <summary>

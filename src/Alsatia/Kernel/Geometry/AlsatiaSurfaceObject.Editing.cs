@@ -222,8 +222,7 @@ namespace Alsatia.Kernel.Geometry
             get
             {
                 // Returns a copy so callers cannot change the mesh being drawn.
-                Mesh basic = _mDrawer.DrawMesh.DuplicateMesh();
-                return basic;
+                return _mDrawer.DrawMesh.DuplicateMesh();
             }
         }
 
@@ -611,8 +610,7 @@ namespace Alsatia.Kernel.Geometry
             try
             {
                 List<int> selectedItems = new List<int>(SelectedItems);
-                Vector3d a3DNormalVector = _mPrimitiveSurface.ComputeNormal(selectedItems, _mSelectionMode);
-                return a3DNormalVector;
+                return _mPrimitiveSurface.ComputeNormal(selectedItems, _mSelectionMode);
             }
             catch (Exception e)
             {
@@ -633,8 +631,7 @@ namespace Alsatia.Kernel.Geometry
             if (selectedItems == null || selectedItems.Count == 0) {
                 return Vector3d.Unset;
             }
-            Vector3d a3DNormalVector = _mPrimitiveSurface.ComputeNormal(selectedItems, _mSelectionMode);
-            return a3DNormalVector;
+            return _mPrimitiveSurface.ComputeNormal(selectedItems, _mSelectionMode);
         }
 
         /// <summary>

@@ -974,13 +974,8 @@ namespace Alsatia.Kernel.Geometry
                 count++;
             }
 
-            // Releases the guard set by HitTestLine before either return below.
+            // Releases the guard set by HitTestLine before the return below.
             closestLookupActive = false;
-
-            if (selected == -1)
-            {
-                return -1;
-            }
 
             return selected;
         }

@@ -309,7 +309,6 @@ namespace Alsatia.Kernel.Geometry
                 {
                     // While scaling, the surface is retaken from _scaleSurface, so t is applied to
                     // that surface rather than to the result of the previous call.
-                    _mPrimitiveSurface = new AlsatiaSurface();
                     _mPrimitiveSurface = _scaleSurface.DeepCopy();
                 }
                 _mPrimitiveSurface.TransformVertices(newcomp,
@@ -330,7 +329,6 @@ namespace Alsatia.Kernel.Geometry
             {
                 if (_mOnScale)
                 {
-                    _mPrimitiveSurface = new AlsatiaSurface();
                     _mPrimitiveSurface = _scaleSurface.DeepCopy();
                     // The smoothed mesh is recloned from _scaleCatmull and rebound to the new
                     // surface, so both stay paired.
@@ -363,7 +361,6 @@ namespace Alsatia.Kernel.Geometry
             }
             if (_mOnScale)
             {
-                _mPrimitiveSurface = new AlsatiaSurface();
                 _mPrimitiveSurface = _scaleSurface.DeepCopy();
             }
             // The control vertices and the cached smoothed points must receive the same t, or the

@@ -273,9 +273,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                     // The stream must be rewound after writing, or Deserialize would start reading
                     // at the end.
                     long lgth = stream.Seek(0, SeekOrigin.Begin);
-                    var returnValue = (AlsatiaSurface)formatter.Deserialize(stream);
-
-                    return returnValue;
+                    return (AlsatiaSurface)formatter.Deserialize(stream);
                 }
             }
             catch (Exception ex)

@@ -440,7 +440,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             {
                 int vs = pcs.FindIndex(pv => pv == oed.Start), ve = pcs.FindIndex(pv => pv == oed.End);
                 var seKey = new EdgeKey(vs, ve, out var todoFind);
-                if (todoFind == true)
+                if (todoFind)
                 {
                     if (this.Edges.EdgeDirectory.ContainsKey(seKey))
                     {
@@ -463,7 +463,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     int vs = pcs.FindLastIndex(pv => pv == oed.Start), ve = pcs.FindLastIndex(pv => pv == oed.End);
                     var seKey = new EdgeKey(vs, ve, out var todoFind);
-                    if (todoFind == true)
+                    if (todoFind)
                     {
                         if (this.Edges.EdgeDirectory.ContainsKey(seKey))
                         {
@@ -475,7 +475,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                 {
                     int vs = pcs.FindIndex(pv => pv == oed.Start), ve = pcs.FindLastIndex(pv => pv == oed.End);
                     var seKey = new EdgeKey(vs, ve, out var todoFind);
-                    if (todoFind == true)
+                    if (todoFind)
                     {
                         if (this.Edges.EdgeDirectory.ContainsKey(seKey))
                         {
