@@ -103,22 +103,22 @@ namespace SurfaceTools
                 out pXpixels))
             {
                 if (pXpixels > RhinoMath.SqrtEpsilon) size = 100.0/pXpixels;
-                axisLengthX = size;
+                pickRadius = size;
             }
 
-            // axisLengthX is a quarter of size. The hover tolerance of axisLengthX/10 is therefore
+            // pickRadius is a quarter of size. The hover tolerance of pickRadius/10 is therefore
             // size/40, about 2.5 pixels. For a size of 25 that is 0.625 units.
-            axisLengthX = size/4.0;
-            axisLengthY = size;
+            pickRadius = size/4.0;
+            axisLength = size;
             xAxisEnd = plane.Origin;
             xAxisEnd.Transform(Transform.Translation(plane.XAxis*
-                                                                              axisLengthY));
+                                                                              axisLength));
             yAxisEnd = plane.Origin;
             yAxisEnd.Transform(Transform.Translation(plane.YAxis*
-                                                                               axisLengthY));
+                                                                               axisLength));
             zAxisEnd = plane.Origin;
             zAxisEnd.Transform(Transform.Translation(plane.ZAxis*
-                                                                               axisLengthY));
+                                                                               axisLength));
             // Each ring lies in a plane built from two of the gumball axes. The rotation turns
             // about that plane's normal: the gumball Z for the X ring, Y for the Y ring and X for
             // the Z ring.
@@ -163,30 +163,30 @@ namespace SurfaceTools
                     // draw orthogonal line
                     e.Display.DrawArrow(
                         new Line(plane.Origin, zAxisEnd),
-                        axisColor, 20, 2);
+                        zAxisColor, 20, 2);
 
                     e.Display.DrawCircle(xCircle,
-                        axisColor, 3);
+                        zAxisColor, 3);
 
                     // One spoke goes to the fixed point where the drag was grabbed and one goes to
                     // the current point, showing the angle swept so far.
                     e.Display.DrawLine(
                         new Line(plane.Origin,
                             xCircle.ClosestPoint(dragAnchorPoint)),
-                        axisColor, 1);
+                        zAxisColor, 1);
 
                     e.Display.DrawLine(
                         new Line(plane.Origin,
                             xCircle.ClosestPoint(dragCurrentPoint)),
-                        axisColor, 1);
+                        zAxisColor, 1);
 
                     e.Display.DrawPoint(
                         xCircle.ClosestPoint(dragAnchorPoint),
-                        axisColor);
+                        zAxisColor);
 
                     e.Display.DrawPoint(
                         xCircle.ClosestPoint(dragCurrentPoint),
-                        axisColor);
+                        zAxisColor);
                 }
                 else if (isRotatingY)
                 {
@@ -196,20 +196,20 @@ namespace SurfaceTools
                     // draw orthogonal line
                     e.Display.DrawArrow(
                         new Line(plane.Origin, yAxisEnd),
-                        planeColor, 20, 2);
+                        yAxisColor, 20, 2);
 
                     e.Display.DrawCircle(yCircle,
-                        planeColor, 3);
+                        yAxisColor, 3);
 
                     e.Display.DrawLine(
                         new Line(plane.Origin,
                             yCircle.ClosestPoint(dragAnchorPoint)),
-                        planeColor, 1);
+                        yAxisColor, 1);
 
                     e.Display.DrawLine(
                         new Line(plane.Origin,
                             yCircle.ClosestPoint(dragCurrentPoint)),
-                        planeColor, 1);
+                        yAxisColor, 1);
 
                     e.Display.DrawPoint(
                         yCircle.ClosestPoint(dragAnchorPoint),
@@ -227,20 +227,20 @@ namespace SurfaceTools
                     // draw orthogonal line
                     e.Display.DrawArrow(
                         new Line(plane.Origin, xAxisEnd),
-                        hoverColor, 20, 2);
+                        xAxisColor, 20, 2);
 
                     e.Display.DrawCircle(zCircle,
-                        hoverColor, 3);
+                        xAxisColor, 3);
 
                     e.Display.DrawLine(
                         new Line(plane.Origin,
                             zCircle.ClosestPoint(dragAnchorPoint)),
-                        hoverColor, 1);
+                        xAxisColor, 1);
 
                     e.Display.DrawLine(
                         new Line(plane.Origin,
                             zCircle.ClosestPoint(dragCurrentPoint)),
-                        hoverColor, 1);
+                        xAxisColor, 1);
 
                     e.Display.DrawPoint(
                         zCircle.ClosestPoint(dragAnchorPoint), Color.IndianRed);
@@ -426,7 +426,7 @@ namespace SurfaceTools
                         out pointOnRing, out pointOnLine))
                     {
                         distance = pointOnRing.DistanceTo(pointOnLine);
-                        if (distance < axisLengthX/10.0)
+                        if (distance < pickRadius/10.0)
                         {
                             isZRingHovered = true;
                             closestDistance = distance;
@@ -444,7 +444,7 @@ namespace SurfaceTools
                         out pointOnRing, out pointOnLine))
                     {
                         distance = pointOnRing.DistanceTo(pointOnLine);
-                        if (distance < axisLengthX/10.0)
+                        if (distance < pickRadius/10.0)
                         {
                             if (distance < closestDistance)
                             {
@@ -466,7 +466,7 @@ namespace SurfaceTools
                         out pointOnRing, out pointOnLine))
                     {
                         distance = pointOnRing.DistanceTo(pointOnLine);
-                        if (distance < axisLengthX/10.0)
+                        if (distance < pickRadius/10.0)
                         {
                             if (distance < closestDistance)
                             {
@@ -659,14 +659,14 @@ namespace SurfaceTools
 
         public override bool IsActive // allow enabling and disabling
         {
-            get { return isHovered; }
+            get { return isActive; }
             // Each true assignment adds another handler subscription and each false one removes
             // one, so assign only when the state actually changes.
             set
             {
-                isHovered = value;
+                isActive = value;
                 Enabled = value;
-                if (isHovered)
+                if (isActive)
                 {
                     DisplayPipeline.CalculateBoundingBox +=
                         OnCalculateBoundingBox;
@@ -684,7 +684,7 @@ namespace SurfaceTools
         }
 
         /// <summary>
-        /// Dispose unsubscribes the display handlers but leaves isHovered and Enabled as they are.
+        /// Dispose unsubscribes the display handlers but leaves isActive and Enabled as they are.
         /// </summary>
         public override void Dispose()
         {
@@ -707,7 +707,7 @@ namespace SurfaceTools
             bounds = new BoundingBox(new List<Point3d>(points));
             // Inflating by the full axis length covers the far side of the rings, which reach 0.8
             // of that length past the origin.
-            bounds.Inflate(axisLengthY);
+            bounds.Inflate(axisLength);
             return bounds;
         }
     }

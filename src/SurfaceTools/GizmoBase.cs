@@ -22,7 +22,7 @@ namespace SurfaceTools
         }
 
         protected const int HandleCount = 3;
-        protected bool isHovered;
+        protected bool isActive;
 
         protected Plane plane;
         protected Plane initialPlane;
@@ -30,12 +30,12 @@ namespace SurfaceTools
         protected DisplayMaterial primaryMaterial;
         protected DisplayMaterial secondaryMaterial;
 
-        protected double axisLengthX;
-        protected double axisLengthY;
+        protected double pickRadius;
+        protected double axisLength;
 
-        protected Color hoverColor = Color.Red;
-        protected Color planeColor = Color.FromArgb(32, 250, 32);
-        protected Color axisColor = Color.Blue;
+        protected Color xAxisColor = Color.Red;
+        protected Color yAxisColor = Color.FromArgb(32, 250, 32);
+        protected Color zAxisColor = Color.Blue;
         protected Color originColor = Color.Black;
         protected Color handleFillColor = Color.NavajoWhite;
         protected Color selectedColor = Color.Yellow;

@@ -235,8 +235,8 @@ namespace SurfaceTools
                     // The normal is averaged over every selected object and is not unitized. For
                     // example, (0,0,1) and (1,0,0) give (0.5,0,0.5).
                     Vector3d normal = selected.Aggregate(new Vector3d(),
-                                                         (currPlane, surfaceObject) =>
-                                                         currPlane +
+                                                         (sum, surfaceObject) =>
+                                                         sum +
                                                          surfaceObject.GetSelectionVector());
 
                     normal /= selected.Count;
@@ -298,8 +298,8 @@ namespace SurfaceTools
             {
                 case GumballMode.positionGumball:
                     Vector3d normal = alsatiaSurfaceObjects.Aggregate(new Vector3d(),
-                                                                     (currPlane, surfaceObject) =>
-                                                                     currPlane +
+                                                                     (sum, surfaceObject) =>
+                                                                     sum +
                                                                      surfaceObject.
                                                                          GetSelectionVector());
                     normal /= alsatiaSurfaceObjects.Count;
@@ -588,7 +588,7 @@ namespace SurfaceTools
                 Point3d center = new Point3d();
 
                 List<Point3d> centers = surfaceObjects.Select(surfaceObject => surfaceObject.GetSelectionCenter()).Where(pt => pt != Point3d.Unset).ToList();
-                center = centers.Aggregate(center, (currPlane, pt) => currPlane + pt);
+                center = centers.Aggregate(center, (sum, pt) => sum + pt);
 
                 if (centers.Count > 0)
                     center /= centers.Count;

@@ -191,12 +191,12 @@ namespace SurfaceTools
         /// </summary>
         public override bool IsActive
         {
-            get { return isHovered; }
+            get { return isActive; }
             set
             {
-                isHovered = value;
+                isActive = value;
                 Enabled = value;
-                if (isHovered)
+                if (isActive)
                 {
                     DisplayPipeline.CalculateBoundingBox += OnCalculateBoundingBox;
                     DisplayPipeline.DrawOverlay += OnDrawOverlay;
@@ -241,8 +241,7 @@ namespace SurfaceTools
                     double handleDistance = plane.Origin.DistanceTo(xHandlePoint);
                     double dragDistance = plane.Origin.DistanceTo(xDragPoint);
                     double scaleFactor = dragDistance / handleDistance;
-                    Transform scale = Transform.Scale(plane, scaleFactor, 1.0, 1.0);
-                    return scale;
+                    return Transform.Scale(plane, scaleFactor, 1.0, 1.0);
                 }
 
                 if (currentHandle == GumballHandle.ScaleY)
@@ -255,8 +254,7 @@ namespace SurfaceTools
                     double handleDistance = plane.Origin.DistanceTo(yHandlePoint);
                     double dragDistance = plane.Origin.DistanceTo(yDragPoint);
                     double scaleFactor = dragDistance / handleDistance;
-                    Transform scale = Transform.Scale(plane, 1.0, scaleFactor, 1.0);
-                    return scale;
+                    return Transform.Scale(plane, 1.0, scaleFactor, 1.0);
                 }
 
                 if (currentHandle == GumballHandle.ScaleZ)
@@ -269,8 +267,7 @@ namespace SurfaceTools
                     double handleDistance = plane.Origin.DistanceTo(zHandlePoint);
                     double dragDistance = plane.Origin.DistanceTo(zDragPoint);
                     double scaleFactor = dragDistance / handleDistance;
-                    Transform scale = Transform.Scale(plane, 1.0, 1.0, scaleFactor);
-                    return scale;
+                    return Transform.Scale(plane, 1.0, 1.0, scaleFactor);
                 }
 
                 if (currentHandle == GumballHandle.ScaleUniform)
@@ -283,8 +280,7 @@ namespace SurfaceTools
                     double handleDistance = plane.Origin.DistanceTo(uniformHandlePoint);
                     double dragDistance = plane.Origin.DistanceTo(uniformDragPoint);
                     double scaleFactor = dragDistance / handleDistance;
-                    Transform scale = Transform.Scale(plane, scaleFactor, scaleFactor, scaleFactor);
-                    return scale;
+                    return Transform.Scale(plane, scaleFactor, scaleFactor, scaleFactor);
                 }
                 if (currentHandle == GumballHandle.ScaleXY)
                 {
@@ -295,13 +291,12 @@ namespace SurfaceTools
                         return Transform.Unset;
                     }
 
-                    // The center lies at (X + Y) × axisLengthY / 2. With unit axes this is about
-                    // 0.707 × axisLengthY from the origin.
+                    // The center lies at (X + Y) × axisLength / 2. With unit axes this is about
+                    // 0.707 × axisLength from the origin.
                     double handleDistance = plane.Origin.DistanceTo(xyHandleCenter);
                     double dragDistance = plane.Origin.DistanceTo(xyDragPoint);
                     double scaleFactor = dragDistance / handleDistance;
-                    Transform scale = Transform.Scale(plane, scaleFactor, scaleFactor, 1.0);
-                    return scale;
+                    return Transform.Scale(plane, scaleFactor, scaleFactor, 1.0);
                 }
 
                 if (currentHandle == GumballHandle.ScaleYZ)
@@ -314,8 +309,7 @@ namespace SurfaceTools
                     double handleDistance = plane.Origin.DistanceTo(yzHandleCenter);
                     double dragDistance = plane.Origin.DistanceTo(yzDragPoint);
                     double scaleFactor = dragDistance / handleDistance;
-                    Transform scale = Transform.Scale(plane, 1.0, scaleFactor, scaleFactor);
-                    return scale;
+                    return Transform.Scale(plane, 1.0, scaleFactor, scaleFactor);
                 }
 
                 if (currentHandle == GumballHandle.ScaleZX)
@@ -328,8 +322,7 @@ namespace SurfaceTools
                     double handleDistance = plane.Origin.DistanceTo(zxHandleCenter);
                     double dragDistance = plane.Origin.DistanceTo(zxDragPoint);
                     double scaleFactor = dragDistance / handleDistance;
-                    Transform scale = Transform.Scale(plane, scaleFactor, 1.0, scaleFactor);
-                    return scale;
+                    return Transform.Scale(plane, scaleFactor, 1.0, scaleFactor);
                 }
             }
             catch (Exception ex)
@@ -360,25 +353,25 @@ namespace SurfaceTools
                 gizmoSize = 100 / screenScale;
             }
 
-            // axisLengthX is a quarter of the size, about 25 pixels, and serves as the hover pick
-            // radius. axisLengthY is the full 100-pixel handle length.
-            axisLengthX = gizmoSize / 4;
-            axisLengthY = gizmoSize;
+            // pickRadius is a quarter of the size, about 25 pixels, and serves as the hover pick
+            // radius. axisLength is the full 100-pixel handle length.
+            pickRadius = gizmoSize / 4;
+            axisLength = gizmoSize;
 
             xHandlePoint = plane.Origin;
-            xHandlePoint.Transform(Transform.Translation(plane.XAxis * axisLengthY));
+            xHandlePoint.Transform(Transform.Translation(plane.XAxis * axisLength));
             yHandlePoint = plane.Origin;
-            yHandlePoint.Transform(Transform.Translation(plane.YAxis * axisLengthY));
+            yHandlePoint.Transform(Transform.Translation(plane.YAxis * axisLength));
             zHandlePoint = plane.Origin;
-            zHandlePoint.Transform(Transform.Translation(plane.ZAxis * axisLengthY));
+            zHandlePoint.Transform(Transform.Translation(plane.ZAxis * axisLength));
             uniformHandlePoint = plane.Origin;
-            // The uniform handle sits 0.3 × axisLengthY along each world axis, which is about 0.52
-            // × axisLengthY from the origin.
-            uniformHandlePoint.Transform(Transform.Translation((new Vector3d(1.0, 1.0, 1.0) * 0.3) * axisLengthY));
+            // The uniform handle sits 0.3 × axisLength along each world axis, which is about 0.52
+            // × axisLength from the origin.
+            uniformHandlePoint.Transform(Transform.Translation((new Vector3d(1.0, 1.0, 1.0) * 0.3) * axisLength));
 
-            e.Display.DrawLine(plane.Origin, xHandlePoint, hoverColor, 3);
-            e.Display.DrawLine(plane.Origin, yHandlePoint, planeColor, 3);
-            e.Display.DrawLine(plane.Origin, zHandlePoint, axisColor, 3);
+            e.Display.DrawLine(plane.Origin, xHandlePoint, xAxisColor, 3);
+            e.Display.DrawLine(plane.Origin, yHandlePoint, yAxisColor, 3);
+            e.Display.DrawLine(plane.Origin, zHandlePoint, zAxisColor, 3);
             e.Display.DrawDottedLine(plane.Origin, uniformHandlePoint, Color.Black);
 
             // Draw uniform point
@@ -396,7 +389,7 @@ namespace SurfaceTools
             }
             else
             {
-                e.Display.DrawPoint(xHandlePoint, PointStyle.ControlPoint, 5, hoverColor);
+                e.Display.DrawPoint(xHandlePoint, PointStyle.ControlPoint, 5, xAxisColor);
             }
             if (yHover || yDragging)
             {
@@ -404,7 +397,7 @@ namespace SurfaceTools
             }
             else
             {
-                e.Display.DrawPoint(yHandlePoint, PointStyle.ControlPoint, 5, planeColor);
+                e.Display.DrawPoint(yHandlePoint, PointStyle.ControlPoint, 5, yAxisColor);
             }
             if (zHover || zDragging)
             {
@@ -412,7 +405,7 @@ namespace SurfaceTools
             }
             else
             {
-                e.Display.DrawPoint(zHandlePoint, PointStyle.ControlPoint, 5, axisColor);
+                e.Display.DrawPoint(zHandlePoint, PointStyle.ControlPoint, 5, zAxisColor);
             }
 
             // Calculate the direction vector and determine whether mesh gizmos are 90 degrees to the camera
@@ -423,12 +416,12 @@ namespace SurfaceTools
             if (!(angle > RhinoMath.ToRadians(70) && angle < RhinoMath.ToRadians(110)))
             {
                 Point3d center = plane.Origin;
-                center.Transform(Transform.Translation((plane.YAxis + plane.XAxis) * axisLengthY / 2));
+                center.Transform(Transform.Translation((plane.YAxis + plane.XAxis) * axisLength / 2));
                 xyMesh = handleMesh.DuplicateMesh();
                 // The cylinder is scaled in WorldXY before PlaneToPlane so that its thin side ends
-                // up along the target plane's normal. With axisLengthY = 2 the result has radius
+                // up along the target plane's normal. With axisLength = 2 the result has radius
                 // 0.25 and thickness 0.05.
-                xyMesh.Transform(Transform.Scale(Plane.WorldXY, axisLengthY / 8, axisLengthY / 8, axisLengthY / 40));
+                xyMesh.Transform(Transform.Scale(Plane.WorldXY, axisLength / 8, axisLength / 8, axisLength / 40));
                 xyMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, plane));
                 // PlaneToPlane leaves the square at the gizmo origin, so this step shifts it out
                 // to the midpoint between the two axes.
@@ -449,9 +442,9 @@ namespace SurfaceTools
             if (!(angle > RhinoMath.ToRadians(70) && angle < RhinoMath.ToRadians(110)))
             {
                 Point3d center = yzPlane.Origin;
-                center.Transform(Transform.Translation((yzPlane.YAxis + yzPlane.XAxis) * axisLengthY / 2));
+                center.Transform(Transform.Translation((yzPlane.YAxis + yzPlane.XAxis) * axisLength / 2));
                 yzMesh = handleMesh.DuplicateMesh();
-                yzMesh.Transform(Transform.Scale(Plane.WorldXY, axisLengthY / 8, axisLengthY / 8, axisLengthY / 40));
+                yzMesh.Transform(Transform.Scale(Plane.WorldXY, axisLength / 8, axisLength / 8, axisLength / 40));
                 yzMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, yzPlane));
                 yzMesh.Transform(Transform.Translation(center - plane.Origin));
                 yzHandleCenter = center;
@@ -470,9 +463,9 @@ namespace SurfaceTools
             if (!(angle > RhinoMath.ToRadians(70) && angle < RhinoMath.ToRadians(110)))
             {
                 Point3d center = zxPlane.Origin;
-                center.Transform(Transform.Translation((zxPlane.YAxis + zxPlane.XAxis) * axisLengthY / 2));
+                center.Transform(Transform.Translation((zxPlane.YAxis + zxPlane.XAxis) * axisLength / 2));
                 zxMesh = handleMesh.DuplicateMesh();
-                zxMesh.Transform(Transform.Scale(Plane.WorldXY, axisLengthY / 8, axisLengthY / 8, axisLengthY / 40));
+                zxMesh.Transform(Transform.Scale(Plane.WorldXY, axisLength / 8, axisLength / 8, axisLength / 40));
                 zxMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, zxPlane));
                 zxMesh.Transform(Transform.Translation(center - plane.Origin));
                 zxHandleCenter = center;
@@ -597,7 +590,7 @@ namespace SurfaceTools
                         double yDistance = pickLine.ClosestPoint(yHandlePoint, true).DistanceTo(yHandlePoint);
                         double zDistance = pickLine.ClosestPoint(zHandlePoint, true).DistanceTo(zHandlePoint);
                         // The pick distances are world distances from each handle to the pick
-                        // line, compared against axisLengthX. When distances tie, the lower index
+                        // line, compared against pickRadius. When distances tie, the lower index
                         // wins.
                         int closestHandle = ClosestHandleIndex(xDistance, yDistance, zDistance, uniformDistance);
 
@@ -605,7 +598,7 @@ namespace SurfaceTools
                         switch (closestHandle)
                         {
                             case 1:
-                                if (xDistance <= axisLengthX)
+                                if (xDistance <= pickRadius)
                                 {
                                     xHover = true;
                                     // The drag point is seeded with the handle point, so
@@ -616,7 +609,7 @@ namespace SurfaceTools
                                 break;
 
                             case 2:
-                                if (yDistance <= axisLengthX)
+                                if (yDistance <= pickRadius)
                                 {
                                     yHover = true;
                                     yDragPoint = yHandlePoint;
@@ -624,7 +617,7 @@ namespace SurfaceTools
                                 break;
 
                             case 3:
-                                if (zDistance <= axisLengthX)
+                                if (zDistance <= pickRadius)
                                 {
                                     zHover = true;
                                     zDragPoint = zHandlePoint;
@@ -632,7 +625,7 @@ namespace SurfaceTools
                                 break;
 
                             case 4:
-                                if (uniformDistance <= axisLengthX)
+                                if (uniformDistance <= pickRadius)
                                 {
                                     uniformHover = true;
                                 }
@@ -652,7 +645,7 @@ namespace SurfaceTools
                     Point3d axisEnd = new Point3d(origin);
                     if (xDragging)
                     {
-                        axisEnd.Transform(Transform.Translation(plane.XAxis * axisLengthY * 10));
+                        axisEnd.Transform(Transform.Translation(plane.XAxis * axisLength * 10));
                         LineCurve axisCurve = new LineCurve(origin, axisEnd);
                         Point3d pointOnAxis, pointOnPickLine;
                         bool found = axisCurve.ClosestPoints(new LineCurve(pickLine),
@@ -676,7 +669,7 @@ namespace SurfaceTools
                     }
                     if (yDragging)
                     {
-                        axisEnd.Transform(Transform.Translation(plane.YAxis * axisLengthY * 10));
+                        axisEnd.Transform(Transform.Translation(plane.YAxis * axisLength * 10));
                         LineCurve axisCurve = new LineCurve(origin, axisEnd);
                         Point3d pointOnAxis, pointOnPickLine;
                         bool found = axisCurve.ClosestPoints(new LineCurve(pickLine),
@@ -698,7 +691,7 @@ namespace SurfaceTools
                     }
                     if (zDragging)
                     {
-                        axisEnd.Transform(Transform.Translation(plane.ZAxis * axisLengthY * 10));
+                        axisEnd.Transform(Transform.Translation(plane.ZAxis * axisLength * 10));
                         LineCurve axisCurve = new LineCurve(origin, axisEnd);
                         Point3d pointOnAxis, pointOnPickLine;
                         bool found = axisCurve.ClosestPoints(new LineCurve(pickLine),
@@ -720,7 +713,7 @@ namespace SurfaceTools
                     }
                     if (uniformDragging)
                     {
-                        axisEnd.Transform(Transform.Translation((new Vector3d(1, 1, 1)) * axisLengthY * 10));
+                        axisEnd.Transform(Transform.Translation((new Vector3d(1, 1, 1)) * axisLength * 10));
                         LineCurve axisCurve = new LineCurve(origin, axisEnd);
                         Point3d pointOnAxis, pointOnPickLine;
                         bool found = axisCurve.ClosestPoints(new LineCurve(pickLine),
@@ -905,7 +898,7 @@ namespace SurfaceTools
                 yHandlePoint,
                 zHandlePoint,
             });
-            bounds.Inflate(axisLengthY);
+            bounds.Inflate(axisLength);
             return bounds;
         }
         #endregion

@@ -78,7 +78,7 @@ namespace SurfaceTools
 		private Point3d _xAxisGrip1PointPositiveDirection;
 		private Point3d _yAxisGrip1PointPositiveDirection;
 		private Point3d _zAxisGrip1PointPositiveDirection;
-		private Point3d _viewCAxisGrip1PointPositiveDirection;
+		private Point3d _normalAxisGrip1PointPositiveDirection;
 
 		private bool _isMouseOverXAxis;
 		private bool _isMouseOverYAxis;
@@ -95,16 +95,16 @@ namespace SurfaceTools
 		private bool _isMouseDownOnYZPlane;
 		private bool _isMouseDownOnXZPlane;
 		private bool _isMouseDownOnViewCAxis;
-		private bool _isExtrudingAlongSurfaceNormalDirection;
+		private bool _isDraggingPlaneGrip;
 
 		private double _distanceFromOriginToClosestPoints;
 
 		private LineCurve _xAxisGrip1Curve;
 		private LineCurve _yAxisGrip1Curve;
 		private LineCurve _zAxisGrip1Curve;
-		private LineCurve _viewCAxis;
+		private LineCurve _normalAxis;
 
-		private Vector3d _viewCAxisVector;
+		private Vector3d _normalAxisVector;
 		private Vector3d _vectorBetweenOriginAndMouseIntersection = Vector3d.Unset;
 
 		private Mesh _xyPlaneMesh;
@@ -116,7 +116,7 @@ namespace SurfaceTools
 		private Plane _yzPlane;
 		private Plane _xzPlane;
 
-		private int _timesGumballIsDraggedWithNoAxesChanged;
+		private int _movesSinceLastEvent;
 		/// <summary>
 		/// The counter starts at 0 and grows by one per drag move until it equals 3. On the next
 		/// move the event fires and the counter resets, so one event fires per four moves.
@@ -140,7 +140,7 @@ namespace SurfaceTools
 			primaryMaterial = new DisplayMaterial(handleFillColor, 0.1);
 			secondaryMaterial = new DisplayMaterial(selectedColor, 0.0);
 
-			_viewCAxisVector = Vector3d.Unset;
+			_normalAxisVector = Vector3d.Unset;
 			GumballMode = GizmoMode.Idle;
 
 			// Grip's shapes.
@@ -210,7 +210,7 @@ namespace SurfaceTools
 			{
 				// Cleared on every press so that a plane-grip drag from an earlier press cannot
 				// send this drag down the plane branch in OnMouseMove.
-				_isExtrudingAlongSurfaceNormalDirection = false;
+				_isDraggingPlaneGrip = false;
 
 				if (!IsVisible)
 				{
@@ -233,36 +233,36 @@ namespace SurfaceTools
 				if (_isMouseOverXYPlane)
 				{
 					_isMouseDownOnXYPlane = true;
-					var isAPointFound = Intersection.LinePlane(line, plane, out intersection);
+					Intersection.LinePlane(line, plane, out intersection);
 					// The grab offset is flattened into the plane, so that during the drag the
 					// origin keeps the same in-plane offset from the cursor and does not jump to
 					// the cursor point.
 					_vectorBetweenOriginAndMouseIntersection = line.PointAt(intersection) - plane.Origin;
 					_vectorBetweenOriginAndMouseIntersection.Transform(Transform.PlanarProjection(plane));
-					_isExtrudingAlongSurfaceNormalDirection = true;
+					_isDraggingPlaneGrip = true;
 					e.Cancel = true; // Moves the object without selecting it.
 				}
 				else if (_isMouseOverYZPlane)
 				{
 					_isMouseDownOnYZPlane = true;
-					var isAPointFound = Intersection.LinePlane(line, _yzPlane, out intersection);
+					Intersection.LinePlane(line, _yzPlane, out intersection);
 					_vectorBetweenOriginAndMouseIntersection = line.PointAt(intersection) - plane.Origin;
 					_vectorBetweenOriginAndMouseIntersection.Transform(Transform.PlanarProjection(_yzPlane));
-					_isExtrudingAlongSurfaceNormalDirection = true;
+					_isDraggingPlaneGrip = true;
 					e.Cancel = true; // Moves the object without selecting it.
 				}
 				else if (_isMouseOverXZPlane)
 				{
 					_isMouseDownOnXZPlane = true;
-					var isAPointFound = Intersection.LinePlane(line, _xzPlane, out intersection);
+					Intersection.LinePlane(line, _xzPlane, out intersection);
 					_vectorBetweenOriginAndMouseIntersection = line.PointAt(intersection) - plane.Origin;
 					_vectorBetweenOriginAndMouseIntersection.Transform(Transform.PlanarProjection(_xzPlane));
-					_isExtrudingAlongSurfaceNormalDirection = true;
+					_isDraggingPlaneGrip = true;
 					e.Cancel = true; // Moves the object without selecting it.
 				}
 
 				// If it's not on one of the three planes, check for the axes.
-				if (!_isExtrudingAlongSurfaceNormalDirection)
+				if (!_isDraggingPlaneGrip)
 				{
 					Point3d mousePosition, pointFoundByRay;
 					if (_isMouseOverXAxis)
@@ -271,28 +271,28 @@ namespace SurfaceTools
 						// The hover curve runs from the origin towards the positive end, so the
 						// grabbed point lies on the positive side. This distance is the offset
 						// that OnMouseMove subtracts along the same axis.
-						var pointToPointDistanceIsSuccesful = _xAxisGrip1Curve.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
+						_xAxisGrip1Curve.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
 						_distanceFromOriginToClosestPoints = plane.Origin.DistanceTo(mousePosition);
 						_isMouseDownOnXAxis = true;
 					}
 					else if (_isMouseOverYAxis)
 					{
 						e.Cancel = true; // Moves the object without selecting it.
-						var pointToPointDistanceIsSuccesful = _yAxisGrip1Curve.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
+						_yAxisGrip1Curve.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
 						_distanceFromOriginToClosestPoints = plane.Origin.DistanceTo(mousePosition);
 						_isMouseDownOnYAxis = true;
 					}
 					else if (_isMouseOverZAxis)
 					{
 						e.Cancel = true; // Moves the object without selecting it.
-						var pointToPointDistanceIsSuccesful = _zAxisGrip1Curve.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
+						_zAxisGrip1Curve.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
 						_distanceFromOriginToClosestPoints = plane.Origin.DistanceTo(mousePosition);
 						_isMouseDownOnZAxis = true;
 					}
 					else if (_isMouseOverViewCAxis)
 					{
 						e.Cancel = true; // Moves the object without selecting it.
-						var pointToPointDistanceIsSuccesful = _viewCAxis.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
+						_normalAxis.ClosestPoints(new LineCurve(line), out mousePosition, out pointFoundByRay);
 						_distanceFromOriginToClosestPoints = plane.Origin.DistanceTo(mousePosition);
 						_isMouseDownOnViewCAxis = true;
 					}
@@ -332,19 +332,19 @@ namespace SurfaceTools
 
 				var point = e.ViewportPoint;
 				Line line;
-				var getFrustumLineIsSuccesful = e.View.ActiveViewport.GetFrustumLine(point.X, point.Y, out line);
+				e.View.ActiveViewport.GetFrustumLine(point.X, point.Y, out line);
 
 				// While a grip is held, only the held grip is moved. The hover flags are
 				// recomputed only when no grip is held, so the highlight stays fixed during a
 				// drag.
 				if (IsMouseDrag)
 				{
-					if (_isExtrudingAlongSurfaceNormalDirection)
+					if (_isDraggingPlaneGrip)
 					{
 						double parameter;
 						if (_isMouseDownOnXYPlane)
 						{
-							var intersectionSucces = Intersection.LinePlane(line, plane, out parameter);
+							Intersection.LinePlane(line, plane, out parameter);
 
 							// The origin follows the ray's hit on the plane, less the grab offset
 							// from mouse down. With an offset of (2,3,0) and a hit at (10,10,0),
@@ -356,54 +356,54 @@ namespace SurfaceTools
 							// Same counter rule as in every drag branch: fire on the fourth move,
 							// then re-base initialPlane so the next event carries only the newer
 							// movement.
-							if (_timesGumballIsDraggedWithNoAxesChanged == _thresholdToTriggerGumballMoveEvent)
+							if (_movesSinceLastEvent == _thresholdToTriggerGumballMoveEvent)
 							{
 								HandleDragStarted(this, null);
 								initialPlane = plane;
-								_timesGumballIsDraggedWithNoAxesChanged = 0;
+								_movesSinceLastEvent = 0;
 							}
 							else
 							{
-								_timesGumballIsDraggedWithNoAxesChanged += 1;
+								_movesSinceLastEvent += 1;
 							}
 						}
 						else if (_isMouseDownOnYZPlane)
 						{
-							var intersectionSucces = Intersection.LinePlane(line, _yzPlane, out parameter);
+							Intersection.LinePlane(line, _yzPlane, out parameter);
 							// Only this local copy's origin is moved. _yzPlane and _xzPlane are
 							// rebuilt from "plane" on every overlay draw.
 							_yzPlane.Origin = line.PointAt(parameter);
 							var movedOrigin = _yzPlane.Origin;
 							movedOrigin.Transform(Transform.Translation(-_vectorBetweenOriginAndMouseIntersection));
 							plane.Origin = movedOrigin;
-							if (_timesGumballIsDraggedWithNoAxesChanged == _thresholdToTriggerGumballMoveEvent)
+							if (_movesSinceLastEvent == _thresholdToTriggerGumballMoveEvent)
 							{
 								HandleDragStarted(this, null);
 								initialPlane = plane;
-								_timesGumballIsDraggedWithNoAxesChanged = 0;
+								_movesSinceLastEvent = 0;
 							}
 							else
 							{
-								_timesGumballIsDraggedWithNoAxesChanged += 1;
+								_movesSinceLastEvent += 1;
 							}
 						}
 						else if (_isMouseDownOnXZPlane)
 						{
-							var intersectionSucces = Intersection.LinePlane(line, _xzPlane, out parameter);
+							Intersection.LinePlane(line, _xzPlane, out parameter);
 
 							_xzPlane.Origin = line.PointAt(parameter);
 							var movedOrigin = _xzPlane.Origin;
 							movedOrigin.Transform(Transform.Translation(-_vectorBetweenOriginAndMouseIntersection));
 							plane.Origin = movedOrigin;
-							if (_timesGumballIsDraggedWithNoAxesChanged == _thresholdToTriggerGumballMoveEvent)
+							if (_movesSinceLastEvent == _thresholdToTriggerGumballMoveEvent)
 							{
 								HandleDragStarted(this, null);
 								initialPlane = plane;
-								_timesGumballIsDraggedWithNoAxesChanged = 0;
+								_movesSinceLastEvent = 0;
 							}
 							else
 							{
-								_timesGumballIsDraggedWithNoAxesChanged += 1;
+								_movesSinceLastEvent += 1;
 							}
 						}
 					}
@@ -412,24 +412,24 @@ namespace SurfaceTools
 						// This triggers every time the mouse is moved.
 						// This section updates the point that the axis follows.
 
-						xAxisStartPoint.Transform(Transform.Translation(plane.XAxis * axisLengthY * 10));
+						xAxisStartPoint.Transform(Transform.Translation(plane.XAxis * axisLength * 10));
 						// With the start point above, each drag curve runs ten arrow lengths
 						// either side of the origin, so the cursor can drag well past the drawn
 						// arrow. The hover curves in the other branch run only from the origin to
 						// the arrow tip.
-						xAxisEndPoint.Transform(Transform.Translation(plane.XAxis * -axisLengthY * 10));
-						yAxisStartPoint.Transform(Transform.Translation(plane.YAxis * axisLengthY * 10));
-						yAxisEndPoint.Transform(Transform.Translation(plane.YAxis * -axisLengthY * 10));
-						zAxisStartPoint.Transform(Transform.Translation(plane.ZAxis * axisLengthY * 10));
-						zAxisEndPoint.Transform(Transform.Translation(plane.ZAxis * -axisLengthY * 10));
-						viewCAxisStartPoint.Transform(Transform.Translation(_viewCAxisVector * axisLengthY * 10));
-						viewCAxisEndPoint.Transform(Transform.Translation(_viewCAxisVector * -axisLengthY * 10));
+						xAxisEndPoint.Transform(Transform.Translation(plane.XAxis * -axisLength * 10));
+						yAxisStartPoint.Transform(Transform.Translation(plane.YAxis * axisLength * 10));
+						yAxisEndPoint.Transform(Transform.Translation(plane.YAxis * -axisLength * 10));
+						zAxisStartPoint.Transform(Transform.Translation(plane.ZAxis * axisLength * 10));
+						zAxisEndPoint.Transform(Transform.Translation(plane.ZAxis * -axisLength * 10));
+						viewCAxisStartPoint.Transform(Transform.Translation(_normalAxisVector * axisLength * 10));
+						viewCAxisEndPoint.Transform(Transform.Translation(_normalAxisVector * -axisLength * 10));
 
 						// Update the intersection curves.
 						_xAxisGrip1Curve = new LineCurve(xAxisStartPoint, xAxisEndPoint);
 						_yAxisGrip1Curve = new LineCurve(yAxisStartPoint, yAxisEndPoint);
 						_zAxisGrip1Curve = new LineCurve(zAxisStartPoint, zAxisEndPoint);
-						_viewCAxis = new LineCurve(viewCAxisStartPoint, viewCAxisEndPoint);
+						_normalAxis = new LineCurve(viewCAxisStartPoint, viewCAxisEndPoint);
 
 						// This gets point on the direction that needs to be dragged, locates closest point on curve, sets
 						// position point on gumball accordingly.
@@ -439,69 +439,69 @@ namespace SurfaceTools
 
 						if (_isMouseDownOnXAxis)
 						{
-							var pointToPointDistanceIsSuccesful = _xAxisGrip1Curve.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
+							_xAxisGrip1Curve.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
 							// Stepping back by the grab distance keeps the grabbed point under the
 							// cursor. If the arrow was grabbed 4 units from the origin and the
 							// closest point is now at 10 along X, the origin moves to 6.
 							movingGumballPosition.Transform(Transform.Translation(plane.XAxis * -_distanceFromOriginToClosestPoints));
 							plane.Origin = movingGumballPosition;
-							if (_timesGumballIsDraggedWithNoAxesChanged == _thresholdToTriggerGumballMoveEvent)
+							if (_movesSinceLastEvent == _thresholdToTriggerGumballMoveEvent)
 							{
 								HandleDragStarted(this, null);
 								initialPlane = plane;
-								_timesGumballIsDraggedWithNoAxesChanged = 0;
+								_movesSinceLastEvent = 0;
 							}
 							else
 							{
-								_timesGumballIsDraggedWithNoAxesChanged += 1;
+								_movesSinceLastEvent += 1;
 							}
 						}
 						else if (_isMouseDownOnYAxis)
 						{
-							var pointToPointDistanceIsSuccesful = _yAxisGrip1Curve.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
+							_yAxisGrip1Curve.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
 							movingGumballPosition.Transform(Transform.Translation(plane.YAxis * -_distanceFromOriginToClosestPoints));
 							plane.Origin = movingGumballPosition;
-							if (_timesGumballIsDraggedWithNoAxesChanged == _thresholdToTriggerGumballMoveEvent)
+							if (_movesSinceLastEvent == _thresholdToTriggerGumballMoveEvent)
 							{
 								HandleDragStarted(this, null);
 								initialPlane = plane;
-								_timesGumballIsDraggedWithNoAxesChanged = 0;
+								_movesSinceLastEvent = 0;
 							}
 							else
 							{
-								_timesGumballIsDraggedWithNoAxesChanged += 1;
+								_movesSinceLastEvent += 1;
 							}
 						}
 						else if (_isMouseDownOnZAxis)
 						{
-							var pointToPointDistanceIsSuccesful = _zAxisGrip1Curve.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
+							_zAxisGrip1Curve.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
 							movingGumballPosition.Transform(Transform.Translation(plane.ZAxis * -_distanceFromOriginToClosestPoints));
 							plane.Origin = movingGumballPosition;
-							if (_timesGumballIsDraggedWithNoAxesChanged == _thresholdToTriggerGumballMoveEvent)
+							if (_movesSinceLastEvent == _thresholdToTriggerGumballMoveEvent)
 							{
 								HandleDragStarted(this, null);
 								initialPlane = plane;
-								_timesGumballIsDraggedWithNoAxesChanged = 0;
+								_movesSinceLastEvent = 0;
 							}
 							else
 							{
-								_timesGumballIsDraggedWithNoAxesChanged += 1;
+								_movesSinceLastEvent += 1;
 							}
 						}
 						else if (_isMouseDownOnViewCAxis)
 						{
-							_viewCAxis.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
-							movingGumballPosition.Transform(Transform.Translation(_viewCAxisVector * -_distanceFromOriginToClosestPoints));
+							_normalAxis.ClosestPoints(new LineCurve(line), out movingGumballPosition, out pointFoundByRay);
+							movingGumballPosition.Transform(Transform.Translation(_normalAxisVector * -_distanceFromOriginToClosestPoints));
 							plane.Origin = movingGumballPosition;
-							if (_timesGumballIsDraggedWithNoAxesChanged == _thresholdToTriggerGumballMoveEvent)
+							if (_movesSinceLastEvent == _thresholdToTriggerGumballMoveEvent)
 							{
 								HandleDragStarted(this, null);
 								initialPlane = plane;
-								_timesGumballIsDraggedWithNoAxesChanged = 0;
+								_movesSinceLastEvent = 0;
 							}
 							else
 							{
-								_timesGumballIsDraggedWithNoAxesChanged += 1;
+								_movesSinceLastEvent += 1;
 							}
 						}
 					}
@@ -546,27 +546,27 @@ namespace SurfaceTools
 					{
 						// Hover curves are one arrow length long, matching the drawn arrows,
 						// starting at the origin.
-						xAxisEndPoint.Transform(Transform.Translation(plane.XAxis * axisLengthY));
-						yAxisEndPoint.Transform(Transform.Translation(plane.YAxis * axisLengthY));
-						zAxisEndPoint.Transform(Transform.Translation(plane.ZAxis * axisLengthY));
-						viewCAxisEndPoint.Transform(Transform.Translation(_viewCAxisVector * axisLengthY));
+						xAxisEndPoint.Transform(Transform.Translation(plane.XAxis * axisLength));
+						yAxisEndPoint.Transform(Transform.Translation(plane.YAxis * axisLength));
+						zAxisEndPoint.Transform(Transform.Translation(plane.ZAxis * axisLength));
+						viewCAxisEndPoint.Transform(Transform.Translation(_normalAxisVector * axisLength));
 
 						// Update the intersection curves.
 						_xAxisGrip1Curve = new LineCurve(xAxisStartPoint, xAxisEndPoint);
 						_yAxisGrip1Curve = new LineCurve(yAxisStartPoint, yAxisEndPoint);
 						_zAxisGrip1Curve = new LineCurve(zAxisStartPoint, zAxisEndPoint);
-						_viewCAxis = new LineCurve(viewCAxisStartPoint, viewCAxisEndPoint);
+						_normalAxis = new LineCurve(viewCAxisStartPoint, viewCAxisEndPoint);
 
 						// Run calculations to find the closest mouse direction to determine which intersection point is being selected.
 						double minimumDistanceFromAxesCurves;
 						// Ties go to the axis listed first: X, then Y, then Z, then the view axis.
-						var closestSide = ClosestToMouse(_xAxisGrip1Curve.Line.MinimumDistanceTo(line), _yAxisGrip1Curve.Line.MinimumDistanceTo(line), _zAxisGrip1Curve.Line.MinimumDistanceTo(line), _viewCAxis.Line.MinimumDistanceTo(line), out minimumDistanceFromAxesCurves);
+						var closestSide = ClosestToMouse(_xAxisGrip1Curve.Line.MinimumDistanceTo(line), _yAxisGrip1Curve.Line.MinimumDistanceTo(line), _zAxisGrip1Curve.Line.MinimumDistanceTo(line), _normalAxis.Line.MinimumDistanceTo(line), out minimumDistanceFromAxesCurves);
 
 						// Set axis to true if within range of selection.
 						_isMouseOverXAxis = _isMouseOverYAxis = _isMouseOverZAxis = _isMouseOverViewCAxis = false;
-						// The pick tolerance is axisLengthX, a quarter of the arrow length. An
+						// The pick tolerance is pickRadius, a quarter of the arrow length. An
 						// arrow of 25 units can be picked within 6.25 units of its line.
-						if (minimumDistanceFromAxesCurves < axisLengthX)
+						if (minimumDistanceFromAxesCurves < pickRadius)
 						{
 							switch (closestSide)
 							{
@@ -635,7 +635,7 @@ namespace SurfaceTools
 				{
 					// A non-zero counter means moves happened since the last event. Only one
 					// mouse-down flag is set per press, so one event fires here.
-					if (_timesGumballIsDraggedWithNoAxesChanged != 0)
+					if (_movesSinceLastEvent != 0)
 					{
 						if (_isMouseDownOnXAxis)
 						{
@@ -666,7 +666,7 @@ namespace SurfaceTools
 							HandleDragStarted(this, null);
 						}
 
-						_timesGumballIsDraggedWithNoAxesChanged = 0;
+						_movesSinceLastEvent = 0;
 					}
 
 					// Re-initialize Mouse Down booleans.
@@ -699,13 +699,13 @@ namespace SurfaceTools
 		/// </summary>
 		public override bool IsActive
 		{
-			get { return isHovered; }
+			get { return isActive; }
 			set
 			{
-				isHovered = value;
+				isActive = value;
 				base.Enabled = value;
 
-				if (isHovered)
+				if (isActive)
 				{
 					Rhino.Display.DisplayPipeline.CalculateBoundingBox += OnCalculateBoundingBox;
 					Rhino.Display.DisplayPipeline.DrawOverlay += DisplayPipeline_DrawOverlay;
@@ -727,38 +727,38 @@ namespace SurfaceTools
 		{
 			// Set Screen Scale to 100 pixels.
 			var scaleFactor = 1d;
-			double distanceFromCameraToScreenPointAtGumballOrigin;
+			double pixelsPerUnit;
 			// RhinoCommon returns pixels per world unit at the origin, so 100 divided by it is the
 			// world length of 100 pixels. At 4 pixels per unit, the arrows are 25 units long and
-			// axisLengthX is 6.25.
-			var worldToScreenScaleHasSucceeded = e.Viewport.GetWorldToScreenScale(plane.Origin, out distanceFromCameraToScreenPointAtGumballOrigin);
+			// pickRadius is 6.25.
+			var worldToScreenScaleHasSucceeded = e.Viewport.GetWorldToScreenScale(plane.Origin, out pixelsPerUnit);
 			if (worldToScreenScaleHasSucceeded)
 			{
 				// Guards the division against a near-zero scale. If the test fails, scaleFactor
 				// stays 1.
-				if (distanceFromCameraToScreenPointAtGumballOrigin > 1.490116119385e-08)
+				if (pixelsPerUnit > RhinoMath.SqrtEpsilon)
 				{
-					scaleFactor = 100.0 / distanceFromCameraToScreenPointAtGumballOrigin;
-					axisLengthX = scaleFactor;
+					scaleFactor = 100.0 / pixelsPerUnit;
+					pickRadius = scaleFactor;
 				}
 
 			}
 			// This overwrites the value set inside the if. The pick tolerance is always a quarter
 			// of the arrow length.
-			axisLengthX = scaleFactor / 4.0;
-			axisLengthY = scaleFactor;
+			pickRadius = scaleFactor / 4.0;
+			axisLength = scaleFactor;
 
 			_xAxisGrip1PointPositiveDirection = plane.Origin;
-			_xAxisGrip1PointPositiveDirection.Transform(Transform.Translation(plane.XAxis * axisLengthY));
+			_xAxisGrip1PointPositiveDirection.Transform(Transform.Translation(plane.XAxis * axisLength));
 
 			_yAxisGrip1PointPositiveDirection = plane.Origin;
-			_yAxisGrip1PointPositiveDirection.Transform(Transform.Translation(plane.YAxis * axisLengthY));
+			_yAxisGrip1PointPositiveDirection.Transform(Transform.Translation(plane.YAxis * axisLength));
 
 			_zAxisGrip1PointPositiveDirection = plane.Origin;
-			_zAxisGrip1PointPositiveDirection.Transform(Transform.Translation(plane.ZAxis * axisLengthY));
+			_zAxisGrip1PointPositiveDirection.Transform(Transform.Translation(plane.ZAxis * axisLength));
 
-			_viewCAxisGrip1PointPositiveDirection = plane.Origin;
-			_viewCAxisGrip1PointPositiveDirection.Transform(Transform.Translation(_viewCAxisVector * axisLengthY));
+			_normalAxisGrip1PointPositiveDirection = plane.Origin;
+			_normalAxisGrip1PointPositiveDirection.Transform(Transform.Translation(_normalAxisVector * axisLength));
 
 			// Projection must be camera to point, not point to camera.
 			var cameraToFrameOrigin = (e.Viewport.CameraTarget - e.Viewport.CameraLocation);
@@ -775,17 +775,17 @@ namespace SurfaceTools
 			}
 			else
 			{
-				var _mouseDownOnPlaneGrip1PointLocation_VaryingHeight_UglyHack = plane.Origin;
-				_mouseDownOnPlaneGrip1PointLocation_VaryingHeight_UglyHack.Transform(Transform.Translation((plane.YAxis + plane.XAxis) * axisLengthY / 2.0));
+				var gripCenter = plane.Origin;
+				gripCenter.Transform(Transform.Translation((plane.YAxis + plane.XAxis) * axisLength / 2.0));
 				_xyPlaneMesh = _originalCylinderMesh.DuplicateMesh();
 
 				// The unit cylinder becomes a disc of radius L/8 and thickness L/40, where L is
 				// the arrow length, centred on the diagonal at L/2 along both in-plane axes. With
 				// L = 25, the radius is 3.125, the thickness 0.625 and the centre offset 12.5
 				// along each axis.
-				var scaleTransformIsSuccess = _xyPlaneMesh.Transform(Transform.Scale(Plane.WorldXY, axisLengthY / 8.0 / 1.0, axisLengthY / 8.0 / 1.0, axisLengthY / 40.0 / 1.0));
-				var transformPlaneToPlaneIsSuccess = _xyPlaneMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, plane));
-				var moveToWorldPlaneIsSuccess = _xyPlaneMesh.Transform(Transform.Translation(_mouseDownOnPlaneGrip1PointLocation_VaryingHeight_UglyHack - plane.Origin));
+				_xyPlaneMesh.Transform(Transform.Scale(Plane.WorldXY, axisLength / 8.0 / 1.0, axisLength / 8.0 / 1.0, axisLength / 40.0 / 1.0));
+				_xyPlaneMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, plane));
+				_xyPlaneMesh.Transform(Transform.Translation(gripCenter - plane.Origin));
 
 				e.Display.DrawMeshShaded(_xyPlaneMesh, _isMouseOverXYPlane ? secondaryMaterial : primaryMaterial);
 
@@ -804,14 +804,14 @@ namespace SurfaceTools
 			}
 			else
 			{
-				var _mouseDownOnPlaneGrip2PointLocation_VaryingHeight_UglyHack = _yzPlane.Origin;
-				_mouseDownOnPlaneGrip2PointLocation_VaryingHeight_UglyHack.Transform(
-					Transform.Translation((_yzPlane.YAxis + _yzPlane.XAxis) * axisLengthY / 2.0));
+				var gripCenter = _yzPlane.Origin;
+				gripCenter.Transform(
+					Transform.Translation((_yzPlane.YAxis + _yzPlane.XAxis) * axisLength / 2.0));
 				_yzPlaneMesh = _originalCylinderMesh.DuplicateMesh();
 
-				var scaleTransformIsSuccess = _yzPlaneMesh.Transform(Transform.Scale(Plane.WorldXY, axisLengthY / 8.0 / 1.0, axisLengthY / 8.0 / 1.0, axisLengthY / 40.0 / 1.0));
+				_yzPlaneMesh.Transform(Transform.Scale(Plane.WorldXY, axisLength / 8.0 / 1.0, axisLength / 8.0 / 1.0, axisLength / 40.0 / 1.0));
 				_yzPlaneMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, _yzPlane));
-				var moveToWorldPlaneIsSuccess = _yzPlaneMesh.Transform(Transform.Translation(_mouseDownOnPlaneGrip2PointLocation_VaryingHeight_UglyHack - plane.Origin));
+				_yzPlaneMesh.Transform(Transform.Translation(gripCenter - plane.Origin));
 
 				e.Display.DrawMeshShaded(_yzPlaneMesh, _isMouseOverYZPlane ? secondaryMaterial : primaryMaterial);
 			}
@@ -828,31 +828,31 @@ namespace SurfaceTools
 			}
 			else
 			{
-				var _mouseDownOnPlaneGrip3PointLocation_VaryingHeight_UglyHack = _xzPlane.Origin;
-				_mouseDownOnPlaneGrip3PointLocation_VaryingHeight_UglyHack.Transform(Transform.Translation((_xzPlane.YAxis + _xzPlane.XAxis) * axisLengthY / 2.0));
+				var gripCenter = _xzPlane.Origin;
+				gripCenter.Transform(Transform.Translation((_xzPlane.YAxis + _xzPlane.XAxis) * axisLength / 2.0));
 				_xzPlaneMesh = _originalCylinderMesh.DuplicateMesh();
 
-				var scaleTransformIsSuccess = _xzPlaneMesh.Transform(Transform.Scale(Plane.WorldXY, axisLengthY / 8.0 / 1.0, axisLengthY / 8.0 / 1.0, axisLengthY / 40.0 / 1.0));
-				var transformIsSuccess = _xzPlaneMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, _xzPlane));
-				var transformPlaneToPlaneIsSuccess = _xzPlaneMesh.Transform(Transform.Translation(_mouseDownOnPlaneGrip3PointLocation_VaryingHeight_UglyHack - plane.Origin));
+				_xzPlaneMesh.Transform(Transform.Scale(Plane.WorldXY, axisLength / 8.0 / 1.0, axisLength / 8.0 / 1.0, axisLength / 40.0 / 1.0));
+				_xzPlaneMesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, _xzPlane));
+				_xzPlaneMesh.Transform(Transform.Translation(gripCenter - plane.Origin));
 
 				e.Display.DrawMeshShaded(_xzPlaneMesh, _isMouseOverXZPlane ? secondaryMaterial : primaryMaterial);
 			}
 
 			// The view axis is drawn only after SetNormal has supplied a vector. It starts as
 			// Unset.
-			if (_viewCAxisVector != Vector3d.Unset)
+			if (_normalAxisVector != Vector3d.Unset)
 			{
 				if (_isMouseOverViewCAxis)
 				{
-					e.Display.DrawLine(new Line(plane.Origin, _viewCAxisGrip1PointPositiveDirection), highlightColor, 3);
-					e.Display.DrawArrow(new Line(plane.Origin, _viewCAxisGrip1PointPositiveDirection), highlightColor, 20, 1);
+					e.Display.DrawLine(new Line(plane.Origin, _normalAxisGrip1PointPositiveDirection), highlightColor, 3);
+					e.Display.DrawArrow(new Line(plane.Origin, _normalAxisGrip1PointPositiveDirection), highlightColor, 20, 1);
 				}
 				else
 				{
-					if (plane.Origin != _viewCAxisGrip1PointPositiveDirection)
+					if (plane.Origin != _normalAxisGrip1PointPositiveDirection)
 					{
-						Line viewCLine = new Line(plane.Origin, _viewCAxisGrip1PointPositiveDirection);
+						Line viewCLine = new Line(plane.Origin, _normalAxisGrip1PointPositiveDirection);
 						if (viewCLine != Line.Unset)
 						{
 							e.Display.DrawLine(viewCLine, dragColor, 3);
@@ -870,8 +870,8 @@ namespace SurfaceTools
 			}
 			else
 			{
-				e.Display.DrawLine(new Line(plane.Origin, _xAxisGrip1PointPositiveDirection), hoverColor, 3);
-				e.Display.DrawArrow(new Line(plane.Origin, _xAxisGrip1PointPositiveDirection), hoverColor, 20, 1);
+				e.Display.DrawLine(new Line(plane.Origin, _xAxisGrip1PointPositiveDirection), xAxisColor, 3);
+				e.Display.DrawArrow(new Line(plane.Origin, _xAxisGrip1PointPositiveDirection), xAxisColor, 20, 1);
 			}
 
 			if (_isMouseOverYAxis)
@@ -881,8 +881,8 @@ namespace SurfaceTools
 			}
 			else
 			{
-				e.Display.DrawLine(new Line(plane.Origin, _yAxisGrip1PointPositiveDirection), planeColor, 3);
-				e.Display.DrawArrow(new Line(plane.Origin, _yAxisGrip1PointPositiveDirection), planeColor, 20, 1);
+				e.Display.DrawLine(new Line(plane.Origin, _yAxisGrip1PointPositiveDirection), yAxisColor, 3);
+				e.Display.DrawArrow(new Line(plane.Origin, _yAxisGrip1PointPositiveDirection), yAxisColor, 20, 1);
 			}
 
 			if (_isMouseOverZAxis)
@@ -892,18 +892,18 @@ namespace SurfaceTools
 			}
 			else
 			{
-				e.Display.DrawLine(new Line(plane.Origin, _zAxisGrip1PointPositiveDirection), axisColor, 3);
-				e.Display.DrawArrow(new Line(plane.Origin, _zAxisGrip1PointPositiveDirection), axisColor, 20, 1);
+				e.Display.DrawLine(new Line(plane.Origin, _zAxisGrip1PointPositiveDirection), zAxisColor, 3);
+				e.Display.DrawArrow(new Line(plane.Origin, _zAxisGrip1PointPositiveDirection), zAxisColor, 20, 1);
 			}
 		}
 
 		public void SetNormal(Vector3d x)
 		{
-			_viewCAxisVector = x;
+			_normalAxisVector = x;
 			// Normalised so that axis lengths and drag offsets along the view axis are in world
 			// units.
-			if (_viewCAxisVector.IsUnitVector == false)
-				_viewCAxisVector.Unitize();
+			if (_normalAxisVector.IsUnitVector == false)
+				_normalAxisVector.Unitize();
 		}
 
 		#endregion Events
@@ -917,7 +917,7 @@ namespace SurfaceTools
 			var cenYAxisGrip1Point2 = _yAxisGrip1PointPositiveDirection;
 			var cenYAxisGrip1Point3 = _zAxisGrip1PointPositiveDirection;
 
-			var cenYAxisGrip1Point5 = _viewCAxisGrip1PointPositiveDirection;
+			var cenYAxisGrip1Point5 = _normalAxisGrip1PointPositiveDirection;
 
 
 			// Get the bounding box for the gizmo.
@@ -925,7 +925,7 @@ namespace SurfaceTools
 
 			// The box of the four arrow tips grows by one arrow length, which also takes in the
 			// origin and the plane-grip discs. The tips are from the last overlay draw.
-			largestBoundingBox.Inflate(axisLengthY);
+			largestBoundingBox.Inflate(axisLength);
 
 			return largestBoundingBox;
 		}
