@@ -5,7 +5,6 @@ using Rhino.UI;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using CommandIdentifiers = SurfaceTools.GumballMode;
 namespace SurfaceTools
 {
     /// <summary>
@@ -62,22 +61,22 @@ namespace SurfaceTools
         private EventHandler clicked;
         public GumballToolbar()
         {
-            moveBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_GUMBALLMODE_MOVE);
-            rotateBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_GUMBALLMODE_ROTATE);
-            scaleBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_GUMBALLMODE_SCALE);
-            pivotBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_GUMBALLSETPIVOT);
-            pivotLockedBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_GUMBALLSETPIVOT_LOCKED);
-            objectSelectionBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_SELECTIONMODE_OBJECT);
-            faceSelectionBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_SELECTIONMODE_FACE);
-            edgeSelectionBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_SELECTIONMODE_EDGE);
-            vertexSelectionBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_SELECTIONMODE_VERTEX);
-            goUpBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_GOUP);
-            goDownBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_GODOWN);
-            basicDisplayBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_DISPLAYMODE_BASIC);
-            smoothDisplayBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_DISPLAYMODE_SMOOTH);
-            buttonBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_RECTANGLE35);
-            buttonOverBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_RECTANGLEOVER35);
-            buttonOnBitmap = new DisplayBitmap((Bitmap)IconResources.ICO_RECTANGLEON35);
+            moveBitmap = new DisplayBitmap(IconResources.ICO_GUMBALLMODE_MOVE);
+            rotateBitmap = new DisplayBitmap(IconResources.ICO_GUMBALLMODE_ROTATE);
+            scaleBitmap = new DisplayBitmap(IconResources.ICO_GUMBALLMODE_SCALE);
+            pivotBitmap = new DisplayBitmap(IconResources.ICO_GUMBALLSETPIVOT);
+            pivotLockedBitmap = new DisplayBitmap(IconResources.ICO_GUMBALLSETPIVOT_LOCKED);
+            objectSelectionBitmap = new DisplayBitmap(IconResources.ICO_SELECTIONMODE_OBJECT);
+            faceSelectionBitmap = new DisplayBitmap(IconResources.ICO_SELECTIONMODE_FACE);
+            edgeSelectionBitmap = new DisplayBitmap(IconResources.ICO_SELECTIONMODE_EDGE);
+            vertexSelectionBitmap = new DisplayBitmap(IconResources.ICO_SELECTIONMODE_VERTEX);
+            goUpBitmap = new DisplayBitmap(IconResources.ICO_GOUP);
+            goDownBitmap = new DisplayBitmap(IconResources.ICO_GODOWN);
+            basicDisplayBitmap = new DisplayBitmap(IconResources.ICO_DISPLAYMODE_BASIC);
+            smoothDisplayBitmap = new DisplayBitmap(IconResources.ICO_DISPLAYMODE_SMOOTH);
+            buttonBitmap = new DisplayBitmap(IconResources.ICO_RECTANGLE35);
+            buttonOverBitmap = new DisplayBitmap(IconResources.ICO_RECTANGLEOVER35);
+            buttonOnBitmap = new DisplayBitmap(IconResources.ICO_RECTANGLEON35);
             // Wide enough for eleven 30 px buttons with their gaps. The last button ends 395 px
             // from the left edge, inside the 400 px width.
             toolbarSize = new Size(400, 40);
@@ -186,35 +185,35 @@ namespace SurfaceTools
             // switches to it. The mouse button is not checked.
             if (overMove)
             {
-                if (instance.Mode == CommandIdentifiers.Move)
+                if (instance.Mode == GumballMode.Move)
                 {
-                    GizmoController.GetInstance().SetMode(CommandIdentifiers.None);
+                    GizmoController.GetInstance().SetMode(GumballMode.None);
                 }
                 else
                 {
-                    GizmoController.GetInstance().SetMode(CommandIdentifiers.Move);
+                    GizmoController.GetInstance().SetMode(GumballMode.Move);
                 }
             }
             if (overRotate)
             {
-                if (instance.Mode == CommandIdentifiers.Rotate)
+                if (instance.Mode == GumballMode.Rotate)
                 {
-                    GizmoController.GetInstance().SetMode(CommandIdentifiers.None);
+                    GizmoController.GetInstance().SetMode(GumballMode.None);
                 }
                 else
                 {
-                    GizmoController.GetInstance().SetMode(CommandIdentifiers.Rotate);
+                    GizmoController.GetInstance().SetMode(GumballMode.Rotate);
                 }
             }
             if (overScale)
             {
-                if (instance.Mode == CommandIdentifiers.Scale)
+                if (instance.Mode == GumballMode.Scale)
                 {
-                    GizmoController.GetInstance().SetMode(CommandIdentifiers.None);
+                    GizmoController.GetInstance().SetMode(GumballMode.None);
                 }
                 else
                 {
-                    GizmoController.GetInstance().SetMode(CommandIdentifiers.Scale);
+                    GizmoController.GetInstance().SetMode(GumballMode.Scale);
                 }
             }
             // Right click only clears the active gumball mode. Any other button runs the pivot
@@ -223,40 +222,40 @@ namespace SurfaceTools
             {
                 if (e.Button == MouseButtons.Right)
                 {
-                    if (instance.Mode != CommandIdentifiers.None)
+                    if (instance.Mode != GumballMode.None)
                     {
-                        GizmoController.GetInstance().SetMode(CommandIdentifiers.None);
+                        GizmoController.GetInstance().SetMode(GumballMode.None);
                     }
                 } else
                 {
                     // The second argument false keeps the script out of the command history echo.
-                    bool displayHintOnlyIfCommandFound = RhinoApp.RunScript(StringResources.GetString(51547), false);
+                    RhinoApp.RunScript(StringResources.GetString(51547), false);
                 }
             }
 
             if (overObjectSelection)
             {
-                bool displayHintOnlyIfCommandFound2 = RhinoApp.RunScript(StringResources.GetString(51594), false);
+                RhinoApp.RunScript(StringResources.GetString(51594), false);
             }
             if (overFaceSelection)
             {
-                bool displayHintOnlyIfCommandFound = RhinoApp.RunScript(StringResources.GetString(51659), false);
+                RhinoApp.RunScript(StringResources.GetString(51659), false);
             }
             if (overEdgeSelection)
             {
-                bool displayHintOnlyIfCommandFound = RhinoApp.RunScript(StringResources.GetString(51720), false);
+                RhinoApp.RunScript(StringResources.GetString(51720), false);
             }
             if (overVertexSelection)
             {
-                bool displayHintOnlyIfCommandFound = RhinoApp.RunScript(StringResources.GetString(51781), false);
+                RhinoApp.RunScript(StringResources.GetString(51781), false);
             }
             if (overGoUp)
             {
-                bool displayHintOnlyIfCommandFound = RhinoApp.RunScript(StringResources.GetString(17024), false);
+                RhinoApp.RunScript(StringResources.GetString(17024), false);
             }
             if (overGoDown)
             {
-                bool displayHintOnlyIfCommandFound = RhinoApp.RunScript(StringResources.GetString(17055), false);
+                RhinoApp.RunScript(StringResources.GetString(17055), false);
             }
             // Runs the script matching the current visualization mode. Any mode other than Basic
             // or Smooth does nothing on click.
@@ -266,10 +265,10 @@ namespace SurfaceTools
                     switch (MainPlugIn.Core.ActiveSettings.VisualizationMode)
                     {
                         case VisualizationMode2.Basic:
-                            bool displayHintOnlyIfCommandFound5 = RhinoApp.RunScript(StringResources.GetString(51846), false);
+                            RhinoApp.RunScript(StringResources.GetString(51846), false);
                             break;
                         case VisualizationMode2.Smooth:
-                            bool displayHintOnlyIfCommandFound6 = RhinoApp.RunScript(StringResources.GetString(51881), false);
+                            RhinoApp.RunScript(StringResources.GetString(51881), false);
                             break;
                     }
 
@@ -310,7 +309,7 @@ namespace SurfaceTools
             }
             // Rebuilt every frame, so the layout follows viewport resizes.
             Size size = e.Viewport.Size;
-            Size size2 = new Size(30, 30);
+            Size buttonSize = new Size(30, 30);
             // Centered horizontally, 5 px from the top. For a 1000 px wide viewport: X = 500 - 200
             // = 300. Integer division floors odd widths, so 1001 also gives 300.
             toolbarRect = new Rectangle(size.Width / 2 - toolbarSize.Width / 2, 5, toolbarSize.Width, toolbarSize.Height);
@@ -336,25 +335,25 @@ namespace SurfaceTools
             bool showOverScale = overScale;
             switch (instance.Mode)
             {
-                case CommandIdentifiers.Move:
+                case GumballMode.Move:
                     showOverMove = false;
                     // Sprites are placed by center: rectangle corner plus 15 px, with the size
                     // equal to the 30 px button.
-                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(moveRect.Location.X + size2.Width / 2, moveRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(moveRect.Location.X + buttonSize.Width / 2, moveRect.Location.Y + buttonSize.Height / 2), 30f);
                     break;
-                case CommandIdentifiers.Rotate:
+                case GumballMode.Rotate:
                     showOverRotate = false;
-                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(rotateRect.Location.X + size2.Width / 2, rotateRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(rotateRect.Location.X + buttonSize.Width / 2, rotateRect.Location.Y + buttonSize.Height / 2), 30f);
                     break;
-                case CommandIdentifiers.Scale:
+                case GumballMode.Scale:
                     showOverScale = false;
-                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(scaleRect.Location.X + size2.Width / 2, scaleRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(scaleRect.Location.X + buttonSize.Width / 2, scaleRect.Location.Y + buttonSize.Height / 2), 30f);
                     break;
             }
             // A locked plane shows the pivot button as on, the same as an active mode.
             if (instance.LockPlane)
             {
-                e.Display.DrawSprite(buttonOnBitmap, new Point2d(pivotRect.Location.X + size2.Width / 2, pivotRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOnBitmap, new Point2d(pivotRect.Location.X + buttonSize.Width / 2, pivotRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             // Light lights the object button and Maximum lights the vertex button. Any other value
             // leaves all four selection buttons unlit.
@@ -362,129 +361,129 @@ namespace SurfaceTools
             {
                 case SelectionMode2.Light:
                     overObjectSelection = false;
-                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(objectSelectionRect.Location.X + size2.Width / 2, objectSelectionRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(objectSelectionRect.Location.X + buttonSize.Width / 2, objectSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
                     break;
                 case SelectionMode2.Face2:
                     overFaceSelection = false;
-                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(faceSelectionRect.Location.X + size2.Width / 2, faceSelectionRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(faceSelectionRect.Location.X + buttonSize.Width / 2, faceSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
                     break;
                 case SelectionMode2.Edge2:
                     overEdgeSelection = false;
-                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(edgeSelectionRect.Location.X + size2.Width / 2, edgeSelectionRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(edgeSelectionRect.Location.X + buttonSize.Width / 2, edgeSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
                     break;
                 case SelectionMode2.Maximum:
                     overVertexSelection = false;
-                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(vertexSelectionRect.Location.X + size2.Width / 2, vertexSelectionRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(buttonOnBitmap, new Point2d(vertexSelectionRect.Location.X + buttonSize.Width / 2, vertexSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
                     break;
             }
             // Every button gets exactly one of the hover or plain frames, drawn over any "on"
             // frame already there.
             if (showOverMove)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(moveRect.Location.X + size2.Width / 2, moveRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(moveRect.Location.X + buttonSize.Width / 2, moveRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(moveRect.Location.X + size2.Width / 2, moveRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(moveRect.Location.X + buttonSize.Width / 2, moveRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (showOverRotate)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(rotateRect.Location.X + size2.Width / 2, rotateRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(rotateRect.Location.X + buttonSize.Width / 2, rotateRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(rotateRect.Location.X + size2.Width / 2, rotateRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(rotateRect.Location.X + buttonSize.Width / 2, rotateRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (showOverScale)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(scaleRect.Location.X + size2.Width / 2, scaleRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(scaleRect.Location.X + buttonSize.Width / 2, scaleRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(scaleRect.Location.X + size2.Width / 2, scaleRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(scaleRect.Location.X + buttonSize.Width / 2, scaleRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overPivot)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(pivotRect.Location.X + size2.Width / 2, pivotRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(pivotRect.Location.X + buttonSize.Width / 2, pivotRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(pivotRect.Location.X + size2.Width / 2, pivotRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(pivotRect.Location.X + buttonSize.Width / 2, pivotRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overObjectSelection)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(objectSelectionRect.Location.X + size2.Width / 2, objectSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(objectSelectionRect.Location.X + buttonSize.Width / 2, objectSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(objectSelectionRect.Location.X + size2.Width / 2, objectSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(objectSelectionRect.Location.X + buttonSize.Width / 2, objectSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overFaceSelection)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(faceSelectionRect.Location.X + size2.Width / 2, faceSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(faceSelectionRect.Location.X + buttonSize.Width / 2, faceSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(faceSelectionRect.Location.X + size2.Width / 2, faceSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(faceSelectionRect.Location.X + buttonSize.Width / 2, faceSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overEdgeSelection)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(edgeSelectionRect.Location.X + size2.Width / 2, edgeSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(edgeSelectionRect.Location.X + buttonSize.Width / 2, edgeSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(edgeSelectionRect.Location.X + size2.Width / 2, edgeSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(edgeSelectionRect.Location.X + buttonSize.Width / 2, edgeSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overVertexSelection)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(vertexSelectionRect.Location.X + size2.Width / 2, vertexSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(vertexSelectionRect.Location.X + buttonSize.Width / 2, vertexSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(vertexSelectionRect.Location.X + size2.Width / 2, vertexSelectionRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(vertexSelectionRect.Location.X + buttonSize.Width / 2, vertexSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overGoUp)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(goUpRect.Location.X + size2.Width / 2, goUpRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(goUpRect.Location.X + buttonSize.Width / 2, goUpRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(goUpRect.Location.X + size2.Width / 2, goUpRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(goUpRect.Location.X + buttonSize.Width / 2, goUpRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overGoDown)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(goDownRect.Location.X + size2.Width / 2, goDownRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(goDownRect.Location.X + buttonSize.Width / 2, goDownRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(goDownRect.Location.X + size2.Width / 2, goDownRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(goDownRect.Location.X + buttonSize.Width / 2, goDownRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             if (overDisplayMode)
             {
-                e.Display.DrawSprite(buttonOverBitmap, new Point2d(displayModeRect.Location.X + size2.Width / 2, displayModeRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonOverBitmap, new Point2d(displayModeRect.Location.X + buttonSize.Width / 2, displayModeRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(buttonBitmap, new Point2d(displayModeRect.Location.X + size2.Width / 2, displayModeRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(buttonBitmap, new Point2d(displayModeRect.Location.X + buttonSize.Width / 2, displayModeRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             // Icons come last so no frame covers them.
-            e.Display.DrawSprite(moveBitmap, new Point2d(moveRect.Location.X + size2.Width / 2, moveRect.Location.Y + size2.Height / 2), 30f);
-            e.Display.DrawSprite(rotateBitmap, new Point2d(rotateRect.Location.X + size2.Width / 2, rotateRect.Location.Y + size2.Height / 2), 30f);
-            e.Display.DrawSprite(scaleBitmap, new Point2d(scaleRect.Location.X + size2.Width / 2, scaleRect.Location.Y + size2.Height / 2), 30f);
+            e.Display.DrawSprite(moveBitmap, new Point2d(moveRect.Location.X + buttonSize.Width / 2, moveRect.Location.Y + buttonSize.Height / 2), 30f);
+            e.Display.DrawSprite(rotateBitmap, new Point2d(rotateRect.Location.X + buttonSize.Width / 2, rotateRect.Location.Y + buttonSize.Height / 2), 30f);
+            e.Display.DrawSprite(scaleBitmap, new Point2d(scaleRect.Location.X + buttonSize.Width / 2, scaleRect.Location.Y + buttonSize.Height / 2), 30f);
             if (instance.LockPlane)
             {
-                e.Display.DrawSprite(pivotLockedBitmap, new Point2d(pivotRect.Location.X + size2.Width / 2, pivotRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(pivotLockedBitmap, new Point2d(pivotRect.Location.X + buttonSize.Width / 2, pivotRect.Location.Y + buttonSize.Height / 2), 30f);
             }
             else
             {
-                e.Display.DrawSprite(pivotBitmap, new Point2d(pivotRect.Location.X + size2.Width / 2, pivotRect.Location.Y + size2.Height / 2), 30f);
+                e.Display.DrawSprite(pivotBitmap, new Point2d(pivotRect.Location.X + buttonSize.Width / 2, pivotRect.Location.Y + buttonSize.Height / 2), 30f);
             }
-            e.Display.DrawSprite(objectSelectionBitmap, new Point2d(objectSelectionRect.Location.X + size2.Width / 2, objectSelectionRect.Location.Y + size2.Height / 2), 30f);
-            e.Display.DrawSprite(faceSelectionBitmap, new Point2d(faceSelectionRect.Location.X + size2.Width / 2, faceSelectionRect.Location.Y + size2.Height / 2), 30f);
-            e.Display.DrawSprite(edgeSelectionBitmap, new Point2d(edgeSelectionRect.Location.X + size2.Width / 2, edgeSelectionRect.Location.Y + size2.Height / 2), 30f);
-            e.Display.DrawSprite(vertexSelectionBitmap, new Point2d(vertexSelectionRect.Location.X + size2.Width / 2, vertexSelectionRect.Location.Y + size2.Height / 2), 30f);
-            e.Display.DrawSprite(goUpBitmap, new Point2d(goUpRect.Location.X + size2.Width / 2, goUpRect.Location.Y + size2.Height / 2), 30f);
-            e.Display.DrawSprite(goDownBitmap, new Point2d(goDownRect.Location.X + size2.Width / 2, goDownRect.Location.Y + size2.Height / 2), 30f);
+            e.Display.DrawSprite(objectSelectionBitmap, new Point2d(objectSelectionRect.Location.X + buttonSize.Width / 2, objectSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
+            e.Display.DrawSprite(faceSelectionBitmap, new Point2d(faceSelectionRect.Location.X + buttonSize.Width / 2, faceSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
+            e.Display.DrawSprite(edgeSelectionBitmap, new Point2d(edgeSelectionRect.Location.X + buttonSize.Width / 2, edgeSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
+            e.Display.DrawSprite(vertexSelectionBitmap, new Point2d(vertexSelectionRect.Location.X + buttonSize.Width / 2, vertexSelectionRect.Location.Y + buttonSize.Height / 2), 30f);
+            e.Display.DrawSprite(goUpBitmap, new Point2d(goUpRect.Location.X + buttonSize.Width / 2, goUpRect.Location.Y + buttonSize.Height / 2), 30f);
+            e.Display.DrawSprite(goDownBitmap, new Point2d(goDownRect.Location.X + buttonSize.Width / 2, goDownRect.Location.Y + buttonSize.Height / 2), 30f);
             // The display button icon depends on the mode. For any other mode the button shows
             // only its frame.
             switch (MainPlugIn.Core.ActiveSettings.VisualizationMode)
@@ -492,13 +491,13 @@ namespace SurfaceTools
                 default:
                     return;
                 case VisualizationMode2.Basic:
-                    e.Display.DrawSprite(basicDisplayBitmap, new Point2d(displayModeRect.Location.X + size2.Width / 2, displayModeRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(basicDisplayBitmap, new Point2d(displayModeRect.Location.X + buttonSize.Width / 2, displayModeRect.Location.Y + buttonSize.Height / 2), 30f);
                     return;
                 case VisualizationMode2.Smooth:
-                    e.Display.DrawSprite(smoothDisplayBitmap, new Point2d(displayModeRect.Location.X + size2.Width / 2, displayModeRect.Location.Y + size2.Height / 2), 30f);
+                    e.Display.DrawSprite(smoothDisplayBitmap, new Point2d(displayModeRect.Location.X + buttonSize.Width / 2, displayModeRect.Location.Y + buttonSize.Height / 2), 30f);
                     // In Smooth mode the smooth level is drawn as white 12 pt text centered on the
                     // icon, using the font named by the string resource.
-                    e.Display.Draw2dText(MainPlugIn.Core.ActiveSettings.SmoothLevel.ToString(), Color.White, new Point2d(displayModeRect.Location.X + size2.Width / 2, displayModeRect.Location.Y + size2.Height / 2), true, 12, StringResources.GetString(51914));
+                    e.Display.Draw2dText(MainPlugIn.Core.ActiveSettings.SmoothLevel.ToString(), Color.White, new Point2d(displayModeRect.Location.X + buttonSize.Width / 2, displayModeRect.Location.Y + buttonSize.Height / 2), true, 12, StringResources.GetString(51914));
                     return;
             }
         }
