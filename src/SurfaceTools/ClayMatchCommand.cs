@@ -114,21 +114,21 @@ namespace SurfaceTools
             try
             {
                 bool result;
-                var clayoofaceB = FacesOneSurfaceObj.Duplicate(true);
+                var blendedCopy = FacesOneSurfaceObj.Duplicate(true);
                 // A null second surface means both loops lie on FacesOneSurfaceObj.
                 if (FacesTwoSurfaceObj == null)
                 {
-                    result = clayoofaceB.BlendOwnVertices(facesOneBoundaryEdgesIndice,
+                    result = blendedCopy.BlendOwnVertices(facesOneBoundaryEdgesIndice,
                                                facesTwoBoundaryEdgesIndice,
                                                boolMaintainControlCorner, boolMaintainEdge);
                     if (result)
                     {
-                        clayoofaceB.ClearSelection();
+                        blendedCopy.ClearSelection();
                         ObjectSelectionSet alsatiaDataController = MainPlugIn.Instance.Documents;
                         var ret = new List<AlsatiaSurfaceObject> { FacesOneSurfaceObj };
 
-                        alsatiaDataController.PrepareMerge(ret, clayoofaceB);
-                        Rhino.Commands.Result cmdresult = MergeSurfacesCommand.MergeSurfaces(doc, mode);
+                        alsatiaDataController.PrepareMerge(ret, blendedCopy);
+                        MergeSurfacesCommand.MergeSurfaces(doc, mode);
                     }
 
                     // Success is returned even when BlendOwnVertices reports false.
@@ -137,36 +137,36 @@ namespace SurfaceTools
                 else
                 {
                     // Taken from FacesTwoSurfaceObj before the blend runs.
-                    AlsatiaSurfaceObject FacesOneSrfOld = FacesTwoSurfaceObj.Duplicate(true);
+                    AlsatiaSurfaceObject loopTwoSurfaceCopy = FacesTwoSurfaceObj.Duplicate(true);
                     Dictionary<int, Point3d> modifiedControlPoints;
 
 
-                    result = clayoofaceB.BlendSurfaceVertices(FacesTwoSurfaceObj.PrimitiveSurface,
+                    result = blendedCopy.BlendSurfaceVertices(FacesTwoSurfaceObj.PrimitiveSurface,
                                                    facesOneBoundaryEdgesIndice,
                                                    facesTwoBoundaryEdgesIndice,
                                                    out  modifiedControlPoints,
                                                    boolMaintainControlCorner, boolMaintainEdge);
 
                     // Only when edges are kept and control corners are not, the points in
-                    // modifiedControlPoints are written into FacesOneSrfOld. This runs whether or
+                    // modifiedControlPoints are written into loopTwoSurfaceCopy. This runs whether or
                     // not the blend succeeded.
                     if (boolMaintainEdge && !boolMaintainControlCorner)
                     {
-                        FacesOneSrfOld.RestoreVertexPositions(modifiedControlPoints);
+                        loopTwoSurfaceCopy.RestoreVertexPositions(modifiedControlPoints);
                     }
 
                     if (result)
                     {
 
                         // The second entry carries null when control corners are maintained,
-                        // otherwise FacesOneSrfOld.
+                        // otherwise loopTwoSurfaceCopy.
                         var ret = new List<SurfaceSelection> {
-                            new SurfaceSelection(FacesOneSurfaceObj.Id, clayoofaceB),
-                            new SurfaceSelection(FacesTwoSurfaceObj.Id, boolMaintainControlCorner ? null : FacesOneSrfOld)
+                            new SurfaceSelection(FacesOneSurfaceObj.Id, blendedCopy),
+                            new SurfaceSelection(FacesTwoSurfaceObj.Id, boolMaintainControlCorner ? null : loopTwoSurfaceCopy)
                         };
 
                         MainPlugIn.Instance.Documents.SetSelection(ret);
-                        Rhino.Commands.Result cmdresult = CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
+                        CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
                     }
                     else
                     {
@@ -225,10 +225,10 @@ namespace SurfaceTools
                     return false;
 
 
-                LoopKind domainDirection = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesOneBoundaryEdgesIndice);
-                LoopKind domainDirection2 = FacesTwoSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesTwoBoundaryEdgesIndice);
+                LoopKind loopKind1 = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesOneBoundaryEdgesIndice);
+                LoopKind loopKind2 = FacesTwoSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesTwoBoundaryEdgesIndice);
                 // Both loops must be of the same kind, and that kind must not be None.
-                if (domainDirection2 != domainDirection || domainDirection == LoopKind.None)
+                if (loopKind2 != loopKind1 || loopKind1 == LoopKind.None)
                     return false;
 
                 // The filtered lists replace the originals. The steps below index [0] and, for
@@ -238,7 +238,7 @@ namespace SurfaceTools
 
                 // For an open loop only the direction matters. If loop one starts 5 from loop
                 // two's first start point and 1 from its last, loop two is reversed.
-                if (domainDirection == LoopKind.OpenBoundary)
+                if (loopKind1 == LoopKind.OpenBoundary)
                 {
                     Point3d cornerOne = FacesOneSurfaceObj.PrimitiveSurface.Edges.GetStartPoint(facesOneBoundaryEdgesIndice[0]);
                     Point3d cornerTwo = FacesTwoSurfaceObj.PrimitiveSurface.Edges.GetStartPoint(facesTwoBoundaryEdgesIndice[0]);
@@ -259,28 +259,28 @@ namespace SurfaceTools
                 Vector3d vector3D = facesTwoMidPoint - facesOneMidPoint;
                 Line line = new Line(FacesOneSurfaceObj.PrimitiveSurface.Edges.GetStartPoint(facesOneBoundaryEdgesIndice[0]), vector3D);
 
-                int UCurveIntersectIndex = FindCurveIntersection(FacesTwoSurfaceObj, facesTwoBoundaryEdgesIndice, line);
+                int headEdge = FindCurveIntersection(FacesTwoSurfaceObj, facesTwoBoundaryEdgesIndice, line);
 
                 line = new Line(FacesOneSurfaceObj.PrimitiveSurface.Edges.GetStartPoint(facesOneBoundaryEdgesIndice[1]), vector3D);
-                int LCurveIntersectIndex = FindCurveIntersection(FacesTwoSurfaceObj, facesTwoBoundaryEdgesIndice, line);
+                int nextEdge = FindCurveIntersection(FacesTwoSurfaceObj, facesTwoBoundaryEdgesIndice, line);
 
                 // When loop two already starts at the matched head with the matched neighbour
                 // second, no reordering is needed.
-                if (facesTwoBoundaryEdgesIndice[0] == UCurveIntersectIndex)
+                if (facesTwoBoundaryEdgesIndice[0] == headEdge)
                 {
-                    if (facesTwoBoundaryEdgesIndice[1] == LCurveIntersectIndex)
+                    if (facesTwoBoundaryEdgesIndice[1] == nextEdge)
                     {
                         return true;
                     }
                 }
 
                 CircularList<int> orderList = new CircularList<int>(facesTwoBoundaryEdgesIndice);
-                bool headIndexFound = orderList.TryMoveToHead(UCurveIntersectIndex);
+                orderList.TryMoveToHead(headEdge);
                 int index;
-                bool findStartNext = orderList.TryGetAt(1, out  index);
+                orderList.TryGetAt(1, out  index);
                 // After rotation, if the element after the head is not the matched neighbour, loop
                 // two runs the opposite way and is reversed.
-                if (index != LCurveIntersectIndex)
+                if (index != nextEdge)
                 {
                     orderList.Reverse();
                 }
@@ -307,10 +307,10 @@ namespace SurfaceTools
                     return true;
                 }
 
-                LoopKind domainDirection = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesOneBoundaryEdgesIndice);
-                LoopKind domainDirection2 = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesTwoBoundaryEdgesIndice);
+                LoopKind loopKind1 = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesOneBoundaryEdgesIndice);
+                LoopKind loopKind2 = FacesOneSurfaceObj.PrimitiveSurface.ClassifyFaceLoop(facesTwoBoundaryEdgesIndice);
 
-                if (domainDirection2 != domainDirection)
+                if (loopKind2 != loopKind1)
                 {
                     return false;
 
@@ -325,7 +325,7 @@ namespace SurfaceTools
                 facesOneBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.RemoveOddIndices(facesOneBoundaryEdgesIndice, false);
                 facesTwoBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.RemoveOddIndices(facesTwoBoundaryEdgesIndice, false);
 
-                if (domainDirection == LoopKind.OpenBoundary)
+                if (loopKind1 == LoopKind.OpenBoundary)
                 {
                     Point3d cornerOne = FacesOneSurfaceObj.PrimitiveSurface.Edges.GetStartPoint(facesOneBoundaryEdgesIndice[0]);
                     Point3d cornerTwo = FacesOneSurfaceObj.PrimitiveSurface.Edges.GetStartPoint(facesTwoBoundaryEdgesIndice[0]);
@@ -344,16 +344,16 @@ namespace SurfaceTools
 
                 // This follows the two-surface case with both loops on FacesOneSurfaceObj. Unlike
                 // that case, there is no early return when the loop is already aligned.
-                int UCurveIntersectIndex = FindCurveIntersection(FacesOneSurfaceObj, facesTwoBoundaryEdgesIndice, line);
+                int headEdge = FindCurveIntersection(FacesOneSurfaceObj, facesTwoBoundaryEdgesIndice, line);
 
                 line = new Line(FacesOneSurfaceObj.PrimitiveSurface.Edges.GetStartPoint(facesOneBoundaryEdgesIndice[1]), vector3D);
-                int LCurveIntersectIndex = FindCurveIntersection(FacesOneSurfaceObj, facesTwoBoundaryEdgesIndice, line);
+                int nextEdge = FindCurveIntersection(FacesOneSurfaceObj, facesTwoBoundaryEdgesIndice, line);
 
                 CircularList<int> meshEdgeLoop = new CircularList<int>(facesTwoBoundaryEdgesIndice);
-                meshEdgeLoop.TryMoveToHead(UCurveIntersectIndex);
+                meshEdgeLoop.TryMoveToHead(headEdge);
                 int index;
-                bool findStartNext = meshEdgeLoop.TryGetAt(1, out  index);
-                if (index != LCurveIntersectIndex)
+                meshEdgeLoop.TryGetAt(1, out  index);
+                if (index != nextEdge)
                 {
                     meshEdgeLoop.Reverse();
                 }
@@ -371,29 +371,29 @@ namespace SurfaceTools
         /// Finds an index of a mesh edge nearest to the line.
         /// </summary>
         /// <returns>An index of a mesh edge nearest to the line. If there's no such mesh edge, returns -1.</returns>
-        private int FindCurveIntersection(AlsatiaSurfaceObject clayoofaceB, List<int> id, Line line)
+        private int FindCurveIntersection(AlsatiaSurfaceObject clayoofaceB, List<int> edgeIndices, Line line)
         {
             // Returns -1 for a null surface or an empty or null index list.
-            if (clayoofaceB == null || (id == null || id.Count == 0))
+            if (clayoofaceB == null || (edgeIndices == null || edgeIndices.Count == 0))
                 return -1;
 
-            double dis = double.MaxValue;
-            int ret = -1;
+            double bestDistance = double.MaxValue;
+            int nearestEdge = -1;
 
-            foreach (int i in id)
+            foreach (int i in edgeIndices)
             {
-                Point3d ptt = clayoofaceB.Edges.GetStartPoint(i);
+                Point3d edgeStart = clayoofaceB.Edges.GetStartPoint(i);
                 // The distance is measured to the finite segment, whose length equals the centroid
                 // offset used to build the line.
-                double u = line.DistanceTo(ptt, true);
+                double u = line.DistanceTo(edgeStart, true);
                 // A strict comparison keeps the earliest edge in list order when distances tie.
-                if (u >= dis)
+                if (u >= bestDistance)
                     continue;
 
-                dis = u;
-                ret = i;
+                bestDistance = u;
+                nearestEdge = i;
             }
-            return ret;
+            return nearestEdge;
         }
         /// <summary>
         /// Prompts for one or two objects and offers two toggles, both defaulting to No.
