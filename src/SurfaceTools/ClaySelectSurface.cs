@@ -36,40 +36,40 @@ namespace SurfaceTools
       if (MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.Face2)
       {
         List<FaceLineSet> infos = new List<FaceLineSet>();
-        List<AlsatiaSurfaceObject> brushedSurfaces1 = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+        List<AlsatiaSurfaceObject> selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
 
-        if (brushedSurfaces1.Count > 0)
+        if (selectedSurfaces.Count > 0)
         {
           if (MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.Face2)
           {
             #region 获取已选择
-                        for (int i = 0; i < brushedSurfaces1.Count; i++)
+                        for (int i = 0; i < selectedSurfaces.Count; i++)
                         {
-                            List<int> fi = brushedSurfaces1[i].GetSelectedItemIndices();
+                            List<int> fi = selectedSurfaces[i].GetSelectedItemIndices();
                             {
                                 // A closed loop of selected faces is cut out whole: the copy loses
                                 // those faces and is merged in place of the original. The command
                                 // then ends without any line picking.
-                                if (brushedSurfaces1[i].CheckSelectionLoop(brushedSurfaces1[i].SelectedItems) == LoopKind.Closed)
+                                if (selectedSurfaces[i].CheckSelectionLoop(selectedSurfaces[i].SelectedItems) == LoopKind.Closed)
                                 {
-                                    AlsatiaSurfaceObject coo = brushedSurfaces1[i].Duplicate(false);
-                                    coo.RemoveFaces(brushedSurfaces1[i].SelectedItems, false);
-                                    MainPlugIn.Instance.Documents.PrepareMerge(new List<AlsatiaSurfaceObject> { brushedSurfaces1[i] }, coo);
-                                    Result r = MergeSurfacesCommand.MergeSurfaces(doc, mode);
+                                    AlsatiaSurfaceObject coo = selectedSurfaces[i].Duplicate(false);
+                                    coo.RemoveFaces(selectedSurfaces[i].SelectedItems, false);
+                                    MainPlugIn.Instance.Documents.PrepareMerge(new List<AlsatiaSurfaceObject> { selectedSurfaces[i] }, coo);
+                                    MergeSurfacesCommand.MergeSurfaces(doc, mode);
                                     doc.Objects.UnselectAll();
                                     return Result.Success;
                                 }
                                 foreach (int fIndex in fi)
                                 {
                                     List<Line> lines;
-                                    bool r = brushedSurfaces1[i].TryGetFaceLines(fIndex, out lines);
+                                    bool r = selectedSurfaces[i].TryGetFaceLines(fIndex, out lines);
                                     if (r)
                                     {
-                                        // SurfaceIndex is the position i in brushedSurfaces1,
+                                        // SurfaceIndex is the position i in selectedSurfaces,
                                         // which the grouping below uses as an index into that same
                                         // list.
-                                        FaceLineSet cuv = new FaceLineSet(i, fIndex, lines);
-                                        infos.Add(cuv);
+                                        FaceLineSet lineSet = new FaceLineSet(i, fIndex, lines);
+                                        infos.Add(lineSet);
                                     }
                                 }
                             }
@@ -83,20 +83,20 @@ namespace SurfaceTools
             // The gizmo is turned off only while directions are picked and is turned back on
             // before any geometry changes.
             GizmoController.GetInstance().SetEnabled(false);
-            EdgeDirectionPicker divider = new EdgeDirectionPicker(infos);
+            EdgeDirectionPicker directionPicker = new EdgeDirectionPicker(infos);
 
-            bool removed = divider.RunSelection();
+            directionPicker.RunSelection();
 
-            infos = divider.Edges;
+            infos = directionPicker.Edges;
 
             // Sets are grouped by surface so that each surface is copied once and gets all its
             // divisions in one pass. For example, sets (0,f3), (1,f7) and (0,f5) give {0: two
             // sets, 1: one set}.
             Dictionary<int, List<FaceLineSet>> d = new Dictionary<int, List<FaceLineSet>>();
-            foreach (FaceLineSet cuv in infos)
+            foreach (FaceLineSet lineSet in infos)
             {
-              if (!d.ContainsKey(cuv.SurfaceIndex)) { d.Add(cuv.SurfaceIndex, new List<FaceLineSet>()); }
-              d[cuv.SurfaceIndex].Add(cuv);
+              if (!d.ContainsKey(lineSet.SurfaceIndex)) { d.Add(lineSet.SurfaceIndex, new List<FaceLineSet>()); }
+              d[lineSet.SurfaceIndex].Add(lineSet);
             }
 
             GizmoController.GetInstance().SetEnabled(true);
@@ -104,64 +104,64 @@ namespace SurfaceTools
 
             foreach (KeyValuePair<int, List<FaceLineSet>> pairWithSurfaceIndex in d)
             {
-              AlsatiaSurfaceObject coo = brushedSurfaces1[pairWithSurfaceIndex.Key].Duplicate(false);
+              AlsatiaSurfaceObject coo = selectedSurfaces[pairWithSurfaceIndex.Key].Duplicate(false);
               coo.ApplyDirectedFaces(pairWithSurfaceIndex.Value);
               // An empty index list leaves the divided copy with nothing selected.
-              _changedObjects.Add(new SurfaceSelection(brushedSurfaces1[pairWithSurfaceIndex.Key].Id, coo) { SelectedIndices = new List<int>() { } });
+              _changedObjects.Add(new SurfaceSelection(selectedSurfaces[pairWithSurfaceIndex.Key].Id, coo) { SelectedIndices = new List<int>() { } });
             }
             MainPlugIn.Instance.Documents.SetSelection(_changedObjects);
 
             CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
-            int i1 = doc.Objects.UnselectAll();
+            doc.Objects.UnselectAll();
             return Result.Success;
           }
         }
 
-        EdgeBreakInfo test = new EdgeBreakInfo();
-        List<AlsatiaSurfaceObject> rsses = MainPlugIn.Instance.Documents.AllAlsatiaObject;
+        EdgeBreakInfo breakInfo = new EdgeBreakInfo();
+        List<AlsatiaSurfaceObject> allSurfaces = MainPlugIn.Instance.Documents.AllAlsatiaObject;
 
-        // The first break is picked from every surface. The picker may set test to null through
+        // The first break is picked from every surface. The picker may set breakInfo to null through
         // ref, which ends the command with Nothing.
-        _go = new SurfaceVertexPicker(rsses, test, PickSettings.Default);
-        if (!_go.TryPickBreak(ref test)) { return Result.Failure; }
-        if (test == null) { return Result.Nothing; }
+        _go = new SurfaceVertexPicker(allSurfaces, breakInfo, PickSettings.Default);
+        if (!_go.TryPickBreak(ref breakInfo)) { return Result.Failure; }
+        if (breakInfo == null) { return Result.Nothing; }
 
         // Later picks stay on the surface of the previous break. The loop exits only by return: a
         // failed pick gives Nothing, and a null from InsertBreak gives Success.
         while (true)
         {
-          AlsatiaSurfaceObject rs1 = test.CooSurface;
-          _go = new SurfaceVertexPicker(rs1, test, PickSettings.Default);
-          if (!_go.TryPickBreak(ref test)) { return Result.Nothing; }
+          AlsatiaSurfaceObject rs1 = breakInfo.CooSurface;
+          _go = new SurfaceVertexPicker(rs1, breakInfo, PickSettings.Default);
+          if (!_go.TryPickBreak(ref breakInfo)) { return Result.Nothing; }
 
-          // The original goes into the replace list and test is moved to the copy, so InsertBreak
+          // The original goes into the replace list and breakInfo is moved to the copy, so InsertBreak
           // edits the copy rather than the document object.
-          rs1 = test.CooSurface.Duplicate(false);
+          rs1 = breakInfo.CooSurface.Duplicate(false);
           List<AlsatiaSurfaceObject> brushedSurfaces = new List<AlsatiaSurfaceObject>();
-          brushedSurfaces.Add(test.CooSurface);
-          test.CooSurface = rs1;
+          brushedSurfaces.Add(breakInfo.CooSurface);
+          breakInfo.CooSurface = rs1;
 
-          test = test.CooSurface.InsertBreak(test);
-          if (test == null) { return Result.Success; }
+          breakInfo = breakInfo.CooSurface.InsertBreak(breakInfo);
+          if (breakInfo == null) { return Result.Success; }
 
-          MainPlugIn.Instance.Documents.PrepareMerge(brushedSurfaces, test.CooSurface);
-          Result r1 = MergeSurfacesCommand.MergeSurfaces(doc, mode);
-          int i1 = doc.Objects.UnselectAll();
+          MainPlugIn.Instance.Documents.PrepareMerge(brushedSurfaces, breakInfo.CooSurface);
+          MergeSurfacesCommand.MergeSurfaces(doc, mode);
+          doc.Objects.UnselectAll();
         }
       }
       else if (MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.Edge2)
       {
-        List<AlsatiaSurfaceObject> brushedCurves1 = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
-        if (brushedCurves1.Count == 0)
+        List<AlsatiaSurfaceObject> selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+        if (selectedSurfaces.Count == 0)
         {
           // The selection is read again from Documents afterwards; objref itself is not used.
           Result r0 = RhinoGet.GetMultipleObjects(UiStrings.Select_edges_and_press_Enter, true, Rhino.DocObjects.ObjectType.None, out Rhino.DocObjects.ObjRef[] objref);
           if (r0 == Result.Cancel || r0 == Result.Nothing) { return Result.Nothing; }
-          brushedCurves1 = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
-          if (brushedCurves1.Count == 0) { return Result.Nothing; }
+          selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+          if (selectedSurfaces.Count == 0) { return Result.Nothing; }
         }
         _changedObjects = new List<SurfaceSelection>();
-        foreach (AlsatiaSurfaceObject rs1 in brushedCurves1)
+        foreach (AlsatiaSurfaceObject rs1 in selectedSurfaces)
         {
           AlsatiaSurfaceObject coo = rs1.Duplicate(true);
           coo.DeleteSelection();
@@ -170,11 +170,11 @@ namespace SurfaceTools
         }
         MainPlugIn.Instance.Documents.SetSelection(_changedObjects);
         CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
-        int i1 = doc.Objects.UnselectAll();
+        doc.Objects.UnselectAll();
       }
       // An unset (0) or Maximum mode falls back to Face mode and reruns. Face mode always returns
       // inside its own branch, and the rerun's result is dropped.
-      if (MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.Maximum || (int)MainPlugIn.Instance.Documents.SelectionMode2 == 0)
+      if (MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.Maximum || MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.None)
       {
         MainPlugIn.Instance.Documents.SelectionMode2 = SelectionMode2.Face2;
         this.RunCommand(doc, mode);
