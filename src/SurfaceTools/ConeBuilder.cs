@@ -75,7 +75,7 @@ namespace SurfaceTools
             if (ncs == null)
             {
                 // When there is no surface, a message is shown and no geometry is built.
-                var result = MessageBox.Show(StringResources.GetString(50867));
+                MessageBox.Show(StringResources.GetString(50867));
                 return;
             }
 
@@ -83,37 +83,37 @@ namespace SurfaceTools
             var domainV = ncs.Domain(1);
 
             // steps v, u
-            var uu = Math.Abs(domainU.Min - domainU.Max) / this._settings.DivX;
+            var uStep = Math.Abs(domainU.Min - domainU.Max) / this._settings.DivX;
             // For example, DivX = 8 and DivY = 4 give 8 columns and 4 rows: 24 quads plus 8
             // triangles.
-            var vv = Math.Abs(domainV.Min - domainV.Max) / this._settings.DivY;
+            var vStep = Math.Abs(domainV.Min - domainV.Max) / this._settings.DivY;
 
-            var bhd = new AlsatiaSurface();
+            var surface = new AlsatiaSurface();
             for (var i = 0; i < this._settings.DivX; i++)
             {
                 for (var j = 0; j < this._settings.DivY; j++)
                 {
-                    var pointOne = ncs.PointAt(domainU.Min + i * uu, domainV.Min + j * vv);
-                    var pointTwo = ncs.PointAt(domainU.Min + (i + 1) * uu, domainV.Min + j * vv);
-                    var pointTree = ncs.PointAt(domainU.Min + (i + 1) * uu, domainV.Min + (j + 1) * vv);
-                    var pointFour = ncs.PointAt(domainU.Min + i * uu, domainV.Min + (j + 1) * vv);
+                    var pointOne = ncs.PointAt(domainU.Min + i * uStep, domainV.Min + j * vStep);
+                    var pointTwo = ncs.PointAt(domainU.Min + (i + 1) * uStep, domainV.Min + j * vStep);
+                    var pointThree = ncs.PointAt(domainU.Min + (i + 1) * uStep, domainV.Min + (j + 1) * vStep);
+                    var pointFour = ncs.PointAt(domainU.Min + i * uStep, domainV.Min + (j + 1) * vStep);
 
                     // The last row is built as triangles without the fourth corner. This takes the
                     // far end of V as the collapsed point, where corners three and four meet.
                     if (j == this._settings.DivY - 1)
                     {
-                        var ss = bhd.Vertices.AddPoint(pointOne, true, 0);
-                        var sss = bhd.Vertices.AddPoint(pointTwo, true, 0);
-                        var ssss = bhd.Vertices.AddPoint(pointTree, true, 0);
-                        var index = bhd.Faces.AddFace(new List<int> { ss, sss, ssss });
+                        var v0 = surface.Vertices.AddPoint(pointOne, true, 0);
+                        var v1 = surface.Vertices.AddPoint(pointTwo, true, 0);
+                        var v2 = surface.Vertices.AddPoint(pointThree, true, 0);
+                        surface.Faces.AddFace(new List<int> { v0, v1, v2 });
                     }
                     else
                     {
-                        var ss = bhd.Vertices.AddPoint(pointOne, true, 0);
-                        var sss = bhd.Vertices.AddPoint(pointTwo, true, 0);
-                        var ssss = bhd.Vertices.AddPoint(pointTree, true, 0);
-                        var sssss = bhd.Vertices.AddPoint(pointFour, true, 0);
-                        var index = bhd.Faces.AddFace(new List<int> { ss, sss, ssss, sssss });
+                        var v0 = surface.Vertices.AddPoint(pointOne, true, 0);
+                        var v1 = surface.Vertices.AddPoint(pointTwo, true, 0);
+                        var v2 = surface.Vertices.AddPoint(pointThree, true, 0);
+                        var v3 = surface.Vertices.AddPoint(pointFour, true, 0);
+                        surface.Faces.AddFace(new List<int> { v0, v1, v2, v3 });
                     }
                 }
             }
@@ -127,25 +127,25 @@ namespace SurfaceTools
                     // the seam.
                     var j = 0;
 
-                    var point = ncs.PointAt(domainU.Min + i * uu, domainV.Min + j * vv);
-                    ver.Add(bhd.Vertices.AddPoint(point, true, 0));
+                    var point = ncs.PointAt(domainU.Min + i * uStep, domainV.Min + j * vStep);
+                    ver.Add(surface.Vertices.AddPoint(point, true, 0));
                 }
 
                 // The ring is reversed so that the cap winds opposite to the side faces along the
                 // shared edge.
                 ver.Reverse();
-                var bIndex = bhd.Faces.AddFace(ver);
+                var bIndex = surface.Faces.AddFace(ver);
 
                 if (this._settings.Crease)
                 {
-                    var creaseIndex = bhd.Faces[bIndex].GetEdgeList();
-                    bhd.Edges.CreaseEdges.AddRange(creaseIndex);
+                    var creaseIndex = surface.Faces[bIndex].GetEdgeList();
+                    surface.Edges.CreaseEdges.AddRange(creaseIndex);
                 }
             }
 
             var trt = Transform.PlaneToPlane(Plane.WorldXY, this._settings.Plane);
-            bhd.TransformVertices(trt);
-            this._surface = bhd;
+            surface.TransformVertices(trt);
+            this._surface = surface;
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace SurfaceTools
             NurbsSurface nurbsSurface;
             var plane = new Plane(Plane.WorldXY);
             // Translate moves this copy of WorldXY in place, so the top circle sits at Height.
-            var v = plane.Translate(Plane.WorldXY.ZAxis * this._settings.Height);
+            plane.Translate(Plane.WorldXY.ZAxis * this._settings.Height);
 
             var baseCircle = new Circle(Plane.WorldXY, this._settings.RadiusBottom);
             var topCircle = new Circle(plane, this._settings.RadiusTop);
@@ -74,7 +74,7 @@ namespace SurfaceTools
             // Both curves are reversed so they keep running the same way. Reversing only one would
             // twist the loft.
             ncBase.Reverse();
-            var isReverse = ncTop.Reverse();
+            ncTop.Reverse();
 
             l.Add(ncBase);
             l.Add(ncTop);
@@ -91,25 +91,25 @@ namespace SurfaceTools
             var domainV = nurbsSurface.Domain(1);
 
             // steps v, u
-            var uu = Math.Abs(domainU.Min - domainU.Max) / this._settings.DivY;
-            var vv = Math.Abs(domainV.Min - domainV.Max) / this._settings.DivX;
+            var uStep = Math.Abs(domainU.Min - domainU.Max) / this._settings.DivY;
+            var vStep = Math.Abs(domainV.Min - domainV.Max) / this._settings.DivX;
 
-            var bhd = new AlsatiaSurface();
+            var surface = new AlsatiaSurface();
             for (var i = 0; i < this._settings.DivY; i++)
             {
                 for (var j = 0; j < this._settings.DivX; j++)
                 {
-                    var pointOne = nurbsSurface.PointAt(domainU.Min + i * uu, domainV.Min + j * vv);
-                    var pointTwo = nurbsSurface.PointAt(domainU.Min + (i + 1) * uu, domainV.Min + j * vv);
-                    var pointTree = nurbsSurface.PointAt(domainU.Min + (i + 1) * uu, domainV.Min + (j + 1) * vv);
-                    var pointFour = nurbsSurface.PointAt(domainU.Min + i * uu, domainV.Min + (j + 1) * vv);
+                    var pointOne = nurbsSurface.PointAt(domainU.Min + i * uStep, domainV.Min + j * vStep);
+                    var pointTwo = nurbsSurface.PointAt(domainU.Min + (i + 1) * uStep, domainV.Min + j * vStep);
+                    var pointThree = nurbsSurface.PointAt(domainU.Min + (i + 1) * uStep, domainV.Min + (j + 1) * vStep);
+                    var pointFour = nurbsSurface.PointAt(domainU.Min + i * uStep, domainV.Min + (j + 1) * vStep);
 
-                    var ss = bhd.Vertices.AddPoint(pointOne, true, 0);
-                    var sss = bhd.Vertices.AddPoint(pointTwo, true, 0);
-                    var ssss = bhd.Vertices.AddPoint(pointTree, true, 0);
-                    var sssss = bhd.Vertices.AddPoint(pointFour, true, 0);
+                    var v0 = surface.Vertices.AddPoint(pointOne, true, 0);
+                    var v1 = surface.Vertices.AddPoint(pointTwo, true, 0);
+                    var v2 = surface.Vertices.AddPoint(pointThree, true, 0);
+                    var v3 = surface.Vertices.AddPoint(pointFour, true, 0);
 
-                    var index = bhd.Faces.AddFace(new List<int> { ss, sss, ssss, sssss });
+                    surface.Faces.AddFace(new List<int> { v0, v1, v2, v3 });
                 }
             }
 
@@ -122,16 +122,16 @@ namespace SurfaceTools
 
                     // The cap ring samples v from Min up to one step short of Max, so the seam
                     // point is not repeated.
-                    var point = nurbsSurface.PointAt(domainU.Min + j * uu, domainV.Min + i * vv);
-                    ver.Add(bhd.Vertices.AddPoint(point, true, 0));
+                    var point = nurbsSurface.PointAt(domainU.Min + j * uStep, domainV.Min + i * vStep);
+                    ver.Add(surface.Vertices.AddPoint(point, true, 0));
                 }
 
-                var bIndex = bhd.Faces.AddFace(ver);
+                var bIndex = surface.Faces.AddFace(ver);
 
                 if (this._settings.CreaseBottom)
                 {
-                    var creaseIndex = bhd.Faces[bIndex].GetEdgeList();
-                    bhd.Edges.CreaseEdges.AddRange(creaseIndex);
+                    var creaseIndex = surface.Faces[bIndex].GetEdgeList();
+                    surface.Edges.CreaseEdges.AddRange(creaseIndex);
                 }
             }
 
@@ -142,25 +142,25 @@ namespace SurfaceTools
                 {
                     var j = this._settings.DivY;
 
-                    var point = nurbsSurface.PointAt(domainU.Min + j * uu, domainV.Min + i * vv);
-                    ver.Add(bhd.Vertices.AddPoint(point, true, 0));
+                    var point = nurbsSurface.PointAt(domainU.Min + j * uStep, domainV.Min + i * vStep);
+                    ver.Add(surface.Vertices.AddPoint(point, true, 0));
                 }
 
                 // The top ring is reversed so that it winds opposite to the bottom cap.
                 ver.Reverse();
-                var index = bhd.Faces.AddFace(ver);
+                var index = surface.Faces.AddFace(ver);
 
                 if (this._settings.CreaseTop)
                 {
-                    var creaseIndex = bhd.Faces[index].GetEdgeList();
-                    bhd.Edges.CreaseEdges.AddRange(creaseIndex);
+                    var creaseIndex = surface.Faces[index].GetEdgeList();
+                    surface.Edges.CreaseEdges.AddRange(creaseIndex);
                 }
             }
 
             // The shape is built around world Z and then moved onto the requested plane.
             var trt = Transform.PlaneToPlane(Plane.WorldXY, this._settings.Plane);
-            bhd.TransformVertices(trt);
-            this._surface = bhd;
+            surface.TransformVertices(trt);
+            this._surface = surface;
         }
 
         /// <summary>
@@ -184,11 +184,11 @@ namespace SurfaceTools
             {
                 mesh.Compact();
                 // Merges vertices that coincide along shared quad edges and the seam.
-                var isCombine = mesh.Vertices.CombineIdentical(false, false);
-                var isFaceNormales = mesh.FaceNormals.ComputeFaceNormals();
+                mesh.Vertices.CombineIdentical(false, false);
+                mesh.FaceNormals.ComputeFaceNormals();
                 if (normal)
                 {
-                    var isVertexNormals = mesh.Normals.ComputeNormals();
+                    mesh.Normals.ComputeNormals();
                 }
 
                 return mesh;

@@ -98,12 +98,12 @@ namespace SurfaceTools
         /// </summary>
         private void GenerateSphere()
         {
-            var nurbsSurfacesToForLigth = new AlsatiaSurface();
+            var surface = new AlsatiaSurface();
 
             // The sphere radius is half of X, so X, Y and Z act as diameters. For example, X = 10
             // gives radius 5.
-            var circle = new Sphere(Plane.WorldXY.Origin, this._radiusX / 2);
-            var cs = circle.ToNurbsSurface();
+            var sphere = new Sphere(Plane.WorldXY.Origin, this._radiusX / 2);
+            var cs = sphere.ToNurbsSurface();
 
             var ms = cs.Domain(0);
             var ns = cs.Domain(1);
@@ -132,58 +132,58 @@ namespace SurfaceTools
                         break;
                     }
 
-                    var isOneIndex = false;
-                    var isTwoIndex = false;
-                    var isTreeIndex = false;
+                    var dropFirst = false;
+                    var dropSecond = false;
+                    var dropThird = false;
                     var firstPoint = cs.PointAt(m, c);
                     var secondPoint = cs.PointAt(m + mss, c);
                     var treePoint = cs.PointAt(m + mss, c + nss);
                     var fourPoint = cs.PointAt(m, c + nss);
 
                     // Vertices
-                    var firstIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(firstPoint, true, 0.0);
+                    var firstIndex = surface.Vertices.AddPoint(firstPoint, true, 0.0);
                     // The index tests below rely on AddVertex returning an existing index when a
                     // point coincides with one already added, as happens at the poles.
-                    var secondIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(secondPoint, true, 0.0);
-                    var treeIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(treePoint, true, 0.0);
-                    var fourIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(fourPoint, true, 0.0);
+                    var secondIndex = surface.Vertices.AddPoint(secondPoint, true, 0.0);
+                    var treeIndex = surface.Vertices.AddPoint(treePoint, true, 0.0);
+                    var fourIndex = surface.Vertices.AddPoint(fourPoint, true, 0.0);
                     
                     // A corner is dropped when a later corner has the same index, so collapsed
                     // quads at the poles become triangles. The fourth corner is always kept.
                     if ((firstIndex == secondIndex) || (firstIndex == treeIndex) || (firstIndex == fourIndex))
                     {
-                        isOneIndex = true;
+                        dropFirst = true;
                     }
 
                     if ((secondIndex == treeIndex) || (secondIndex == fourIndex))
                     {
-                        isTwoIndex = true;
+                        dropSecond = true;
                     }
 
                     if (treeIndex == fourIndex)
                     {
-                        isTreeIndex = true;
+                        dropThird = true;
                     }
 
                     // Faces
                     var faces = new List<int>();
-                    if (!isOneIndex)
+                    if (!dropFirst)
                     {
                         faces.Add(firstIndex);
                     }
 
-                    if (!isTwoIndex)
+                    if (!dropSecond)
                     {
                         faces.Add(secondIndex);
                     }
 
-                    if (!isTreeIndex)
+                    if (!dropThird)
                     {
                         faces.Add(treeIndex);
                     }
 
                     faces.Add(fourIndex);
-                    var findex = nurbsSurfacesToForLigth.Faces.AddFace(faces);
+                    surface.Faces.AddFace(faces);
                 }
             }
 
@@ -196,15 +196,15 @@ namespace SurfaceTools
                 var sx = this._radiusY / this._radiusX;
                 var sz = this._radiusZ / this._radiusX; 
                 var scaleEllipsoid = Transform.Scale(Plane.WorldXY, 1, sx, sz);
-                nurbsSurfacesToForLigth.TransformVertices(scaleEllipsoid);
+                surface.TransformVertices(scaleEllipsoid);
             }
 
             // Rotate to plane
-            nurbsSurfacesToForLigth.TransformVertices(Transform.PlaneToPlane(Plane.WorldXY, this._plane));
+            surface.TransformVertices(Transform.PlaneToPlane(Plane.WorldXY, this._plane));
 
             // A deep copy is stored, so later changes to the working surface cannot reach the
             // result.
-            this._surface = nurbsSurfacesToForLigth.DeepCopy();
+            this._surface = surface.DeepCopy();
         }
 
         /// <summary>
@@ -218,26 +218,26 @@ namespace SurfaceTools
                 return;
             }
 
-            var nurbsSurfacesToForLigth = new List<Alsatia.Kernel.AlsatiaSurface>();
+            var sides = new List<Alsatia.Kernel.AlsatiaSurface>();
             // One side is built on the cube from -1 to 1 and projected onto the unit sphere.
             // Copies turned 90, 180 and 270 degrees about Z give four sides, and ±90 degrees about
             // X gives the remaining two.
-            nurbsSurfacesToForLigth.Add(this.CreateBoxSide(new BoundingBox(new Point3d(-1.0, -1.0, -1.0), new Point3d(1.0, 1.0, 1.0))));
-            nurbsSurfacesToForLigth.Add(nurbsSurfacesToForLigth[0].DeepCopy());
-            nurbsSurfacesToForLigth.Add(nurbsSurfacesToForLigth[0].DeepCopy());
-            nurbsSurfacesToForLigth.Add(nurbsSurfacesToForLigth[0].DeepCopy());
-            nurbsSurfacesToForLigth.Add(nurbsSurfacesToForLigth[0].DeepCopy());
-            nurbsSurfacesToForLigth.Add(nurbsSurfacesToForLigth[0].DeepCopy());
+            sides.Add(this.CreateBoxSide(new BoundingBox(new Point3d(-1.0, -1.0, -1.0), new Point3d(1.0, 1.0, 1.0))));
+            sides.Add(sides[0].DeepCopy());
+            sides.Add(sides[0].DeepCopy());
+            sides.Add(sides[0].DeepCopy());
+            sides.Add(sides[0].DeepCopy());
+            sides.Add(sides[0].DeepCopy());
 
-            nurbsSurfacesToForLigth[1].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(90.0), Vector3d.ZAxis, Point3d.Origin));
-            nurbsSurfacesToForLigth[2].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(180.0), Vector3d.ZAxis, Point3d.Origin));
-            nurbsSurfacesToForLigth[3].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(270.0), Vector3d.ZAxis, Point3d.Origin));
+            sides[1].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(90.0), Vector3d.ZAxis, Point3d.Origin));
+            sides[2].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(180.0), Vector3d.ZAxis, Point3d.Origin));
+            sides[3].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(270.0), Vector3d.ZAxis, Point3d.Origin));
 
-            nurbsSurfacesToForLigth[4].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(90.0), Vector3d.XAxis, Point3d.Origin));
-            nurbsSurfacesToForLigth[5].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(-90.0), Vector3d.XAxis, Point3d.Origin));
+            sides[4].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(90.0), Vector3d.XAxis, Point3d.Origin));
+            sides[5].TransformVertices(Transform.Rotation(RhinoMath.ToRadians(-90.0), Vector3d.XAxis, Point3d.Origin));
 
-            var bhd = new AlsatiaSurface();
-            foreach (var face in nurbsSurfacesToForLigth)
+            var surface = new AlsatiaSurface();
+            foreach (var face in sides)
             {
                 for (var i = 0; i < face.Faces.Count; i++)
                 {
@@ -247,15 +247,15 @@ namespace SurfaceTools
                         pts.Add(face.Faces[i].Points[j]);
                     }
 
-                    var vts = bhd.Vertices.AddPointsWithTolerance(pts, 0);
-                    bhd.Faces.AddFace(vts);
+                    var vts = surface.Vertices.AddPointsWithTolerance(pts, 0);
+                    surface.Faces.AddFace(vts);
                 }
             }
 
             // The shape is centred on the plane origin first, because the scale below works about
             // that origin.
-            bhd.TransformVertices(Transform.Translation(this._plane.Origin - bhd.ComputeBounds().Center));
-            this._surface = bhd.DeepCopy();
+            surface.TransformVertices(Transform.Translation(this._plane.Origin - surface.ComputeBounds().Center));
+            this._surface = surface.DeepCopy();
             // The points lie on a unit sphere, so scaling by radius / 2 gives half-extents of
             // radius / 2. For example, X = 10 gives 5.
             var s = Transform.Scale(this._plane, this._radiusX / 2, this._radiusY / 2, this._radiusZ / 2);
@@ -269,7 +269,7 @@ namespace SurfaceTools
         /// <returns>Generated box</returns>
         private Alsatia.Kernel.AlsatiaSurface CreateBoxSide(BoundingBox boundBox)
         {
-            var nurbsSurfacesToForLigth = new Alsatia.Kernel.AlsatiaSurface();
+            var surface = new Alsatia.Kernel.AlsatiaSurface();
 
             // Both steps use _divisionsX, so each side is a square grid of _divisionsX by
             // _divisionsX cells. _divisionsY is not used for this shape. For example, a width of 2
@@ -277,7 +277,7 @@ namespace SurfaceTools
             var ms = Math.Abs(boundBox.Max.X - boundBox.Min.X) / this._divisionsX;
             var ns = Math.Abs(boundBox.Max.Z - boundBox.Min.Z) / this._divisionsX;
 
-            var circle = new Sphere(Plane.WorldXY, 1);
+            var sphere = new Sphere(Plane.WorldXY, 1);
 
             for (var i = 0; i < this._divisionsX; i++)
             {
@@ -308,35 +308,35 @@ namespace SurfaceTools
                     Point3d pointOne1, pointOne2;
                     // Each corner is replaced by the first intersection of its line to the origin
                     // with the unit sphere. This pulls the flat grid onto the sphere.
-                    var intersectionOne = Intersection.LineSphere(lineOne, circle, out pointOne1, out pointOne2);
+                    Intersection.LineSphere(lineOne, sphere, out pointOne1, out pointOne2);
                     pointOne = pointOne1;
 
                     Point3d pointTwo1, pointTwo2;
-                    Intersection.LineSphere(lineTwo, circle, out pointTwo1, out pointTwo2);
+                    Intersection.LineSphere(lineTwo, sphere, out pointTwo1, out pointTwo2);
                     pointTwo = pointTwo1;
 
                     Point3d pointThree1, pointThree2;
-                    var intersectionThree = Intersection.LineSphere(lineThree, circle, out pointThree1, out pointThree2);
+                    Intersection.LineSphere(lineThree, sphere, out pointThree1, out pointThree2);
                     pointThree = pointThree1;
 
                     Point3d pointFour1, pointFour2;
-                    var intersectionFour = Intersection.LineSphere(lineFour, circle, out pointFour1, out pointFour2);
+                    Intersection.LineSphere(lineFour, sphere, out pointFour1, out pointFour2);
                     pointFour = pointFour1;
 
-                    var firstIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointOne, true, 0);
-                    var secondIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointTwo, true, 0);
-                    var treeIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointThree, true, 0);
-                    var fourIndex = nurbsSurfacesToForLigth.Vertices.AddPoint(pointFour, true, 0);
+                    var firstIndex = surface.Vertices.AddPoint(pointOne, true, 0);
+                    var secondIndex = surface.Vertices.AddPoint(pointTwo, true, 0);
+                    var treeIndex = surface.Vertices.AddPoint(pointThree, true, 0);
+                    var fourIndex = surface.Vertices.AddPoint(pointFour, true, 0);
 
                     // The corner order one, two, three, four matches the winding used by the
                     // sphere faces.
                     List<int> faces = new List<int>() { firstIndex, secondIndex, treeIndex, fourIndex };
 
-                    var faceIndex = nurbsSurfacesToForLigth.Faces.AddFace(faces);
+                    surface.Faces.AddFace(faces);
                 }
             }
 
-            return nurbsSurfacesToForLigth.DeepCopy();
+            return surface.DeepCopy();
         }
 
         /// <summary>
