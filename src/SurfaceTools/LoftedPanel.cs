@@ -15,7 +15,7 @@ namespace SurfaceTools
         private bool creaseFirstCap;
         private bool creaseSecondCap;
         /// <summary>
-        /// Counts strips built so far, so createCreatureDF can tell the first and last curve pair
+        /// Counts strips built so far, so BuildStrip can tell the first and last curve pair
         /// apart.
         /// </summary>
         int loopIterator = 0;
@@ -28,44 +28,44 @@ namespace SurfaceTools
         /// Needs at least four curves. Only curves[0..3] are used, lofted as the ring 0-1, 1-2,
         /// 2-3, 3-0, so the last loft closes the panel.
         /// </summary>
-        public LoftedPanel(List<Curve> source, int divBeteweenCurves, int divSideOne, int divSideTwo, int divSideThree, int divSideFour)
+        public LoftedPanel(List<Curve> source, int divisionsBetweenCurves, int divSideOne, int divSideTwo, int divSideThree, int divSideFour)
         {
-            numberOfDivisionsRoofBetweenCurves = divBeteweenCurves;
+            numberOfDivisionsRoofBetweenCurves = divisionsBetweenCurves;
             roofSurface = new AlsatiaSurface();
             curves = new List<Curve>(source);
 
             Brep[] loftBrepOne, loftBrepTwo, loftBrepThree, loftBrepFour;
 
-            List<Curve> getFirtsSideCurves = new List<Curve>();
-            getFirtsSideCurves.Add(curves[0]);
-            getFirtsSideCurves.Add(curves[1]);
+            List<Curve> firstSideCurves = new List<Curve>();
+            firstSideCurves.Add(curves[0]);
+            firstSideCurves.Add(curves[1]);
             // Only the first face of the first loft result is used, so a loft that yields no Brep
             // fails here.
-            loftBrepOne = Rhino.Geometry.Brep.CreateFromLoft(getFirtsSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
+            loftBrepOne = Rhino.Geometry.Brep.CreateFromLoft(firstSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
             AlsatiaSurface surfaceOne;
-            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepOne[0].Faces[0], divSideThree, divBeteweenCurves, out surfaceOne);
+            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepOne[0].Faces[0], divSideThree, divisionsBetweenCurves, out surfaceOne);
 
-            List<Curve> getSecondSideCurves = new List<Curve>();
-            getSecondSideCurves.Add(curves[1]);
-            getSecondSideCurves.Add(curves[2]);
-            loftBrepTwo = Rhino.Geometry.Brep.CreateFromLoft(getSecondSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
+            List<Curve> secondSideCurves = new List<Curve>();
+            secondSideCurves.Add(curves[1]);
+            secondSideCurves.Add(curves[2]);
+            loftBrepTwo = Rhino.Geometry.Brep.CreateFromLoft(secondSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
             AlsatiaSurface surfaceTwo;
-            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepTwo[0].Faces[0], divSideTwo, divBeteweenCurves, out surfaceTwo);
+            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepTwo[0].Faces[0], divSideTwo, divisionsBetweenCurves, out surfaceTwo);
 
-            List<Curve> getThirdSideCurves = new List<Curve>();
-            getThirdSideCurves.Add(curves[2]);
-            getThirdSideCurves.Add(curves[3]);
-            loftBrepThree = Rhino.Geometry.Brep.CreateFromLoft(getThirdSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
+            List<Curve> thirdSideCurves = new List<Curve>();
+            thirdSideCurves.Add(curves[2]);
+            thirdSideCurves.Add(curves[3]);
+            loftBrepThree = Rhino.Geometry.Brep.CreateFromLoft(thirdSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
 
             AlsatiaSurface surfaceThree;
-            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepThree[0].Faces[0], divSideOne, divBeteweenCurves, out surfaceThree);
+            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepThree[0].Faces[0], divSideOne, divisionsBetweenCurves, out surfaceThree);
 
-            List<Curve> getFourthSideCurves = new List<Curve>();
-            getFourthSideCurves.Add(curves[3]);
-            getFourthSideCurves.Add(curves[0]);
-            loftBrepFour = Rhino.Geometry.Brep.CreateFromLoft(getFourthSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
+            List<Curve> fourthSideCurves = new List<Curve>();
+            fourthSideCurves.Add(curves[3]);
+            fourthSideCurves.Add(curves[0]);
+            loftBrepFour = Rhino.Geometry.Brep.CreateFromLoft(fourthSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
             AlsatiaSurface surfaceFour;
-            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepFour[0].Faces[0], divSideFour, divBeteweenCurves, out surfaceFour);
+            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepFour[0].Faces[0], divSideFour, divisionsBetweenCurves, out surfaceFour);
 
             // All strips are merged into surfaceOne in ring order with a 0.01 tolerance, and
             // surfaceOne becomes the result.
@@ -115,7 +115,7 @@ namespace SurfaceTools
             // Builds one strip per consecutive pair, so n curves give n - 1 strips.
             for (int i = 0; i < curves.Count - 1; i++)
             {
-                createCreatureDF(curves[i], curves[i + 1]);
+                BuildStrip(curves[i], curves[i + 1]);
             }
         }
 
@@ -133,7 +133,7 @@ namespace SurfaceTools
                     double t;
                     // The curve point nearest the bounding box minimum becomes the new seam.
                     curves[i].ClosestPoint(bb.Min, out t);
-                    bool isnewSeemOk = curves[i].ChangeClosedCurveSeam(t);
+                    curves[i].ChangeClosedCurveSeam(t);
 
                     // The plane comes from the first closed curve and is reused for every later
                     // closed curve, so all orientations are judged in one plane.
@@ -165,7 +165,7 @@ namespace SurfaceTools
 
         }
 
-        void createCreatureDF(Curve source, Curve upper) { 
+        void BuildStrip(Curve source, Curve upper) { 
             NurbsCurve nurbSource = source.ToNurbsCurve();
             NurbsCurve nurbUpper = upper.ToNurbsCurve();
             List<Line> softLines = new List<Line>();
