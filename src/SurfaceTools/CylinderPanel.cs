@@ -49,7 +49,7 @@ namespace SurfaceTools
         private IContainer components = null;
         private LabelX lblDiv2;
         private CheckBoxX cbCap;
-        private CheckBoxX cbShape;
+        private CheckBoxX cbCreaseBottom;
         private LabelX lblDiv1;
         private LabelX lblHeight;
         private LabelX lblRadius;
@@ -91,7 +91,7 @@ namespace SurfaceTools
             lblRadius.Text = UiStrings.Radius;
             lblHeight.Text = UiStrings.Height;
             cbCap.Text = UiStrings.Cap;
-            cbShape.Text = UiStrings.Crease_Bottom;
+            cbCreaseBottom.Text = UiStrings.Crease_Bottom;
             cbSmooth.Text = UiStrings.Smooth;
         }
 
@@ -109,7 +109,7 @@ namespace SurfaceTools
             _previewSetting.Plane = _doc.Views.ActiveView.ActiveViewport.ConstructionPlane();
 
             // プレビューを表示する
-            UpdatePreviewSettingToAlsatiaSurface();
+            ReadSettingsFromControls();
             UpdatePreview();
             EnableDisplayConduit(true); // ディスプレイ コンジットを有効にする
             // The gizmos are created after the settings are filled, because their starting
@@ -345,7 +345,7 @@ namespace SurfaceTools
         #region プレビュー
 
         // UI を元に、_PreviewSetting を更新する
-        private void UpdatePreviewSettingToAlsatiaSurface()
+        private void ReadSettingsFromControls()
         {
             _previewSetting.DivX = Convert.ToInt32(nudDiv1.Value);
             _previewSetting.DivY = Convert.ToInt32(nudDiv2.Value);
@@ -354,7 +354,7 @@ namespace SurfaceTools
             _previewSetting.Radius = Convert.ToDouble(nudRadius.Value);
             _previewSetting.Height = Convert.ToDouble(nudHeight.Value);
             _previewSetting.Cap = cbCap.Checked;
-            _previewSetting.Crease = cbShape.Checked;
+            _previewSetting.Crease = cbCreaseBottom.Checked;
         }
 
         // _PreviewSetting を元に、_UpDownEdit を更新する
@@ -502,7 +502,7 @@ namespace SurfaceTools
             {
                 _previewSetting.DivX = divX;
             }
-            UpdatePreviewSettingToAlsatiaSurface();
+            ReadSettingsFromControls();
             UpdatePreview();
             // The gizmo handles are kept in step with the values that were just read from the
             // fields.
@@ -524,7 +524,7 @@ namespace SurfaceTools
             {
                 _previewSetting.DivY = divY;
             }
-            UpdatePreviewSettingToAlsatiaSurface();
+            ReadSettingsFromControls();
             UpdatePreview();
             UpdateGizmoFromPreviewSetting();
             _doc.Views.Redraw();
@@ -533,7 +533,7 @@ namespace SurfaceTools
         // 半径を変更された時
         private void nudRadius_ValueChanged(object sender, System.EventArgs e)
         {
-            UpdatePreviewSettingToAlsatiaSurface();
+            ReadSettingsFromControls();
             UpdatePreview();
             UpdateGizmoFromPreviewSetting();
             _doc.Views.Redraw();
@@ -542,7 +542,7 @@ namespace SurfaceTools
         // 高さを変更された時
         private void nudHeight_ValueChanged(object sender, System.EventArgs e)
         {
-            UpdatePreviewSettingToAlsatiaSurface();
+            ReadSettingsFromControls();
             UpdatePreview();
             UpdateGizmoFromPreviewSetting();
             _doc.Views.Redraw();
@@ -552,13 +552,13 @@ namespace SurfaceTools
         private void cbCap_CheckedChanged(object sender, System.EventArgs e)
         {
             // Crease needs a cap, so removing the cap also clears the crease. Setting Checked
-            // fires cbShape_CheckedChanged, but that handler only acts when checked, so there is
+            // fires cbCreaseBottom_CheckedChanged, but that handler only acts when checked, so there is
             // no loop.
             if (!cbCap.Checked)
             {
-                cbShape.Checked = false;
+                cbCreaseBottom.Checked = false;
             }
-            UpdatePreviewSettingToAlsatiaSurface();
+            ReadSettingsFromControls();
             UpdatePreview();
         }
 
@@ -569,15 +569,15 @@ namespace SurfaceTools
         }
 
         // 底面の折り目が変更された時
-        private void cbShape_CheckedChanged(object sender, System.EventArgs e)
+        private void cbCreaseBottom_CheckedChanged(object sender, System.EventArgs e)
         {
             // Crease forces the cap on. The cap handler only acts when unchecked, so the two
             // checkboxes never toggle each other back and forth.
-            if (cbShape.Checked)
+            if (cbCreaseBottom.Checked)
             {
                 cbCap.Checked = true;
             }
-            UpdatePreviewSettingToAlsatiaSurface();
+            ReadSettingsFromControls();
             UpdatePreview();
         }
         #endregion パラメーター
@@ -672,7 +672,7 @@ namespace SurfaceTools
         {
             this.lblDiv2 = new DevComponents.DotNetBar.LabelX();
             this.cbCap = new DevComponents.DotNetBar.Controls.CheckBoxX();
-            this.cbShape = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.cbCreaseBottom = new DevComponents.DotNetBar.Controls.CheckBoxX();
             this.lblDiv1 = new DevComponents.DotNetBar.LabelX();
             this.lblHeight = new DevComponents.DotNetBar.LabelX();
             this.lblRadius = new DevComponents.DotNetBar.LabelX();
@@ -712,17 +712,17 @@ namespace SurfaceTools
             this.cbCap.CheckedChanged += new System.EventHandler(this.cbCap_CheckedChanged);
             this.cbCap.Enter += new System.EventHandler(this.cbCap_Enter);
             // 
-            // cbShape
+            // cbCreaseBottom
             // 
-            this.cbShape.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
-            this.cbShape.FocusCuesEnabled = false;
-            this.cbShape.Location = new System.Drawing.Point(96, 62);
-            this.cbShape.Name = StringResources.GetString(33117);
-            this.cbShape.Size = new System.Drawing.Size(100, 23);
-            this.cbShape.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
-            this.cbShape.TabIndex = 11;
-            this.cbShape.Text = StringResources.GetString(31765);
-            this.cbShape.CheckedChanged += new System.EventHandler(this.cbShape_CheckedChanged);
+            this.cbCreaseBottom.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
+            this.cbCreaseBottom.FocusCuesEnabled = false;
+            this.cbCreaseBottom.Location = new System.Drawing.Point(96, 62);
+            this.cbCreaseBottom.Name = StringResources.GetString(33117);
+            this.cbCreaseBottom.Size = new System.Drawing.Size(100, 23);
+            this.cbCreaseBottom.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
+            this.cbCreaseBottom.TabIndex = 11;
+            this.cbCreaseBottom.Text = StringResources.GetString(31765);
+            this.cbCreaseBottom.CheckedChanged += new System.EventHandler(this.cbCreaseBottom_CheckedChanged);
             // 
             // lblDiv1
             // 
@@ -870,7 +870,7 @@ namespace SurfaceTools
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.lblDiv2);
             this.Controls.Add(this.cbCap);
-            this.Controls.Add(this.cbShape);
+            this.Controls.Add(this.cbCreaseBottom);
             this.Controls.Add(this.lblDiv1);
             this.Controls.Add(this.lblHeight);
             this.Controls.Add(this.lblRadius);
