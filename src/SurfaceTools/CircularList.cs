@@ -5,18 +5,18 @@ using System.Linq;
 namespace SurfaceTools
 {
     /// <summary>
-    /// Doubly linked ring. First and Last flags mark the head and tail. current points at the tail,
-    /// and last serves as a scratch cursor for the walking methods.
+    /// Doubly linked ring. First and Last flags mark the head and tail. tail points at the tail,
+    /// and cursor serves as a scratch cursor for the walking methods.
     /// </summary>
     class CircularList<T>
     {
-        Node<T> first,current,last;
-        private int cnt;
+        Node<T> first,tail,cursor;
+        private int count;
 
 
         /// <summary>
         /// Appends in input order and closes the ring back to the head. For A, B, C: first = A,
-        /// current = C, C.Next = A, A.Previous = C, and only C has Last set.
+        /// tail = C, C.Next = A, A.Previous = C, and only C has Last set.
         /// </summary>
         public CircularList(IEnumerable<T> input)
         {
@@ -26,30 +26,30 @@ namespace SurfaceTools
 
                 if (first == null)
                 {
-                    first = current = last = new_row;
+                    first = tail = cursor = new_row;
                     first.First = true;
                     first.Last = true;
-                    last = first;
+                    cursor = first;
                 }
                 else
                 {
-                    current.Next = new_row;
-                    new_row.Previous = current;
+                    tail.Next = new_row;
+                    new_row.Previous = tail;
                     new_row.Next = first;
 
-                    current.Last = false;
+                    tail.Last = false;
 
-                    current = new_row;
+                    tail = new_row;
                     new_row.Last = true;
                 }
 
-                cnt++;
+                count++;
             }
 
-            // On empty input, first stays null and cnt is 0. Reverse, GetHead and TryMoveToHead
+            // On empty input, first stays null and count is 0. Reverse, GetHead and TryMoveToHead
             // need a non-empty list.
             if (first != null)
-                first.Previous = current;
+                first.Previous = tail;
 
 
         }
@@ -60,37 +60,37 @@ namespace SurfaceTools
         /// </summary>
         public void Reverse()
         {
-            current.Last = false;
-            last = first;
+            tail.Last = false;
+            cursor = first;
 
             first.Next = first.Previous;
             first.Previous = null;
 
-            last = first.Next;
+            cursor = first.Next;
 
 
             // Swaps Next and Previous on each node, walking back until it reaches the node just
             // after the head.
-            while (!last.Previous.First)
+            while (!cursor.Previous.First)
             {
-                Node<T> removal = last.Previous;
-                last.Previous = last.Next;
-                last.Next = removal;
-                last = last.Next;
+                Node<T> removal = cursor.Previous;
+                cursor.Previous = cursor.Next;
+                cursor.Next = removal;
+                cursor = cursor.Next;
                 
 
 
             }
 
                
-            first.Previous = last;
-            last.Previous = last.Next;
-            last.Next = first;
+            first.Previous = cursor;
+            cursor.Previous = cursor.Next;
+            cursor.Next = first;
             
-            current = last;
-            current.Last = true;
+            tail = cursor;
+            tail.Last = true;
             
-            last = null;
+            cursor = null;
 
         }
 
@@ -100,19 +100,19 @@ namespace SurfaceTools
         /// </summary>
         public List<T> ToList()
         {
-            if (cnt == 0)
+            if (count == 0)
                 return new List<T>();
 
             List<T> children = new List<T>();
-            last = first;
+            cursor = first;
 
             do
             {
-                children.Add(last.Value);
-                last = last.Next;
-            } while(!last.Last);
+                children.Add(cursor.Value);
+                cursor = cursor.Next;
+            } while(!cursor.Last);
 
-            children.Add(last.Value);
+            children.Add(cursor.Value);
 
             return children;
         }
@@ -123,58 +123,58 @@ namespace SurfaceTools
         /// </summary>
         public bool TryMoveToHead(T tofind)
         {
-            bool succ = false;
+            bool found = false;
 
-            last = first;
-            while (!last.Last)
+            cursor = first;
+            while (!cursor.Last)
             {
-                if (last.Value.Equals(tofind))
+                if (cursor.Value.Equals(tofind))
                 {
                     first.First = false;
-                    current.Last = false;
+                    tail.Last = false;
 
-                    first = last;
-                    last.First = true;
-                    // the new current is previous of first
+                    first = cursor;
+                    cursor.First = true;
+                    // the new tail is previous of first
 
-                    current = last.Previous;
-                    current.Last = true;
+                    tail = cursor.Previous;
+                    tail.Last = true;
 
-                    succ = true;
+                    found = true;
                     break;
                 }
 
-                last = last.Next;
+                cursor = cursor.Next;
             }
 
 
 
-            last = null;
+            cursor = null;
 
-            return succ;
+            return found;
         }
 
         /// <summary>
-        /// Walks index steps from the head. The index must be non-negative, and an index of cnt or
+        /// Walks index steps from the head. The index must be non-negative, and an index of count or
         /// more returns false with the default value.
         /// </summary>
         public bool TryGetAt(int index, out T tofind)
         {
             tofind = default(T);
-            if (index >= cnt)
+            if (index >= count)
                 return false;
 
             int iter = 0;
-            last = first;
+            cursor = first;
 
             while (iter != index)
             {
                 ++iter;
-                last = last.Next;
+                cursor = cursor.Next;
             }
 
-            tofind = last.Value;
-            last = null;
+            tofind = cursor.Value;
+            cursor = null;
 
             return true;
         }
