@@ -25,8 +25,8 @@ namespace SurfaceTools
 
         Mesh m_combinedMesh;
         double m_minimalDistance;
-        List<Point3d> m_cpoints;
-        List<DistanceLine> m_gPoints;
+        List<Point3d> m_curvePoints;
+        List<DistanceLine> m_lines;
         bool m_showDistance;
         RhinoDoc m_doc;
         bool m_realTime;
@@ -42,7 +42,7 @@ namespace SurfaceTools
             m_divisions = 10;
             RealTime = true;
             // The legend sprite is created once here and reused on every overlay draw.
-            m_bitmap = new DisplayBitmap((Bitmap)IconResources.DistanceGraph);
+            m_bitmap = new DisplayBitmap(IconResources.DistanceGraph);
         }
         #endregion
 
@@ -121,9 +121,9 @@ namespace SurfaceTools
         {
             RebuildGeometry();
             ComputeMatches();
-            if(m_gPoints!=null)
+            if(m_lines!=null)
             {
-                foreach (var p in m_gPoints)
+                foreach (var p in m_lines)
                 {
                     e.IncludeBoundingBox(p.Line.BoundingBox);
                 }
@@ -132,9 +132,9 @@ namespace SurfaceTools
 
         void RhinoDisplayPipeline_DrawOverlay(object sender, DrawEventArgs e)
         {
-            if (m_gPoints != null)
+            if (m_lines != null)
             {
-                foreach (var p in m_gPoints)
+                foreach (var p in m_lines)
                 {
                     if (m_showDistance)
                     {
@@ -150,12 +150,12 @@ namespace SurfaceTools
             var legendRect = new Rectangle(vportRect.Width - 40, 300, 23, 303);
 
             // The upper label shows MinDistance and the lower one shows MaxDistance.
-            var maxStr = string.Format("{0:N2}", m_minimalDistance);
-            var minStr = string.Format("{0:N2}", m_MaxDistance);
+            var minStr = string.Format("{0:N2}", m_minimalDistance);
+            var maxStr = string.Format("{0:N2}", m_MaxDistance);
                        
             e.Display.DrawSprite(m_bitmap,new Point2d(vportRect.Width - 160, 171), 300);
-            e.Display.Draw2dText(maxStr, Color.White, new Point2d(vportRect.Width - 27, 10), true);
-            e.Display.Draw2dText(minStr, Color.White, new Point2d(vportRect.Width - 27, 330), true);
+            e.Display.Draw2dText(minStr, Color.White, new Point2d(vportRect.Width - 27, 10), true);
+            e.Display.Draw2dText(maxStr, Color.White, new Point2d(vportRect.Width - 27, 330), true);
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace SurfaceTools
                 }
             }
 
-            m_cpoints = new List<Point3d>();
+            m_curvePoints = new List<Point3d>();
 
             foreach (var j in m_curveGuids)
             {
@@ -221,9 +221,9 @@ namespace SurfaceTools
                             var p = curve.PointAt(t);
                             // Equality is exact, so an endpoint shared by two curves is sampled
                             // once, but near-equal points are all kept.
-                            if (!m_cpoints.Contains(p))
+                            if (!m_curvePoints.Contains(p))
                             {
-                                m_cpoints.Add(p);
+                                m_curvePoints.Add(p);
                             }
                         }
                     }
@@ -239,8 +239,8 @@ namespace SurfaceTools
             if (m_combinedMesh == null)
                 return false;
 
-            m_gPoints = new List<DistanceLine>();
-            foreach (var cp in m_cpoints)
+            m_lines = new List<DistanceLine>();
+            foreach (var cp in m_curvePoints)
             {
                 var p = m_combinedMesh.ClosestPoint(cp);
                 var dis = p.DistanceTo(cp);
@@ -251,7 +251,7 @@ namespace SurfaceTools
                     DistanceLine gp;
                     gp.Line = line;
                     gp.Color = GetColor(dis);
-                    m_gPoints.Add(gp);
+                    m_lines.Add(gp);
                 }
             }
             return true;
@@ -273,8 +273,7 @@ namespace SurfaceTools
             if (ratioDis <= 0.5) { b = 255; }
             else { r = 255; }
 
-            var color = Color.FromArgb(r, b, 0);
-            return color;
+            return Color.FromArgb(r, b, 0);
         }
         #endregion
     }
