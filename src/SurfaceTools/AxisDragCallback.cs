@@ -176,14 +176,14 @@ namespace SurfaceTools
           // Direction of this step, compared with the axis to give the height a sign.
           _elevatorDirection = _elevatorPoint - _mouse;
           _elevatorDirection.Unitize();
-          int isParallel = _elevatorVector.IsParallelTo(_elevatorDirection);
-          bool p = false;
-          bool q = false;
-          bool r = false;
-          p = (Math.Abs(_elevatorVector.X - _elevatorDirection.X) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
-          q = (Math.Abs(_elevatorVector.Y - _elevatorDirection.Y) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
-          r = (Math.Abs(_elevatorVector.Z - _elevatorDirection.Z) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
-          if (p && q != false && r != false)
+          _elevatorVector.IsParallelTo(_elevatorDirection);
+          bool sameX = false;
+          bool sameY = false;
+          bool sameZ = false;
+          sameX = (Math.Abs(_elevatorVector.X - _elevatorDirection.X) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
+          sameY = (Math.Abs(_elevatorVector.Y - _elevatorDirection.Y) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
+          sameZ = (Math.Abs(_elevatorVector.Z - _elevatorDirection.Z) < RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
+          if (sameX && sameY != false && sameZ != false)
           {
             // The height is the distance moved since the previous mouse move, not since the drag
             // began.
@@ -219,7 +219,7 @@ namespace SurfaceTools
     private void DisplayPipelineOnDrawOverlay(object sender, DrawEventArgs e)
     {
       // Used as the arrow length when no usable screen scale is available.
-      double pixelsPerUnit = 1.0;
+      double arrowLength = 1.0;
       double sc;
       Vector3d vec;
       if (e.Viewport.GetWorldToScreenScale(_elevatorPoint, out sc))
@@ -230,11 +230,11 @@ namespace SurfaceTools
           vec = _elevatorVector;
           vec.Unitize();
           // Arrows span 60 pixels: at 3 pixels per unit they are 20 units long.
-          pixelsPerUnit = 60.0 / sc;
+          arrowLength = 60.0 / sc;
 
-          _elevatorArrowUp = _elevatorPoint + vec * pixelsPerUnit;
-          _elevatorArrowDown = _elevatorPoint - vec * pixelsPerUnit;
-          _arrowLength = pixelsPerUnit;
+          _elevatorArrowUp = _elevatorPoint + vec * arrowLength;
+          _elevatorArrowDown = _elevatorPoint - vec * arrowLength;
+          _arrowLength = arrowLength;
         }
       }
       Vector3d elevatorVector = _elevatorVector;
@@ -247,13 +247,13 @@ namespace SurfaceTools
       }
       if (_highlightArrow)
       {
-        e.Display.DrawArrow(new Line(_elevatorPoint, elevatorVector * pixelsPerUnit), _arrowLightColor, 20, 2);
-        e.Display.DrawArrow(new Line(_elevatorPoint, -elevatorVector * pixelsPerUnit), _arrowLightColor, 20, 2);
+        e.Display.DrawArrow(new Line(_elevatorPoint, elevatorVector * arrowLength), _arrowLightColor, 20, 2);
+        e.Display.DrawArrow(new Line(_elevatorPoint, -elevatorVector * arrowLength), _arrowLightColor, 20, 2);
       }
       else
       {
-        e.Display.DrawArrow(new Line(_elevatorPoint, elevatorVector * pixelsPerUnit), _arrowDarkColor, 20, 2);
-        e.Display.DrawArrow(new Line(_elevatorPoint, -elevatorVector * pixelsPerUnit), _arrowDarkColor, 20, 2);
+        e.Display.DrawArrow(new Line(_elevatorPoint, elevatorVector * arrowLength), _arrowDarkColor, 20, 2);
+        e.Display.DrawArrow(new Line(_elevatorPoint, -elevatorVector * arrowLength), _arrowDarkColor, 20, 2);
       }
     }
 
