@@ -6,8 +6,6 @@ using System.Runtime.InteropServices;
 using Alsatia.Kernel;
 using Alsatia.Kernel.Geometry;
 
-using SD = System.Drawing;
-
 using Rhino;
 using Rhino.Commands;
 using Rhino.Geometry;
@@ -61,19 +59,19 @@ namespace SurfaceTools
                 }
             }
 
-            List<AlsatiaSurfaceObject> coo = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+            List<AlsatiaSurfaceObject> selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
 
             // Only one surface can be worked on, so a multi-surface selection is cleared and the
             // user picks again.
-            if (coo.Count > 1)
+            if (selectedSurfaces.Count > 1)
             {
                 MainPlugIn.Instance.Documents.ClearSelection();
-                coo.Clear();
+                selectedSurfaces.Clear();
             }
 
             if (MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.Maximum)
             {
-                if (coo.Count == 0)
+                if (selectedSurfaces.Count == 0)
                 {
                     // While the prompt waits for Enter, the gizmo is off and IsNotPick is set.
                     // Both are restored before the selection is read again.
@@ -82,20 +80,20 @@ namespace SurfaceTools
 
                     GetString gs = new GetString();
                     gs.SetCommandPrompt(UiStrings.Select_the_vertices_in_counter_clock_wise__the_vertexs_to_create_a_new_face_and_press_enter);
-                    GetResult res = gs.Get();
+                    gs.Get();
                     MainPlugIn.Instance.Documents.IsNotPick = false;
                     GizmoController.GetInstance().SetEnabled(true);
-                    coo = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
-                    if (coo.Count == 0)
+                    selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+                    if (selectedSurfaces.Count == 0)
                     {
                         return Result.Nothing;
                     }
                 }
 
-                AlsatiaSurfaceObject rco = coo[0];
+                AlsatiaSurfaceObject original = selectedSurfaces[0];
 
                 // A face needs at least three selected vertices.
-                if (coo[0].GetSelectedItemIndices().Count <= 2)
+                if (selectedSurfaces[0].GetSelectedItemIndices().Count <= 2)
                 {
                     MainPlugIn.Instance.Documents.ClearSelection();
                     return Result.Nothing;
@@ -104,17 +102,17 @@ namespace SurfaceTools
                
                 // The edit is made on a duplicate. AddTransform receives both the original and the
                 // edited copy.
-                AlsatiaSurfaceObject rco2 = rco.Duplicate(true);
-                bool vaildSurface = rco2.TryMergeSelection();
+                AlsatiaSurfaceObject editedCopy = original.Duplicate(true);
+                bool edited = editedCopy.TryMergeSelection();
 
-                if (vaildSurface)
+                if (edited)
              {
                ObjectSelectionSet controller = MainPlugIn.Instance.Documents;
-               List<AlsatiaSurfaceObject> tco = new List<AlsatiaSurfaceObject>();
-tco.Add(rco);
-               controller.PrepareMerge(tco, rco2);
+               List<AlsatiaSurfaceObject> originals = new List<AlsatiaSurfaceObject>();
+originals.Add(original);
+               controller.PrepareMerge(originals, editedCopy);
                 
-                    Result r = MergeSurfacesCommand.MergeSurfaces(doc, mode);
+                    MergeSurfacesCommand.MergeSurfaces(doc, mode);
 
                     doc.Objects.UnselectAll();
                 }
@@ -123,7 +121,7 @@ tco.Add(rco);
             // block runs only in Edge2 mode.
             if (MainPlugIn.Instance.Documents.SelectionMode2 == SelectionMode2.Edge2)
             {
-                if (coo.Count == 0)
+                if (selectedSurfaces.Count == 0)
                 {
 
                     GizmoController.GetInstance().SetEnabled(false);
@@ -131,37 +129,37 @@ tco.Add(rco);
 
                     GetString gs = new GetString();
                     gs.SetCommandPrompt(UiStrings.Select_edges_and_press_Enter);
-                    GetResult res = gs.Get();
+                    gs.Get();
                     MainPlugIn.Instance.Documents.IsNotPick = false;
                     GizmoController.GetInstance().SetEnabled(true);
-                    coo = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
-                    if (coo.Count == 0)
+                    selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+                    if (selectedSurfaces.Count == 0)
                     {
                         return Result.Nothing;
                     }
                 }
 
-                AlsatiaSurfaceObject rco = coo[0];
+                AlsatiaSurfaceObject original = selectedSurfaces[0];
 
                 // At least two edges must be selected.
-                if (coo[0].GetSelectedItemIndices().Count <= 1)
+                if (selectedSurfaces[0].GetSelectedItemIndices().Count <= 1)
                 {
                     MainPlugIn.Instance.Documents.ClearSelection();
                     return Result.Nothing;
                 }
 
 
-                AlsatiaSurfaceObject rco2 = rco.Duplicate(true);
-                bool vaildSurface = rco2.TryRemoveEdges();
+                AlsatiaSurfaceObject editedCopy = original.Duplicate(true);
+                bool edited = editedCopy.TryRemoveEdges();
 
-                if (vaildSurface)
+                if (edited)
                 {
                   ObjectSelectionSet controller = MainPlugIn.Instance.Documents;
-                  List<AlsatiaSurfaceObject> tco = new List<AlsatiaSurfaceObject>();
-                  tco.Add(rco);
-                  controller.PrepareMerge(tco, rco2);
-                    Result r = MergeSurfacesCommand.MergeSurfaces(doc, mode);
-                    int hjj = doc.Objects.UnselectAll();
+                  List<AlsatiaSurfaceObject> originals = new List<AlsatiaSurfaceObject>();
+                  originals.Add(original);
+                  controller.PrepareMerge(originals, editedCopy);
+                    MergeSurfacesCommand.MergeSurfaces(doc, mode);
+                    doc.Objects.UnselectAll();
                 }
 
 
