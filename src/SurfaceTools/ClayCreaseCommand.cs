@@ -123,8 +123,8 @@ namespace SurfaceTools
                     go.SetCommandPrompt(UiStrings.Crease_edges);
                     OptionToggle allBordersOption = new OptionToggle(false, UiStrings.All, UiStrings.OnlyBorders);
 
-                    bool break_while = true;
-                    bool isCorrect_click = false;
+                    bool keepPrompting = true;
+                    bool toggleClicked = false;
 
                     // These handlers make the viewport draw the duplicates in place of the
                     // originals and widen the bounding boxes. They are removed below using new
@@ -140,7 +140,7 @@ namespace SurfaceTools
 
                     // Each click on the toggle re-applies its value and prompts again. Any other
                     // result, such as Enter, Escape or nothing, ends the loop.
-                    while (break_while)
+                    while (keepPrompting)
                     {
                         // Options are cleared and added again on every pass so the prompt shows
                         // the toggle's current value.
@@ -153,16 +153,16 @@ namespace SurfaceTools
                             {
                                 borderSrfInfo.surface.SetCreaseEdges(allBordersOption.CurrentValue);
                             }
-                            isCorrect_click = true;
+                            toggleClicked = true;
                         }
                         else
                         {
-                            break_while = false;
+                            keepPrompting = false;
                         }
                     }
 
                     // If the toggle was never clicked, the duplicates are put back to false.
-                    if (!isCorrect_click)
+                    if (!toggleClicked)
                     {
                         foreach (SurfaceSelection borderSrfInfo in borderSurfaces)
                         {

@@ -34,16 +34,16 @@ namespace SurfaceTools
             // prompt included, turns it back on.
             GizmoController.GetInstance().SetEnabled(false);
 
-            List<AlsatiaSurfaceObject> copies = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+            List<AlsatiaSurfaceObject> selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
 
-            if (copies.Count == 0)
+            if (selectedSurfaces.Count == 0)
             {
-                string gettedString = string.Empty;
+                string ignoredInput = string.Empty;
                 // The flag is raised only while prompting. The typed string is ignored; Enter just
                 // ends edge picking.
                 MainPlugIn.Instance.Documents.IsSelectingEdges = true;
                 Rhino.Commands.Result result = RhinoGet.GetString(UiStrings.Select_edges_and_press_Enter,
-                    true, ref gettedString);
+                    true, ref ignoredInput);
                 MainPlugIn.Instance.Documents.IsSelectingEdges = false;
 
                 if (result == Result.Cancel)
@@ -52,24 +52,24 @@ namespace SurfaceTools
                     return Result.Cancel;
                 }
 
-                copies = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+                selectedSurfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
 
-                if(copies.Count == 0)
+                if(selectedSurfaces.Count == 0)
                 {
                     GizmoController.GetInstance().SetEnabled(true);
                     return Result.Nothing;
                 }
             }
 
-            BoundaryPointPicker picker = new BoundaryPointPicker(copies[0]);
+            BoundaryPointPicker picker = new BoundaryPointPicker(selectedSurfaces[0]);
             AlsatiaSurfaceObject confirmed;
             // 1 means proceed. 0 means restart with a cleared selection. Any other value fails the
             // command.
-            int isOk1 = picker.ConfirmSelection(out confirmed);
+            int confirmResult = picker.ConfirmSelection(out confirmed);
 
-            if (isOk1 != 1)
+            if (confirmResult != 1)
             {
-                if (isOk1 == 0)
+                if (confirmResult == 0)
                 {
                     MainPlugIn.Instance.Documents.ClearSelection();
                     GizmoController.GetInstance().SetEnabled(true);
@@ -83,8 +83,8 @@ namespace SurfaceTools
             }
 
             // Only the first selected surface is merged with the confirmed one.
-            MainPlugIn.Instance.Documents.PrepareMerge(new List<AlsatiaSurfaceObject> { copies[0] }, confirmed);
-            var result1 = MergeSurfacesCommand.MergeSurfaces(doc, mode);
+            MainPlugIn.Instance.Documents.PrepareMerge(new List<AlsatiaSurfaceObject> { selectedSurfaces[0] }, confirmed);
+            MergeSurfacesCommand.MergeSurfaces(doc, mode);
 
             GizmoController.GetInstance().SetEnabled(true);
             return Result.Success;

@@ -34,13 +34,13 @@ namespace SurfaceTools
             }
 
             //===================================
-            List<AlsatiaSurfaceObject> meshs = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+            List<AlsatiaSurfaceObject> surfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
             // No pick prompt is offered here. Merging works only on surfaces that are already
             // selected, and an empty selection ends with Nothing.
-            if (meshs.Count == 0) { return Result.Nothing; }
+            if (surfaces.Count == 0) { return Result.Nothing; }
 
             //===================================
-            MainPlugIn.Instance.Documents.MergedMesh(meshs);
+            MainPlugIn.Instance.Documents.MergedMesh(surfaces);
             return Result.Success;
         }
     }

@@ -33,10 +33,10 @@ namespace SurfaceTools
 
             //===================================
             // Select object
-            List<AlsatiaSurfaceObject> meshs = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
+            List<AlsatiaSurfaceObject> surfaces = MainPlugIn.Instance.Documents.GetSelectedSurfaces(doc);
             // No pick prompt is offered here. An empty selection prints a message and ends with
             // Nothing.
-            if (meshs.Count == 0)
+            if (surfaces.Count == 0)
             {
                 RhinoApp.WriteLine(UiStrings.Any_Alsatia_object_is_selected_);
                 return Result.Nothing;
@@ -58,7 +58,7 @@ namespace SurfaceTools
                 //===================================
                 // Get data
                 List<SurfaceSelection> selections = new List<SurfaceSelection>();
-                foreach (AlsatiaSurfaceObject o in meshs)
+                foreach (AlsatiaSurfaceObject o in surfaces)
                 {
                     // Projection is done on duplicates, so document objects change only through
                     // the commit below.
