@@ -87,7 +87,7 @@ namespace SurfaceTools
 
             directionPicker.RunSelection();
 
-            infos = directionPicker.Edges;
+            infos = directionPicker.LineSets;
 
             // Sets are grouped by surface so that each surface is copied once and gets all its
             // divisions in one pass. For example, sets (0,f3), (1,f7) and (0,f5) give {0: two

@@ -124,20 +124,18 @@ namespace SurfaceTools
         /// Scales by the longer side to fit the target while keeping proportions. For example, 1100
         /// by 550 with 55 gives factor 0.05, so 55 by 27. A square image uses the height target.
         /// </summary>
-        private Bitmap ResizeBitmap(Bitmap source, int useWedth, int useHeight)
+        private Bitmap ResizeBitmap(Bitmap source, int targetWidth, int useHeight)
         {
             double factor;
-            int srcWedth = source.Width;
+            int sourceWidth = source.Width;
             int srcHeight = source.Height;
-            if (srcWedth > srcHeight)
-                factor = (double)useWedth / (double)srcWedth;
+            if (sourceWidth > srcHeight)
+                factor = (double)targetWidth / (double)sourceWidth;
             else
                 factor = (double)useHeight / (double)srcHeight;
 
             // The casts truncate, so a very thin image can end up with a zero dimension.
-            Bitmap result = new Bitmap(source, new Size((int)(srcWedth * factor), (int)(srcHeight * factor)));
-
-            return result;
+            return new Bitmap(source, new Size((int)(sourceWidth * factor), (int)(srcHeight * factor)));
         }
 
         private void _btnAccept_Click(object sender, EventArgs e)

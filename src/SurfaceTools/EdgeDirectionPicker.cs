@@ -37,7 +37,7 @@ namespace SurfaceTools
             getPoint.DynamicDraw += OnDynamicDraw;
             getPoint.MouseDown += OnMouseDown;
         }
-        public List<FaceLineSet> Edges
+        public List<FaceLineSet> LineSets
         { get { return edges; } set { edges = value; } }
 
         private void OnMouseDown(object sender, GetPointMouseEventArgs e)

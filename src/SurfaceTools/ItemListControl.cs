@@ -21,14 +21,14 @@ namespace SurfaceTools
         /// Holds the most recently constructed panel; GetInstance returns null until one has been
         /// built.
         /// </summary>
-        private static ItemListControl m_this;
+        private static ItemListControl s_instance;
         // Required designer variable.
         private System.ComponentModel.Container components = null;
 
         public ItemListControl()
         {
 
-            m_this = this;
+            s_instance = this;
 
             // Build UI controls
             InitializeComponent();
@@ -46,7 +46,7 @@ namespace SurfaceTools
 
         public static ItemListControl GetInstance()
         {
-            return m_this;
+            return s_instance;
         }
 
 
@@ -178,7 +178,7 @@ namespace SurfaceTools
         /// Runs on every MouseHover, so changes made outside the panel show up when the pointer
         /// rests on it.
         /// </summary>
-        void WhetherChange(object sender, EventArgs e)
+        void RebuildOnHover(object sender, EventArgs e)
         {
             this.RebuildRows();
         }
@@ -220,7 +220,7 @@ namespace SurfaceTools
             this.Name = "Tree";
             this.Size = new System.Drawing.Size(200, 150);
             this.Load += new System.EventHandler(this.Tree_Load);
-            this.MouseHover += new System.EventHandler(this.WhetherChange);
+            this.MouseHover += new System.EventHandler(this.RebuildOnHover);
             this.ResumeLayout(false);
         }
         private DevComponents.DotNetBar.StyleManager styleManager;
