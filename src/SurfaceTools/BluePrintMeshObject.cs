@@ -217,12 +217,12 @@ namespace SurfaceTools
                 Vector3d cameraDirection = e.Viewport.CameraDirection;
                 // The geometry needs at least six faces in BuildBoxMesh order. With fewer, the
                 // index lookups fail.
-                var normalA = (Vector3d)targetMesh.FaceNormals[0];
-                var normalB = (Vector3d)targetMesh.FaceNormals[1];
-                var normalC = (Vector3d)targetMesh.FaceNormals[2];
-                var normalD = (Vector3d)targetMesh.FaceNormals[3];
-                var normalE = (Vector3d)targetMesh.FaceNormals[4];
-                var normalF = (Vector3d)targetMesh.FaceNormals[5];
+                var normalA = targetMesh.FaceNormals[0];
+                var normalB = targetMesh.FaceNormals[1];
+                var normalC = targetMesh.FaceNormals[2];
+                var normalD = targetMesh.FaceNormals[3];
+                var normalE = targetMesh.FaceNormals[4];
+                var normalF = targetMesh.FaceNormals[5];
                 
                 //get result in degrees
                 var aa1DegreeA = RhinoMath.ToDegrees(Vector3d.VectorAngle(cameraDirection, normalD));

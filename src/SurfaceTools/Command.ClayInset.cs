@@ -80,10 +80,10 @@ namespace SurfaceTools
             CommitSmoothedCommand.ApplySmoothedResults(doc, mode);
 
             //===================================
-            averageVector /= (double)objects.Count;
+            averageVector /= objects.Count;
             // Count is at least one at this point. For example, centres (0,0,0) and (2,0,4) give a
             // plane origin of (1,0,2), and the direction is averaged the same way.
-            averagePoint /= (double)objects.Count;
+            averagePoint /= objects.Count;
             Plane plane = new Plane(averagePoint, averageVector);
             GizmoController.GetInstance().SetMode(GumballMode.Inset);
             GizmoController.GetInstance().SetGizmoPlane(plane);

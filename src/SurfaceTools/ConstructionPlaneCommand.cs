@@ -70,11 +70,11 @@ namespace SurfaceTools
             Rhino.Geometry.Point3d corner4 = new Point3d(halfSize, -halfSize, 0);
             xyMesh = new Mesh();
             xyMesh.Vertices.AddVertices(new[] { corner1, corner2, corner3, corner4 });
-            int frontFace = xyMesh.Faces.AddFace(0, 1, 2, 3);
+            xyMesh.Faces.AddFace(0, 1, 2, 3);
             // The reversed face lets the square shade from both sides.
-            int backFace = xyMesh.Faces.AddFace(3, 2, 1, 0);
+            xyMesh.Faces.AddFace(3, 2, 1, 0);
             yzMesh = xyMesh.DuplicateMesh();
-            bool transformed = yzMesh.Transform(Rhino.Geometry.Transform.PlaneToPlane(Plane.WorldXY, Plane.WorldYZ));
+            yzMesh.Transform(Rhino.Geometry.Transform.PlaneToPlane(Plane.WorldXY, Plane.WorldYZ));
             zxMesh = xyMesh.DuplicateMesh();
             zxMesh.Transform(Rhino.Geometry.Transform.PlaneToPlane(Plane.WorldXY, Plane.WorldZX));
             e.Display.DrawMeshShaded(xyMesh, xyHovered ? yellowMaterial : blueMaterial);
