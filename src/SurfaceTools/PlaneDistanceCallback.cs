@@ -155,7 +155,7 @@ namespace SurfaceTools {
         /// Goes through the Distance setter, so Symmetric input is halved before it is stored.
         /// </summary>
         private void OnInputFormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e) {
-            this.Distance = this.inputForm.c6c2f6cac9b7ff8674baa9b3a3163045a;
+            this.Distance = this.inputForm.Value;
             if ((this.ValueCommitted != null)) {
                 this.ValueCommitted(this, null);
             }

@@ -30,7 +30,7 @@ namespace SurfaceTools
         /// <summary>
         /// The typed number, or the starting value while the text is not a number.
         /// </summary>
-        public double c6c2f6cac9b7ff8674baa9b3a3163045a
+        public double Value
         {
             get
             {
