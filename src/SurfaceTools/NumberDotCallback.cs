@@ -58,7 +58,7 @@ namespace SurfaceTools
       }
     }
 
-    EventHandler _cartoonCircleArrow;
+    EventHandler _valueChanged;
 
     /// <summary>
     /// Same lock-free add and remove as in AxisDragCallback.
@@ -67,24 +67,24 @@ namespace SurfaceTools
     {
       add
       {
-        EventHandler eventHandler = _cartoonCircleArrow;
+        EventHandler eventHandler = _valueChanged;
         EventHandler eventHandler2;
         do
         {
           eventHandler2 = eventHandler;
           EventHandler value2 = (EventHandler)System.Delegate.Combine(eventHandler2, value);
-          eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref _cartoonCircleArrow, value2, eventHandler2);
+          eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref _valueChanged, value2, eventHandler2);
         } while (eventHandler != eventHandler2);
       }
       remove
       {
-        EventHandler eventHandler = _cartoonCircleArrow;
+        EventHandler eventHandler = _valueChanged;
         EventHandler eventHandler2;
         do
         {
           eventHandler2 = eventHandler;
           EventHandler value2 = (EventHandler)System.Delegate.Remove(eventHandler2, value);
-          eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref _cartoonCircleArrow, value2, eventHandler2);
+          eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref _valueChanged, value2, eventHandler2);
         } while (eventHandler != eventHandler2);
       }
     }
@@ -152,9 +152,9 @@ namespace SurfaceTools
         // Only values from 1 to 100 are accepted.
         Result res = RhinoGet.GetInteger(StringResources.GetString(4402), true, ref _number, 1, 100);
 
-        if (number != _number && _cartoonCircleArrow != null)
+        if (number != _number && _valueChanged != null)
         {
-          _cartoonCircleArrow(this, null);
+          _valueChanged(this, null);
         }
 
       }
