@@ -18,29 +18,29 @@ namespace SurfaceTools
         /// If either curve is null this returns at once, leaving both rails and Curves null and
         /// both division counts at 0.
         /// </summary>
-        public RailSweepSettings(Curve railCurve, Curve profileCurve)
+        public RailSweepSettings(Curve rail1, Curve rail2)
         {
 
-            if (railCurve == null || profileCurve == null)
+            if (rail1 == null || rail2 == null)
                 return;
-            Rail1 = railCurve; Rail2 = profileCurve;
+            Rail1 = rail1; Rail2 = rail2;
             DivSegmentsProfile = 4;
             DivSegmentAlongCurve = 5;
             m_curvesPreview = new List<Curve>();
-            ManatinHeight = false;
+            MaintainHeight = false;
             FlipSurface = false;
         }
 
         private List<Curve> m_curvesPreview;
 
-        private bool m_mainPathHeigth;
+        private bool m_maintainHeight;
         private bool m_flipSrf;
         private int m_crvDivisions;
         private int m_subCurvesDiv;
         private Curve m_curve1;
         private Curve m_curve2;
 
-        public bool ManatinHeight { get { return m_mainPathHeigth; } set { m_mainPathHeigth = value; } }
+        public bool MaintainHeight { get { return m_maintainHeight; } set { m_maintainHeight = value; } }
         public bool FlipSurface { get { return m_flipSrf; } set { m_flipSrf = value; } }
         public int DivSegmentsProfile { get { return m_crvDivisions; } set { m_crvDivisions = value; } }
         public int DivSegmentAlongCurve { get { return m_subCurvesDiv; } set { m_subCurvesDiv = value; } }
@@ -56,7 +56,7 @@ namespace SurfaceTools
             set
             {
                 m_curvesPreview = value;
-                SetMainPath();
+                OrientCurves();
             }
         }
 
@@ -64,7 +64,7 @@ namespace SurfaceTools
         /// Reverses in place each curve whose start X is less than its end X, so afterwards every
         /// curve runs toward smaller or equal X.
         /// </summary>
-        private void SetMainPath()
+        private void OrientCurves()
         {
             if (m_curvesPreview == null)
                 return;

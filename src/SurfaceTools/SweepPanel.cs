@@ -28,7 +28,7 @@ namespace SurfaceTools
         {
             settings.DivSegmentsProfile = (int)profileDivNumeric.Value;
             settings.DivSegmentAlongCurve = (int)alongDivNumeric.Value;
-            settings.ManatinHeight = keepHeightCheckBox.Checked;
+            settings.MaintainHeight = keepHeightCheckBox.Checked;
             settings.FlipSurface = flipCheckBox.Checked;
         }
 
@@ -50,7 +50,7 @@ namespace SurfaceTools
             SuspendLayout();
             profileDivNumeric = AddNumeric(UiStrings.Divisions_Across, 1, 100, settings.DivSegmentsProfile, 0, 0);
             alongDivNumeric = AddNumeric(UiStrings.Divisions_Along, 1, 100, settings.DivSegmentAlongCurve, 0, 1);
-            keepHeightCheckBox = AddCheckBox(UiStrings.Keep_Height, settings.ManatinHeight, 2, 0, 180);
+            keepHeightCheckBox = AddCheckBox(UiStrings.Keep_Height, settings.MaintainHeight, 2, 0, 180);
             flipCheckBox = AddCheckBox(UiStrings.Flip_Surface, settings.FlipSurface, 3, 0, 180);
             AddButtons(112);
             ResumeLayout(false);

@@ -34,7 +34,7 @@ namespace SurfaceTools
 
                 // The sweep is closed exactly when the first rail is closed.
                 sweep.ClosedSweep = m_data.Rail1.IsClosed;
-                sweep.MaintainHeight = m_data.ManatinHeight;
+                sweep.MaintainHeight = m_data.MaintainHeight;
                 if (m_data.Curves == null || m_data.Curves.Count < 1)
                 {
                     return false;
