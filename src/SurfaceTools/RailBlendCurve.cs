@@ -21,19 +21,19 @@ namespace SurfaceTools
     {
         public event EventHandler Changed;
 
-        readonly Curve _mesh;
+        readonly Curve _originalProfile;
 
         /// <summary>
         /// -1 means no target length is set. UpdateLoftCurve then skips the extra scaling.
         /// </summary>
-        double _userChordlen = -1;
+        double _targetLength = -1;
 
-        double _userScat = 0;
+        double _blendFactor = 0;
 
         double? _m_t1 = null;
         double? _m_t2 = null;
 
-        Color _m_meshCol;
+        Color _color;
 
         bool _m_reverse;
 
@@ -43,16 +43,16 @@ namespace SurfaceTools
 
         readonly RhinoDoc m_doc;
 
-        public RailBlendCurve(RhinoDoc doc, Curve curve, Curve c1, Curve c2)
+        public RailBlendCurve(RhinoDoc doc, Curve curve, Curve rail1, Curve rail2)
         {
             m_doc = doc;
             Curve = curve.DuplicateCurve();
             // This copy is never transformed. Each refit starts from it, so transforms never build
             // up.
-            _mesh = curve.DuplicateCurve();
+            _originalProfile = curve.DuplicateCurve();
             
-            Rail1 = c1;
-            Rail2 = c2;
+            Rail1 = rail1;
+            Rail2 = rail2;
 
 
             // Both fit points start at the start of their rail.
@@ -65,20 +65,20 @@ namespace SurfaceTools
             Random rnd = new Random();
             var values = Enum.GetValues(typeof(KnownColor));
             var randomColor = (KnownColor)values.GetValue(rnd.Next(values.Length));
-            _m_meshCol = Color.FromKnownColor(randomColor);
+            _color = Color.FromKnownColor(randomColor);
 
             dot1 = new ParameterSlider(Rail1, _m_t1.Value);
             dot2 = new ParameterSlider(Rail2, _m_t2.Value);
 
             dot1.ValueChanged += dot1_OnChange;
-            dot1.ValueChanging += dot1_OnDraw;
-            dot1.DrawColor = _m_meshCol;
-            dot1.ColorCurve = _m_meshCol;
+            dot1.ValueChanging += dot1_OnChanging;
+            dot1.DrawColor = _color;
+            dot1.ColorCurve = _color;
 
             dot2.ValueChanged += dot2_OnChange;
-            dot2.ValueChanging += dot2_OnDraw;
-            dot2.DrawColor = _m_meshCol;
-            dot2.ColorCurve = _m_meshCol;
+            dot2.ValueChanging += dot2_OnChanging;
+            dot2.DrawColor = _color;
+            dot2.ColorCurve = _color;
         }
 
 
@@ -92,8 +92,8 @@ namespace SurfaceTools
 
         public double TargetLength
         {
-            get { return _userChordlen; }
-            set { _userChordlen = value; UpdateLoftCurve(); if (Changed != null) Changed(this, null); }
+            get { return _targetLength; }
+            set { _targetLength = value; UpdateLoftCurve(); if (Changed != null) Changed(this, null); }
         }
 
         Curve Rail1
@@ -110,8 +110,8 @@ namespace SurfaceTools
 
         public Color CurveColor
         {
-            get { return _m_meshCol; }
-            set { _m_meshCol = value; dot2.DrawColor = _m_meshCol; dot1.DrawColor = _m_meshCol; }
+            get { return _color; }
+            set { _color = value; dot2.DrawColor = _color; dot1.DrawColor = _color; }
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace SurfaceTools
                 else if (value > 1)
                     value = 1;
 
-                _userScat = value;
+                _blendFactor = value;
 
                 double arc, arc2;
                 arc = Rail1.GetLength() * value;
@@ -181,7 +181,7 @@ namespace SurfaceTools
 
                 // Stores the current height as the target, so later refits on the same geometry
                 // scale by 1 until TargetLength changes.
-                _userChordlen = currentChordLen();
+                _targetLength = CurrentHeight();
 
                 // Send events
                 if (Changed != null)
@@ -216,7 +216,7 @@ namespace SurfaceTools
         }
 
 
-        void dot2_OnDraw(object sender, EventArgs e)
+        void dot2_OnChanging(object sender, EventArgs e)
         {
             _m_t2 = dot2.Parameter;
             // With Shift held, the other point moves to the same normalized parameter on its rail.
@@ -238,7 +238,7 @@ namespace SurfaceTools
                 Changed(this, null);
         }
 
-        void dot1_OnDraw(object sender, EventArgs e)
+        void dot1_OnChanging(object sender, EventArgs e)
         {
             _m_t1 = dot1.Parameter;
             if (Control.ModifierKeys == Keys.Shift)
@@ -266,7 +266,7 @@ namespace SurfaceTools
         /// Measures the bounding box's extent along world Z, not the chord. For example, Min.Z 1
         /// and Max.Z 4 give 3.
         /// </summary>
-        double currentChordLen()
+        double CurrentHeight()
         {
             BoundingBox box = Curve.GetBoundingBox(true);
 
@@ -285,8 +285,8 @@ namespace SurfaceTools
 
             // A planar profile uses its own plane. If that plane's normal points opposite the
             // construction plane Z, the construction plane is used instead.
-            if (_mesh.IsPlanar())
-                _mesh.TryGetPlane(out _pl);
+            if (_originalProfile.IsPlanar())
+                _originalProfile.TryGetPlane(out _pl);
 
             if (_pl.Normal.IsParallelTo(_originalPlane.ZAxis, m_doc.ModelAngleToleranceRadians) == -1)
                 _pl = m_doc.Views.ActiveView.ActiveViewport.ConstructionPlane();
@@ -295,11 +295,11 @@ namespace SurfaceTools
             {
                 Point3d p11 = Rail1.PointAt(_m_t1.Value);
                 double s1 = p11.DistanceTo(Rail2.PointAt(_m_t2.Value));
-                Vector3d v0 = new Vector3d(_mesh.PointAtStart - _mesh.PointAtEnd);
+                Vector3d v0 = new Vector3d(_originalProfile.PointAtStart - _originalProfile.PointAtEnd);
 
                 // Source frame: origin at the profile start, X from the profile end toward its
                 // start.
-                Plane a1 = new Plane(_mesh.PointAtStart, v0, Vector3d.CrossProduct(_pl.Normal, v0));
+                Plane a1 = new Plane(_originalProfile.PointAtStart, v0, Vector3d.CrossProduct(_pl.Normal, v0));
                 Vector3d v1 = new Vector3d(Rail1.PointAt(_m_t1.Value) - Rail2.PointAt(_m_t2.Value));
                 v1.Unitize();
 
@@ -322,7 +322,7 @@ namespace SurfaceTools
 
                 }
 
-                Curve = _mesh.DuplicateCurve();
+                Curve = _originalProfile.DuplicateCurve();
 
                 // Places the profile start on rail 1 with its chord on the line between the rails.
                 Curve.Transform(Transform.PlaneToPlane(a1, a2));
@@ -337,14 +337,14 @@ namespace SurfaceTools
                 // 10 apart and a chord of 4 give a factor of 2.5.
                 Curve.Transform(Transform.Scale(centerplane, 1, 1, s1 / (Curve.PointAtStart.DistanceTo(Curve.PointAtEnd))));
 
-                if (Math.Abs(_userChordlen - -1) > double.Epsilon)
+                if (Math.Abs(_targetLength - -1) > double.Epsilon)
                 {
 
-                    double curlen = currentChordLen();
+                    double curlen = CurrentHeight();
 
                     // For example, a target of 6 and a current height of 3 give a scale of 2 along
                     // the target frame's Y axis.
-                    scale = _userChordlen / curlen;
+                    scale = _targetLength / curlen;
                 }
 
 
@@ -362,7 +362,7 @@ namespace SurfaceTools
         void DisplayPipeline_DrawOverlay(object sender, DrawEventArgs e)
         {
             if (Curve != null)
-                e.Display.DrawCurve(Curve, _m_meshCol);
+                e.Display.DrawCurve(Curve, _color);
         }
 
         /// <summary>
