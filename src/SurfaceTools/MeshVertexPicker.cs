@@ -33,7 +33,7 @@ namespace SurfaceTools
 		double snapDistance;
 		Point3d currentPoint;
 		System.Drawing.Point windowPoint;
-		bool isColorChangeMode, isNearVertex;
+		bool isDeleteMode, isNearVertex;
 		DisplayMaterial selectedMaterial;
 		Point3d dragStartPoint;
 
@@ -82,7 +82,7 @@ namespace SurfaceTools
 		{
 			DisplayPipeline.CalculateBoundingBox += OnCalculateBoundingBox;
 			DisplayPipeline.CalculateBoundingBoxZoomExtents += OnCalculateBoundingBoxZoomExtents;
-			var undoOption = AddOption(StringResources.GetString(18284)); var colorChangeOption = AddOption(StringResources.GetString(18293)); var facePullOption = AddOption(StringResources.GetString(18306));
+			var undoOption = AddOption(StringResources.GetString(18284)); var deleteOption = AddOption(StringResources.GetString(18293)); var facePullOption = AddOption(StringResources.GetString(18306));
 			for (; ; )
 			{
 				GetResult result = Get(true);
@@ -95,7 +95,7 @@ namespace SurfaceTools
 						SetCommandPrompt(StringResources.GetString(18343));
 					}
 					if (i == undoOption) { Undo(); }
-					if (i == colorChangeOption) { isColorChangeMode = true; SetCommandPrompt(StringResources.GetString(18437)); }
+					if (i == deleteOption) { isDeleteMode = true; SetCommandPrompt(StringResources.GetString(18437)); }
 				}
 				else if (result == GetResult.Point)
 				{
@@ -117,13 +117,13 @@ namespace SurfaceTools
 					}
 					else if (!isDragging)
 					{
-						if (!isColorChangeMode) AddPickedVertex();
+						if (!isDeleteMode) AddPickedVertex();
 						else
 						{
 							int vertexIndex = surface.Vertices.IndexOfPoint(currentPoint, 0d);
 							if (vertexIndex != -1) RemoveVertex(vertexIndex);
 							else RemoveFaceUnderCursor();
-							isColorChangeMode = false; SetCommandPrompt(StringResources.GetString(18402));
+							isDeleteMode = false; SetCommandPrompt(StringResources.GetString(18402));
 						}
 					}
 					isDragging = false;
@@ -131,7 +131,7 @@ namespace SurfaceTools
 				}
 				else
 				{
-					if (isColorChangeMode) { isColorChangeMode = false; SetCommandPrompt(StringResources.GetString(18402)); }
+					if (isDeleteMode) { isDeleteMode = false; SetCommandPrompt(StringResources.GetString(18402)); }
 					else if (isPullMode) { SetCommandPrompt(StringResources.GetString(18563)); isPullMode = false; pullFaceIndex = -1; }
 					else if (pickedVertices.Count > 0)
 					{
@@ -189,8 +189,8 @@ namespace SurfaceTools
 			var flag2 = (l.To - l.From).Unitize();
 			// The ray starts at the frustum line's To end and runs back toward From; the first
 			// face returned is taken.
-			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> lfc = surface.GetFaceIndex(r);
-			if (lfc != null) { if (lfc.Count != 0) pullFaceIndex = lfc[0]; }
+			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
+			if (hitFaces != null) { if (hitFaces.Count != 0) pullFaceIndex = hitFaces[0]; }
 		}
 
 		void PullFace()
@@ -198,39 +198,39 @@ namespace SurfaceTools
 			if (surface == null) { return; }
 			PushUndo();
 			Point3d e1 = new Point3d(); Point3d e2 = new Point3d();
-			List<Line> ll = new List<Line>(); List<double> ld = new List<double>();
-			List<int> le = surface.Faces[pullFaceIndex].GetEdgeList();
-			for (int i = 0; i < le.Count; i++)
+			List<Line> edgeLines = new List<Line>(); List<double> edgeDistances = new List<double>();
+			List<int> faceEdges = surface.Faces[pullFaceIndex].GetEdgeList();
+			for (int i = 0; i < faceEdges.Count; i++)
 			{
-				Point3d t1 = surface.Vertices[surface.Edges[le[i]].I].MPoint;
-				Point3d t2 = surface.Vertices[surface.Edges[le[i]].J].MPoint;
-				ll.Add(new Line(t1, t2));
+				Point3d t1 = surface.Vertices[surface.Edges[faceEdges[i]].I].MPoint;
+				Point3d t2 = surface.Vertices[surface.Edges[faceEdges[i]].J].MPoint;
+				edgeLines.Add(new Line(t1, t2));
 			}
 			// The new point goes into the edge nearest the cursor. For a face A,B,C,D with nearest
 			// edge C-D (indices 2 and 3), the face is rebuilt as A,B,C,P,D.
-			for (int i = 0; i < ll.Count; i++) { double d = ll[i].DistanceTo(currentPoint, true); ld.Add(d); }
-			double md = ld.Min(); int mi = ld.IndexOf(md); int mil = le[mi];
-			e1 = surface.Vertices[surface.Edges[mil].I].MPoint;
-			e2 = surface.Vertices[surface.Edges[mil].J].MPoint;
-			List<Point3d> ovp = new List<Point3d>(); int i1 = surface.Faces[pullFaceIndex].Points.IndexOf(e1);
+			for (int i = 0; i < edgeLines.Count; i++) { double d = edgeLines[i].DistanceTo(currentPoint, true); edgeDistances.Add(d); }
+			double nearestDistance = edgeDistances.Min(); int nearestIndex = edgeDistances.IndexOf(nearestDistance); int nearestEdge = faceEdges[nearestIndex];
+			e1 = surface.Vertices[surface.Edges[nearestEdge].I].MPoint;
+			e2 = surface.Vertices[surface.Edges[nearestEdge].J].MPoint;
+			List<Point3d> newFacePoints = new List<Point3d>(); int i1 = surface.Faces[pullFaceIndex].Points.IndexOf(e1);
 			int i2 = surface.Faces[pullFaceIndex].Points.IndexOf(e2);
 			int last = surface.Faces[pullFaceIndex].Points.Count - 1;
 			if (Math.Min(i1, i2) == 0 && Math.Max(i1, i2) == last) { i1 = last; i2 = last + 1; }
 			if (i1 < i2)
 			{
-				for (int i = 0; i <= i1; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
-				ovp.Add(currentPoint); // add point to surface
-				for (int i = i1 + 1; i < surface.Faces[pullFaceIndex].Points.Count; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
+				for (int i = 0; i <= i1; i++) { newFacePoints.Add(surface.Faces[pullFaceIndex].Points[i]); }
+				newFacePoints.Add(currentPoint); // add point to surface
+				for (int i = i1 + 1; i < surface.Faces[pullFaceIndex].Points.Count; i++) { newFacePoints.Add(surface.Faces[pullFaceIndex].Points[i]); }
 			}
 			else if (i2 < i1)
 			{
-				for (int i = 0; i <= i2; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
-				ovp.Add(currentPoint); // add point to surface
-				for (int i = i2 + 1; i < surface.Faces[pullFaceIndex].Points.Count; i++) { ovp.Add(surface.Faces[pullFaceIndex].Points[i]); }
+				for (int i = 0; i <= i2; i++) { newFacePoints.Add(surface.Faces[pullFaceIndex].Points[i]); }
+				newFacePoints.Add(currentPoint); // add point to surface
+				for (int i = i2 + 1; i < surface.Faces[pullFaceIndex].Points.Count; i++) { newFacePoints.Add(surface.Faces[pullFaceIndex].Points[i]); }
 			}
 			// The old face is removed before its replacement is built from the extended point
 			// list.
-			surface.RemoveFace(pullFaceIndex); List<int> lvi = surface.Vertices.AddPointsWithTolerance(ovp, 0d); int ci = surface.Faces.AddFace(lvi);
+			surface.RemoveFace(pullFaceIndex); List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(newFacePoints, 0d); int ci = surface.Faces.AddFace(vertexIndices);
 		}
 
 		void RemoveFaceUnderCursor()
@@ -238,26 +238,26 @@ namespace SurfaceTools
 			System.Drawing.Point t1 = Point2d(); Line l;
 			var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
 			bool flag2 = (l.To - l.From).Unitize();
-			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> lfc = surface.GetFaceIndex(r);
-			if (lfc != null) { if (lfc.Count != 0) { PushUndo(); var removed = surface.RemoveFace(lfc[0]); } }
+			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
+			if (hitFaces != null) { if (hitFaces.Count != 0) { PushUndo(); var removed = surface.RemoveFace(hitFaces[0]); } }
 		}
 
 		void RemoveVertex(int vertexIndex)
 		{
-			List<int> lint = new List<int>(); List<List<Point3d>> lp3d = new List<List<Point3d>>(); PushUndo();
+			List<int> facesAtPoint = new List<int>(); List<List<Point3d>> rebuiltFaces = new List<List<Point3d>>(); PushUndo();
 			// Faces with more than two points that contain the exact cursor point are removed;
 			// those left with three or more points are rebuilt, so a quad becomes a triangle.
-			for (int i = 0; i < surface.Faces.Count; i++) { if (surface.Faces[i].Points.Contains(currentPoint)) { if (surface.Faces[i].Points.Count > 2) { lint.Add(i); } } }
-			foreach (int i in lint)
+			for (int i = 0; i < surface.Faces.Count; i++) { if (surface.Faces[i].Points.Contains(currentPoint)) { if (surface.Faces[i].Points.Count > 2) { facesAtPoint.Add(i); } } }
+			foreach (int i in facesAtPoint)
 			{
 				var p = surface.Faces[i].Points; var flag = p.Remove(currentPoint);
-				if (p.Count > 2) lp3d.Add(p);
+				if (p.Count > 2) rebuiltFaces.Add(p);
 			}
 			// All affected faces are removed together before any rebuilt face is created.
-			surface.RemoveFaces(lint);
-			foreach (var l in lp3d)
+			surface.RemoveFaces(facesAtPoint);
+			foreach (var l in rebuiltFaces)
 			{
-				List<int> lvi = surface.Vertices.AddPointsWithTolerance(l, 0d); var faceIndex = surface.Faces.AddFace(lvi);
+				List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(l, 0d); var faceIndex = surface.Faces.AddFace(vertexIndices);
 			}
 			if (pickedVertices.Contains(vertexIndex)) { pickedVertices.Remove(vertexIndex); }
 		}
@@ -279,7 +279,7 @@ namespace SurfaceTools
 		protected override void OnMouseDown(GetPointMouseEventArgs e)
 		{
 			// The snapshot is taken before the drag starts, so one Undo reverts the whole drag.
-			if (e.ShiftKeyDown) { if (!isNearVertex || isColorChangeMode) { } else if (isNearVertex) { PushUndo(); isDragging = true; dragStartPoint = currentPoint; } }
+			if (e.ShiftKeyDown) { if (!isNearVertex || isDeleteMode) { } else if (isNearVertex) { PushUndo(); isDragging = true; dragStartPoint = currentPoint; } }
 			base.OnMouseDown(e);
 		}
 
@@ -296,11 +296,11 @@ namespace SurfaceTools
 
 		protected override void OnPostDrawObjects(DrawEventArgs e)
 		{
-			double d0; var flag = e.Viewport.GetWorldToScreenScale(Plane.WorldXY.Origin, out d0);
+			double pixelsPerUnit; var flag = e.Viewport.GetWorldToScreenScale(Plane.WorldXY.Origin, out pixelsPerUnit);
 			// Converts a 10-pixel radius to world units using the scale at the world origin; for
 			// example, 4 pixels per unit gives a snap distance of 2.5. A near-zero scale leaves
 			// the previous value in place instead of dividing by it.
-			if (flag && d0 > RhinoMath.SqrtEpsilon) { snapDistance = 10.0 / d0; }
+			if (flag && pixelsPerUnit > RhinoMath.SqrtEpsilon) { snapDistance = 10.0 / pixelsPerUnit; }
 			if (referenceMesh != null) { e.Display.DrawMeshShaded(referenceMesh, meshMaterial); }
 			base.OnPostDrawObjects(e);
 		}
@@ -337,12 +337,12 @@ namespace SurfaceTools
 				else { args.Display.DrawPoint(new Point3d(p.MPoint), PointStyle.ControlPoint, 1, Color.Red); }
 			}
 
-			if ((isColorChangeMode || (isPullMode && (pullFaceIndex == -1))))
+			if ((isDeleteMode || (isPullMode && (pullFaceIndex == -1))))
 			{
 				System.Drawing.Point t1 = windowPoint; Line cl;
 				var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out cl); Vector3d vv = cl.To - cl.From; vv.Unitize();
-				Ray3d r = new Ray3d(cl.To, -cl.UnitTangent); List<int> lfc = surface.GetFaceIndex(r);
-				if (lfc != null) { if (lfc.Count != 0) { if (isColorChangeMode) { args.Display.DrawPolygon(surface.Faces[lfc[0]].Points, hoverFaceColor, true); } else { args.Display.DrawPolygon(surface.Faces[lfc[0]].Points, Color.YellowGreen, true); } } }
+				Ray3d r = new Ray3d(cl.To, -cl.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
+				if (hitFaces != null) { if (hitFaces.Count != 0) { if (isDeleteMode) { args.Display.DrawPolygon(surface.Faces[hitFaces[0]].Points, hoverFaceColor, true); } else { args.Display.DrawPolygon(surface.Faces[hitFaces[0]].Points, Color.YellowGreen, true); } } }
 			}
 		}
 
