@@ -22,7 +22,7 @@ namespace SurfaceTools
 {
     public class SurfaceDivisionPanel : HostPanel
     {
-        readonly RhinoDoc rhinoPlanetarium;
+        readonly RhinoDoc doc;
         readonly PlaneGizmo gumballHandler;
         readonly RadialFillSettings settings;
 
@@ -56,7 +56,7 @@ namespace SurfaceTools
         private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxXPreview;
 
 
-        public SurfaceDivisionPanel(RhinoDoc RhinoPlanetarium, RadialFillSettings Settings)
+        public SurfaceDivisionPanel(RhinoDoc doc, RadialFillSettings Settings)
         {
 
 
@@ -66,7 +66,7 @@ namespace SurfaceTools
             InitializeComponent();
             this.Localization();
 
-            rhinoPlanetarium = RhinoPlanetarium;
+            this.doc = doc;
             settings = Settings;
 
 
@@ -196,7 +196,7 @@ namespace SurfaceTools
             }
 
 
-            rhinoPlanetarium.Views.Redraw();
+            doc.Views.Redraw();
         }
 
         #endregion
@@ -214,10 +214,10 @@ namespace SurfaceTools
                 if (alsatiaSurface != null)
                 {
                     // Wrapping the addition in an undo record makes Apply a single undo step.
-                    uint undoRecord = rhinoPlanetarium.BeginUndoRecord(UiStrings.Editing_surface);
+                    uint undoRecord = doc.BeginUndoRecord(UiStrings.Editing_surface);
                     MainPlugIn.Instance.Documents.AddSurface(alsatiaSurface, 2);
 
-                    bool r = rhinoPlanetarium.EndUndoRecord(undoRecord);
+                    bool r = doc.EndUndoRecord(undoRecord);
                 }
 
 
@@ -243,7 +243,7 @@ namespace SurfaceTools
                     this.Parent.Controls.Clear();
 
 
-            rhinoPlanetarium.Views.Redraw();
+            doc.Views.Redraw();
         }
 
         #endregion
@@ -262,11 +262,11 @@ namespace SurfaceTools
             DisplayPipeline.PostDrawObjects += DisplayPipeline_PostDrawObjects;
 
 
-            int index = rhinoPlanetarium.Layers.CurrentLayer.RenderMaterialIndex;
+            int index = doc.Layers.CurrentLayer.RenderMaterialIndex;
 
 
 
-            Material material = rhinoPlanetarium.Materials[index];
+            Material material = doc.Materials[index];
             // Taken once from the current layer and used for the Shaded display mode only.
             displayMaterial = new DisplayMaterial(material);
 
@@ -280,7 +280,7 @@ namespace SurfaceTools
             DoPreview();
             initialized = true;
 
-            rhinoPlanetarium.Views.Redraw();
+            doc.Views.Redraw();
         }
 
         #endregion
@@ -319,7 +319,7 @@ namespace SurfaceTools
                     {
                         // Keeps the current origin and uses the construction plane's X axis as the
                         // new plane normal.
-                        settings.Plane = new Plane(settings.Plane.Origin, rhinoPlanetarium.Views.ActiveView.ActiveViewport.ConstructionPlane().XAxis);
+                        settings.Plane = new Plane(settings.Plane.Origin, doc.Views.ActiveView.ActiveViewport.ConstructionPlane().XAxis);
 
                         if (gumballHandler != null)
                             gumballHandler.GumballPlane = settings.Plane;
@@ -329,7 +329,7 @@ namespace SurfaceTools
                 case 1://Construction plane Y
                     {
 
-                        settings.Plane = new Plane(settings.Plane.Origin, rhinoPlanetarium.Views.ActiveView.ActiveViewport.ConstructionPlane().YAxis);
+                        settings.Plane = new Plane(settings.Plane.Origin, doc.Views.ActiveView.ActiveViewport.ConstructionPlane().YAxis);
                         if (gumballHandler != null)
                             gumballHandler.GumballPlane = settings.Plane;
                     }
@@ -338,7 +338,7 @@ namespace SurfaceTools
                 case 2://Construction plane Z
                     {
 
-                        settings.Plane = new Plane(settings.Plane.Origin, rhinoPlanetarium.Views.ActiveView.ActiveViewport.ConstructionPlane().ZAxis);
+                        settings.Plane = new Plane(settings.Plane.Origin, doc.Views.ActiveView.ActiveViewport.ConstructionPlane().ZAxis);
                         if (gumballHandler != null)
                             gumballHandler.GumballPlane = settings.Plane;
                     }
@@ -393,10 +393,10 @@ namespace SurfaceTools
 
         void DisplayPipeline_PostDrawObjects(object sender, Rhino.Display.DrawEventArgs e)
         {
-            Color edgeColor = rhinoPlanetarium.Layers.CurrentLayer.Color;
+            Color edgeColor = doc.Layers.CurrentLayer.Color;
             // Read on every draw, so display modes other than Wireframe and Shaded follow the
             // current material.
-            DisplayMaterial mFromActiveLayer = new DisplayMaterial(rhinoPlanetarium.Materials[rhinoPlanetarium.Materials.CurrentMaterialIndex]);
+            DisplayMaterial currentMaterial = new DisplayMaterial(doc.Materials[doc.Materials.CurrentMaterialIndex]);
 
             if (preview)
             {
@@ -437,7 +437,7 @@ namespace SurfaceTools
                 default:
                     {
                         if (mesh != null)
-                            e.Display.DrawMeshShaded(mesh, mFromActiveLayer);
+                            e.Display.DrawMeshShaded(mesh, currentMaterial);
 
                         break;
                     }
@@ -473,7 +473,7 @@ namespace SurfaceTools
             preview = !preview;
             DoPreview();
 
-            rhinoPlanetarium.Views.Redraw();
+            doc.Views.Redraw();
         }
 
         #endregion
