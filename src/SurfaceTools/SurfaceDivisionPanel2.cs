@@ -30,8 +30,8 @@ namespace SurfaceTools
 		private AlsatiaSurfaceObject m_alsatiaSurfaceObject;
 		private Curve m_curve4Coons;  
 
-		Plane[] m_coonsInitPlanes4Curve; //Curve change 
-		Plane[] m_curvePrePlanes4Curve;
+		Plane[] m_curveFrames; //Curve change 
+		Plane[] m_chordFrames;
 
 		// Init
 		private int m_srcPtId = -1;
@@ -78,7 +78,7 @@ namespace SurfaceTools
 		{
 			InitializeComponent();
 
-			InitRes();
+			ApplyUiStrings();
 
 			m_surfaceObjectSource = surfaceObjectSource;
 			m_surfaceObjectTarget = surfaceObjectTarget;
@@ -86,7 +86,7 @@ namespace SurfaceTools
 			m_srcPtId = m_srcPtDirectionId = m_tgtPtId = m_tgtPtDirectionId = -1;
 		}
 
-		private void InitRes()
+		private void ApplyUiStrings()
 		{
 			numDivisions.Text = UiStrings.Divisions;
 			checkBoxX2.Text = UiStrings.Flip_Curve;
@@ -112,7 +112,7 @@ namespace SurfaceTools
 			if (isCommit)
 			{
 				//使撤销操作正确
-				uint ulRedoSerialNumber = RhinoDoc.ActiveDoc.BeginUndoRecord("对象在 Surface 编辑的操作");
+				uint undoRecord = RhinoDoc.ActiveDoc.BeginUndoRecord("对象在 Surface 编辑的操作");
 
 				// Selection, merge and unselect all sit inside one undo record, so a single undo
 				// reverts the whole join.
@@ -135,7 +135,7 @@ namespace SurfaceTools
 
 				int n = RhinoDoc.ActiveDoc.Objects.UnselectAll();
 
-				bool chk = RhinoDoc.ActiveDoc.EndUndoRecord(ulRedoSerialNumber);
+				bool chk = RhinoDoc.ActiveDoc.EndUndoRecord(undoRecord);
 				RhinoDoc.ActiveDoc.Views.RedrawEnabled = true;
 				RhinoDoc.ActiveDoc.Views.Redraw();
 			}
@@ -181,7 +181,7 @@ namespace SurfaceTools
 			// 隐藏显示；
 			GizmoController.GetInstance().SetEnabled(false);
 
-			// Both contour lists must be filled before SetDefaultCoonsPlane copies them and before
+			// Both contour lists must be filled before ResetWorkingCopy copies them and before
 			// the document selection is cleared below.
 			m_alsatiaSurObj_CoonsContour_Source = new List<int>(m_surfaceObjectSource.GetSelectedItemIndices());
 
@@ -190,7 +190,7 @@ namespace SurfaceTools
 				m_alsatiaSurObj_CoonsContour_Target = new List<int>(m_surfaceObjectTarget.GetSelectedItemIndices());
 			}
 
-			SetDefaultCoonsPlane();
+			ResetWorkingCopy();
 
 			// Matches the spinner's minimum and initial value of 1.
 			m_sectionNumber = 1;
@@ -265,7 +265,7 @@ namespace SurfaceTools
 			}
 		}
 
-		private void OnActived(object sender, System.EventArgs e)
+		private void OnCommitClick(object sender, System.EventArgs e)
 		{
 			// Commit is ignored while a point pick is running.
 			if (m_gp != null)
@@ -276,7 +276,7 @@ namespace SurfaceTools
 			ClearParentControls(true);
 		}
 
-		private void OnDeactivated(object sender, System.EventArgs e)
+		private void OnCancelClick(object sender, System.EventArgs e)
 		{
             ClearParentControls(false);
 		}
@@ -290,7 +290,7 @@ namespace SurfaceTools
 				return;
 			}
 
-			SetDefaultCoonsPlane();
+			ResetWorkingCopy();
 
 			MainPlugIn.Instance.Documents.ClearSelection();
 			m_alsatiaSurfaceObject.SetSelection(new List<int>());
@@ -305,7 +305,7 @@ namespace SurfaceTools
 
 			Reset();
 
-			// SetDefaultCoonsPlane threw away the curve-driven moves, so they are applied again.
+			// ResetWorkingCopy threw away the curve-driven moves, so they are applied again.
 			if (this.checkBoxX1.Checked)
 			{
 				UpdateCurveChange();
@@ -437,11 +437,11 @@ namespace SurfaceTools
 			}
 
 			// 选择点
-			bool bLoop = false;
+			bool done = false;
 
 			int resId = -1;
 
-			while (!bLoop)
+			while (!done)
 			{
 				m_gp.SetCommandPrompt(strHint);
 				GetResult result0 = m_gp.Get();
@@ -452,14 +452,14 @@ namespace SurfaceTools
 
 					if (pts2Ptsid.ContainsKey(ptSelected))
 					{
-						bLoop = true;
+						done = true;
 						resId = pts2Ptsid[ptSelected];
 					}
 				}
 				else if (result0 == GetResult.Cancel)
 				{
 					m_gp = null;
-					bLoop = true;
+					done = true;
 					resId = -1;
 				}
 			}
@@ -518,7 +518,7 @@ namespace SurfaceTools
 		/// up. The generatrix indices are the combined contour selection of source and appended
 		/// target.
 		/// </summary>
-		private void SetDefaultCoonsPlane()
+		private void ResetWorkingCopy()
 		{
 			if (null != m_surfaceObjectSource)
 			{
@@ -580,7 +580,7 @@ namespace SurfaceTools
 							numericUpDown_parDivision.Value = m_sectionNumber;
 							numericUpDown_parDivision.ValueChanged += OnParDivisionsChanged;
 
-							SetDefaultCoonsPlane();
+							ResetWorkingCopy();
 							Reset();
 						}
 
@@ -595,7 +595,7 @@ namespace SurfaceTools
 
 				this.checkBoxX2.Enabled = false;
 
-				SetDefaultCoonsPlane();
+				ResetWorkingCopy();
 				Reset();
 			}
 
@@ -624,35 +624,35 @@ namespace SurfaceTools
 			double[] generatrixParameters = generatrixCurve.DivideByCount(m_sectionNumber, false);
 			double[] guideParameters = guideCurve.DivideByCount(m_sectionNumber, false);
 
-			m_coonsInitPlanes4Curve = generatrixCurve.GetPerpendicularFrames(generatrixParameters);
-			m_curvePrePlanes4Curve = guideCurve.GetPerpendicularFrames(guideParameters);
+			m_curveFrames = generatrixCurve.GetPerpendicularFrames(generatrixParameters);
+			m_chordFrames = guideCurve.GetPerpendicularFrames(guideParameters);
 
-			if (m_coonsInitPlanes4Curve == null || m_curvePrePlanes4Curve == null)
+			if (m_curveFrames == null || m_chordFrames == null)
 			{
 				return;
 			}
 
-			if (m_coonsInitPlanes4Curve != null && m_curvePrePlanes4Curve != null)
+			if (m_curveFrames != null && m_chordFrames != null)
 			{
 				for (int i = 0, j = m_coonsBorder.Count; i < j; i++)
 				{
-					Plane initPlanes = m_curvePrePlanes4Curve[i];
-					Plane prePlanes = m_coonsInitPlanes4Curve[i];
-					Vector3d vec1 = initPlanes.XAxis;
-					Vector3d vec2 = prePlanes.XAxis;
+					Plane chordFrame = m_chordFrames[i];
+					Plane curveFrame = m_curveFrames[i];
+					Vector3d vec1 = chordFrame.XAxis;
+					Vector3d vec2 = curveFrame.XAxis;
 					// Lines up the curve frame's X axis with the chord frame's, then turns it half
 					// a turn about X, which reverses its Y and Z axes. The border row is then
 					// moved from the chord frame to that frame.
-					Transform xform1 = Transform.Rotation(vec2, vec1, prePlanes.Origin);
-					prePlanes.Transform(xform1);
+					Transform xform1 = Transform.Rotation(vec2, vec1, curveFrame.Origin);
+					curveFrame.Transform(xform1);
 
-					Transform xform2 = Transform.Rotation(Math.PI, prePlanes.XAxis, prePlanes.Origin);
-					prePlanes.Transform(xform2);
+					Transform xform2 = Transform.Rotation(Math.PI, curveFrame.XAxis, curveFrame.Origin);
+					curveFrame.Transform(xform2);
 
-					m_coonsInitPlanes4Curve[i] = prePlanes;
-					m_curvePrePlanes4Curve[i] = initPlanes;
+					m_curveFrames[i] = curveFrame;
+					m_chordFrames[i] = chordFrame;
 
-					Transform xform = Rhino.Geometry.Transform.PlaneToPlane(initPlanes, prePlanes);
+					Transform xform = Rhino.Geometry.Transform.PlaneToPlane(chordFrame, curveFrame);
 					m_alsatiaSurfaceObject.PrimitiveSurface.TransformVertices(m_coonsBorder[i], xform);
 				}
 				// Rebuilt once, after every border row has moved.
@@ -684,7 +684,7 @@ namespace SurfaceTools
 
 			RhinoDoc.ActiveDoc.Views.RedrawEnabled = false;
 
-			SetDefaultCoonsPlane();
+			ResetWorkingCopy();
 
 			// Recalculate the Coons border and planes for curve changing
 			m_alsatiaSurfaceObject.GetSelectionPlane(
@@ -710,7 +710,7 @@ namespace SurfaceTools
 		/// Wired to the flip checkbox's CheckedChanged, so every toggle reverses the curve in place
 		/// and rebuilds the preview.
 		/// </summary>
-		private void btnFlipCurve_Click(object sender, EventArgs e)
+		private void OnFlipCurveCheckedChanged(object sender, EventArgs e)
 		{
 			if (null == m_curve4Coons)
 			{
@@ -721,7 +721,7 @@ namespace SurfaceTools
 
 			bool result = m_curve4Coons.Reverse();
 
-			SetDefaultCoonsPlane();
+			ResetWorkingCopy();
 			Reset();
 
 			UpdateCurveChange();
@@ -768,7 +768,7 @@ namespace SurfaceTools
 			this.checkBoxX2.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
 			this.checkBoxX2.TabIndex = 71;
 			this.checkBoxX2.Text = StringResources.GetString(31201);
-			this.checkBoxX2.CheckedChanged += new System.EventHandler(this.btnFlipCurve_Click);
+			this.checkBoxX2.CheckedChanged += new System.EventHandler(this.OnFlipCurveCheckedChanged);
 			// 
 			// numericUpDown_parDivision
 			// 
@@ -835,7 +835,7 @@ namespace SurfaceTools
 			this.btnCancel.Size = new System.Drawing.Size(30, 30);
 			this.btnCancel.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
 			this.btnCancel.TabIndex = 63;
-			this.btnCancel.Click += new System.EventHandler(this.OnDeactivated);
+			this.btnCancel.Click += new System.EventHandler(this.OnCancelClick);
 			// 
 			// btnCommit
 			// 
@@ -848,7 +848,7 @@ namespace SurfaceTools
 			this.btnCommit.Size = new System.Drawing.Size(30, 30);
 			this.btnCommit.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
 			this.btnCommit.TabIndex = 62;
-			this.btnCommit.Click += new System.EventHandler(this.OnActived);
+			this.btnCommit.Click += new System.EventHandler(this.OnCommitClick);
 			// 
 			// SurfaceDivisionPanel2
 			// 
