@@ -32,14 +32,14 @@ using Rhino.UI;
   /// </summary>
   public class SurfaceExtrudePanel : HostPanel
   {
-    private readonly WallSettings                   m_GUI;
+    private readonly WallSettings                   m_settings;
     private readonly RhinoDoc                       m_doc;
-    private GizmoController                         m_editCategory;
+    private GizmoController                         m_gizmoController;
     private ExtrudedSurfaceData                     m_Plane;
     private GizmoBase                               m_sketchingPlane;
     private Point3d                                 m_startPoint;
     private Point3d                                 m_referencePoint;
-    private AlsatiaSurfaceObject                     m_extrusionSurface;
+    private AlsatiaSurfaceObject                     m_untaperedCopy;
     private AlsatiaSurfaceObject                     m_extrusionObj;
     private readonly AlsatiaSurfaceObject            m_originalObj;
     private Point3d                                 m_PreviousReferencePoint;
@@ -64,14 +64,14 @@ using Rhino.UI;
     /// <summary>
     /// surfaceToRemove is the object whose faces are extruded and which is replaced on commit.
     /// </summary>
-    public SurfaceExtrudePanel(RhinoDoc document, WallSettings cube, AlsatiaSurfaceObject surfaceToRemove)
+    public SurfaceExtrudePanel(RhinoDoc document, WallSettings settings, AlsatiaSurfaceObject surfaceToRemove)
     {
       InitializeComponent();
       LocalizeControls();
 
       m_doc = document;
 
-      m_GUI = cube;
+      m_settings = settings;
 
       m_originalObj = surfaceToRemove;
 
@@ -113,8 +113,8 @@ using Rhino.UI;
       // placed here.
       m_startPoint                  = m_extrusionObj.GetSelectionCentroid(m_selectedFaces, SelectionMode2.Face2);
 
-      m_editCategory                = GizmoController.GetInstance();
-      m_editCategory.SetEnabled(false);
+      m_gizmoController                = GizmoController.GetInstance();
+      m_gizmoController.SetEnabled(false);
 
       // Undo and redo stay off while the panel is open; ClearParentControls turns them back on for
       // both commit and cancel.
@@ -132,14 +132,14 @@ using Rhino.UI;
       }
       catch (System.Exception ex)
       {
-        RecentCommandsTracker.ShowPanel(StringResources.GetString(31935) + ex.Message.ToString(CultureInfo.InvariantCulture));
+        RecentCommandsTracker.ShowPanel(StringResources.GetString(31935) + ex.Message);
         ClearParentControls(false);
         return;
       }
 
       // Untapered snapshot. Changing the taper rebuilds m_extrusionObj from it, so taper steps
       // never compound.
-      m_extrusionSurface            = m_extrusionObj.Duplicate(false);
+      m_untaperedCopy            = m_extrusionObj.Duplicate(false);
 
       CreateExtrudeGizmo();
       m_extrusionObj.SetSelection(m_Plane.SelectedFaces);
@@ -179,30 +179,30 @@ using Rhino.UI;
 
     void m_numDistance_ValueChanged(object sender, EventArgs e)
     {
-      if (m_GUI == null) return;
+      if (m_settings == null) return;
 
       double distance = (double)m_numDistance.Value;
 
       // True when the sign of the distance flips relative to the stored one, for example a stored
       // 2 and a new -1; the direction is then reversed.
-      bool undo       = (m_GUI.Distance > 0 && distance   < 0) || (m_GUI.Distance < 0 && distance > 0);
+      bool signFlipped       = (m_settings.Distance > 0 && distance   < 0) || (m_settings.Distance < 0 && distance > 0);
 
       if (m_Plane.ExtrudeCurve != null)
       {
         var curve = m_Plane.ExtrudeCurve;
 
-        m_GUI.Distance = distance;
+        m_settings.Distance = distance;
 
         // Rescales the curve about its start point so that its length equals the stored distance.
         // For a length of 4 and a distance of 2 the factor is 0.5. The start point stays fixed
         // because the curve is moved to the origin before scaling and moved back afterwards.
-        if (Math.Abs(m_GUI.Distance - curve.GetLength()) > double.Epsilon)
+        if (Math.Abs(m_settings.Distance - curve.GetLength()) > double.Epsilon)
         {
           var vectorToZero   = Point3d.Origin - curve.PointAt(0);
 
           curve.Translate(vectorToZero);
 
-          curve.Scale(m_GUI.Distance / curve.GetLength());
+          curve.Scale(m_settings.Distance / curve.GetLength());
 
           curve.Translate(-vectorToZero);
           
@@ -216,7 +216,7 @@ using Rhino.UI;
         // case only the distance is recorded, so the move is not applied twice.
         if (!m_Recalc)
         {
-          m_GUI.Distance                 = (double)m_numDistance.Value;
+          m_settings.Distance                 = (double)m_numDistance.Value;
           m_numDistance.ValueChanged       -= m_numDistance_ValueChanged;
           m_numDistance.ValueChanged       += m_numDistance_ValueChanged;
 
@@ -230,7 +230,7 @@ using Rhino.UI;
 
             normal = m_normal;
 
-            if (m_GUI.Distance < 0)
+            if (m_settings.Distance < 0)
               normal.Reverse();
           }
           else
@@ -240,7 +240,7 @@ using Rhino.UI;
 
           normal.Unitize();
 
-          if (undo)
+          if (signFlipped)
           {
             normal.Reverse();
           }
@@ -249,7 +249,7 @@ using Rhino.UI;
           // applied point, because MoveAlongNormals works incrementally.
           Point3d newPoint = new Point3d(m_startPoint);
           newPoint.Transform(Transform.Translation
-          (normal * (Math.Abs(m_GUI.Distance))));
+          (normal * (Math.Abs(m_settings.Distance))));
 
           var vec = newPoint - m_PreviousReferencePoint;
           var v   = vec.Length;
@@ -259,7 +259,7 @@ using Rhino.UI;
           if (Math.Abs(v) > 0.05) // This controls the rate of refresh
           {
             m_extrusionObj.MoveAlongNormals(ref m_Plane, vec);
-            m_extrusionSurface.MoveAlongNormals(ref m_Plane, vec);
+            m_untaperedCopy.MoveAlongNormals(ref m_Plane, vec);
 
             m_PreviousReferencePoint                         = newPoint;
 
@@ -270,7 +270,7 @@ using Rhino.UI;
         }
         else // If changed variable
         {
-          m_GUI.Distance                 = (double)m_numDistance.Value;
+          m_settings.Distance                 = (double)m_numDistance.Value;
           m_Recalc                         = false;
         }
       }
@@ -306,7 +306,7 @@ using Rhino.UI;
       else
       {
         m_extrusionObj.RemoveCreaseEdges(m_Plane.BottomEdges);
-        m_extrusionSurface.RemoveCreaseEdges(m_Plane.BottomEdges);
+        m_untaperedCopy.RemoveCreaseEdges(m_Plane.BottomEdges);
       }
       
       m_doc.Views.Redraw();
@@ -321,7 +321,7 @@ using Rhino.UI;
       else
       {
         m_extrusionObj.RemoveCreaseEdges(m_Plane.TopEdges);
-        m_extrusionSurface.RemoveCreaseEdges(m_Plane.TopEdges);
+        m_untaperedCopy.RemoveCreaseEdges(m_Plane.TopEdges);
       }
       
       m_doc.Views.Redraw();
@@ -336,7 +336,7 @@ using Rhino.UI;
       else
       {
         m_extrusionObj.RemoveCreaseEdges(m_Plane.WallEdges);
-        m_extrusionSurface.RemoveCreaseEdges(m_Plane.WallEdges);
+        m_untaperedCopy.RemoveCreaseEdges(m_Plane.WallEdges);
       }
       
       m_doc.Views.Redraw();
@@ -352,7 +352,7 @@ using Rhino.UI;
       {
         if (m_Plane.ExtrudeCurve == null)
         {
-          IEditUsingCurve(null);
+          RebuildExtrusionData(null);
 
           try
           {
@@ -360,19 +360,19 @@ using Rhino.UI;
           }
           catch (System.Exception ex)
           {
-            RecentCommandsTracker.ShowPanel(StringResources.GetString(31935) + ex.Message.ToString(CultureInfo.InvariantCulture));
+            RecentCommandsTracker.ShowPanel(StringResources.GetString(31935) + ex.Message);
             ClearParentControls(false);
             return;
           }
 
-          m_extrusionSurface = m_extrusionObj.Duplicate(false);
+          m_untaperedCopy = m_extrusionObj.Duplicate(false);
 
           // Applies the whole offset from the start in one move, because the rebuilt copy is back
           // at zero.
           var v = m_PreviousReferencePoint - m_startPoint;
           
           m_extrusionObj.MoveAlongNormals(ref m_Plane, v);
-          m_extrusionSurface.MoveAlongNormals(ref m_Plane, v);
+          m_untaperedCopy.MoveAlongNormals(ref m_Plane, v);
           
           CreateExtrudeGizmo();
           m_extrusionObj.SetSelection(m_Plane.SelectedFaces);
@@ -381,27 +381,27 @@ using Rhino.UI;
         }
         else
         {
-          IEditUsingCurve(m_Plane.ExtrudeCurve);
+          RebuildExtrusionData(m_Plane.ExtrudeCurve);
           m_extrusionObj.ApplyExtrudeCurve(ref m_Plane);
-          m_extrusionSurface = m_extrusionObj.Duplicate(false);
+          m_untaperedCopy = m_extrusionObj.Duplicate(false);
         }
 
         if (m_checkBoxTopFixed.Checked)
         {
           m_extrusionObj.AddCreaseEdges(m_Plane.TopEdges);
-          m_extrusionSurface.AddCreaseEdges(m_Plane.TopEdges);
+          m_untaperedCopy.AddCreaseEdges(m_Plane.TopEdges);
         }
 
         if (m_checkBoxBottomFixed.Checked)
         {
           m_extrusionObj.AddCreaseEdges(m_Plane.BottomEdges);
-          m_extrusionSurface.AddCreaseEdges(m_Plane.BottomEdges);
+          m_untaperedCopy.AddCreaseEdges(m_Plane.BottomEdges);
         }
 
         if (m_checkBoxWallFixed.Checked)
         {
           m_extrusionObj.AddCreaseEdges(m_Plane.WallEdges);
-          m_extrusionSurface.AddCreaseEdges(m_Plane.WallEdges);
+          m_untaperedCopy.AddCreaseEdges(m_Plane.WallEdges);
         }
 
         if (m_sldTapered.Value != 100)
@@ -413,7 +413,7 @@ using Rhino.UI;
       }
       catch(System.Exception ex)
       {
-        RecentCommandsTracker.ShowPanel(StringResources.GetString(31984) + ex.Message.ToString(CultureInfo.InvariantCulture));
+        RecentCommandsTracker.ShowPanel(StringResources.GetString(31984) + ex.Message);
       }
     }
 
@@ -422,11 +422,11 @@ using Rhino.UI;
     /// divisions, and resets the working copy. Callers must apply a face selection or a curve
     /// afterwards.
     /// </summary>
-    void IEditUsingCurve(Curve curveToAdd = null)
+    void RebuildExtrusionData(Curve curveToAdd = null)
     {
       try
       {
-        DestroyCurveEditor();
+        DestroyGizmo();
         var o_id = m_Plane.OriginalSurface;
         m_Plane = new ExtrudedSurfaceData(o_id)
         {
@@ -439,7 +439,7 @@ using Rhino.UI;
       }
       catch(Exception ex)
       {
-        RecentCommandsTracker.ShowPanel(StringResources.GetString(32077) + ex.Message.ToString(CultureInfo.InvariantCulture));
+        RecentCommandsTracker.ShowPanel(StringResources.GetString(32077) + ex.Message);
       }
     }
 
@@ -488,7 +488,7 @@ using Rhino.UI;
         {
           m_Plane.ExtrudeCurve = null;
 
-          IEditUsingCurve(null);
+          RebuildExtrusionData(null);
 
           CreateExtrudeGizmo();
 
@@ -498,12 +498,12 @@ using Rhino.UI;
           }
           catch (System.Exception ex)
           {
-            RecentCommandsTracker.ShowPanel(StringResources.GetString(31935) + ex.Message.ToString(CultureInfo.InvariantCulture));
+            RecentCommandsTracker.ShowPanel(StringResources.GetString(31935) + ex.Message);
             ClearParentControls(false);
             return;
           }
 
-          m_extrusionSurface = m_extrusionObj.Duplicate(false);
+          m_untaperedCopy = m_extrusionObj.Duplicate(false);
           
           ApplyFixedCreases();
 
@@ -521,7 +521,7 @@ using Rhino.UI;
       }
       catch (System.Exception ex)
       {
-        RecentCommandsTracker.ShowPanel("Error on Use Curve Check Box:" + ex.Message.ToString(CultureInfo.InvariantCulture));
+        RecentCommandsTracker.ShowPanel("Error on Use Curve Check Box:" + ex.Message);
         return;
       }
     }
@@ -530,14 +530,14 @@ using Rhino.UI;
     {
       try
       {
-        IEditUsingCurve(m_Plane.ExtrudeCurve);
+        RebuildExtrusionData(m_Plane.ExtrudeCurve);
         // Shows the curve length without starting the curve rescale in the distance handler.
         m_numDistance.ValueChanged -= m_numDistance_ValueChanged;
         m_numDistance.Value = (decimal)m_Plane.ExtrudeCurve.GetLength();
         m_numDistance.ValueChanged += m_numDistance_ValueChanged;
 
         m_extrusionObj.ApplyExtrudeCurve(ref m_Plane);
-        m_extrusionSurface = m_extrusionObj.Duplicate(false);
+        m_untaperedCopy = m_extrusionObj.Duplicate(false);
 
         // Setting 100 silently and then the saved value raises ValueChanged, which rebuilds the
         // taper from the new snapshot. A saved value of 100 raises no event and needs no taper.
@@ -561,19 +561,19 @@ using Rhino.UI;
       if (m_checkBoxTopFixed.Checked)
       {
         m_extrusionObj.AddCreaseEdges(m_Plane.TopEdges);
-        m_extrusionSurface.AddCreaseEdges(m_Plane.TopEdges);
+        m_untaperedCopy.AddCreaseEdges(m_Plane.TopEdges);
       }
 
       if (m_checkBoxBottomFixed.Checked)
       {
         m_extrusionObj.AddCreaseEdges(m_Plane.BottomEdges);
-        m_extrusionSurface.AddCreaseEdges(m_Plane.BottomEdges);
+        m_untaperedCopy.AddCreaseEdges(m_Plane.BottomEdges);
       }
 
       if (m_checkBoxWallFixed.Checked)
       {
         m_extrusionObj.AddCreaseEdges(m_Plane.WallEdges);
-        m_extrusionSurface.AddCreaseEdges(m_Plane.WallEdges);
+        m_untaperedCopy.AddCreaseEdges(m_Plane.WallEdges);
       }
     }
 
@@ -583,11 +583,11 @@ using Rhino.UI;
     /// </summary>
     public override void ClearParentControls(bool commit)
     {
-      DestroyCurveEditor();
+      DestroyGizmo();
 
-      if (m_extrusionSurface != null)
+      if (m_untaperedCopy != null)
       {
-        m_extrusionSurface.Dispose();
+        m_untaperedCopy.Dispose();
       }
           
       if (m_extrusionObj != null)
@@ -610,7 +610,7 @@ using Rhino.UI;
 
           m_extrusionObj.SetSelection(m_Plane.SelectedFaces);
 
-          bool saveLoadOK = m_doc.EndUndoRecord(idx);
+          m_doc.EndUndoRecord(idx);
         }
         else
         {
@@ -664,7 +664,7 @@ using Rhino.UI;
       }
       catch (System.Exception ex)
       {
-        RecentCommandsTracker.ShowPanel(StringResources.GetString(32293) + ex.Message.ToString(CultureInfo.InvariantCulture));
+        RecentCommandsTracker.ShowPanel(StringResources.GetString(32293) + ex.Message);
       }
     }
 
@@ -690,14 +690,14 @@ using Rhino.UI;
           m_referencePoint  = m_PreviousReferencePoint;
 
           m_extrusionObj.MoveAlongNormals(ref m_Plane, direction);
-          m_extrusionSurface.MoveAlongNormals(ref m_Plane, direction);
+          m_untaperedCopy.MoveAlongNormals(ref m_Plane, direction);
         }
         
         RhinoDoc.ActiveDoc.Views.Redraw();
       }
       catch (System.Exception ex)
       {
-        RecentCommandsTracker.ShowPanel(StringResources.GetString(32346) + ex.Message.ToString(CultureInfo.InvariantCulture));
+        RecentCommandsTracker.ShowPanel(StringResources.GetString(32346) + ex.Message);
       }
     }
 
@@ -705,7 +705,7 @@ using Rhino.UI;
     /// Unhooks the gizmo before disposing it and sets the field to null, so the method can be
     /// called more than once.
     /// </summary>
-    void DestroyCurveEditor()
+    void DestroyGizmo()
     {
       if (m_sketchingPlane != null)
       {
@@ -723,7 +723,7 @@ using Rhino.UI;
         // The slider runs from 1 to 200, so the factor runs from 0.01 to 2.0; the default of 100
         // gives 1.0.
         double tap        = (double)m_sldTapered.Value/100;
-        m_extrusionObj              = m_extrusionSurface.Duplicate(true);
+        m_extrusionObj              = m_untaperedCopy.Duplicate(true);
         m_extrusionObj.ScaleGroups(ref m_Plane, tap);
     
         ApplyFixedCreases();
