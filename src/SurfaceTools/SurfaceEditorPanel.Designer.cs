@@ -107,7 +107,7 @@ namespace SurfaceTools
             this.dataGridView_user_data.Size = new System.Drawing.Size(200, 120);
             this.dataGridView_user_data.TabIndex = 32;
             this.dataGridView_user_data.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView_event_color_click);
-            this.dataGridView_user_data.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView_event_A);
+            this.dataGridView_user_data.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnGridCellValueChanged);
             // 
             // numberDataGridViewImageColumn
             // 
@@ -237,7 +237,7 @@ namespace SurfaceTools
             this.checkBoxX_live_preview.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.checkBoxX_live_preview.TabIndex = 50;
             this.checkBoxX_live_preview.Text = "Live!";
-            this.checkBoxX_live_preview.CheckedChanged += new System.EventHandler(this.buttonX_mas_menos_Click);
+            this.checkBoxX_live_preview.CheckedChanged += new System.EventHandler(this.OnLivePreviewCheckedChanged);
             // 
             // buttonX_help
             // 
@@ -251,8 +251,8 @@ namespace SurfaceTools
             this.buttonX_help.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.buttonX_help.TabIndex = 53;
             this.buttonX_help.Click += new System.EventHandler(this.buttonX_help_Click);
-            this.buttonX_help.Enter += new System.EventHandler(this.OnComando_Entered);
-            this.buttonX_help.Leave += new System.EventHandler(this.OnComandoLeave);
+            this.buttonX_help.Enter += new System.EventHandler(this.OnHelpEnter);
+            this.buttonX_help.Leave += new System.EventHandler(this.OnHelpLeave);
             // 
             // buttonX_cancel
             // 
@@ -265,7 +265,7 @@ namespace SurfaceTools
             this.buttonX_cancel.Size = new System.Drawing.Size(26, 29);
             this.buttonX_cancel.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.buttonX_cancel.TabIndex = 52;
-            this.buttonX_cancel.Click += new System.EventHandler(this.OnCancel_MouseLeave);
+            this.buttonX_cancel.Click += new System.EventHandler(this.OnCancelClick);
             this.buttonX_cancel.Enter += new System.EventHandler(this.buttonX_cancel_Enter);
             this.buttonX_cancel.Leave += new System.EventHandler(this.buttonX_cancel_Leave);
             this.buttonX_cancel.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.ControlForm_Escape);
@@ -281,7 +281,7 @@ namespace SurfaceTools
             this.buttonX_ok.Size = new System.Drawing.Size(26, 29);
             this.buttonX_ok.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.buttonX_ok.TabIndex = 51;
-            this.buttonX_ok.Click += new System.EventHandler(this.OnLive_MouseLeave);
+            this.buttonX_ok.Click += new System.EventHandler(this.OnOkClick);
             this.buttonX_ok.Enter += new System.EventHandler(this.btn_ok_Enter);
             this.buttonX_ok.Leave += new System.EventHandler(this.btn_ok_Leave);
             this.buttonX_ok.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.ControlForm_KeyDown);

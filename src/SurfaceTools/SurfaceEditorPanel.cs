@@ -23,21 +23,21 @@ namespace SurfaceTools
     {
 
         // control variables //////////////////////////
-        private readonly CurveGrid m_clay_doc;
+        private readonly CurveGrid m_grid;
         // profile curves
         private readonly List<CurvePreview> m_datarelationcurves;
         // surface
-        private AlsatiaSurface m_B_rep_surface;
+        private AlsatiaSurface m_surface;
         // dataGrid text ok
         private bool m_data_loaded = false;
         //mesh
         private Mesh m_mesh=null;
         //subd?
-        private bool m_catmullclark=false;
+        private bool m_smooth=false;
         //builder
         private SurfaceBuilder m_bp_builder=null;
         //crv
-        private List<Polyline> m_plylns = null;
+        private List<Polyline> m_polylines = null;
 
 
 
@@ -45,22 +45,22 @@ namespace SurfaceTools
         // Constructors
         public SurfaceEditorPanel(CurveGrid clay_doc_in)
         {
-            // UpdateAgain sets text on controls that InitializeComponent creates, so it has to run
+            // ApplyUiStrings sets text on controls that InitializeComponent creates, so it has to run
             // after it.
             InitializeComponent();
-            UpdateAgain();
-            m_clay_doc = clay_doc_in;
+            ApplyUiStrings();
+            m_grid = clay_doc_in;
 
            
             //init
             m_datarelationcurves = new List<CurvePreview>();
             // Each existing curve is wrapped in a preview that is active from the start. Its
             // Updated event refreshes the grid, which also rebuilds the surface.
-            if (m_clay_doc.Curves.Count > 0)
+            if (m_grid.Curves.Count > 0)
             {
-                foreach (Curve c in m_clay_doc.Curves)
+                foreach (Curve c in m_grid.Curves)
                 {
-                    CurvePreview curve_tmp = new CurvePreview(c, m_clay_doc.BaseCurve, 4);
+                    CurvePreview curve_tmp = new CurvePreview(c, m_grid.BaseCurve, 4);
                     curve_tmp.Updated += AvisoDeQueHayQueActualizar; // suscribir al evento...
                     curve_tmp.IsActive = true;
                     m_datarelationcurves.Add(curve_tmp);
@@ -76,7 +76,7 @@ namespace SurfaceTools
 
 
         // Update interface in control-dependant languages
-        private void UpdateAgain()
+        private void ApplyUiStrings()
         {
             checkBoxX_flip.Text = UiStrings.Flip;
             checkBoxX_live_preview.Text = UiStrings.Preview_Surface;
@@ -93,9 +93,9 @@ namespace SurfaceTools
             {
                 // Wrapping the commit in one undo record makes adding the surface a single
                 // undoable step.
-                uint SmoothIgnore = RhinoDoc.ActiveDoc.BeginUndoRecord(UiStrings.Editing_surface);
+                uint undoRecord = RhinoDoc.ActiveDoc.BeginUndoRecord(UiStrings.Editing_surface);
                 OnModifiedSurface();
-                bool temp = RhinoDoc.ActiveDoc.EndUndoRecord(SmoothIgnore);
+                bool temp = RhinoDoc.ActiveDoc.EndUndoRecord(undoRecord);
             }
 
 
@@ -108,12 +108,12 @@ namespace SurfaceTools
 
             m_datarelationcurves.Clear();
             // This runs on both confirm and cancel, so the curve list is emptied either way.
-            m_clay_doc.Curves.Clear();
+            m_grid.Curves.Clear();
 
             // Detaching here stops the preview from being drawn after the panel closes.
             ShowCurves(false);
 
-            m_B_rep_surface = null;
+            m_surface = null;
             RhinoDoc.ActiveDoc.Views.Redraw();
 
            
@@ -135,23 +135,23 @@ namespace SurfaceTools
         {
             // Rebuilding the list from the previews keeps its order equal to the grid rows, and
             // the builder reads this list.
-            m_clay_doc.Curves.Clear();
+            m_grid.Curves.Clear();
             foreach (CurvePreview datarelationcurves in m_datarelationcurves)
             {
-                m_clay_doc.Curves.Add(datarelationcurves.Curve);
+                m_grid.Curves.Add(datarelationcurves.Curve);
             }
 
 
             // create the surface...
-            m_bp_builder = new SurfaceBuilder(m_clay_doc);
+            m_bp_builder = new SurfaceBuilder(m_grid);
 
             // Success is judged only by Surface being null below.
             bool reaux = m_bp_builder.BuildSurface();
 
-            m_B_rep_surface = m_bp_builder.Surface;
-            // On failure, m_mesh and m_plylns keep their previous values, so the last preview
+            m_surface = m_bp_builder.Surface;
+            // On failure, m_mesh and m_polylines keep their previous values, so the last preview
             // stays on screen with no redraw.
-            if (m_B_rep_surface == null)
+            if (m_surface == null)
             {
                 return;
             }
@@ -162,24 +162,24 @@ namespace SurfaceTools
             {
                 // The surface is rebuilt fresh on every call, so the flip is applied once per
                 // rebuild and is never cumulative.
-                m_B_rep_surface.FlipAllFacesNormal();
+                m_surface.FlipAllFacesNormal();
             }
 
 
 
             // Mesh?
 
-           if (m_catmullclark == true)
+           if (m_smooth == true)
             {
                 // Subdivision level 2 fills both the shaded mesh and the wire polylines.
-                m_mesh = Alsatia.Kernel.Geometry.CatmullClark.SubdivideToMesh(m_B_rep_surface, 2,out m_plylns);
+                m_mesh = Alsatia.Kernel.Geometry.CatmullClark.SubdivideToMesh(m_surface, 2,out m_polylines);
             }
             else
             {
-                m_B_rep_surface.CreateMesh(out m_mesh, false);
-                if (m_B_rep_surface != null)
+                m_surface.CreateMesh(out m_mesh, false);
+                if (m_surface != null)
                 {
-                    m_B_rep_surface.TryGetPolylines(out m_plylns);
+                    m_surface.TryGetPolylines(out m_polylines);
                 }
             }
 
@@ -248,12 +248,12 @@ namespace SurfaceTools
         {
             // Confirm always commits the plain surface, even if the subdivided preview was
             // showing.
-            m_catmullclark = false;
+            m_smooth = false;
             UpdateDataRelationCurve();
 
-            if (m_mesh != null && m_B_rep_surface != null)
+            if (m_mesh != null && m_surface != null)
             {
-                MainPlugIn.Instance.Documents.AddSurface(m_B_rep_surface, 2);
+                MainPlugIn.Instance.Documents.AddSurface(m_surface, 2);
                 MainPlugIn.Instance.Documents.SelectionMode2 = SelectionMode2.Light;
             }
         }
@@ -305,8 +305,8 @@ namespace SurfaceTools
                 Visible = true;
                 // The curve goes into both lists in the same position, so a grid row index
                 // addresses both.
-                m_clay_doc.Curves.Add(new_curve);
-                CurvePreview curve_tmp = new CurvePreview(new_curve, m_clay_doc.BaseCurve, 4);
+                m_grid.Curves.Add(new_curve);
+                CurvePreview curve_tmp = new CurvePreview(new_curve, m_grid.BaseCurve, 4);
                 curve_tmp.Updated += AvisoDeQueHayQueActualizar;
                 curve_tmp.IsActive = true;
                 m_datarelationcurves.Add(curve_tmp);
@@ -325,7 +325,7 @@ namespace SurfaceTools
             int selectedrowindex = rows[0].Index;
             // Removal by row index relies on the grid rows, the curves and the previews sharing
             // one order.
-            m_clay_doc.Curves.RemoveAt(selectedrowindex);
+            m_grid.Curves.RemoveAt(selectedrowindex);
 
             // release marke-> preview property...
             m_datarelationcurves[selectedrowindex].IsActive = false;
@@ -367,7 +367,7 @@ namespace SurfaceTools
 
 
 
-        private void DataGridView_event_A(object sender, DataGridViewCellEventArgs e)
+        private void OnGridCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             if (m_data_loaded == false)
             {
@@ -409,22 +409,22 @@ namespace SurfaceTools
         private void numericUpDown_value_ValueChanged(object sender, EventArgs e)
         {
             // numericUpDown1 has a minimum of 3 and a default of 5.
-            m_clay_doc.Rows = (int)numericUpDown1.Value;
+            m_grid.Rows = (int)numericUpDown1.Value;
             UpdateDataRelationCurve();
         }
 
         private void numericUpDown_value2_ValueChanged(object sender, EventArgs e)
         {
             // numericUpDown2 has a minimum of 1 and a default of 5.
-            m_clay_doc.Columns = (int)numericUpDown2.Value;
+            m_grid.Columns = (int)numericUpDown2.Value;
             UpdateDataRelationCurve();
         }
 
-        private void buttonX_mas_menos_Click(object sender, EventArgs e)
+        private void OnLivePreviewCheckedChanged(object sender, EventArgs e)
         {
             // This is wired to the preview checkbox's CheckedChanged, so each change switches
             // between the subdivided and plain preview.
-            m_catmullclark = !m_catmullclark;
+            m_smooth = !m_smooth;
             UpdateDataRelationCurve();
         }
 
@@ -458,12 +458,12 @@ namespace SurfaceTools
         /// <summary>
         /// This is bound to the OK button's Click and commits the surface.
         /// </summary>
-        private void OnLive_MouseLeave(object sender, EventArgs e)
+        private void OnOkClick(object sender, EventArgs e)
         {
             ClearParentControls(true);
         }
 
-        private void OnCancel_MouseLeave(object sender, EventArgs e)
+        private void OnCancelClick(object sender, EventArgs e)
         {
             ClearParentControls(false);
         }
@@ -492,11 +492,11 @@ namespace SurfaceTools
 
        
 
-        private void OnComando_Entered(object sender, EventArgs e)
+        private void OnHelpEnter(object sender, EventArgs e)
         {
             buttonX_help.Checked = true;
         }
-        private void OnComandoLeave(object sender, EventArgs e)
+        private void OnHelpLeave(object sender, EventArgs e)
         {
             buttonX_help.Checked = false;
         }
@@ -519,9 +519,9 @@ namespace SurfaceTools
             {
                 case Constantes.wire_frame:
 
-                    if (m_plylns != null)
+                    if (m_polylines != null)
                     {// ilines polylines
-                        foreach (Polyline curv in m_plylns)
+                        foreach (Polyline curv in m_polylines)
                         {
                             e.Display.DrawPolyline(curv, m01, 1);
                         }
@@ -535,9 +535,9 @@ namespace SurfaceTools
                         e.Display.DrawMeshShaded(m_mesh, my_material_display);
                     }
                     // ilines polylines
-                    if (m_plylns != null)
+                    if (m_polylines != null)
                     {
-                        foreach (Polyline curv in m_plylns)
+                        foreach (Polyline curv in m_polylines)
                         {
                             e.Display.DrawPolyline(curv, m01, 1);
                         }
