@@ -54,18 +54,18 @@ namespace SurfaceTools
             m_doc = doc;
             m_config = new ModelingParameters();
             // The preset table is filled here, before Load reads it to fill the diameter list.
-            InitDictionaries();
+            InitPresets();
 
             // Overrides the designer's two decimal places for the length fields with the
             // document's display precision. The count fields keep zero decimals, which makes the
             // int casts when reading them exact.
-            nud_precision.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
-            nud_extremity_U0.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
-            nud_extremity_U1.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
-            nud_extremity_V0.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
-            nud_extremity_VN.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
+            scaleFactorNumeric.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
+            wallThicknessNumeric.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
+            bottomOffsetNumeric.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
+            topOffsetNumeric.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
+            sideOffsetNumeric.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
             nud_slope_U0.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
-            nud_slope_U1.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
+            footWidthNumeric.DecimalPlaces = m_doc.ModelDistanceDisplayPrecision;
         }
 
         private void UpdateControlTabs()
@@ -111,7 +111,7 @@ namespace SurfaceTools
         }
 
         /// <summary>
-        /// Runs after the constructor, so dicDiameters is already filled.
+        /// Runs after the constructor, so presets is already filled.
         /// </summary>
         void SurfaceSettingsPanel_Load(object sender, EventArgs e)
         {
@@ -190,8 +190,8 @@ namespace SurfaceTools
             // With preview on, the mesh is a level-2 subdivision and the polylines are filled for
             // drawing. Otherwise a plain render mesh is built and its face normals are computed
             // for shading.
-            if (m_polylines)
-                m_renderMesh = CatmullClark.SubdivideToMesh(m_base_geometry, 2, out m_polylinesData);
+            if (m_smoothPreview)
+                m_renderMesh = CatmullClark.SubdivideToMesh(m_base_geometry, 2, out m_polylines);
             else
             {
                 if (m_base_geometry != null)
@@ -208,7 +208,7 @@ namespace SurfaceTools
         /// </summary>
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
         {
-            m_polylines = !m_polylines;
+            m_smoothPreview = !m_smoothPreview;
             CalculateRenderMeshAndPolylines();
         }
 
@@ -229,18 +229,18 @@ namespace SurfaceTools
         /// </summary>
         private void UpdateBaseGeometryFromCtrlPoints()
         {
-            m_config.ScaleFactor = (double)nud_precision.Value;
-            m_config.SegmentCount = (int)numericUpDown1.Value;
-            m_config.WallThickness = (double)nud_extremity_U0.Value;
-            m_config.BottomOffset = (double)nud_extremity_U1.Value;
-            m_config.TopOffset = (double)nud_extremity_V0.Value;
-            m_config.SideOffset = (double)nud_extremity_VN.Value;
+            m_config.ScaleFactor = (double)scaleFactorNumeric.Value;
+            m_config.SegmentCount = (int)segmentCountNumeric.Value;
+            m_config.WallThickness = (double)wallThicknessNumeric.Value;
+            m_config.BottomOffset = (double)bottomOffsetNumeric.Value;
+            m_config.TopOffset = (double)topOffsetNumeric.Value;
+            m_config.SideOffset = (double)sideOffsetNumeric.Value;
             m_config.RimWidth = (double)nud_slope_U0.Value;
-            m_config.FootWidth = (double)nud_slope_U1.Value;
-            m_config.ProfileDivisions = (int)nud_slope_V0.Value;
-            m_config.CapDivisions = (int)nud_slope_VN.Value;
-            m_config.PathDivisions = (int)nud_div_eq_C.Value;
-            m_config.WallDivisions = (int)nud_div_eq_H.Value;
+            m_config.FootWidth = (double)footWidthNumeric.Value;
+            m_config.ProfileDivisions = (int)profileDivisionsNumeric.Value;
+            m_config.CapDivisions = (int)capDivisionsNumeric.Value;
+            m_config.PathDivisions = (int)pathDivisionsNumeric.Value;
+            m_config.WallDivisions = (int)wallDivisionsNumeric.Value;
         }
 
         /// <summary>
@@ -253,18 +253,18 @@ namespace SurfaceTools
         private void UpdateControlsFromConfig()
         {
             m_is_load = false;
-            nud_precision.Value = (decimal)m_config.ScaleFactor;
-            this.numericUpDown1.Value = m_config.SegmentCount;
-            this.nud_extremity_U0.Value = (decimal)m_config.WallThickness;
-            this.nud_extremity_U1.Value = (decimal)m_config.BottomOffset;
-            this.nud_extremity_V0.Value = (decimal)m_config.TopOffset;
-            this.nud_extremity_VN.Value = (decimal)m_config.SideOffset;
+            scaleFactorNumeric.Value = (decimal)m_config.ScaleFactor;
+            this.segmentCountNumeric.Value = m_config.SegmentCount;
+            this.wallThicknessNumeric.Value = (decimal)m_config.WallThickness;
+            this.bottomOffsetNumeric.Value = (decimal)m_config.BottomOffset;
+            this.topOffsetNumeric.Value = (decimal)m_config.TopOffset;
+            this.sideOffsetNumeric.Value = (decimal)m_config.SideOffset;
             this.nud_slope_U0.Value = (decimal)m_config.RimWidth;
-            this.nud_slope_U1.Value = (decimal)m_config.FootWidth;
-            this.nud_slope_V0.Value = m_config.ProfileDivisions;
-            this.nud_slope_VN.Value = m_config.CapDivisions;
-            this.nud_div_eq_C.Value = m_config.PathDivisions;
-            this.nud_div_eq_H.Value = m_config.WallDivisions;
+            this.footWidthNumeric.Value = (decimal)m_config.FootWidth;
+            this.profileDivisionsNumeric.Value = m_config.ProfileDivisions;
+            this.capDivisionsNumeric.Value = m_config.CapDivisions;
+            this.pathDivisionsNumeric.Value = m_config.PathDivisions;
+            this.wallDivisionsNumeric.Value = m_config.WallDivisions;
             m_is_load = true;
         }
 
@@ -302,7 +302,7 @@ namespace SurfaceTools
             // Returns -1 when the diameter/size pair is not in the preset table. In that case
             // ScaleFactor is left unchanged, but the controls are still refreshed and the
             // container is still rebuilt.
-            double diameter = getPipeDiameterSize(cb_diameter.Text, cb_size.Text);
+            double diameter = GetPresetScaleFactor(cb_diameter.Text, cb_size.Text);
             if (diameter > 0)
             {
                 m_config.ScaleFactor = diameter;
@@ -323,7 +323,7 @@ namespace SurfaceTools
         void m_surfaceCtrlPts3_ValuesChanged(object sender, EventArgs e)
         {
             m_config.RimWidth = ClampToControl(nud_slope_U0, m_surfaceCtrlPts3.XLength);
-            m_config.FootWidth = ClampToControl(nud_slope_U1, m_surfaceCtrlPts3.YLength);
+            m_config.FootWidth = ClampToControl(footWidthNumeric, m_surfaceCtrlPts3.YLength);
             UpdateControlsFromConfig();
             // UpdateControlsFromConfig has to run before the rebuild.
             // CalculateRenderMeshAndPolylines first reads every control back into m_config, so
@@ -334,16 +334,16 @@ namespace SurfaceTools
 
         void m_surfaceCtrlPts2_ValuesChanged(object sender, EventArgs e)
         {
-            m_config.TopOffset = ClampToControl(nud_extremity_V0, m_surfaceCtrlPts2.XLength);
-            m_config.SideOffset = ClampToControl(nud_extremity_VN, m_surfaceCtrlPts2.YLength);
+            m_config.TopOffset = ClampToControl(topOffsetNumeric, m_surfaceCtrlPts2.XLength);
+            m_config.SideOffset = ClampToControl(sideOffsetNumeric, m_surfaceCtrlPts2.YLength);
             UpdateControlsFromConfig();
             CalculateRenderMeshAndPolylines();
         }
 
         void m_surfaceCtrlPts1_ValuesChanged(object sender, EventArgs e)
         {
-            m_config.WallThickness = ClampToControl(nud_extremity_U0, m_surfaceCtrlPts1.XLength);
-            m_config.BottomOffset = ClampToControl(nud_extremity_U1, m_surfaceCtrlPts1.YLength);
+            m_config.WallThickness = ClampToControl(wallThicknessNumeric, m_surfaceCtrlPts1.XLength);
+            m_config.BottomOffset = ClampToControl(bottomOffsetNumeric, m_surfaceCtrlPts1.YLength);
             UpdateControlsFromConfig();
             CalculateRenderMeshAndPolylines();
         }
@@ -382,16 +382,15 @@ namespace SurfaceTools
             Color color = m_doc.Layers.CurrentLayer.Color;
             var mat = new DisplayMaterial(m_doc.Materials[m_doc.Materials.CurrentMaterialIndex]);
             string mode = e.Viewport.DisplayMode.EnglishName;
-            if (m_polylines)
+            if (m_smoothPreview)
             {
                 if (mode == StringResources.GetString(22134))
                 {
-                    if (m_polylinesData != null)
+                    if (m_polylines != null)
                     {
-                        foreach (Polyline pl in m_polylinesData)
+                        foreach (Polyline pl in m_polylines)
                         {
-                            Polyline p = pl;
-                            e.Display.DrawPolyline(p, color, 1);
+                            e.Display.DrawPolyline(pl, color, 1);
                         }
                     }
                 }
@@ -401,12 +400,11 @@ namespace SurfaceTools
                     {
                         e.Display.DrawMeshShaded(m_renderMesh, m_dispMat);
                     }
-                    if (m_polylinesData != null)
+                    if (m_polylines != null)
                     {
-                        foreach (Polyline pl in m_polylinesData)
+                        foreach (Polyline pl in m_polylines)
                         {
-                            Polyline p = pl;
-                            e.Display.DrawPolyline(p, color, 1);
+                            e.Display.DrawPolyline(pl, color, 1);
                         }
                     }
                 }
@@ -416,12 +414,11 @@ namespace SurfaceTools
                     {
                         e.Display.DrawMeshShaded(m_renderMesh, mat);
                     }
-                    if (m_polylinesData != null)
+                    if (m_polylines != null)
                     {
-                        foreach (Polyline pl in m_polylinesData)
+                        foreach (Polyline pl in m_polylines)
                         {
-                            Polyline p = pl;
-                            e.Display.DrawPolyline(p, color, 1);
+                            e.Display.DrawPolyline(pl, color, 1);
                         }
                     }
                 }
@@ -476,9 +473,9 @@ namespace SurfaceTools
         /// <summary>
         /// Starts false, matching the initially unchecked preview box.
         /// </summary>
-        bool m_polylines;
-        List<PresetEntry> dicDiameters;
-        List<Polyline> m_polylinesData;
+        bool m_smoothPreview;
+        List<PresetEntry> presets;
+        List<Polyline> m_polylines;
         DisplayMaterial m_dispMat;
 
         /// <summary>
@@ -487,9 +484,9 @@ namespace SurfaceTools
         /// several diameters with a different factor, so a lookup always needs both labels. Within
         /// a diameter, the order of entries is the order of the size list.
         /// </summary>
-        private void InitDictionaries()
+        private void InitPresets()
         {
-            dicDiameters = new List<PresetEntry>();
+            presets = new List<PresetEntry>();
 
             AddPreset(28789, 28804, 11.9);
             AddPreset(28789, 28807, 12.3);
@@ -676,7 +673,7 @@ namespace SurfaceTools
             p.Diameter = StringResources.GetString(diameterKey);
             p.Size = StringResources.GetString(sizeKey);
             p.ScaleFactor = scaleFactor;
-            dicDiameters.Add(p);
+            presets.Add(p);
         }
         /// <summary>
         /// Returns the distinct diameter labels in first-seen order, so the combo box follows the
@@ -685,11 +682,11 @@ namespace SurfaceTools
         private string[] getPipeDiameters()
         {
             List<String> data = new List<string>();
-            foreach (var charge in dicDiameters)
+            foreach (var preset in presets)
             {
-                if (!data.Contains(charge.Diameter))
+                if (!data.Contains(preset.Diameter))
                 {
-                    data.Add(charge.Diameter);
+                    data.Add(preset.Diameter);
                 }
             }
             return data.ToArray();
@@ -700,11 +697,11 @@ namespace SurfaceTools
         private string[] getPipeSizes(string diameter)
         {
             List<String> data = new List<string>();
-            foreach (var charge in dicDiameters)
+            foreach (var preset in presets)
             {
-                if (charge.Diameter == diameter)
+                if (preset.Diameter == diameter)
                 {
-                    data.Add(charge.Size);
+                    data.Add(preset.Size);
                 }
             }
             return data.ToArray();
@@ -713,13 +710,13 @@ namespace SurfaceTools
         /// The first match wins, and -1 means no match. Callers treat any value that is not
         /// positive as "no preset".
         /// </summary>
-        private double getPipeDiameterSize(string diameter, string size)
+        private double GetPresetScaleFactor(string diameter, string size)
         {
-            foreach (var charge in dicDiameters)
+            foreach (var preset in presets)
             {
-                if (charge.Diameter == diameter && charge.Size == size)
+                if (preset.Diameter == diameter && preset.Size == size)
                 {
-                    return charge.ScaleFactor;
+                    return preset.ScaleFactor;
                 }
             }
             return -1;
@@ -752,13 +749,13 @@ namespace SurfaceTools
             this.components = new System.ComponentModel.Container();
             this.cb_diameter = new ComboBoxEx();
             this.cb_size = new ComboBoxEx();
-            this.nud_precision = new NumericUpDown();
+            this.scaleFactorNumeric = new NumericUpDown();
             this.lb_pipe_diameter = new DevComponents.DotNetBar.LabelX();
-            this.nud_extremity_U0 = new NumericUpDown();
-            this.nud_extremity_U1 = new NumericUpDown();
-            this.nud_extremity_VN = new NumericUpDown();
-            this.nud_extremity_V0 = new NumericUpDown();
-            this.nud_slope_U1 = new NumericUpDown();
+            this.wallThicknessNumeric = new NumericUpDown();
+            this.bottomOffsetNumeric = new NumericUpDown();
+            this.sideOffsetNumeric = new NumericUpDown();
+            this.topOffsetNumeric = new NumericUpDown();
+            this.footWidthNumeric = new NumericUpDown();
             this.nud_slope_U0 = new NumericUpDown();
             this.label3 = new DevComponents.DotNetBar.LabelX();
             this.label8 = new DevComponents.DotNetBar.LabelX();
@@ -766,17 +763,17 @@ namespace SurfaceTools
             this.label2 = new DevComponents.DotNetBar.LabelX();
             this.label4 = new DevComponents.DotNetBar.LabelX();
             this.label6 = new DevComponents.DotNetBar.LabelX();
-            this.nud_slope_V0 = new NumericUpDown();
+            this.profileDivisionsNumeric = new NumericUpDown();
             this.pictureBox1 = new PictureBox();
             this.pictureBox2 = new PictureBox();
             this.pb_cancel = new DevComponents.DotNetBar.ButtonX();
             this.pb_help = new DevComponents.DotNetBar.ButtonX();
             this.btn_repair = new DevComponents.DotNetBar.ButtonX();
-            this.nud_slope_VN = new NumericUpDown();
-            this.nud_div_eq_H = new NumericUpDown();
-            this.nud_div_eq_C = new NumericUpDown();
+            this.capDivisionsNumeric = new NumericUpDown();
+            this.wallDivisionsNumeric = new NumericUpDown();
+            this.pathDivisionsNumeric = new NumericUpDown();
             this.label5 = new DevComponents.DotNetBar.LabelX();
-            this.numericUpDown1 = new NumericUpDown();
+            this.segmentCountNumeric = new NumericUpDown();
             this.superTabControl1 = new DevComponents.DotNetBar.SuperTabControl();
             this.superTabControlPanel1 = new DevComponents.DotNetBar.SuperTabControlPanel();
             this.superTabItem2 = new DevComponents.DotNetBar.SuperTabItem();
@@ -784,20 +781,20 @@ namespace SurfaceTools
             this.superTabItem1 = new DevComponents.DotNetBar.SuperTabItem();
             this.styleManager1 = new DevComponents.DotNetBar.StyleManager(this.components);
             this.checkBox1 = new CheckBox();
-            ((ISupportInitialize)(this.nud_precision)).BeginInit();
-            ((ISupportInitialize)(this.nud_extremity_U0)).BeginInit();
-            ((ISupportInitialize)(this.nud_extremity_U1)).BeginInit();
-            ((ISupportInitialize)(this.nud_extremity_VN)).BeginInit();
-            ((ISupportInitialize)(this.nud_extremity_V0)).BeginInit();
-            ((ISupportInitialize)(this.nud_slope_U1)).BeginInit();
+            ((ISupportInitialize)(this.scaleFactorNumeric)).BeginInit();
+            ((ISupportInitialize)(this.wallThicknessNumeric)).BeginInit();
+            ((ISupportInitialize)(this.bottomOffsetNumeric)).BeginInit();
+            ((ISupportInitialize)(this.sideOffsetNumeric)).BeginInit();
+            ((ISupportInitialize)(this.topOffsetNumeric)).BeginInit();
+            ((ISupportInitialize)(this.footWidthNumeric)).BeginInit();
             ((ISupportInitialize)(this.nud_slope_U0)).BeginInit();
-            ((ISupportInitialize)(this.nud_slope_V0)).BeginInit();
+            ((ISupportInitialize)(this.profileDivisionsNumeric)).BeginInit();
             ((ISupportInitialize)(this.pictureBox1)).BeginInit();
             ((ISupportInitialize)(this.pictureBox2)).BeginInit();
-            ((ISupportInitialize)(this.nud_slope_VN)).BeginInit();
-            ((ISupportInitialize)(this.nud_div_eq_H)).BeginInit();
-            ((ISupportInitialize)(this.nud_div_eq_C)).BeginInit();
-            ((ISupportInitialize)(this.numericUpDown1)).BeginInit();
+            ((ISupportInitialize)(this.capDivisionsNumeric)).BeginInit();
+            ((ISupportInitialize)(this.wallDivisionsNumeric)).BeginInit();
+            ((ISupportInitialize)(this.pathDivisionsNumeric)).BeginInit();
+            ((ISupportInitialize)(this.segmentCountNumeric)).BeginInit();
             ((ISupportInitialize)(this.superTabControl1)).BeginInit();
             this.superTabControl1.SuspendLayout();
             this.superTabControlPanel1.SuspendLayout();
@@ -836,15 +833,15 @@ namespace SurfaceTools
             this.cb_size.WatermarkText = UiStrings.Size___;
             this.cb_size.SelectedIndexChanged += new EventHandler(this.cb_size_SelectedIndexChanged);
             // 
-            // nud_precision
+            // scaleFactorNumeric
             // 
-            this.nud_precision.DecimalPlaces = 2;
-            this.nud_precision.Location = new System.Drawing.Point(104, 9);
-            this.nud_precision.Name = StringResources.GetString(29823);
-            this.nud_precision.Size = new System.Drawing.Size(69, 20);
-            this.nud_precision.TabIndex = 265;
-            this.nud_precision.TextAlign = HorizontalAlignment.Center;
-            this.nud_precision.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.scaleFactorNumeric.DecimalPlaces = 2;
+            this.scaleFactorNumeric.Location = new System.Drawing.Point(104, 9);
+            this.scaleFactorNumeric.Name = StringResources.GetString(29823);
+            this.scaleFactorNumeric.Size = new System.Drawing.Size(69, 20);
+            this.scaleFactorNumeric.TabIndex = 265;
+            this.scaleFactorNumeric.TextAlign = HorizontalAlignment.Center;
+            this.scaleFactorNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
             // lb_pipe_diameter
             // 
@@ -856,55 +853,55 @@ namespace SurfaceTools
             this.lb_pipe_diameter.TabIndex = 266;
             this.lb_pipe_diameter.Text = StringResources.GetString(29854);
             // 
-            // nud_extremity_U0
+            // wallThicknessNumeric
             // 
-            this.nud_extremity_U0.DecimalPlaces = 2;
-            this.nud_extremity_U0.Location = new System.Drawing.Point(104, 35);
-            this.nud_extremity_U0.Name = StringResources.GetString(29871);
-            this.nud_extremity_U0.Size = new System.Drawing.Size(69, 20);
-            this.nud_extremity_U0.TabIndex = 268;
-            this.nud_extremity_U0.TextAlign = HorizontalAlignment.Center;
-            this.nud_extremity_U0.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.wallThicknessNumeric.DecimalPlaces = 2;
+            this.wallThicknessNumeric.Location = new System.Drawing.Point(104, 35);
+            this.wallThicknessNumeric.Name = StringResources.GetString(29871);
+            this.wallThicknessNumeric.Size = new System.Drawing.Size(69, 20);
+            this.wallThicknessNumeric.TabIndex = 268;
+            this.wallThicknessNumeric.TextAlign = HorizontalAlignment.Center;
+            this.wallThicknessNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
-            // nud_extremity_U1
+            // bottomOffsetNumeric
             // 
-            this.nud_extremity_U1.DecimalPlaces = 2;
-            this.nud_extremity_U1.Location = new System.Drawing.Point(104, 57);
-            this.nud_extremity_U1.Name = StringResources.GetString(29894);
-            this.nud_extremity_U1.Size = new System.Drawing.Size(69, 20);
-            this.nud_extremity_U1.TabIndex = 269;
-            this.nud_extremity_U1.TextAlign = HorizontalAlignment.Center;
-            this.nud_extremity_U1.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.bottomOffsetNumeric.DecimalPlaces = 2;
+            this.bottomOffsetNumeric.Location = new System.Drawing.Point(104, 57);
+            this.bottomOffsetNumeric.Name = StringResources.GetString(29894);
+            this.bottomOffsetNumeric.Size = new System.Drawing.Size(69, 20);
+            this.bottomOffsetNumeric.TabIndex = 269;
+            this.bottomOffsetNumeric.TextAlign = HorizontalAlignment.Center;
+            this.bottomOffsetNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
-            // nud_extremity_VN
+            // sideOffsetNumeric
             // 
-            this.nud_extremity_VN.DecimalPlaces = 2;
-            this.nud_extremity_VN.Location = new System.Drawing.Point(104, 105);
-            this.nud_extremity_VN.Name = StringResources.GetString(29917);
-            this.nud_extremity_VN.Size = new System.Drawing.Size(69, 20);
-            this.nud_extremity_VN.TabIndex = 271;
-            this.nud_extremity_VN.TextAlign = HorizontalAlignment.Center;
-            this.nud_extremity_VN.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.sideOffsetNumeric.DecimalPlaces = 2;
+            this.sideOffsetNumeric.Location = new System.Drawing.Point(104, 105);
+            this.sideOffsetNumeric.Name = StringResources.GetString(29917);
+            this.sideOffsetNumeric.Size = new System.Drawing.Size(69, 20);
+            this.sideOffsetNumeric.TabIndex = 271;
+            this.sideOffsetNumeric.TextAlign = HorizontalAlignment.Center;
+            this.sideOffsetNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
-            // nud_extremity_V0
+            // topOffsetNumeric
             // 
-            this.nud_extremity_V0.DecimalPlaces = 2;
-            this.nud_extremity_V0.Location = new System.Drawing.Point(104, 83);
-            this.nud_extremity_V0.Name = StringResources.GetString(29940);
-            this.nud_extremity_V0.Size = new System.Drawing.Size(69, 20);
-            this.nud_extremity_V0.TabIndex = 270;
-            this.nud_extremity_V0.TextAlign = HorizontalAlignment.Center;
-            this.nud_extremity_V0.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.topOffsetNumeric.DecimalPlaces = 2;
+            this.topOffsetNumeric.Location = new System.Drawing.Point(104, 83);
+            this.topOffsetNumeric.Name = StringResources.GetString(29940);
+            this.topOffsetNumeric.Size = new System.Drawing.Size(69, 20);
+            this.topOffsetNumeric.TabIndex = 270;
+            this.topOffsetNumeric.TextAlign = HorizontalAlignment.Center;
+            this.topOffsetNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
-            // nud_slope_U1
+            // footWidthNumeric
             // 
-            this.nud_slope_U1.DecimalPlaces = 2;
-            this.nud_slope_U1.Location = new System.Drawing.Point(104, 153);
-            this.nud_slope_U1.Name = StringResources.GetString(29963);
-            this.nud_slope_U1.Size = new System.Drawing.Size(69, 20);
-            this.nud_slope_U1.TabIndex = 273;
-            this.nud_slope_U1.TextAlign = HorizontalAlignment.Center;
-            this.nud_slope_U1.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.footWidthNumeric.DecimalPlaces = 2;
+            this.footWidthNumeric.Location = new System.Drawing.Point(104, 153);
+            this.footWidthNumeric.Name = StringResources.GetString(29963);
+            this.footWidthNumeric.Size = new System.Drawing.Size(69, 20);
+            this.footWidthNumeric.TabIndex = 273;
+            this.footWidthNumeric.TextAlign = HorizontalAlignment.Center;
+            this.footWidthNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
             // nud_slope_U0
             // 
@@ -976,14 +973,14 @@ namespace SurfaceTools
             this.label6.TabIndex = 278;
             this.label6.Text = StringResources.GetString(28620);
             // 
-            // nud_slope_V0
+            // profileDivisionsNumeric
             // 
-            this.nud_slope_V0.Location = new System.Drawing.Point(66, 44);
-            this.nud_slope_V0.Name = StringResources.GetString(30036);
-            this.nud_slope_V0.Size = new System.Drawing.Size(49, 20);
-            this.nud_slope_V0.TabIndex = 280;
-            this.nud_slope_V0.TextAlign = HorizontalAlignment.Center;
-            this.nud_slope_V0.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.profileDivisionsNumeric.Location = new System.Drawing.Point(66, 44);
+            this.profileDivisionsNumeric.Name = StringResources.GetString(30036);
+            this.profileDivisionsNumeric.Size = new System.Drawing.Size(49, 20);
+            this.profileDivisionsNumeric.TabIndex = 280;
+            this.profileDivisionsNumeric.TextAlign = HorizontalAlignment.Center;
+            this.profileDivisionsNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
             // pictureBox1
             // 
@@ -1041,32 +1038,32 @@ namespace SurfaceTools
             this.btn_repair.TabIndex = 262;
             this.btn_repair.Click += new EventHandler(this.btn_repair_Click);
             // 
-            // nud_slope_VN
+            // capDivisionsNumeric
             // 
-            this.nud_slope_VN.Location = new System.Drawing.Point(132, 83);
-            this.nud_slope_VN.Name = StringResources.GetString(30082);
-            this.nud_slope_VN.Size = new System.Drawing.Size(43, 20);
-            this.nud_slope_VN.TabIndex = 282;
-            this.nud_slope_VN.TextAlign = HorizontalAlignment.Center;
-            this.nud_slope_VN.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.capDivisionsNumeric.Location = new System.Drawing.Point(132, 83);
+            this.capDivisionsNumeric.Name = StringResources.GetString(30082);
+            this.capDivisionsNumeric.Size = new System.Drawing.Size(43, 20);
+            this.capDivisionsNumeric.TabIndex = 282;
+            this.capDivisionsNumeric.TextAlign = HorizontalAlignment.Center;
+            this.capDivisionsNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
-            // nud_div_eq_H
+            // wallDivisionsNumeric
             // 
-            this.nud_div_eq_H.Location = new System.Drawing.Point(1, 83);
-            this.nud_div_eq_H.Name = StringResources.GetString(30105);
-            this.nud_div_eq_H.Size = new System.Drawing.Size(43, 20);
-            this.nud_div_eq_H.TabIndex = 283;
-            this.nud_div_eq_H.TextAlign = HorizontalAlignment.Center;
-            this.nud_div_eq_H.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.wallDivisionsNumeric.Location = new System.Drawing.Point(1, 83);
+            this.wallDivisionsNumeric.Name = StringResources.GetString(30105);
+            this.wallDivisionsNumeric.Size = new System.Drawing.Size(43, 20);
+            this.wallDivisionsNumeric.TabIndex = 283;
+            this.wallDivisionsNumeric.TextAlign = HorizontalAlignment.Center;
+            this.wallDivisionsNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
-            // nud_div_eq_C
+            // pathDivisionsNumeric
             // 
-            this.nud_div_eq_C.Location = new System.Drawing.Point(64, 124);
-            this.nud_div_eq_C.Name = StringResources.GetString(30128);
-            this.nud_div_eq_C.Size = new System.Drawing.Size(49, 20);
-            this.nud_div_eq_C.TabIndex = 284;
-            this.nud_div_eq_C.TextAlign = HorizontalAlignment.Center;
-            this.nud_div_eq_C.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.pathDivisionsNumeric.Location = new System.Drawing.Point(64, 124);
+            this.pathDivisionsNumeric.Name = StringResources.GetString(30128);
+            this.pathDivisionsNumeric.Size = new System.Drawing.Size(49, 20);
+            this.pathDivisionsNumeric.TabIndex = 284;
+            this.pathDivisionsNumeric.TextAlign = HorizontalAlignment.Center;
+            this.pathDivisionsNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
             // label5
             // 
@@ -1078,14 +1075,14 @@ namespace SurfaceTools
             this.label5.TabIndex = 285;
             this.label5.Text = StringResources.GetString(26561);
             // 
-            // numericUpDown1
+            // segmentCountNumeric
             // 
-            this.numericUpDown1.Location = new System.Drawing.Point(126, 10);
-            this.numericUpDown1.Name = StringResources.GetString(30151);
-            this.numericUpDown1.Size = new System.Drawing.Size(49, 20);
-            this.numericUpDown1.TabIndex = 286;
-            this.numericUpDown1.TextAlign = HorizontalAlignment.Center;
-            this.numericUpDown1.ValueChanged += new EventHandler(this.nud_ValueChanged);
+            this.segmentCountNumeric.Location = new System.Drawing.Point(126, 10);
+            this.segmentCountNumeric.Name = StringResources.GetString(30151);
+            this.segmentCountNumeric.Size = new System.Drawing.Size(49, 20);
+            this.segmentCountNumeric.TabIndex = 286;
+            this.segmentCountNumeric.TextAlign = HorizontalAlignment.Center;
+            this.segmentCountNumeric.ValueChanged += new EventHandler(this.nud_ValueChanged);
             // 
             // superTabControl1
             // 
@@ -1112,12 +1109,12 @@ namespace SurfaceTools
             // 
             // superTabControlPanel1
             // 
-            this.superTabControlPanel1.Controls.Add(this.nud_slope_V0);
-            this.superTabControlPanel1.Controls.Add(this.numericUpDown1);
-            this.superTabControlPanel1.Controls.Add(this.nud_slope_VN);
+            this.superTabControlPanel1.Controls.Add(this.profileDivisionsNumeric);
+            this.superTabControlPanel1.Controls.Add(this.segmentCountNumeric);
+            this.superTabControlPanel1.Controls.Add(this.capDivisionsNumeric);
             this.superTabControlPanel1.Controls.Add(this.label5);
-            this.superTabControlPanel1.Controls.Add(this.nud_div_eq_C);
-            this.superTabControlPanel1.Controls.Add(this.nud_div_eq_H);
+            this.superTabControlPanel1.Controls.Add(this.pathDivisionsNumeric);
+            this.superTabControlPanel1.Controls.Add(this.wallDivisionsNumeric);
             this.superTabControlPanel1.Controls.Add(this.pictureBox1);
             this.superTabControlPanel1.Dock = DockStyle.Fill;
             this.superTabControlPanel1.Location = new System.Drawing.Point(0, 0);
@@ -1136,15 +1133,15 @@ namespace SurfaceTools
             // superTabControlPanel2
             // 
             this.superTabControlPanel2.Controls.Add(this.lb_pipe_diameter);
-            this.superTabControlPanel2.Controls.Add(this.nud_precision);
-            this.superTabControlPanel2.Controls.Add(this.nud_extremity_VN);
-            this.superTabControlPanel2.Controls.Add(this.nud_extremity_U0);
-            this.superTabControlPanel2.Controls.Add(this.nud_extremity_U1);
-            this.superTabControlPanel2.Controls.Add(this.nud_extremity_V0);
+            this.superTabControlPanel2.Controls.Add(this.scaleFactorNumeric);
+            this.superTabControlPanel2.Controls.Add(this.sideOffsetNumeric);
+            this.superTabControlPanel2.Controls.Add(this.wallThicknessNumeric);
+            this.superTabControlPanel2.Controls.Add(this.bottomOffsetNumeric);
+            this.superTabControlPanel2.Controls.Add(this.topOffsetNumeric);
             this.superTabControlPanel2.Controls.Add(this.label4);
             this.superTabControlPanel2.Controls.Add(this.nud_slope_U0);
             this.superTabControlPanel2.Controls.Add(this.label6);
-            this.superTabControlPanel2.Controls.Add(this.nud_slope_U1);
+            this.superTabControlPanel2.Controls.Add(this.footWidthNumeric);
             this.superTabControlPanel2.Controls.Add(this.label1);
             this.superTabControlPanel2.Controls.Add(this.label3);
             this.superTabControlPanel2.Controls.Add(this.label2);
@@ -1194,20 +1191,20 @@ namespace SurfaceTools
             this.Name = StringResources.GetString(30437);
             this.Size = new System.Drawing.Size(200, 302);
             this.Load += new EventHandler(this.SurfaceSettingsPanel_Load);
-            ((ISupportInitialize)(this.nud_precision)).EndInit();
-            ((ISupportInitialize)(this.nud_extremity_U0)).EndInit();
-            ((ISupportInitialize)(this.nud_extremity_U1)).EndInit();
-            ((ISupportInitialize)(this.nud_extremity_VN)).EndInit();
-            ((ISupportInitialize)(this.nud_extremity_V0)).EndInit();
-            ((ISupportInitialize)(this.nud_slope_U1)).EndInit();
+            ((ISupportInitialize)(this.scaleFactorNumeric)).EndInit();
+            ((ISupportInitialize)(this.wallThicknessNumeric)).EndInit();
+            ((ISupportInitialize)(this.bottomOffsetNumeric)).EndInit();
+            ((ISupportInitialize)(this.sideOffsetNumeric)).EndInit();
+            ((ISupportInitialize)(this.topOffsetNumeric)).EndInit();
+            ((ISupportInitialize)(this.footWidthNumeric)).EndInit();
             ((ISupportInitialize)(this.nud_slope_U0)).EndInit();
-            ((ISupportInitialize)(this.nud_slope_V0)).EndInit();
+            ((ISupportInitialize)(this.profileDivisionsNumeric)).EndInit();
             ((ISupportInitialize)(this.pictureBox1)).EndInit();
             ((ISupportInitialize)(this.pictureBox2)).EndInit();
-            ((ISupportInitialize)(this.nud_slope_VN)).EndInit();
-            ((ISupportInitialize)(this.nud_div_eq_H)).EndInit();
-            ((ISupportInitialize)(this.nud_div_eq_C)).EndInit();
-            ((ISupportInitialize)(this.numericUpDown1)).EndInit();
+            ((ISupportInitialize)(this.capDivisionsNumeric)).EndInit();
+            ((ISupportInitialize)(this.wallDivisionsNumeric)).EndInit();
+            ((ISupportInitialize)(this.pathDivisionsNumeric)).EndInit();
+            ((ISupportInitialize)(this.segmentCountNumeric)).EndInit();
             ((ISupportInitialize)(this.superTabControl1)).EndInit();
             this.superTabControl1.ResumeLayout(false);
             this.superTabControlPanel1.ResumeLayout(false);
@@ -1222,14 +1219,14 @@ namespace SurfaceTools
         private DevComponents.DotNetBar.ButtonX pb_cancel;
         private DevComponents.DotNetBar.ButtonX pb_help;
         private DevComponents.DotNetBar.ButtonX btn_repair;
-        private NumericUpDown nud_precision;
+        private NumericUpDown scaleFactorNumeric;
         private DevComponents.DotNetBar.LabelX lb_pipe_diameter;
         private PictureBox pictureBox2;
-        private NumericUpDown nud_extremity_U0;
-        private NumericUpDown nud_extremity_U1;
-        private NumericUpDown nud_extremity_VN;
-        private NumericUpDown nud_extremity_V0;
-        private NumericUpDown nud_slope_U1;
+        private NumericUpDown wallThicknessNumeric;
+        private NumericUpDown bottomOffsetNumeric;
+        private NumericUpDown sideOffsetNumeric;
+        private NumericUpDown topOffsetNumeric;
+        private NumericUpDown footWidthNumeric;
         private NumericUpDown nud_slope_U0;
         private DevComponents.DotNetBar.LabelX label3;
         private DevComponents.DotNetBar.LabelX label8;
@@ -1237,13 +1234,13 @@ namespace SurfaceTools
         private DevComponents.DotNetBar.LabelX label2;
         private DevComponents.DotNetBar.LabelX label4;
         private DevComponents.DotNetBar.LabelX label6;
-        private NumericUpDown nud_slope_V0;
+        private NumericUpDown profileDivisionsNumeric;
         private PictureBox pictureBox1;
-        private NumericUpDown nud_slope_VN;
-        private NumericUpDown nud_div_eq_H;
-        private NumericUpDown nud_div_eq_C;
+        private NumericUpDown capDivisionsNumeric;
+        private NumericUpDown wallDivisionsNumeric;
+        private NumericUpDown pathDivisionsNumeric;
         private DevComponents.DotNetBar.LabelX label5;
-        private NumericUpDown numericUpDown1;
+        private NumericUpDown segmentCountNumeric;
         private DevComponents.DotNetBar.SuperTabControl superTabControl1;
         private DevComponents.DotNetBar.SuperTabControlPanel superTabControlPanel1;
         private DevComponents.DotNetBar.SuperTabItem superTabItem2;
