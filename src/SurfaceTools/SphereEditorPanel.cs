@@ -50,12 +50,12 @@ namespace SurfaceTools
         private IContainer components;
         private StyleManager m_style_manager;
         private LabelX m_lbl_div;
-        private LabelX m_lbl_div_radius;
+        private LabelX m_lbl_div_x;
         private LabelX m_lbl_sphere_radius;
         private NumericUpDown m_uisphere_radius;
-        private NumericUpDown m_div_radius;
-        private NumericUpDown m_div_handle;
-        private ButtonX m_ui_about_btn;
+        private NumericUpDown m_div_x;
+        private NumericUpDown m_div_y;
+        private ButtonX m_help_btn;
         private ButtonX m_uisphere_radius_btn_cancel;
         private ButtonX m_uisphere_radius_btn_ok;
         private CheckBoxX m_quad_sphere;
@@ -88,7 +88,7 @@ namespace SurfaceTools
             // Translate User Interface Strings:
             m_lbl_sphere_radius.Text = UiStrings.Radius;
             // Both division labels show the same text.
-            m_lbl_div_radius.Text=m_lbl_div.Text =UiStrings.Div;
+            m_lbl_div_x.Text=m_lbl_div.Text =UiStrings.Div;
             m_quad_sphere.Text= UiStrings.Quad_Sphere;
 			m_check_smooth.Text = UiStrings.Smooth;
             
@@ -156,7 +156,7 @@ namespace SurfaceTools
             if (m_updatingControls == true)
                 return;
 
-            int div = (int)m_div_radius.Value;
+            int div = (int)m_div_x.Value;
 
             // Holding Control while changing either count sets both counts. UpdateControlSettings
             // then copies the value into the other control without firing its handler.
@@ -179,7 +179,7 @@ namespace SurfaceTools
             if (m_updatingControls == true)
                 return;
 
-            int div = (int)m_div_handle.Value;
+            int div = (int)m_div_y.Value;
 
             if (ModifierKeys == Keys.Control)
             {
@@ -195,7 +195,7 @@ namespace SurfaceTools
             OnCreateSurface();
         }
 
-        private void OnRadiusEnter(object sender, PreviewKeyDownEventArgs e)
+        private void OnOKEnter(object sender, PreviewKeyDownEventArgs e)
         {
 			if ( e.KeyCode == Keys.Enter )
 			{
@@ -203,13 +203,13 @@ namespace SurfaceTools
 			}
         }
 
-        private void OnRadiusEntered(object sender, EventArgs e)
+        private void OnOKEntered(object sender, EventArgs e)
         {
             // Checked only highlights the button while it has focus.
             m_uisphere_radius_btn_ok.Checked = true;
         }
 
-        private void OnRadiusLeave(object sender, EventArgs e)
+        private void OnOKLeave(object sender, EventArgs e)
         {
             m_uisphere_radius_btn_ok.Checked = false;
         }
@@ -242,14 +242,14 @@ namespace SurfaceTools
             ClearParentControls(false);
         }
 
-        private void OnAboutClick(object sender, EventArgs e)
+        private void OnHelpEntered(object sender, EventArgs e)
         {
-            m_ui_about_btn.Checked = true;
+            m_help_btn.Checked = true;
         }
 
-        private void OnAboutLeave(object sender, EventArgs e)
+        private void OnHelpLeave(object sender, EventArgs e)
         {
-            m_ui_about_btn.Checked = false;
+            m_help_btn.Checked = false;
         }
 
         private void OnHelpClick(object sender, EventArgs e)
@@ -268,7 +268,7 @@ namespace SurfaceTools
             m_doc.Views.Redraw();
         }
 
-        private void OnInflateGumChanged(object sender, EventArgs e)
+        private void OnRadiusHandleChanged(object sender, EventArgs e)
         {
             // While dragging, only the preview follows the handle; the numeric controls are synced
             // once the drag is committed.
@@ -277,7 +277,7 @@ namespace SurfaceTools
 
             m_doc.Views.Redraw();
         }
-        private void OnInflateGumYChanged(object sender, EventArgs e)
+        private void OnRadiusHandleCommitted(object sender, EventArgs e)
         {
             m_atts.Radius = m_inflate_gizmo.Distance;
             // The committed radius is pushed into the controls under the update guard, so
@@ -331,8 +331,8 @@ namespace SurfaceTools
             if (m_uisphere_radius.Minimum > (decimal)m_atts.Radius)
                 m_uisphere_radius.Minimum = (decimal)m_atts.Radius;
             m_uisphere_radius.Value = Convert.ToDecimal(m_atts.Radius);
-            m_div_radius.Value = Convert.ToDecimal(m_atts.DivX);
-            m_div_handle.Value = Convert.ToDecimal(m_atts.DivY);
+            m_div_x.Value = Convert.ToDecimal(m_atts.DivX);
+            m_div_y.Value = Convert.ToDecimal(m_atts.DivY);
             m_updatingControls = false;
         }
 
@@ -341,8 +341,8 @@ namespace SurfaceTools
         /// </summary>
         private void MemorizeOptions()
         {
-            m_atts.DivX = Convert.ToInt32(m_div_radius.Value);
-            m_atts.DivY = Convert.ToInt32(m_div_handle.Value);
+            m_atts.DivX = Convert.ToInt32(m_div_x.Value);
+            m_atts.DivY = Convert.ToInt32(m_div_y.Value);
             m_atts.Radius = Convert.ToDouble(m_uisphere_radius.Value);
         }
 
@@ -417,8 +417,8 @@ namespace SurfaceTools
                 {
                     Distance = m_atts.Radius // radius
                 };
-                m_inflate_gizmo.ValueChanged += new EventHandler(OnInflateGumChanged);
-                m_inflate_gizmo.ValueCommitted += new EventHandler(OnInflateGumYChanged);
+                m_inflate_gizmo.ValueChanged += new EventHandler(OnRadiusHandleChanged);
+                m_inflate_gizmo.ValueCommitted += new EventHandler(OnRadiusHandleCommitted);
                 m_inflate_gizmo.IsActive = true;
             }
             else
@@ -523,18 +523,18 @@ namespace SurfaceTools
 			}
         }
 
-		private void OnSmoothCheck(Object sender, EventArgs e)
+		private void OnQuadSphereCheckedChanged(Object sender, EventArgs e)
 		{
 			// This handler belongs to the quad check box; the smooth check box goes to
-			// OnReSubdivideClick.
+			// OnSmoothCheckedChanged.
 			m_atts.IsQuadSphere = m_quad_sphere.Checked;
 
             // Disable radius control
-            m_div_radius.Enabled =!m_atts.IsQuadSphere;
+            m_div_x.Enabled =!m_atts.IsQuadSphere;
             OnCreateSurface();
 		}
 
-		private void OnReSubdivideClick(object sender, EventArgs e)
+		private void OnSmoothCheckedChanged(object sender, EventArgs e)
         {
             m_smooth = m_check_smooth.Checked;
             OnCreateSurface();
@@ -548,12 +548,12 @@ namespace SurfaceTools
 
         private void OnTextDivRadiusAlign(object sender, EventArgs e)
         {
-            m_div_radius.Select(0, this.m_div_radius.Text.Length);
+            m_div_x.Select(0, this.m_div_x.Text.Length);
         }
 
         private void OnTextDivHandleAlign(object sender, EventArgs e)
         {
-            m_div_handle.Select(0, this.m_div_handle.Text.Length);
+            m_div_y.Select(0, this.m_div_y.Text.Length);
         }
         #endregion // utilities
 
@@ -574,18 +574,18 @@ namespace SurfaceTools
             this.m_style_manager = new DevComponents.DotNetBar.StyleManager(this.components);
             this.m_check_smooth = new DevComponents.DotNetBar.Controls.CheckBoxX();
             this.m_quad_sphere = new DevComponents.DotNetBar.Controls.CheckBoxX();
-            this.m_ui_about_btn = new DevComponents.DotNetBar.ButtonX();
+            this.m_help_btn = new DevComponents.DotNetBar.ButtonX();
             this.m_uisphere_radius_btn_cancel = new DevComponents.DotNetBar.ButtonX();
             this.m_uisphere_radius_btn_ok = new DevComponents.DotNetBar.ButtonX();
             this.m_lbl_div = new DevComponents.DotNetBar.LabelX();
-            this.m_lbl_div_radius = new DevComponents.DotNetBar.LabelX();
+            this.m_lbl_div_x = new DevComponents.DotNetBar.LabelX();
             this.m_lbl_sphere_radius = new DevComponents.DotNetBar.LabelX();
             this.m_uisphere_radius = new System.Windows.Forms.NumericUpDown();
-            this.m_div_radius = new System.Windows.Forms.NumericUpDown();
-            this.m_div_handle = new System.Windows.Forms.NumericUpDown();
+            this.m_div_x = new System.Windows.Forms.NumericUpDown();
+            this.m_div_y = new System.Windows.Forms.NumericUpDown();
             ((System.ComponentModel.ISupportInitialize)(this.m_uisphere_radius)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.m_div_radius)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.m_div_handle)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.m_div_x)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.m_div_y)).BeginInit();
             this.SuspendLayout();
             // 
             // m_style_manager
@@ -603,7 +603,7 @@ namespace SurfaceTools
             this.m_check_smooth.TabIndex = 50;
             this.m_check_smooth.TabStop = false;
             this.m_check_smooth.Text = StringResources.GetString(27565);
-            this.m_check_smooth.CheckedChanged += new System.EventHandler(this.OnReSubdivideClick);
+            this.m_check_smooth.CheckedChanged += new System.EventHandler(this.OnSmoothCheckedChanged);
             // 
             // m_quad_sphere
             // 
@@ -616,22 +616,22 @@ namespace SurfaceTools
             this.m_quad_sphere.TabIndex = 4;
             this.m_quad_sphere.TabStop = false;
             this.m_quad_sphere.Text = StringResources.GetString(34005);
-            this.m_quad_sphere.CheckedChanged += new System.EventHandler(this.OnSmoothCheck);
+            this.m_quad_sphere.CheckedChanged += new System.EventHandler(this.OnQuadSphereCheckedChanged);
             // 
-            // m_ui_about_btn
+            // m_help_btn
             // 
-            this.m_ui_about_btn.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-            this.m_ui_about_btn.ColorTable = DevComponents.DotNetBar.eButtonColor.Flat;
-            this.m_ui_about_btn.FocusCuesEnabled = false;
-            this.m_ui_about_btn.Image = IconResources.ICO_BUTTON_HELP;
-            this.m_ui_about_btn.Location = new System.Drawing.Point(71, 100);
-            this.m_ui_about_btn.Name = StringResources.GetString(26283);
-            this.m_ui_about_btn.Size = new System.Drawing.Size(26, 29);
-            this.m_ui_about_btn.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
-            this.m_ui_about_btn.TabIndex = 7;
-            this.m_ui_about_btn.Click += new System.EventHandler(this.OnHelpClick);
-            this.m_ui_about_btn.Enter += new System.EventHandler(this.OnAboutClick);
-            this.m_ui_about_btn.Leave += new System.EventHandler(this.OnAboutLeave);
+            this.m_help_btn.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
+            this.m_help_btn.ColorTable = DevComponents.DotNetBar.eButtonColor.Flat;
+            this.m_help_btn.FocusCuesEnabled = false;
+            this.m_help_btn.Image = IconResources.ICO_BUTTON_HELP;
+            this.m_help_btn.Location = new System.Drawing.Point(71, 100);
+            this.m_help_btn.Name = StringResources.GetString(26283);
+            this.m_help_btn.Size = new System.Drawing.Size(26, 29);
+            this.m_help_btn.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
+            this.m_help_btn.TabIndex = 7;
+            this.m_help_btn.Click += new System.EventHandler(this.OnHelpClick);
+            this.m_help_btn.Enter += new System.EventHandler(this.OnHelpEntered);
+            this.m_help_btn.Leave += new System.EventHandler(this.OnHelpLeave);
             // 
             // m_uisphere_radius_btn_cancel
             // 
@@ -660,9 +660,9 @@ namespace SurfaceTools
             this.m_uisphere_radius_btn_ok.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.m_uisphere_radius_btn_ok.TabIndex = 5;
             this.m_uisphere_radius_btn_ok.Click += new System.EventHandler(this.OnOKButtonClick);
-            this.m_uisphere_radius_btn_ok.Enter += new System.EventHandler(this.OnRadiusEntered);
-            this.m_uisphere_radius_btn_ok.Leave += new System.EventHandler(this.OnRadiusLeave);
-            this.m_uisphere_radius_btn_ok.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.OnRadiusEnter);
+            this.m_uisphere_radius_btn_ok.Enter += new System.EventHandler(this.OnOKEntered);
+            this.m_uisphere_radius_btn_ok.Leave += new System.EventHandler(this.OnOKLeave);
+            this.m_uisphere_radius_btn_ok.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.OnOKEnter);
             // 
             // m_lbl_div
             // 
@@ -673,14 +673,14 @@ namespace SurfaceTools
             this.m_lbl_div.TabIndex = 47;
             this.m_lbl_div.Text = StringResources.GetString(32737);
             // 
-            // m_lbl_div_radius
+            // m_lbl_div_x
             // 
-            this.m_lbl_div_radius.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
-            this.m_lbl_div_radius.Location = new System.Drawing.Point(119, 9);
-            this.m_lbl_div_radius.Name = StringResources.GetString(30654);
-            this.m_lbl_div_radius.Size = new System.Drawing.Size(24, 20);
-            this.m_lbl_div_radius.TabIndex = 46;
-            this.m_lbl_div_radius.Text = StringResources.GetString(32737);
+            this.m_lbl_div_x.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
+            this.m_lbl_div_x.Location = new System.Drawing.Point(119, 9);
+            this.m_lbl_div_x.Name = StringResources.GetString(30654);
+            this.m_lbl_div_x.Size = new System.Drawing.Size(24, 20);
+            this.m_lbl_div_x.TabIndex = 46;
+            this.m_lbl_div_x.Text = StringResources.GetString(32737);
             // 
             // m_lbl_sphere_radius
             // 
@@ -717,45 +717,45 @@ namespace SurfaceTools
             this.m_uisphere_radius.ValueChanged += new System.EventHandler(this.OnRadiusChanged);
             this.m_uisphere_radius.Enter += new System.EventHandler(this.OnTextAlign);
             // 
-            // m_div_radius
+            // m_div_x
             // 
-            this.m_div_radius.Location = new System.Drawing.Point(144, 9);
-            this.m_div_radius.Minimum = new decimal(new int[] {
+            this.m_div_x.Location = new System.Drawing.Point(144, 9);
+            this.m_div_x.Minimum = new decimal(new int[] {
             3,
             0,
             0,
             0});
-            this.m_div_radius.Name = StringResources.GetString(26872);
-            this.m_div_radius.Size = new System.Drawing.Size(45, 20);
-            this.m_div_radius.TabIndex = 2;
-            this.m_div_radius.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.m_div_radius.Value = new decimal(new int[] {
+            this.m_div_x.Name = StringResources.GetString(26872);
+            this.m_div_x.Size = new System.Drawing.Size(45, 20);
+            this.m_div_x.TabIndex = 2;
+            this.m_div_x.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.m_div_x.Value = new decimal(new int[] {
             8,
             0,
             0,
             0});
-            this.m_div_radius.ValueChanged += new System.EventHandler(this.OnDivXChanged);
-            this.m_div_radius.Enter += new System.EventHandler(this.OnTextDivRadiusAlign);
+            this.m_div_x.ValueChanged += new System.EventHandler(this.OnDivXChanged);
+            this.m_div_x.Enter += new System.EventHandler(this.OnTextDivRadiusAlign);
             // 
-            // m_div_handle
+            // m_div_y
             // 
-            this.m_div_handle.Location = new System.Drawing.Point(144, 33);
-            this.m_div_handle.Minimum = new decimal(new int[] {
+            this.m_div_y.Location = new System.Drawing.Point(144, 33);
+            this.m_div_y.Minimum = new decimal(new int[] {
             3,
             0,
             0,
             0});
-            this.m_div_handle.Name = StringResources.GetString(26895);
-            this.m_div_handle.Size = new System.Drawing.Size(45, 20);
-            this.m_div_handle.TabIndex = 3;
-            this.m_div_handle.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-            this.m_div_handle.Value = new decimal(new int[] {
+            this.m_div_y.Name = StringResources.GetString(26895);
+            this.m_div_y.Size = new System.Drawing.Size(45, 20);
+            this.m_div_y.TabIndex = 3;
+            this.m_div_y.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.m_div_y.Value = new decimal(new int[] {
             8,
             0,
             0,
             0});
-            this.m_div_handle.ValueChanged += new System.EventHandler(this.OnDivYChanged);
-            this.m_div_handle.Enter += new System.EventHandler(this.OnTextDivHandleAlign);
+            this.m_div_y.ValueChanged += new System.EventHandler(this.OnDivYChanged);
+            this.m_div_y.Enter += new System.EventHandler(this.OnTextDivHandleAlign);
             // 
             // SphereEditorPanel
             // 
@@ -763,21 +763,21 @@ namespace SurfaceTools
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.Controls.Add(this.m_check_smooth);
             this.Controls.Add(this.m_quad_sphere);
-            this.Controls.Add(this.m_ui_about_btn);
+            this.Controls.Add(this.m_help_btn);
             this.Controls.Add(this.m_uisphere_radius_btn_cancel);
             this.Controls.Add(this.m_uisphere_radius_btn_ok);
             this.Controls.Add(this.m_lbl_div);
-            this.Controls.Add(this.m_lbl_div_radius);
+            this.Controls.Add(this.m_lbl_div_x);
             this.Controls.Add(this.m_lbl_sphere_radius);
             this.Controls.Add(this.m_uisphere_radius);
-            this.Controls.Add(this.m_div_radius);
-            this.Controls.Add(this.m_div_handle);
+            this.Controls.Add(this.m_div_x);
+            this.Controls.Add(this.m_div_y);
             this.Name = StringResources.GetString(34055);
             this.Size = new System.Drawing.Size(199, 132);
             this.Load += new System.EventHandler(this.OnControlLoad);
             ((System.ComponentModel.ISupportInitialize)(this.m_uisphere_radius)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.m_div_radius)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.m_div_handle)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.m_div_x)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.m_div_y)).EndInit();
             this.ResumeLayout(false);
         }
 
