@@ -15,15 +15,15 @@ namespace SurfaceTools
     public partial class PrimitiveEditor : HostPanel
     {
         private readonly RhinoDoc doc;
-        private readonly CylinderSettings _Surface;
+        private readonly CylinderSettings _settings;
         private AlsatiaSurface _AlsatiaSurface;
-        private bool modifyingProcess;
-        private PlaneGizmo _Plane;
+        private bool allowUpdates;
+        private PlaneGizmo _planeGizmo;
         private PlaneDistanceCallback _RadiusArrow;
         private PlaneDistanceCallback _HeightArrow;
-        private Mesh preMesh;
+        private Mesh previewMesh;
         private bool smooth;
-        private List<Polyline> lPoints;
+        private List<Polyline> polylines;
         private DisplayMaterial _MeshMaterial;
 
         public PrimitiveEditor(RhinoDoc doc, CylinderSettings primitive)
@@ -36,9 +36,9 @@ namespace SurfaceTools
 
             // InitializeComponent runs while this flag is still false, so the designer's Value
             // assignments do not reach the handlers. From here on, field edits drive the surface.
-            modifyingProcess = true;
+            allowUpdates = true;
 
-            _Surface = primitive;
+            _settings = primitive;
 
 
             // Both fields follow the document's display precision and override the designer's two
@@ -64,11 +64,11 @@ namespace SurfaceTools
 
             // The handles are re-anchored at the new origin so they stay attached to the moved
             // surface.
-            _Surface.Plane = _Plane.Plane;
+            _settings.Plane = _planeGizmo.Plane;
             updateSurface();
 
-            _RadiusArrow.SetOrigin(_Surface.Plane.Origin);
-            _HeightArrow.SetOrigin(_Surface.Plane.Origin);
+            _RadiusArrow.SetOrigin(_settings.Plane.Origin);
+            _HeightArrow.SetOrigin(_settings.Plane.Origin);
 
             doc.Views.Redraw();
         }
@@ -78,7 +78,7 @@ namespace SurfaceTools
         {
             // While the handle is being dragged, only the surface follows. The fields are synced
             // once the drag is committed.
-            _Surface.Radius = _RadiusArrow.Distance;
+            _settings.Radius = _RadiusArrow.Distance;
             updateSurface();
 
             doc.Views.Redraw();
@@ -87,7 +87,7 @@ namespace SurfaceTools
         //Update all elements by Height modification
         private void moveHeightArrow(object sender, EventArgs e)
         {
-            _Surface.Height = _HeightArrow.Distance;
+            _settings.Height = _HeightArrow.Distance;
             updateSurface();
 
             doc.Views.Redraw();
@@ -98,7 +98,7 @@ namespace SurfaceTools
         {
             // On commit, the fields are synced to the dropped distance before the surface is
             // rebuilt.
-            _Surface.Radius = _RadiusArrow.Distance;
+            _settings.Radius = _RadiusArrow.Distance;
             updateUiNumerics();
             updateSurface();
 
@@ -108,7 +108,7 @@ namespace SurfaceTools
         //Update all elements by Height modification with Arrow
         private void updateHeightArrow(object sender, EventArgs e)
         {
-            _Surface.Height = _HeightArrow.Distance;
+            _settings.Height = _HeightArrow.Distance;
             updateUiNumerics();
             updateSurface();
 
@@ -130,21 +130,21 @@ namespace SurfaceTools
 
 
             int index = doc.Layers.CurrentLayer.RenderMaterialIndex;
-            Material matIndex = doc.Materials[index];
-            _MeshMaterial = new DisplayMaterial(matIndex);
+            Material material = doc.Materials[index];
+            _MeshMaterial = new DisplayMaterial(material);
 
             // The plane is set before the handles and the first surface are built, because both
-            // read _Surface.Plane.
-            _Surface.Plane = doc.Views.ActiveView.ActiveViewport.ConstructionPlane();//Initialize plane
-            createUiNumerics();
-            updateNumerics();
+            // read _settings.Plane.
+            _settings.Plane = doc.Views.ActiveView.ActiveViewport.ConstructionPlane();//Initialize plane
+            LoadControls();
+            ReadControls();
             // The first preview mesh is built before the conduit is hooked, so the first redraw
             // already has something to draw.
             updateSurface();
-            createConduitPoints(true);
-            // The handles take their starting distances from _Surface. This call must stay after
-            // updateNumerics so they start at the sizes in the fields.
-            ceateControlJuncture(true);
+            HookDisplay(true);
+            // The handles take their starting distances from _settings. This call must stay after
+            // ReadControls so they start at the sizes in the fields.
+            ShowGizmos(true);
             updateUiNumerics();
             doc.Views.Redraw();
 
@@ -153,7 +153,7 @@ namespace SurfaceTools
         //Update all elements by DivRadius modification
         private void updateDivRadius(object sender, EventArgs e)
         {
-            if (!modifyingProcess)
+            if (!allowUpdates)
                 return;
 
             int value = (int)numDivRadius.Value;
@@ -161,13 +161,13 @@ namespace SurfaceTools
             // synced with its events suppressed.
             if (Control.ModifierKeys == Keys.Control)
             {
-                _Surface.DivRadius = value;
-                _Surface.DivHeight = value;
+                _settings.DivRadius = value;
+                _settings.DivHeight = value;
                 updateUiNumerics();
             }
             else
             {
-                _Surface.DivRadius = value;
+                _settings.DivRadius = value;
             }
 
             updateSurface();
@@ -177,20 +177,20 @@ namespace SurfaceTools
         //Update all elements by DivHeight modification
         private void updateDivHeight(object sender, EventArgs e)
         {
-            if (!modifyingProcess)
+            if (!allowUpdates)
                 return;
 
             int value = (int)numDivHeight.Value;
 
             if (Control.ModifierKeys == Keys.Control)
             {
-                _Surface.DivRadius = value;
-                _Surface.DivHeight = value;
+                _settings.DivRadius = value;
+                _settings.DivHeight = value;
                 updateUiNumerics();
             }
             else
             {
-                _Surface.DivHeight = value;
+                _settings.DivHeight = value;
             }
 
             updateSurface();
@@ -264,7 +264,7 @@ namespace SurfaceTools
         //Update all elements by Radius modification
         private void updateRadius(object sender, EventArgs e)
         {
-            if (!modifyingProcess)
+            if (!allowUpdates)
                 return;
 
             double radius = (double)numRadius.Value;
@@ -272,13 +272,13 @@ namespace SurfaceTools
             // Holding Ctrl makes height equal to radius. The arrows are then moved to match.
             if (Control.ModifierKeys == Keys.Control)
             {
-                _Surface.Radius = radius;
-                _Surface.Height = radius;
+                _settings.Radius = radius;
+                _settings.Height = radius;
                 updateUiNumerics();
             }
             else
             {
-                _Surface.Radius = radius;
+                _settings.Radius = radius;
             }
 
             updateArrows();//Update arrows
@@ -291,7 +291,7 @@ namespace SurfaceTools
         //Update all elements by Height modification
         private void updateHeight(object sender, EventArgs e)
         {
-            if (!modifyingProcess)
+            if (!allowUpdates)
                 return;
 
             double height = (double)numHeight.Value;
@@ -299,13 +299,13 @@ namespace SurfaceTools
             // Holding Ctrl makes radius equal to height.
             if (Control.ModifierKeys == Keys.Control)
             {
-                _Surface.Radius = height;
-                _Surface.Height = height;
+                _settings.Radius = height;
+                _settings.Height = height;
                 updateUiNumerics();
             }
             else
             {
-                _Surface.Height = height;
+                _settings.Height = height;
             }
 
             updateArrows();//Update arrows
@@ -338,8 +338,8 @@ namespace SurfaceTools
             // Hiding the handles and removing the pipeline handlers must happen on both apply and
             // cancel. The display events are static, so the preview would otherwise keep drawing
             // after the panel is cleared.
-            ceateControlJuncture(false);//dispose plane control
-            createConduitPoints(false);//dispose conduit
+            ShowGizmos(false);//dispose plane control
+            HookDisplay(false);//dispose conduit
 
             if (Parent != null)
                 Parent.Controls.Clear();//clear controls parent
@@ -351,82 +351,82 @@ namespace SurfaceTools
         {
 
             // Writing Value raises ValueChanged. With the flag off, the update handlers return
-            // early, so a field synced from code does not feed back into _Surface or rebuild it
+            // early, so a field synced from code does not feed back into _settings or rebuild it
             // twice.
-            modifyingProcess = false; //annul events
+            allowUpdates = false; //annul events
 
             // NumericUpDown throws if Value is set outside Minimum to Maximum, so the range is
             // widened to the new size before the assignment below. Example: a handle dragged to
             // 5000 lifts Maximum to 5000 first.
-            if (numRadius.Maximum <= (decimal)_Surface.Radius)//update numeric max
-                numRadius.Maximum = (decimal)_Surface.Radius;
+            if (numRadius.Maximum <= (decimal)_settings.Radius)//update numeric max
+                numRadius.Maximum = (decimal)_settings.Radius;
 
 
-            if (numHeight.Maximum <= (decimal)_Surface.Height)//update numeric max
-                numHeight.Maximum = (decimal)_Surface.Height;
-            if (numRadius.Minimum > (decimal)_Surface.Radius)
-                numRadius.Minimum = (decimal)_Surface.Radius;
-            if (numHeight.Minimum > (decimal)_Surface.Height)
-                numHeight.Minimum = (decimal)_Surface.Height;
-            numRadius.Value = Convert.ToDecimal(_Surface.Radius);
-            numHeight.Value = Convert.ToDecimal(_Surface.Height);
-            numDivRadius.Value = Convert.ToDecimal(_Surface.DivRadius);
-            numDivHeight.Value = Convert.ToDecimal(_Surface.DivHeight);
+            if (numHeight.Maximum <= (decimal)_settings.Height)//update numeric max
+                numHeight.Maximum = (decimal)_settings.Height;
+            if (numRadius.Minimum > (decimal)_settings.Radius)
+                numRadius.Minimum = (decimal)_settings.Radius;
+            if (numHeight.Minimum > (decimal)_settings.Height)
+                numHeight.Minimum = (decimal)_settings.Height;
+            numRadius.Value = Convert.ToDecimal(_settings.Radius);
+            numHeight.Value = Convert.ToDecimal(_settings.Height);
+            numDivRadius.Value = Convert.ToDecimal(_settings.DivRadius);
+            numDivHeight.Value = Convert.ToDecimal(_settings.DivHeight);
 
-            modifyingProcess = true; //up events
+            allowUpdates = true; //up events
 
         }
 
         //Update surface values from controls
-        private void updateNumerics()
+        private void ReadControls()
         {
-            _Surface.DivRadius = Convert.ToInt32(numDivRadius.Value);
-            _Surface.DivHeight = Convert.ToInt32(numDivHeight.Value);
+            _settings.DivRadius = Convert.ToInt32(numDivRadius.Value);
+            _settings.DivHeight = Convert.ToInt32(numDivHeight.Value);
             // Radius and height take the field values, as the handles store them.
-            _Surface.Radius = Convert.ToDouble(numRadius.Value);
-            _Surface.Height = Convert.ToDouble(numHeight.Value);
+            _settings.Radius = Convert.ToDouble(numRadius.Value);
+            _settings.Height = Convert.ToDouble(numHeight.Value);
 
         }
 
         //Update UI
-        private void createUiNumerics()
+        private void LoadControls()
         {
-            modifyingProcess = false; //annul events
+            allowUpdates = false; //annul events
 
             // Sizes at or above Maximum are left out, so the field keeps its designer value. The
             // division counts are written without any range check.
-            if (_Surface.Radius < (double)numRadius.Maximum)//update numeric
-                numRadius.Value = (decimal)_Surface.Radius;
+            if (_settings.Radius < (double)numRadius.Maximum)//update numeric
+                numRadius.Value = (decimal)_settings.Radius;
 
-            if (_Surface.Height < (double)numHeight.Maximum)//update numeric
-                numHeight.Value = (decimal)_Surface.Height;
+            if (_settings.Height < (double)numHeight.Maximum)//update numeric
+                numHeight.Value = (decimal)_settings.Height;
 
-            numDivRadius.Value = (decimal)_Surface.DivRadius;
-            numDivHeight.Value = (decimal)_Surface.DivHeight;
+            numDivRadius.Value = (decimal)_settings.DivRadius;
+            numDivHeight.Value = (decimal)_settings.DivHeight;
 
-            modifyingProcess = true; //up events
+            allowUpdates = true; //up events
         }
 
         // Update Surface
         private void updateSurface()
         {
-            _AlsatiaSurface = new CylinderSurfaceBuilder(_Surface).GetSurface();
+            _AlsatiaSurface = new CylinderSurfaceBuilder(_settings).GetSurface();
 
             if (smooth)
             {
 
-                preMesh = CatmullClark.SubdivideToMesh(_AlsatiaSurface, 2, out lPoints);
+                previewMesh = CatmullClark.SubdivideToMesh(_AlsatiaSurface, 2, out polylines);
 
             }
             else
             {
-                // If the builder returns null, preMesh and lPoints keep their previous values, so
+                // If the builder returns null, previewMesh and polylines keep their previous values, so
                 // the last valid preview stays on screen.
                 if (_AlsatiaSurface != null)
-                    _AlsatiaSurface.CreateMesh(out preMesh, true);
+                    _AlsatiaSurface.CreateMesh(out previewMesh, true);
 
                 if (_AlsatiaSurface != null)
-                    _AlsatiaSurface.TryGetPolylines(out lPoints);
+                    _AlsatiaSurface.TryGetPolylines(out polylines);
             }
 
             doc.Views.Redraw();
@@ -434,7 +434,7 @@ namespace SurfaceTools
         }
 
         //This create (or destroy) all control about custom plane surface
-        private void ceateControlJuncture(bool active)
+        private void ShowGizmos(bool active)
         {
             if (active)
             {
@@ -442,23 +442,23 @@ namespace SurfaceTools
                 // Each Plane here is built from a point and a normal. The radius handle's plane
                 // has the surface X axis as its normal, and the height handle's plane has the
                 // surface Z axis.
-                Plane planeX = new Plane(_Surface.Plane.Origin, _Surface.Plane.XAxis);
-                Plane planey = new Plane(_Surface.Plane.Origin, _Surface.Plane.ZAxis);
+                Plane planeX = new Plane(_settings.Plane.Origin, _settings.Plane.XAxis);
+                Plane planey = new Plane(_settings.Plane.Origin, _settings.Plane.ZAxis);
 
-                _Plane = new PlaneGizmo(_Surface.Plane);
-                _Plane.ValueChanged += new EventHandler(updatePlane);
-                _Plane.IsActive = true;
+                _planeGizmo = new PlaneGizmo(_settings.Plane);
+                _planeGizmo.ValueChanged += new EventHandler(updatePlane);
+                _planeGizmo.IsActive = true;
 
 
                 _RadiusArrow = new PlaneDistanceCallback(planeX, PlaneDistanceCallback.MeasureMode.Radius);
-                _RadiusArrow.Distance = _Surface.Radius;
+                _RadiusArrow.Distance = _settings.Radius;
                 _RadiusArrow.ValueChanged += new EventHandler(moveRadiusArrow);
                 _RadiusArrow.ValueCommitted += new EventHandler(updateRadiusArrow);
                 _RadiusArrow.IsActive = true;
 
 
                 _HeightArrow = new PlaneDistanceCallback(planey, PlaneDistanceCallback.MeasureMode.Linear);
-                _HeightArrow.Distance = _Surface.Height;
+                _HeightArrow.Distance = _settings.Height;
                 _HeightArrow.ValueChanged += new EventHandler(moveHeightArrow);
                 _HeightArrow.ValueCommitted += new EventHandler(updateHeightArrow);
                 _HeightArrow.IsActive = true;
@@ -473,7 +473,7 @@ namespace SurfaceTools
 
                 // This assumes the handles were built during load; before that these fields are
                 // null.
-                _Plane.IsActive = false;
+                _planeGizmo.IsActive = false;
                 _RadiusArrow.IsActive = false;
                 _HeightArrow.IsActive = false;
 
@@ -486,10 +486,10 @@ namespace SurfaceTools
 
             // The null checks let this run before the handles exist.
             if (_RadiusArrow != null)
-                _RadiusArrow.Distance = _Surface.Radius;
+                _RadiusArrow.Distance = _settings.Radius;
 
             if (_HeightArrow != null)
-                _HeightArrow.Distance = _Surface.Height;
+                _HeightArrow.Distance = _settings.Height;
 
 
         }
@@ -497,7 +497,7 @@ namespace SurfaceTools
         // Add surface to document
         private void editSf()
         {
-            // Clearing the flag sends updateSurface through the unsmoothed branch, so preMesh
+            // Clearing the flag sends updateSurface through the unsmoothed branch, so previewMesh
             // comes from toMesh before the null check below. The flag is then restored for the
             // preview.
             if (smooth)
@@ -508,8 +508,8 @@ namespace SurfaceTools
                 smooth = true;
             }
 
-            // A null preMesh means no surface was meshed, and then nothing is added.
-            if (preMesh != null && _AlsatiaSurface != null)
+            // A null previewMesh means no surface was meshed, and then nothing is added.
+            if (previewMesh != null && _AlsatiaSurface != null)
             {
                 MainPlugIn.Instance.Documents.Modified = true;
                 MainPlugIn.Instance.Documents.AddSurface(_AlsatiaSurface, 2);
@@ -520,19 +520,19 @@ namespace SurfaceTools
         }
 
         //This create (or destroy) all conduits points plane custom mode
-        private void createConduitPoints(bool active)
+        private void HookDisplay(bool active)
         {
 
             if (active)
             {
                 Rhino.Display.DisplayPipeline.CalculateBoundingBox += display_CalculateBoundingBox;
-                Rhino.Display.DisplayPipeline.PostDrawObjects += display_PostDrawShadedCosnduit;
+                Rhino.Display.DisplayPipeline.PostDrawObjects += OnPostDrawObjects;
                 Rhino.Display.DisplayPipeline.CalculateBoundingBoxZoomExtents += DisplayPipeline_CalculateBoundingBoxZoomExtents;
             }
             else
             {
                 Rhino.Display.DisplayPipeline.CalculateBoundingBox -= display_CalculateBoundingBox;
-                Rhino.Display.DisplayPipeline.PostDrawObjects -= display_PostDrawShadedCosnduit;
+                Rhino.Display.DisplayPipeline.PostDrawObjects -= OnPostDrawObjects;
                 Rhino.Display.DisplayPipeline.CalculateBoundingBoxZoomExtents -= DisplayPipeline_CalculateBoundingBoxZoomExtents;
 
             }
@@ -541,7 +541,7 @@ namespace SurfaceTools
 
         }
 
-        private void display_PostDrawShadedCosnduit(object sender, Rhino.Display.DrawEventArgs e)
+        private void OnPostDrawObjects(object sender, Rhino.Display.DrawEventArgs e)
         {
 
             Color someColor = doc.Layers.CurrentLayer.Color;
@@ -555,9 +555,9 @@ namespace SurfaceTools
 
                 case "Wireframe":
 
-                    if (lPoints != null)
+                    if (polylines != null)
                     {
-                        foreach (Polyline poly in lPoints)
+                        foreach (Polyline poly in polylines)
                         {
                             e.Display.DrawPolyline(poly, someColor, 1);
                         }
@@ -566,14 +566,14 @@ namespace SurfaceTools
 
                 case "Shaded":
 
-                    if (preMesh != null)
+                    if (previewMesh != null)
                     {
-                        e.Display.DrawMeshShaded(preMesh, _MeshMaterial);
+                        e.Display.DrawMeshShaded(previewMesh, _MeshMaterial);
                     }
 
-                    if (lPoints != null)
+                    if (polylines != null)
                     {
-                        foreach (Polyline poly in lPoints)
+                        foreach (Polyline poly in polylines)
                         {
                             e.Display.DrawPolyline(poly, someColor, 1);
                         }
@@ -585,14 +585,14 @@ namespace SurfaceTools
 
                 default:
 
-                    if (preMesh != null)
+                    if (previewMesh != null)
                     {
-                        e.Display.DrawMeshShaded(preMesh, material);
+                        e.Display.DrawMeshShaded(previewMesh, material);
                     }
 
-                    if (lPoints != null)
+                    if (polylines != null)
                     {
-                        foreach (Polyline poly in lPoints)
+                        foreach (Polyline poly in polylines)
                         {
                             e.Display.DrawPolyline(poly, someColor, 1);
                         }
@@ -606,20 +606,20 @@ namespace SurfaceTools
 
         private void DisplayPipeline_CalculateBoundingBoxZoomExtents(object sender, CalculateBoundingBoxEventArgs e)
         {
-            if (preMesh != null)
+            if (previewMesh != null)
             {
                 // Without this, zoom extents would ignore the preview, since it is not a document
                 // object yet.
-                e.IncludeBoundingBox(preMesh.GetBoundingBox(true));
+                e.IncludeBoundingBox(previewMesh.GetBoundingBox(true));
             }
         }
 
         private void display_CalculateBoundingBox(object sender, CalculateBoundingBoxEventArgs e)
         {
-            if (preMesh != null)
+            if (previewMesh != null)
             {
                 // The preview mesh is added to the view bounds so the viewport does not clip it.
-                e.IncludeBoundingBox(preMesh.GetBoundingBox(true));
+                e.IncludeBoundingBox(previewMesh.GetBoundingBox(true));
             }
         }
 
@@ -629,11 +629,11 @@ namespace SurfaceTools
         {
 
             // All four check boxes share this handler, so every state is re-read on any change. It
-            // is not gated by modifyingProcess.
-            _Surface.CapBottom = checkCapBottom.Checked;
-            _Surface.CapTop = checkCapTop.Checked;
-            _Surface.CreaseBottom = checkCreaseB_T.Checked;
-            _Surface.CreaseTop = checkCreaseT_B.Checked;
+            // is not gated by allowUpdates.
+            _settings.CapBottom = checkCapBottom.Checked;
+            _settings.CapTop = checkCapTop.Checked;
+            _settings.CreaseBottom = checkCreaseB_T.Checked;
+            _settings.CreaseTop = checkCreaseT_B.Checked;
 
             updateSurface();
         }
