@@ -97,8 +97,8 @@ namespace SurfaceTools
             this.Controls.Add(this.toolStripButton_Edit);
             this.Name = StringResources.GetString(4821);
             this.Size = new System.Drawing.Size(267, 24);
-            this.Load += new System.EventHandler(this.CClaySelectionControl_Load);
-            this.VisibleChanged += new System.EventHandler(this.CClaySelectionControl_VisibleChanged);
+            this.Load += new System.EventHandler(this.SelectionBarControl_Load);
+            this.VisibleChanged += new System.EventHandler(this.SelectionBarControl_VisibleChanged);
             this.ResumeLayout(false);
 
         }

@@ -12,7 +12,7 @@ namespace SurfaceTools
 {
     internal partial class SelectionBarControl : UserControl
     {
-        readonly int nClayID;
+        readonly int selectionId;
         private EventHandler OnDelButtonClick;
         private EventHandler OnPlayButtonClick;
         private EventHandler OnEditButtonClick;
@@ -50,7 +50,7 @@ namespace SurfaceTools
         public SelectionBarControl(int nID)
         {
             InitializeComponent();
-            nClayID = nID;
+            selectionId = nID;
             m_bExportable = true;
 
         }
@@ -64,7 +64,7 @@ namespace SurfaceTools
         }
         public int SelectionId
         {
-            get { return nClayID;}
+            get { return selectionId;}
         }
         public string NameText 
         {
@@ -131,12 +131,12 @@ namespace SurfaceTools
         /// Refreshing on each visibility change makes a state set while hidden show up when the bar
         /// appears.
         /// </summary>
-        private void CClaySelectionControl_VisibleChanged(object sender, EventArgs e)
+        private void SelectionBarControl_VisibleChanged(object sender, EventArgs e)
         {
             UpdateButtonImages();
         }
 
-        private void CClaySelectionControl_Load(object sender, EventArgs e)
+        private void SelectionBarControl_Load(object sender, EventArgs e)
         {
         }
 
