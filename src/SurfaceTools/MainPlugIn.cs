@@ -356,19 +356,19 @@ namespace SurfaceTools
             {
                 if (e.IsEndUndo)
                 {
-                    ClayPanel ccePanel = ClayPanel.GetInstance();
-                    if (ccePanel.Controls.Count > 0)
+                    ClayPanel clayPanel = ClayPanel.GetInstance();
+                    if (clayPanel.Controls.Count > 0)
                     {
-                        HostPanel ctrl = (HostPanel)ccePanel.Controls[0];
+                        HostPanel ctrl = (HostPanel)clayPanel.Controls[0];
                         ctrl.ClearParentControls(false);
                     }
                 }
                 if (e.IsEndRedo)
                 {
-                    ClayPanel ccePanel = ClayPanel.GetInstance();
-                    if (ccePanel.Controls.Count > 0)
+                    ClayPanel clayPanel = ClayPanel.GetInstance();
+                    if (clayPanel.Controls.Count > 0)
                     {
-                        HostPanel ctrl = (HostPanel)ccePanel.Controls[0];
+                        HostPanel ctrl = (HostPanel)clayPanel.Controls[0];
                         ctrl.ClearParentControls(false);
                     }
                 }

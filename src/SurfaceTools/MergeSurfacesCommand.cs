@@ -33,29 +33,29 @@ namespace SurfaceTools
 
         public static Result MergeSurfaces(RhinoDoc doc, RunMode mode)
         {
-            AlsatiaSurfaceObject objMesh;
-            List<AlsatiaSurfaceObject> meshList;
+            AlsatiaSurfaceObject mergedResult;
+            List<AlsatiaSurfaceObject> sources;
             // False from the check means there is nothing to merge, and the command ends with
             // Nothing, leaving the document untouched.
-            bool success = MainPlugIn.Instance.Documents.OnInputClonePreconditionCheck(out objMesh, out meshList);
+            bool success = MainPlugIn.Instance.Documents.OnInputClonePreconditionCheck(out mergedResult, out sources);
 
             if (!success)
                 return Result.Nothing;
 
             // A check that passes but leaves the list or the target missing still counts as a
             // failure.
-            if (meshList == null || objMesh == null)
+            if (sources == null || mergedResult == null)
                 return Result.Failure;
 
             // The first selected surface keeps its document object: it is replaced by the merged
             // result rather than a new object being added.
-            AlsatiaSurfaceObject cloneMesh = meshList[0];
+            AlsatiaSurfaceObject firstSource = sources[0];
 
-            ObjRef sourceObjRef = new ObjRef(cloneMesh.Id);
+            ObjRef sourceObjRef = new ObjRef(firstSource.Id);
 
-            objMesh.RefreshMesh();
+            mergedResult.RefreshMesh();
 
-            bool bReplaced = doc.Objects.Replace(sourceObjRef, objMesh);
+            bool bReplaced = doc.Objects.Replace(sourceObjRef, mergedResult);
             if (!bReplaced)
             {
                 MainPlugIn.Instance.Documents.OnInputClearAfterHandle();
@@ -63,12 +63,12 @@ namespace SurfaceTools
             }
 
             // Delete all the other selected objects, if any.
-            meshList.RemoveAt(0);
+            sources.RemoveAt(0);
             // Index 0 was the replace target, so only the rest are deleted, quietly; a single
             // selection deletes nothing.
-            if (meshList.Count > 0)
+            if (sources.Count > 0)
             {
-                List<Guid> guids = meshList.Select((m) => m.Id).ToList();
+                List<Guid> guids = sources.Select((m) => m.Id).ToList();
                 int c = doc.Objects.Delete(guids, true);
             }
             // Pending input state is cleared after both the replace and the deletes have run, or

@@ -103,7 +103,7 @@ namespace SurfaceTools
         public bool ShowSelection { get; set; }
 
         public bool mbUsingSetPlane;
-        public bool mbClayNameTableInfoInitilized;
+        public bool mbClayNameTableInfoInitialized;
 
         /// <summary>
         /// The document's surface objects, read again from the document on each call.

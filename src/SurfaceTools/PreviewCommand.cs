@@ -91,9 +91,9 @@ namespace SurfaceTools
             // handle.
             Rhino.Input.Custom.GetBaseClass.PostCustomMessage(distance);
 
-            foreach (Alsatia.Kernel.Geometry.AlsatiaSurfaceObject portal in previewSurfaces)
+            foreach (Alsatia.Kernel.Geometry.AlsatiaSurfaceObject preview in previewSurfaces)
             {
-                portal.OffsetSurface(delta);
+                preview.OffsetSurface(delta);
             }
 
             RhinoDoc.ActiveDoc.Views.Redraw();
@@ -113,7 +113,7 @@ namespace SurfaceTools
             {
                 // Holds the distance before this answer. Re-entering the same value ends the loop,
                 // and a new value applies only the difference.
-                double di = distance;
+                double previousDistance = distance;
                 getNumber.AcceptNothing(true);
                 getResult = getNumber.Get();
                 if (getResult == GetResult.Cancel)
@@ -131,14 +131,14 @@ namespace SurfaceTools
                 if (getResult == GetResult.Number)
                 {
                     distance = getNumber.Number();
-                    if (di == distance)
+                    if (previousDistance == distance)
                         break;
                     getNumber.SetDefaultNumber(distance);
-                    double delta = distance - di;
+                    double delta = distance - previousDistance;
 
-                    foreach (Alsatia.Kernel.Geometry.AlsatiaSurfaceObject portal in previewSurfaces)
+                    foreach (Alsatia.Kernel.Geometry.AlsatiaSurfaceObject preview in previewSurfaces)
                     {
-                        portal.OffsetSurface(delta);
+                        preview.OffsetSurface(delta);
                     }
                     distanceCallback.Distance = distance;
                     RhinoDoc.ActiveDoc.Views.Redraw();

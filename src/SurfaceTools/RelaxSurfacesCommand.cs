@@ -35,7 +35,7 @@ namespace SurfaceTools
                 return Result.Nothing;
             }
 
-            List<SurfaceSelection> commandParameterItemStateList = new List<SurfaceSelection>();
+            List<SurfaceSelection> staged = new List<SurfaceSelection>();
 
             // Surfaces selected in the document take priority; the stored valid list is used only
             // when none are.
@@ -71,10 +71,10 @@ namespace SurfaceTools
                 {
                     maxSubdivideLevel = sLevel;
                 }
-                commandParameterItemStateList.Add(new SurfaceSelection(mesh.Id, clone));
+                staged.Add(new SurfaceSelection(mesh.Id, clone));
             }
 
-            MainPlugIn.Instance.Documents.SetSelection(commandParameterItemStateList);
+            MainPlugIn.Instance.Documents.SetSelection(staged);
 
             // The staged duplicates are written into the document here; this command returns
             // Success whatever the commit reports.

@@ -43,9 +43,9 @@ namespace SurfaceTools
 
                 // Plain concatenation: whether this lands inside or beside DataFolder depends on
                 // whether DataFolder ends with a separator.
-                var NewPath = MainPlugIn.Instance.DataFolder + backupName;
-                Directory.CreateDirectory(NewPath);
-                CopyDirectory(MainPlugIn.Instance.DataFolder, NewPath);
+                var backupPath = MainPlugIn.Instance.DataFolder + backupName;
+                Directory.CreateDirectory(backupPath);
+                CopyDirectory(MainPlugIn.Instance.DataFolder, backupPath);
 
                 // Recursive delete of the whole user folder. Directory.Delete throws if the folder
                 // is missing.

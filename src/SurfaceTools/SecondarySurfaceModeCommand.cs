@@ -46,9 +46,9 @@ namespace SurfaceTools
 			foreach (Alsatia.Kernel.Geometry.AlsatiaSurfaceObject surface in MainPlugIn.Instance.Documents.Surfaces)
 			{
 				// Each copy carries the box mode and is paired with the original's Id.
-				Alsatia.Kernel.Geometry.AlsatiaSurfaceObject NGSurface = surface.Duplicate(false);
-					NGSurface.VisualizationMode = VisualizationMode2.Box;
-					list.Add(new SurfaceSelection (surface.Id, NGSurface));
+				Alsatia.Kernel.Geometry.AlsatiaSurfaceObject copy = surface.Duplicate(false);
+					copy.VisualizationMode = VisualizationMode2.Box;
+					list.Add(new SurfaceSelection (surface.Id, copy));
 			}
 			
 			MainPlugIn.Instance.Documents.SetSelection(list);

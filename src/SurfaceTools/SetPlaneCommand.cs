@@ -37,9 +37,9 @@ namespace SurfaceTools
                 return Rhino.Commands.Result.Success;
             }
 
-            if (!MainPlugIn.Instance.Documents.mbClayNameTableInfoInitilized )
+            if (!MainPlugIn.Instance.Documents.mbClayNameTableInfoInitialized )
             {
-                MainPlugIn.Instance.Documents.mbClayNameTableInfoInitilized = true;
+                MainPlugIn.Instance.Documents.mbClayNameTableInfoInitialized = true;
             }
             // At least one Alsatia object is required. An empty collection prints a message and
             // returns Failure.
@@ -52,18 +52,18 @@ namespace SurfaceTools
             // mbUsingSetPlane stays false only while picking. It is set back to true whether or
             // not a plane was picked.
             MainPlugIn.Instance.Documents.mbUsingSetPlane = false;
-            MeshPlanePicker PlaneHandler = new MeshPlanePicker();
+            MeshPlanePicker picker = new MeshPlanePicker();
             
-            bool bResultStored = PlaneHandler.PickPlane();
+            bool bResultStored = picker.PickPlane();
  
             MainPlugIn.Instance.Documents.mbUsingSetPlane = true;
 
             // Plane.Unset means nothing was picked. The construction plane is then left as it was,
             // and the command still returns Success.
-            if (PlaneHandler.Plane != Plane.Unset)
+            if (picker.Plane != Plane.Unset)
             {
                 // Only the active viewport's construction plane changes.
-                doc.Views.ActiveView.ActiveViewport.SetConstructionPlane(PlaneHandler.Plane);
+                doc.Views.ActiveView.ActiveViewport.SetConstructionPlane(picker.Plane);
                 doc.Views.Redraw();
 
             }

@@ -38,7 +38,7 @@ namespace SurfaceTools
                 return Result.Nothing;
             }
 
-            List<SurfaceSelection> commandParameterItemStateList = new List<SurfaceSelection>();
+            List<SurfaceSelection> staged = new List<SurfaceSelection>();
 
             // Surfaces selected in the document take priority; the stored valid list is used only
             // when none are.
@@ -76,11 +76,11 @@ namespace SurfaceTools
                     maxSLevel = sLevel;
                 }
 
-                commandParameterItemStateList.Add(new SurfaceSelection(mesh.Id, clone));
+                staged.Add(new SurfaceSelection(mesh.Id, clone));
 
             }
 
-            MainPlugIn.Instance.Documents.SetSelection(commandParameterItemStateList);
+            MainPlugIn.Instance.Documents.SetSelection(staged);
 
             // The staged duplicates are written into the document here; this command returns
             // Success whatever the commit reports.

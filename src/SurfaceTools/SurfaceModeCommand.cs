@@ -48,9 +48,9 @@ namespace SurfaceTools
 			{
 				// Each copy carries the new mode and is paired with the original's Id, so the
 				// selection refers back to that surface.
-				Alsatia.Kernel.Geometry.AlsatiaSurfaceObject NGSurface = surface.Duplicate(false);
-					NGSurface.VisualizationMode = VisualizationMode2.Smooth;
-					list.Add(new SurfaceSelection (surface.Id, NGSurface));
+				Alsatia.Kernel.Geometry.AlsatiaSurfaceObject copy = surface.Duplicate(false);
+					copy.VisualizationMode = VisualizationMode2.Smooth;
+					list.Add(new SurfaceSelection (surface.Id, copy));
 			}
 			
 			MainPlugIn.Instance.Documents.SetSelection(list);
