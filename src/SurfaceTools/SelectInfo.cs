@@ -7,30 +7,30 @@ namespace SurfaceTools
 {
     public class SelectionSetManager
     {
-        private List<SelectionSet> MSelectInfoList;
+        private List<SelectionSet> _selectionSets;
 
         public SelectionSetManager()
         {
-            MSelectInfoList = new List<SelectionSet>();
+            _selectionSets = new List<SelectionSet>();
         }
 
         internal List<SelectionSet> GetSelectionSets()
         {
-            return MSelectInfoList;
+            return _selectionSets;
         }
 
         public string GetNextSetName()
         {
             // Numbered from the current count, so with two sets this gives "Selection3".
-            return string.Format("Selection{0}", MSelectInfoList.Count + 1);
+            return string.Format("Selection{0}", _selectionSets.Count + 1);
         }
 
         internal void Reset()
         {
-            MSelectInfoList.Clear();
+            _selectionSets.Clear();
             // After Reset the list is empty: GetSelectionSets returns an empty list and
             // GetNextSetName starts again from "Selection1".
-            MSelectInfoList = new List<SelectionSet>();
+            _selectionSets = new List<SelectionSet>();
         }
     }
 

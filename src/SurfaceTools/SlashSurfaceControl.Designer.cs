@@ -83,7 +83,7 @@ namespace SurfaceTools
         /// controls in the bottom left corner
         /// of the perspective viewport.
         /// </summary>
-        private readonly System.Collections.Generic.List<NumberDotCallback> _gumballs = 
+        private readonly System.Collections.Generic.List<NumberDotCallback> _divisionDots = 
 			new System.Collections.Generic.List<NumberDotCallback>();
 
         /// <summary>
@@ -154,12 +154,12 @@ namespace SurfaceTools
             var shown = _doc.Objects.Show(_settings.Id2, true);
 
             // Disable the controls for the start, mid, end gumballs
-            foreach (var gumball in _gumballs)
+            foreach (var gumball in _divisionDots)
             {
                 gumball.Active = false;
             }
             // Clear the list
-            _gumballs.Clear();
+            _divisionDots.Clear();
 
             // Redraw all perspective viewports
             _doc.Views.Redraw();
@@ -173,7 +173,7 @@ namespace SurfaceTools
             // Collect the division numbers of all gumballs
             _settings.MultipleDivisions.Clear();
 
-            foreach (var gumball in _gumballs)
+            foreach (var gumball in _divisionDots)
             {
                 _settings.MultipleDivisions.Add(gumball.Number);
             }
@@ -540,13 +540,13 @@ namespace SurfaceTools
         private void UpdateGumballs()
         {
             // Disable the controls for the gumballs
-            foreach (var gumball in _gumballs)
+            foreach (var gumball in _divisionDots)
             {
                 gumball.Active = false;
             }
 
             // Clear the list
-            _gumballs.Clear();
+            _divisionDots.Clear();
 
             // Add new gumballs if there are slashes
             if (_settings.SlashInfo.Count > 0)
@@ -575,7 +575,7 @@ namespace SurfaceTools
                     gumball.Active = true;
 
                     // Add to the list
-                    _gumballs.Add(gumball);
+                    _divisionDots.Add(gumball);
 
                     // Increment counter
                     index++;

@@ -18,13 +18,13 @@ namespace SurfaceTools
         Rhino.Geometry.Plane plane;
 
         public SphereMeshBuilder(Rhino.Geometry.Plane localSpace,
-            SphereSettings qualitySphereData)
+            SphereSettings settings)
         {
-            segmentsU = qualitySphereData.DivX;
-            segmentsV = qualitySphereData.DivY;
+            segmentsU = settings.DivX;
+            segmentsV = settings.DivY;
             // A negative radius describes the same sphere, so only its magnitude is kept.
-            sphereRadius = Math.Abs(qualitySphereData.Radius);
-            quadSphere = qualitySphereData.IsQuadSphere;
+            sphereRadius = Math.Abs(settings.Radius);
+            quadSphere = settings.IsQuadSphere;
             plane = localSpace;
 
             if (quadSphere)
@@ -40,10 +40,10 @@ namespace SurfaceTools
 
 
         public SphereMeshBuilder(Rhino.Geometry.Plane localSpace, double radius,
-            int numSegmentsU, int numSegmentedV, bool isQuadSphere = false)
+            int numSegmentsU, int numSegmentsV, bool isQuadSphere = false)
         {
             segmentsU = numSegmentsU;
-            segmentsV = numSegmentedV;
+            segmentsV = numSegmentsV;
             sphereRadius = Math.Abs(radius);
             plane = localSpace;
             quadSphere = isQuadSphere;

@@ -34,20 +34,20 @@ namespace SurfaceTools
             faceMap = faceIndexMap;
             level = subdivisionLevel;
             selectedVertices = new List<int>();
-            Dictionary<int,int> box;
+            Dictionary<int,int> vertexMap;
             // Each GetAdjacentFaces call widens the face set. regionFaces is the second widening,
             // and the extracted surface gets one more so the region faces are not on its border
             // during smoothing.
-            var indexMesh = surface.GetAdjacentFaces(faces);
-            regionFaces = surface.GetAdjacentFaces(indexMesh);
+            var expandedFaces = surface.GetAdjacentFaces(faces);
+            regionFaces = surface.GetAdjacentFaces(expandedFaces);
             // -- get expanded
-            indexMesh = surface.GetAdjacentFaces(regionFaces);
-            workingSurface = sourceSurface.ExtractFaces(indexMesh, out box, false);
+            expandedFaces = surface.GetAdjacentFaces(regionFaces);
+            workingSurface = sourceSurface.ExtractFaces(expandedFaces, out vertexMap, false);
             foreach (int num in vertices)
             {
-                // box maps source vertex indices to indices in the extracted surface. A selected
+                // vertexMap maps source vertex indices to indices in the extracted surface. A selected
                 // vertex outside the extracted faces throws KeyNotFoundException here.
-                int num2 = box[num];
+                int num2 = vertexMap[num];
                 // Duplicates are dropped so each vertex is transformed only once.
                 if (!selectedVertices.Contains(num2))
                 {

@@ -37,7 +37,7 @@ namespace SurfaceTools
 
             // Add any initialization after the InitializeComponent() call
             //
-            InitializeMy();
+            ApplyUiStrings();
 
             // doc must be set before the DecimalPlaces lines below, which read it. The designer
             // attaches the ValueChanged handlers after setting the initial values, so no handler
@@ -51,7 +51,7 @@ namespace SurfaceTools
             numericX.DecimalPlaces = doc.ModelDistanceDisplayPrecision;
         }
 
-        private void InitializeMy()
+        private void ApplyUiStrings()
         {
             // Set user interface controls
             //
@@ -172,20 +172,20 @@ namespace SurfaceTools
         {
             // Evaluate value
             //
-            double i = (double)this.numericX.Value;
+            double value = (double)this.numericX.Value;
             // Holding Control alone, with no other modifier, links the two sizes. Both take the
             // edited value and WriteControls pushes it into the other box, which raises that box's
             // ValueChanged once. The chain stops because NumericUpDown raises ValueChanged only
             // when the value actually changes.
             if (ModifierKeys == Keys.Control)
             {
-                settings.X = i;
-                settings.Y = i;
+                settings.X = value;
+                settings.Y = value;
                 WriteControls();
             }
             else
             {
-                settings.X = i;
+                settings.X = value;
             }
             // Update the surface
             //
@@ -221,16 +221,16 @@ namespace SurfaceTools
         {
             // Evaluate value
             //
-            double i = (double)this.numericY.Value;
+            double value = (double)this.numericY.Value;
             if (ModifierKeys == Keys.Control)
             {
-                settings.X = i;
-                settings.Y = i;
+                settings.X = value;
+                settings.Y = value;
                 WriteControls();
             }
             else
             {
-                settings.Y = i;
+                settings.Y = value;
             }
             ReadControls();
             UpdateMesh();
