@@ -71,7 +71,7 @@ namespace SurfaceTools
                 {
                     if (scale > RhinoMath.SqrtEpsilon)
                     {
-                        size = (100.0 / (double)scale);
+                        size = (100.0 / scale);
                     }
                 }
             }
@@ -145,7 +145,7 @@ namespace SurfaceTools
                 {
                     if (scale > RhinoMath.SqrtEpsilon)
                     {
-                        size = (50.0 / (double)scale);
+                        size = (50.0 / scale);
                     }
                 }
             }

@@ -35,7 +35,7 @@ namespace SurfaceTools {
             this.UpdateFromPlane();
             this.baseColor = Color.DarkRed;
             this.highlightColor = Color.Red;
-            this.tooltipBitmap = new DisplayBitmap(((Bitmap)IconResources.TOOLTIP_GUMBALL));
+            this.tooltipBitmap = new DisplayBitmap(IconResources.TOOLTIP_GUMBALL);
             this.UpdateEndPoint();
         }
 

@@ -164,7 +164,7 @@ namespace SurfaceTools
             this.buttonHelp.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.buttonHelp.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueOrb;
             this.buttonHelp.FocusCuesEnabled = false;
-            this.buttonHelp.Image = ((System.Drawing.Image)(IconResources.ICO_BUTTON_HELP));
+            this.buttonHelp.Image = IconResources.ICO_BUTTON_HELP;
             this.buttonHelp.Location = new System.Drawing.Point(75, 83);
             this.buttonHelp.Name = StringResources.GetString(26283);
             this.buttonHelp.Size = new System.Drawing.Size(26, 29);
@@ -179,7 +179,7 @@ namespace SurfaceTools
             this.buttonCancel.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.buttonCancel.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueOrb;
             this.buttonCancel.FocusCuesEnabled = false;
-            this.buttonCancel.Image = ((System.Drawing.Image)(IconResources.ICO_BUTTON_CANCEL));
+            this.buttonCancel.Image = IconResources.ICO_BUTTON_CANCEL;
             this.buttonCancel.Location = new System.Drawing.Point(41, 83);
             this.buttonCancel.Name = StringResources.GetString(26306);
             this.buttonCancel.Size = new System.Drawing.Size(26, 29);
@@ -194,7 +194,7 @@ namespace SurfaceTools
             // 
             this.buttonOk.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.buttonOk.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueOrb;
-            this.buttonOk.Image = ((System.Drawing.Image)(IconResources.ICO_BUTTON_OK));
+            this.buttonOk.Image = IconResources.ICO_BUTTON_OK;
             this.buttonOk.Location = new System.Drawing.Point(7, 83);
             this.buttonOk.Name = StringResources.GetString(26333);
             this.buttonOk.Size = new System.Drawing.Size(26, 29);

@@ -62,14 +62,14 @@ namespace SurfaceTools
                     Point3d p1 = new Point3d(box.Min);
                     Point3d p2 = new Point3d(box.Min);
                     Point3d p3 = new Point3d(box.Min);
-                    var move0 = Transform.Translation((double) ix*stepX, 0,
-                        (double)iz*stepZ);
-                    var move1 = Transform.Translation((double)(ix + 1) * stepX, 0,
-                        (double)iz * stepZ);
-                    var move2 = Transform.Translation((double)(ix + 1) * stepX, 0,
-                        (double)(iz + 1) * stepZ);
-                    var move3 = Transform.Translation((double)ix * stepX, 0,
-                        (double)(iz + 1) * stepZ);
+                    var move0 = Transform.Translation(ix*stepX, 0,
+                        iz*stepZ);
+                    var move1 = Transform.Translation((ix + 1) * stepX, 0,
+                        iz * stepZ);
+                    var move2 = Transform.Translation((ix + 1) * stepX, 0,
+                        (iz + 1) * stepZ);
+                    var move3 = Transform.Translation(ix * stepX, 0,
+                        (iz + 1) * stepZ);
                     p0.Transform(move0);
                     p1.Transform(move1);
                     p2.Transform(move2);
@@ -100,14 +100,14 @@ namespace SurfaceTools
                     Point3d p1 = new Point3d(p0);
                     Point3d p2 = new Point3d(p0);
                     Point3d p3 = new Point3d(p0);
-                    var move0 = Transform.Translation(0, (double)iy * stepY,
-                        (double)iz * stepZ);
-                    var move1 = Transform.Translation(0, (double)(iy + 1) * stepY,
-                        (double)iz * stepZ);
-                    var move2 = Transform.Translation(0, (double)(iy + 1) * stepY,
-                        (double)(iz + 1) * stepZ);
-                    var move3 = Transform.Translation(0, (double)iy * stepY,
-                        (double)(iz + 1) * stepZ);
+                    var move0 = Transform.Translation(0, iy * stepY,
+                        iz * stepZ);
+                    var move1 = Transform.Translation(0, (iy + 1) * stepY,
+                        iz * stepZ);
+                    var move2 = Transform.Translation(0, (iy + 1) * stepY,
+                        (iz + 1) * stepZ);
+                    var move3 = Transform.Translation(0, iy * stepY,
+                        (iz + 1) * stepZ);
                     p0.Transform(move0);
                     p1.Transform(move1);
                     p2.Transform(move2);
@@ -133,14 +133,14 @@ namespace SurfaceTools
                     Point3d p1 = new Point3d(p0);
                     Point3d p2 = new Point3d(p0);
                     Point3d p3 = new Point3d(p0);
-                    var move0 = Transform.Translation( (double)ix * stepX, 0,
-                        (double)iz * stepZ);
-                    var move1 = Transform.Translation((double)(ix + 1) * stepX, 0,
-                        (double)iz * stepZ);
-                    var move2 = Transform.Translation((double)(ix + 1) * stepX, 0,
-                        (double)(iz + 1) * stepZ);
-                    var move3 = Transform.Translation((double)ix * stepX, 0,
-                        (double)(iz + 1) * stepZ);
+                    var move0 = Transform.Translation( ix * stepX, 0,
+                        iz * stepZ);
+                    var move1 = Transform.Translation((ix + 1) * stepX, 0,
+                        iz * stepZ);
+                    var move2 = Transform.Translation((ix + 1) * stepX, 0,
+                        (iz + 1) * stepZ);
+                    var move3 = Transform.Translation(ix * stepX, 0,
+                        (iz + 1) * stepZ);
                     // Same moves as the Min.Y face applied in reverse order, which flips the
                     // winding so the normal is +Y on this opposite side.
                     p0.Transform(move3);
@@ -156,8 +156,7 @@ namespace SurfaceTools
                     face.Add(v1);
                     face.Add(v2);
                     face.Add(v3);
-                    var faceIndices = face;
-                    result.Faces.AddFace(faceIndices);
+                    result.Faces.AddFace(face);
                 }
             }
 
@@ -170,14 +169,14 @@ namespace SurfaceTools
                     Point3d p1 = new Point3d(p0);
                     Point3d p2 = new Point3d(p0);
                     Point3d p3 = new Point3d(p0);
-                    var move0 = Transform.Translation(0, (double)iy * stepY,
-                        (double)iz * stepZ);
-                    var move1 = Transform.Translation(0, (double)(iy + 1) * stepY,
-                        (double)iz * stepZ);
-                    var move2 = Transform.Translation(0, (double)(iy + 1) * stepY,
-                        (double)(iz + 1) * stepZ);
-                    var move3 = Transform.Translation(0, (double)iy * stepY,
-                        (double)(iz + 1) * stepZ);
+                    var move0 = Transform.Translation(0, iy * stepY,
+                        iz * stepZ);
+                    var move1 = Transform.Translation(0, (iy + 1) * stepY,
+                        iz * stepZ);
+                    var move2 = Transform.Translation(0, (iy + 1) * stepY,
+                        (iz + 1) * stepZ);
+                    var move3 = Transform.Translation(0, iy * stepY,
+                        (iz + 1) * stepZ);
                     p0.Transform(move0);
                     p1.Transform(move1);
                     p2.Transform(move2);
@@ -193,8 +192,7 @@ namespace SurfaceTools
                     face.Add(v2);
                     face.Add(v1);
                     face.Add(v0);
-                    var faceIndices = face;
-                    result.Faces.AddFace(faceIndices);
+                    result.Faces.AddFace(face);
                 }
             }
             //面D
@@ -208,11 +206,11 @@ namespace SurfaceTools
                     Point3d p1 = new Point3d(p0);
                     Point3d p2 = new Point3d(p0);
                     Point3d p3 = new Point3d(p0);
-                    var move0 = Transform.Translation((double)ix * stepX, (double)iy * stepY, 0
+                    var move0 = Transform.Translation(ix * stepX, iy * stepY, 0
                         );
-                    var move1 = Transform.Translation((double)(ix + 1) * stepX, (double)iy * stepY, 0);
-                    var move2 = Transform.Translation((double)(ix + 1) * stepX, (double)(iy + 1) * stepY, 0);
-                    var move3 = Transform.Translation((double)ix * stepX, (double)(iy + 1) * stepY, 0);
+                    var move1 = Transform.Translation((ix + 1) * stepX, iy * stepY, 0);
+                    var move2 = Transform.Translation((ix + 1) * stepX, (iy + 1) * stepY, 0);
+                    var move3 = Transform.Translation(ix * stepX, (iy + 1) * stepY, 0);
                     p0.Transform(move0);
                     p1.Transform(move1);
                     p2.Transform(move2);
@@ -226,8 +224,7 @@ namespace SurfaceTools
                     face.Add(v2);
                     face.Add(v1);
                     face.Add(v0);
-                    var faceIndices = face;
-                    result.Faces.AddFace(faceIndices);
+                    result.Faces.AddFace(face);
                 }
             }
             //面E
@@ -241,11 +238,11 @@ namespace SurfaceTools
                     Point3d p1 = new Point3d(p0);
                     Point3d p2 = new Point3d(p0);
                     Point3d p3 = new Point3d(p0);
-                    var move0 = Transform.Translation((double)ix * stepX, (double)iy * stepY, 0
+                    var move0 = Transform.Translation(ix * stepX, iy * stepY, 0
                         );
-                    var move1 = Transform.Translation((double)(ix + 1) * stepX, (double)iy * stepY, 0);
-                    var move2 = Transform.Translation((double)(ix + 1) * stepX, (double)(iy + 1) * stepY, 0);
-                    var move3 = Transform.Translation((double)ix * stepX, (double)(iy + 1) * stepY, 0);
+                    var move1 = Transform.Translation((ix + 1) * stepX, iy * stepY, 0);
+                    var move2 = Transform.Translation((ix + 1) * stepX, (iy + 1) * stepY, 0);
+                    var move3 = Transform.Translation(ix * stepX, (iy + 1) * stepY, 0);
                     p0.Transform(move0);
                     p1.Transform(move1);
                     p2.Transform(move2);
@@ -259,8 +256,7 @@ namespace SurfaceTools
                     face.Add(v1);
                     face.Add(v2);
                     face.Add(v3);
-                    var faceIndices = face;
-                    result.Faces.AddFace(faceIndices);
+                    result.Faces.AddFace(face);
                 }
             }
             return result;

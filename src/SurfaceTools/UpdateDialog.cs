@@ -121,7 +121,7 @@ namespace SurfaceTools
             this.closeButton = new DevComponents.DotNetBar.ButtonX();
             this.messageLabel = new DevComponents.DotNetBar.LabelX();
             this.styleManager = new DevComponents.DotNetBar.StyleManager(
-                (System.ComponentModel.IContainer) this.components);
+                this.components);
             this.dontShowAgainCheckBox = new DevComponents.DotNetBar.Controls.CheckBoxX();
             SuspendLayout();
             downloadButton.AccessibleRole =
