@@ -553,7 +553,7 @@ namespace SurfaceTools
             switch (e.Viewport.DisplayMode.EnglishName)
             {
 
-                case "Wireframe":
+                case Alsatia.Kernel.Constantes.wire_frame:
 
                     if (polylines != null)
                     {

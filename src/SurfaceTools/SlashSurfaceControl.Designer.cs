@@ -420,7 +420,7 @@ namespace SurfaceTools
 
             switch (e.Viewport.DisplayMode.EnglishName)
             {
-                case "Wireframe":
+                case Alsatia.Kernel.Constantes.wire_frame:
 
                     // Centerlines
                     if (_polylines != null)

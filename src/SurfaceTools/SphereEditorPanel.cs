@@ -466,7 +466,7 @@ namespace SurfaceTools
 
             // Modes are matched by English name: wireframe draws only the crease polylines, and
             // every other mode also draws the mesh.
-            if (e.Viewport.DisplayMode.EnglishName == "Wireframe")
+            if (e.Viewport.DisplayMode.EnglishName == Alsatia.Kernel.Constantes.wire_frame)
             {
                 if (m_crease_lines != null)
                     foreach (Polyline crease in m_crease_lines)

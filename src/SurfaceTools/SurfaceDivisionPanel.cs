@@ -423,7 +423,7 @@ namespace SurfaceTools
             // Matched on the English display mode name. Wireframe gets no shaded mesh.
             switch (e.Viewport.DisplayMode.EnglishName)
             {
-                case "Wireframe":
+                case Constantes.wire_frame:
                     {
                         break;
                     }
