@@ -69,7 +69,7 @@ namespace SurfaceTools
             if (sources.Count > 0)
             {
                 List<Guid> guids = sources.Select((m) => m.Id).ToList();
-                int c = doc.Objects.Delete(guids, true);
+                doc.Objects.Delete(guids, true);
             }
             // Pending input state is cleared after both the replace and the deletes have run, or
             // when the replace is refused.

@@ -40,7 +40,7 @@ namespace SurfaceTools
             if (!MainPlugIn.Instance.Documents.IsEditingMesh)
             {
                 ObjRef objRef;
-                var result = RhinoGet.GetOneObject(StringResources.GetString(16950), false, ObjectType.Mesh, out objRef);
+                RhinoGet.GetOneObject(StringResources.GetString(16950), false, ObjectType.Mesh, out objRef);
 
                 // The returned result is not checked; a null reference (cancel or no pick) is the
                 // only failure path.

@@ -71,8 +71,8 @@ namespace SurfaceTools
 
         GetPoint getPoint = new GetPoint();
         getPoint.MouseMove += this.OnMouseMove;
-        bool constrained = getPoint.Constrain(combinedMesh, true);
-        GetResult getResult = getPoint.Get(true);
+        getPoint.Constrain(combinedMesh, true);
+        getPoint.Get(true);
 
         GizmoController.GetInstance().SetEnabled(true);
         return Result.Success;

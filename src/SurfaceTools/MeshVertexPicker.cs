@@ -46,7 +46,7 @@ namespace SurfaceTools
 			points = new List<Point3d>();
 			referenceMesh = inMesh.DuplicateMesh(); surface = new AlsatiaSurface();
 			// Picks are constrained to the copied mesh, so new points lie on its surface.
-			bool constrained = Constrain(referenceMesh, false);
+			Constrain(referenceMesh, false);
 			SetCommandPrompt(StringResources.GetString(18657));
 			FullFrameRedrawDuringGet = true;
 			pickedVertices = new List<int>();
@@ -138,7 +138,7 @@ namespace SurfaceTools
 						// The snapshot precedes face creation, so Undo restores the pending vertex
 						// list as well.
 						PushUndo();
-						int faceIndex = surface.Faces.AddFace(pickedVertices); pickedVertices.Clear();
+						surface.Faces.AddFace(pickedVertices); pickedVertices.Clear();
 					}
 					else
 					{
@@ -185,8 +185,8 @@ namespace SurfaceTools
 		void PickPullFace()
 		{
 			System.Drawing.Point t1 = Point2d(); Line l;
-			var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
-			var flag2 = (l.To - l.From).Unitize();
+			RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
+			(l.To - l.From).Unitize();
 			// The ray starts at the frustum line's To end and runs back toward From; the first
 			// face returned is taken.
 			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
@@ -230,16 +230,16 @@ namespace SurfaceTools
 			}
 			// The old face is removed before its replacement is built from the extended point
 			// list.
-			surface.RemoveFace(pullFaceIndex); List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(newFacePoints, 0d); int ci = surface.Faces.AddFace(vertexIndices);
+			surface.RemoveFace(pullFaceIndex); List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(newFacePoints, 0d); surface.Faces.AddFace(vertexIndices);
 		}
 
 		void RemoveFaceUnderCursor()
 		{
 			System.Drawing.Point t1 = Point2d(); Line l;
-			var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
-			bool flag2 = (l.To - l.From).Unitize();
+			RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
+			(l.To - l.From).Unitize();
 			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
-			if (hitFaces != null) { if (hitFaces.Count != 0) { PushUndo(); var removed = surface.RemoveFace(hitFaces[0]); } }
+			if (hitFaces != null) { if (hitFaces.Count != 0) { PushUndo(); surface.RemoveFace(hitFaces[0]); } }
 		}
 
 		void RemoveVertex(int vertexIndex)
@@ -250,14 +250,14 @@ namespace SurfaceTools
 			for (int i = 0; i < surface.Faces.Count; i++) { if (surface.Faces[i].Points.Contains(currentPoint)) { if (surface.Faces[i].Points.Count > 2) { facesAtPoint.Add(i); } } }
 			foreach (int i in facesAtPoint)
 			{
-				var p = surface.Faces[i].Points; var flag = p.Remove(currentPoint);
+				var p = surface.Faces[i].Points; p.Remove(currentPoint);
 				if (p.Count > 2) rebuiltFaces.Add(p);
 			}
 			// All affected faces are removed together before any rebuilt face is created.
 			surface.RemoveFaces(facesAtPoint);
 			foreach (var l in rebuiltFaces)
 			{
-				List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(l, 0d); var faceIndex = surface.Faces.AddFace(vertexIndices);
+				List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(l, 0d); surface.Faces.AddFace(vertexIndices);
 			}
 			if (pickedVertices.Contains(vertexIndex)) { pickedVertices.Remove(vertexIndex); }
 		}
@@ -271,7 +271,7 @@ namespace SurfaceTools
 			// Clicking a vertex that is already pending closes the face, for example clicking the
 			// first vertex again.
 			if (pickedVertices.Contains(vertexIndex))
-			{ var faceIndex = surface.Faces.AddFace(pickedVertices); pickedVertices.Clear(); return; }
+			{ surface.Faces.AddFace(pickedVertices); pickedVertices.Clear(); return; }
 			Point3d p3 = currentPoint;
 			vertexIndex = surface.Vertices.AddPoint(p3, true, 0d); pickedVertices.Add(vertexIndex); SetBasePoint(p3, true);
 		}
@@ -340,7 +340,7 @@ namespace SurfaceTools
 			if ((isDeleteMode || (isPullMode && (pullFaceIndex == -1))))
 			{
 				System.Drawing.Point t1 = windowPoint; Line cl;
-				var flag1 = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out cl); Vector3d vv = cl.To - cl.From; vv.Unitize();
+				RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out cl); Vector3d vv = cl.To - cl.From; vv.Unitize();
 				Ray3d r = new Ray3d(cl.To, -cl.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
 				if (hitFaces != null) { if (hitFaces.Count != 0) { if (isDeleteMode) { args.Display.DrawPolygon(surface.Faces[hitFaces[0]].Points, hoverFaceColor, true); } else { args.Display.DrawPolygon(surface.Faces[hitFaces[0]].Points, Color.YellowGreen, true); } } }
 			}

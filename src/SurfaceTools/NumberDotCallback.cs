@@ -150,7 +150,7 @@ namespace SurfaceTools
         // Cancel keeps Rhino from also handling the double-click.
         e.Cancel = true;
         // Only values from 1 to 100 are accepted.
-        Result res = RhinoGet.GetInteger(StringResources.GetString(4402), true, ref _number, 1, 100);
+        RhinoGet.GetInteger(StringResources.GetString(4402), true, ref _number, 1, 100);
 
         if (number != _number && _valueChanged != null)
         {

@@ -94,7 +94,7 @@ namespace SurfaceTools
                 // dragged distance.
                 OptionDouble distanceOption = new OptionDouble(distance);
 
-                int optionIndex = getOption.AddOptionDouble(StringResources.GetString(19149), ref distanceOption);
+                getOption.AddOptionDouble(StringResources.GetString(19149), ref distanceOption);
 
                 GetResult getResult = getOption.Get();
                 if (getResult == GetResult.Option)

@@ -184,10 +184,10 @@ namespace SurfaceTools {
                         new Line(this.origin, (this.direction * (distance * 2))));
                 System.Drawing.Point viewportPoint = e.ViewportPoint;
                 Line line;
-                bool retVal = e.View.ActiveViewport.GetFrustumLine(viewportPoint.X, viewportPoint.Y, out line);
+                e.View.ActiveViewport.GetFrustumLine(viewportPoint.X, viewportPoint.Y, out line);
                 Point3d point3d;
                 Point3d point3d0;
-                bool found = this.dragLine.ClosestPoints(new LineCurve(line), out point3d, out point3d0);
+                this.dragLine.ClosestPoints(new LineCurve(line), out point3d, out point3d0);
                 // The gap between the end point and the grab point. Moves subtract it so the arrow
                 // doesn't jump to the cursor.
                 this.dragOffset = this.endPoint.DistanceTo(point3d);
@@ -199,12 +199,12 @@ namespace SurfaceTools {
         protected override void OnMouseMove(MouseCallbackEventArgs e) {
             System.Drawing.Point viewportPoint = e.ViewportPoint;
             Line line;
-            bool hasLine = e.View.ActiveViewport.GetFrustumLine(viewportPoint.X, viewportPoint.Y, out line);
+            e.View.ActiveViewport.GetFrustumLine(viewportPoint.X, viewportPoint.Y, out line);
             Point3d closestPoint0 = line.ClosestPoint(this.endPoint, false);
             if ((this.isDragging == false)) {
                 Point3d point3d = new Point3d(this.endPoint);
                 Vector3d unitDirection = this.direction;
-                bool unitized = unitDirection.Unitize();
+                unitDirection.Unitize();
                 // The hover target is a sphere centred half an arrow past the end point, with half
                 // an arrow's radius. The arrow size is 0 until the first overlay draw, so nothing
                 // can be hovered before then.
@@ -227,7 +227,7 @@ namespace SurfaceTools {
                 if ((this.dragLine != null)) {
                     Point3d closestPoint;
                     Point3d point3d0;
-                    bool found = this.dragLine.ClosestPoints(new LineCurve(line), out closestPoint, out point3d0);
+                    this.dragLine.ClosestPoints(new LineCurve(line), out closestPoint, out point3d0);
                     // Slides the hit point back along the axis by the grab offset.
                     closestPoint.Transform(Transform.Translation((this.dragLine.Line.UnitTangent * (0 - this.dragOffset))));
                     this.endPoint = closestPoint;
@@ -305,7 +305,7 @@ namespace SurfaceTools {
                 this.arrowSize = size;
             }
             Vector3d unitDirection = this.direction;
-            bool unitized = unitDirection.Unitize();
+            unitDirection.Unitize();
             if (this.isHovered) {
                 e.Display.DrawArrow(new Line(this.endPoint, (unitDirection * size)), this.highlightColor, 20, 2);
             }

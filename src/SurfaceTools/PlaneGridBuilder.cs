@@ -30,7 +30,7 @@ namespace SurfaceTools
             BoundingBox box = new BoundingBox( corner , oppositeCorner );
             // MakeValid sorts the corners, so negative X or Y still gives a Min at the lower-left
             // corner.
-            bool valid = box.MakeValid();
+            box.MakeValid();
             AlsatiaSurface clay = new AlsatiaSurface();
             double stepX = Math.Abs( corner.X - oppositeCorner.X ) / this.settings.DivX;
             double stepY = Math.Abs( corner.Y - oppositeCorner.Y ) / this.settings.DivY;
@@ -54,7 +54,7 @@ namespace SurfaceTools
                     int i1 = clay.Vertices.AddPoint( p1 , true , 0 );
                     int i2 = clay.Vertices.AddPoint( p2 , true , 0 );
                     int i3 = clay.Vertices.AddPoint( p3 , true , 0 );
-                    int faceIndex = clay.Faces.AddFace( new List<int>() { i0 , i1 , i2 , i3 } );
+                    clay.Faces.AddFace( new List<int>() { i0 , i1 , i2 , i3 } );
                 }
             }
             // The grid is built in world XY and then mapped so its centre sits on the settings
@@ -71,12 +71,12 @@ namespace SurfaceTools
             Mesh mesh;
             // Returns null when the surface gives no mesh.
             if( surface.CreateMesh( out mesh , false ) ) {
-                bool compacted = mesh.Compact();
+                mesh.Compact();
                 // Coincident vertices from neighbouring quads are merged before normals are
                 // computed, so shared points get one normal.
                 mesh.Vertices.CombineIdentical( true , true );
-                bool faceNormalsDone = mesh.FaceNormals.ComputeFaceNormals();
-                bool normalsDone = mesh.Normals.ComputeNormals();
+                mesh.FaceNormals.ComputeFaceNormals();
+                mesh.Normals.ComputeNormals();
                 return mesh;
             }
             return null;

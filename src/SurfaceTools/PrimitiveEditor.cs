@@ -330,7 +330,7 @@ namespace SurfaceTools
 
                 editSf();
 
-                bool ok = doc.EndUndoRecord(undoSerialNumber);
+                doc.EndUndoRecord(undoSerialNumber);
             }
 
             #endregion

@@ -50,7 +50,7 @@ namespace SurfaceTools
                 // Recursive delete of the whole user folder. Directory.Delete throws if the folder
                 // is missing.
                 Directory.Delete(MainPlugIn.Instance.DataFolder, true);
-                DialogResult res = System.Windows.Forms.MessageBox.Show(UiStrings.Close_and_open_Rhino_to_set_the_default_files);
+                System.Windows.Forms.MessageBox.Show(UiStrings.Close_and_open_Rhino_to_set_the_default_files);
             }
 
             // Reports Success whether the user answered Yes or No.

@@ -30,7 +30,7 @@ namespace SurfaceTools
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
             // Passing true echoes the script on the command line.
-            bool i = RhinoApp.RunScript(StringResources.GetString(13571), true);
+            RhinoApp.RunScript(StringResources.GetString(13571), true);
             return Result.Success;
         }
 

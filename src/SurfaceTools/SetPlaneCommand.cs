@@ -54,7 +54,7 @@ namespace SurfaceTools
             MainPlugIn.Instance.Documents.mbUsingSetPlane = false;
             MeshPlanePicker picker = new MeshPlanePicker();
             
-            bool bResultStored = picker.PickPlane();
+            picker.PickPlane();
  
             MainPlugIn.Instance.Documents.mbUsingSetPlane = true;
 

@@ -135,7 +135,7 @@ namespace SurfaceTools
 
                 MainPlugIn.Instance.Documents.AddSurface(_surface, smoothCheckBox.Checked ? 2 : 0);
 
-                var undoEnded = _doc.EndUndoRecord(undoRecord);
+                _doc.EndUndoRecord(undoRecord);
             }
 
             // Remove the draw event
@@ -151,7 +151,7 @@ namespace SurfaceTools
 
             // Show the input objects
             _doc.Objects.Show(_settings.Id1, true);
-            var shown = _doc.Objects.Show(_settings.Id2, true);
+            _doc.Objects.Show(_settings.Id2, true);
 
             // Disable the controls for the start, mid, end gumballs
             foreach (var gumball in _divisionDots)
@@ -192,12 +192,12 @@ namespace SurfaceTools
                 // BASICMESH
 
                 // Cache mesh
-                var meshCreated = _surface.CreateMesh(out _previewMesh, false);
+                _surface.CreateMesh(out _previewMesh, false);
 
                 // Cache centerlines
                 if (_surface != null)
                 {
-                    var polylinesCreated = _surface.TryGetPolylines(out _polylines);
+                    _surface.TryGetPolylines(out _polylines);
                 }
             }
 
@@ -239,8 +239,8 @@ namespace SurfaceTools
         private void OnPanelLoad(object sender, System.EventArgs e)
         {
             // Hide the input objects
-            var hidden1 = _doc.Objects.Hide(_settings.Id1, true);
-            var hidden2 = _doc.Objects.Hide(_settings.Id2, true);
+            _doc.Objects.Hide(_settings.Id1, true);
+            _doc.Objects.Hide(_settings.Id2, true);
 
             // Set decimal places for the numericupdown according to the Rhinoceros units
             heightNumeric.DecimalPlaces = _doc.ModelDistanceDisplayPrecision;

@@ -42,7 +42,7 @@ namespace SurfaceTools
 
             // 2: "VSeamUVShadedNormalTexV"
             resultDesc = @"VSeamUVShadedNormalTexV";
-            int enum2Index = mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
+            mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
 
             // 3: "TangentTransferOff"
             resultDesc = @"TangentTransferOff";
@@ -50,9 +50,9 @@ namespace SurfaceTools
 
             // 4: "TangentTransferOn"
             resultDesc = @"TangentTransferOn";
-            int boldReset2Index = mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
+            mainGetOption.AddOption(new Rhino.UI.LocalizeStringPair(resultDesc, resultDesc));
 
-            GetResult getResult = mainGetOption.Get();
+            mainGetOption.Get();
 
             int optionIndex = mainGetOption.OptionIndex();
 

@@ -304,7 +304,7 @@ namespace SurfaceTools
 
                 UpdateSphere(); // update the result object with live mesh
 
-				bool b_ok = m_doc.EndUndoRecord( record_index );
+				m_doc.EndUndoRecord( record_index );
 			}
 
         	// Stop gumball if any

@@ -136,7 +136,7 @@ namespace SurfaceTools
                     List<int> vertexIndices = surface.Vertices.AddPointsWithTolerance(
                         facePoints, 0d);
 
-                    int faceIndex = surface.Faces.AddFace(vertexIndices);
+                    surface.Faces.AddFace(vertexIndices);
 
                     countV++;
                 }
@@ -211,7 +211,7 @@ namespace SurfaceTools
                     }
 
                     List<int> vertexIndices = merged.Vertices.AddPointsWithTolerance(facePoints, 0d);
-                    int newFaceIndex = merged.Faces.AddFace(vertexIndices);
+                    merged.Faces.AddFace(vertexIndices);
                 }
             }
 

@@ -293,7 +293,7 @@ namespace SurfaceTools {
                 // Create Surface Object
                 CreateSurface();
                 // End the undo
-                bool undoEnded = doc.EndUndoRecord(undoRecord);
+                doc.EndUndoRecord(undoRecord);
             }
             // Disable Editing Visual Aid
             EnableGizmos(false);

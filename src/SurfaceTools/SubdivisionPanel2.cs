@@ -74,7 +74,7 @@ namespace SurfaceTools
                     // is a single undo step.
                     var hist = doc.BeginUndoRecord(UiStrings.Editing_surface);
                     MainPlugIn.Instance.Documents.AddSurface(this.surface, 2);
-                    var bo = doc.EndUndoRecord(hist);
+                    doc.EndUndoRecord(hist);
                     MainPlugIn.Instance.Documents.SelectionMode2 = SelectionMode2.Light;
                     MainPlugIn.Instance.Documents.HasChanged = true;
                     doc.Views.Redraw();
@@ -418,7 +418,7 @@ namespace SurfaceTools
         {
             // Show help
             //   
-            bool bo = LanguageScriptRunner.RunLocalizedScript(StringResources.GetString(34263));
+            LanguageScriptRunner.RunLocalizedScript(StringResources.GetString(34263));
         }
 
         // Helpers

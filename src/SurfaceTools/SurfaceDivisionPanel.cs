@@ -217,7 +217,7 @@ namespace SurfaceTools
                     uint undoRecord = doc.BeginUndoRecord(UiStrings.Editing_surface);
                     MainPlugIn.Instance.Documents.AddSurface(alsatiaSurface, 2);
 
-                    bool r = doc.EndUndoRecord(undoRecord);
+                    doc.EndUndoRecord(undoRecord);
                 }
 
 

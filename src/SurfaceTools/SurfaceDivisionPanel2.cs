@@ -131,11 +131,11 @@ namespace SurfaceTools
 				// and the previewed copy must be selected first.
 				MainPlugIn.Instance.Documents.PrepareMerge(listSurfaceObject, m_alsatiaSurfaceObject);
 
-				Result res = MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted);
+				MergeSurfacesCommand.MergeSurfaces(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
-				int n = RhinoDoc.ActiveDoc.Objects.UnselectAll();
+				RhinoDoc.ActiveDoc.Objects.UnselectAll();
 
-				bool chk = RhinoDoc.ActiveDoc.EndUndoRecord(undoRecord);
+				RhinoDoc.ActiveDoc.EndUndoRecord(undoRecord);
 				RhinoDoc.ActiveDoc.Views.RedrawEnabled = true;
 				RhinoDoc.ActiveDoc.Views.Redraw();
 			}
@@ -386,7 +386,7 @@ namespace SurfaceTools
 			borderConnectedPtsId = new List<int>(m_alsatiaSurfaceObject.PrimitiveSurface.Vertices.ConnectedVertexs[m_tgtPtId]);
 
 			// 排除点
-			var rt = ptbordertgt.RemoveAll(ptid => ptid == m_tgtPtId || !borderConnectedPtsId.Contains(ptid));
+			ptbordertgt.RemoveAll(ptid => ptid == m_tgtPtId || !borderConnectedPtsId.Contains(ptid));
 
 			m_tgtPtDirectionId = GetReferencePoint(UiStrings.Select_second_direction, ptbordertgt);
 
@@ -410,7 +410,7 @@ namespace SurfaceTools
 		/// </summary>
 		private int GetReferencePoint(string strHint, List<int> listOfPoints)
 		{
-			bool ok = RhinoApp.ReleaseMouseCapture();
+			RhinoApp.ReleaseMouseCapture();
 			if (listOfPoints == null || listOfPoints.Count == 0)
 			{
 				return -1;
@@ -719,7 +719,7 @@ namespace SurfaceTools
 
 			RhinoDoc.ActiveDoc.Views.RedrawEnabled = false;
 
-			bool result = m_curve4Coons.Reverse();
+			m_curve4Coons.Reverse();
 
 			ResetWorkingCopy();
 			Reset();

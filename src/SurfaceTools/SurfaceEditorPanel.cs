@@ -95,7 +95,7 @@ namespace SurfaceTools
                 // undoable step.
                 uint undoRecord = RhinoDoc.ActiveDoc.BeginUndoRecord(UiStrings.Editing_surface);
                 OnModifiedSurface();
-                bool temp = RhinoDoc.ActiveDoc.EndUndoRecord(undoRecord);
+                RhinoDoc.ActiveDoc.EndUndoRecord(undoRecord);
             }
 
 
@@ -146,7 +146,7 @@ namespace SurfaceTools
             m_bp_builder = new SurfaceBuilder(m_grid);
 
             // Success is judged only by Surface being null below.
-            bool reaux = m_bp_builder.BuildSurface();
+            m_bp_builder.BuildSurface();
 
             m_surface = m_bp_builder.Surface;
             // On failure, m_mesh and m_polylines keep their previous values, so the last preview
@@ -290,14 +290,14 @@ namespace SurfaceTools
         // pick a new profile curve
         private void OnNewNurbsCurve_Called(object sender, EventArgs e)
         {
-            bool released = RhinoApp.ReleaseMouseCapture();
+            RhinoApp.ReleaseMouseCapture();
             // The overlay covers the grid during the pick, so rows can't be edited meanwhile.
             panelEx_informant.Size = dataGridView_user_data.Size;
             panelEx_informant.Location = dataGridView_user_data.Location;
             panelEx_informant.Visible = true;
 
             ObjRef obj_ref;
-            Result res = RhinoGet.GetOneObject(UiStrings.Select_a_Curve, false, ObjectType.Curve, out obj_ref);
+            RhinoGet.GetOneObject(UiStrings.Select_a_Curve, false, ObjectType.Curve, out obj_ref);
             // Only a picked object adds a curve. Otherwise the grid is just refreshed.
             if (obj_ref != null)
             {
@@ -393,7 +393,7 @@ namespace SurfaceTools
             if (e.ColumnIndex == 3)
             {
                 double y_0;
-                bool ok = double.TryParse(dataGridView_user_data.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out y_0);
+                double.TryParse(dataGridView_user_data.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out y_0);
                 CurvePreview mk = m_datarelationcurves[index_row];
 
                 PlaneExtent temp = mk.Scale;
@@ -567,7 +567,7 @@ namespace SurfaceTools
 
         private void buttonX_help_Click(object sender, EventArgs e)
         {
-            bool rett = LanguageScriptRunner.RunLocalizedScript(Constantes.help_img + @"/help/Cage_Fit_help.html");
+            LanguageScriptRunner.RunLocalizedScript(Constantes.help_img + @"/help/Cage_Fit_help.html");
         }
         #endregion
 

@@ -451,7 +451,7 @@ using Rhino.UI;
         {
           RhinoApp.ReleaseMouseCapture();
           ObjRef orf;
-          Result get = RhinoGet.GetOneObject(StringResources.GetString(32138), true, ObjectType.Curve, out orf);
+          RhinoGet.GetOneObject(StringResources.GetString(32138), true, ObjectType.Curve, out orf);
 
           if (orf != null)
           {
@@ -606,7 +606,7 @@ using Rhino.UI;
                                                                      m_originalObj
                                                                    }, m_extrusionObj);
           
-          Result rc = MergeSurfacesCommand.MergeSurfaces(m_doc, Rhino.Commands.RunMode.Scripted);
+          MergeSurfacesCommand.MergeSurfaces(m_doc, Rhino.Commands.RunMode.Scripted);
 
           m_extrusionObj.SetSelection(m_Plane.SelectedFaces);
 
@@ -738,7 +738,7 @@ using Rhino.UI;
 
     void m_btnSideFace_Click(object sender, EventArgs e)
     {
-      bool ran = LanguageScriptRunner.RunLocalizedScript("ToggleGizmos");
+      LanguageScriptRunner.RunLocalizedScript("ToggleGizmos");
     }
 
     protected override void Dispose(bool disposing)

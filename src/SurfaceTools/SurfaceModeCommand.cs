@@ -55,7 +55,7 @@ namespace SurfaceTools
 			
 			MainPlugIn.Instance.Documents.SetSelection(list);
 			
-			Rhino.Commands.Result result = CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
+			CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
 			
 			// Reports success whatever the commit returned.
 			return Rhino.Commands.Result.Success;

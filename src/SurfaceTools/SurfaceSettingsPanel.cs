@@ -90,7 +90,7 @@ namespace SurfaceTools
             {
                 uint id = m_doc.BeginUndoRecord(UiStrings.Editing_surface);
                 MainPlugIn.Core.ActiveSettings.AddSurface(m_base_geometry, 2);
-                bool result = m_doc.EndUndoRecord(id);
+                m_doc.EndUndoRecord(id);
             }
 
             // Detaches the same three pipeline handlers that Load attached. Removing with a new
@@ -164,7 +164,7 @@ namespace SurfaceTools
             }
             else
             {
-                bool result = m_surfaceCtrlPts1.SetCurveAndPlane(baseCurves[0], basePlanes[0]);
+                m_surfaceCtrlPts1.SetCurveAndPlane(baseCurves[0], basePlanes[0]);
             }
             if (m_surfaceCtrlPts2 == null)
             {
@@ -174,7 +174,7 @@ namespace SurfaceTools
             }
             else
             {
-                bool result = m_surfaceCtrlPts2.SetCurveAndPlane(baseCurves[1], basePlanes[1]);
+                m_surfaceCtrlPts2.SetCurveAndPlane(baseCurves[1], basePlanes[1]);
             }
             if (m_surfaceCtrlPts3 == null)
             {
@@ -184,7 +184,7 @@ namespace SurfaceTools
             }
             else
             {
-                bool result = m_surfaceCtrlPts3.SetCurveAndPlane(baseCurves[2], basePlanes[2]);
+                m_surfaceCtrlPts3.SetCurveAndPlane(baseCurves[2], basePlanes[2]);
             }
 
             // With preview on, the mesh is a level-2 subdivision and the polylines are filled for
@@ -724,7 +724,7 @@ namespace SurfaceTools
 
         private void pb_help_Click(object sender, EventArgs e)
         {
-            bool result = LanguageScriptRunner.RunLocalizedScript(StringResources.GetString(29723));
+            LanguageScriptRunner.RunLocalizedScript(StringResources.GetString(29723));
         }
         /// <summary>
         /// Clean up any resources being used.

@@ -91,7 +91,7 @@ namespace SurfaceTools
                     int i2 = clay.Vertices.AddPoint( p2 , true , 0 );
                     int i3 = clay.Vertices.AddPoint( p3 , true , 0 );
                     List<int> faceVertices = new List<int>() { i0 , i1 , i2 , i3 };
-                    int faceIndex = clay.Faces.AddFace( faceVertices );
+                    clay.Faces.AddFace( faceVertices );
                 }
             }
             this.surface = clay.DeepCopy();

@@ -56,7 +56,7 @@ namespace SurfaceTools
                 // A URL used as the file name is opened by the shell's default handler.
                 newProcess.StartInfo.FileName = downloadUrl;
                 process = newProcess;
-                bool started = process.Start();
+                process.Start();
             }
             catch
             {
