@@ -176,7 +176,6 @@ namespace SurfaceTools
           // Direction of this step, compared with the axis to give the height a sign.
           _elevatorDirection = _elevatorPoint - _mouse;
           _elevatorDirection.Unitize();
-          _elevatorVector.IsParallelTo(_elevatorDirection);
           bool sameX = false;
           bool sameY = false;
           bool sameZ = false;

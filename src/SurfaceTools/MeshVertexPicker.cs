@@ -186,7 +186,6 @@ namespace SurfaceTools
 		{
 			System.Drawing.Point t1 = Point2d(); Line l;
 			RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
-			(l.To - l.From).Unitize();
 			// The ray starts at the frustum line's To end and runs back toward From; the first
 			// face returned is taken.
 			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
@@ -237,7 +236,6 @@ namespace SurfaceTools
 		{
 			System.Drawing.Point t1 = Point2d(); Line l;
 			RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.GetFrustumLine(t1.X, t1.Y, out l);
-			(l.To - l.From).Unitize();
 			Ray3d r = new Ray3d(l.To, -l.UnitTangent); List<int> hitFaces = surface.GetFaceIndex(r);
 			if (hitFaces != null) { if (hitFaces.Count != 0) { PushUndo(); surface.RemoveFace(hitFaces[0]); } }
 		}
