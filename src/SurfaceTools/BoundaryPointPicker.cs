@@ -102,11 +102,11 @@ namespace SurfaceTools
 
                 polylines = surface.GetPolylines();
 
-                IEnumerable<int> neighborVertices = surface.GetSelectedNeighbors();
+                IEnumerable<int> neighborVertices = surface.GetSelectedLoopVertices();
 
                 //плоский список координат для внешнего border'а
                 List<Point3d> borderPoints = new List<Point3d>();
-                // The polyline joins these vertices in the order GetSelectedNeighbors yields them.
+                // The polyline joins these vertices in the order GetSelectedLoopVertices yields them.
                 foreach (int vertexIndex in neighborVertices)
                 {
                     borderPoints.Add(surface.SurfaceGeometry.Vertices[vertexIndex].MPoint);

@@ -120,7 +120,7 @@ namespace SurfaceTools
 						if (!alsatiaSurfaceObject.IsWholeSelected)
 						{
 							SurfaceSelection surfaceSelection = new SurfaceSelection(alsatiaSurfaceObject.Id, alsatiaSurfaceObject.Duplicate(true));
-							surfaceSelection.SelectedIndices = surfaceSelection.surface.GetPrimitiveSelection();
+							surfaceSelection.SelectedIndices = surfaceSelection.surface.ExtrudeSelectedEdges();
 							selections.Add(surfaceSelection);
 						}
 					}

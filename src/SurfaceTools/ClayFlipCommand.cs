@@ -77,7 +77,7 @@ namespace SurfaceTools
 					// whole-selected objects are included.
 					SurfaceSelection surfaceSelection = new SurfaceSelection(alsatiaSurfaceObject.Id, alsatiaSurfaceObject.Duplicate(true));
 					selections.Add(surfaceSelection);
-					surfaceSelection.surface.DeleteSelectedItems();
+					surfaceSelection.surface.FlipSelectedFaces();
 				}
 			}
 			MainPlugIn.Instance.Documents.SetSelection(selections);

@@ -220,7 +220,7 @@ namespace SurfaceTools
 
                 facesTwoBoundaryEdgesIndice = new List<int>(boundaryEdgeIndices[0]);
 
-                // Lengths are compared before RemoveOddIndices runs.
+                // Lengths are compared before OrderLoopEdges runs.
                 if (facesOneBoundaryEdgesIndice.Count != facesTwoBoundaryEdgesIndice.Count)
                     return false;
 
@@ -233,8 +233,8 @@ namespace SurfaceTools
 
                 // The filtered lists replace the originals. The steps below index [0] and, for
                 // closed loops, [1], so each list needs at least two entries.
-                facesOneBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.RemoveOddIndices(facesOneBoundaryEdgesIndice, false);
-                facesTwoBoundaryEdgesIndice = FacesTwoSurfaceObj.PrimitiveSurface.RemoveOddIndices(facesTwoBoundaryEdgesIndice, false);
+                facesOneBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.OrderLoopEdges(facesOneBoundaryEdgesIndice, false);
+                facesTwoBoundaryEdgesIndice = FacesTwoSurfaceObj.PrimitiveSurface.OrderLoopEdges(facesTwoBoundaryEdgesIndice, false);
 
                 // For an open loop only the direction matters. If loop one starts 5 from loop
                 // two's first start point and 1 from its last, loop two is reversed.
@@ -322,8 +322,8 @@ namespace SurfaceTools
                     return false;
                 }
 
-                facesOneBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.RemoveOddIndices(facesOneBoundaryEdgesIndice, false);
-                facesTwoBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.RemoveOddIndices(facesTwoBoundaryEdgesIndice, false);
+                facesOneBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.OrderLoopEdges(facesOneBoundaryEdgesIndice, false);
+                facesTwoBoundaryEdgesIndice = FacesOneSurfaceObj.PrimitiveSurface.OrderLoopEdges(facesTwoBoundaryEdgesIndice, false);
 
                 if (loopKind1 == LoopKind.OpenBoundary)
                 {

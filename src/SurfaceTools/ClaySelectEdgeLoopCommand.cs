@@ -27,7 +27,7 @@ namespace SurfaceTools
 
         /// <summary>
         /// A missing licence returns Success after the notice. All selection work is done by
-        /// Documents.ContractSelection; this command adds only the licence gate.
+        /// Documents.SelectEdgeLoop; this command adds only the licence gate.
         /// </summary>
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
@@ -37,7 +37,7 @@ namespace SurfaceTools
                 return Result.Success;
             }
 
-            MainPlugIn.Instance.Documents.ContractSelection();
+            MainPlugIn.Instance.Documents.SelectEdgeLoop();
             return Result.Success;
         }
     }

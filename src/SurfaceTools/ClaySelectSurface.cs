@@ -164,7 +164,7 @@ namespace SurfaceTools
         foreach (AlsatiaSurfaceObject rs1 in selectedSurfaces)
         {
           AlsatiaSurfaceObject coo = rs1.Duplicate(true);
-          coo.DeleteSelection();
+          coo.SplitSelectedEdges();
           SurfaceSelection cco = new SurfaceSelection(rs1.Id, coo);
           _changedObjects.Add(cco);
         }

@@ -40,7 +40,7 @@ namespace SurfaceTools
         {
             List<SurfaceSelection> itemInfoList;
 
-            bool success = MainPlugIn.Instance.Documents.OnInputSynchronizeLivePreconditionCheck(out itemInfoList);
+            bool success = MainPlugIn.Instance.Documents.TryGetStagedReplacements(out itemInfoList);
 
             // False from the check means nothing was staged, so the method returns Nothing and the
             // document is unchanged.
@@ -67,7 +67,7 @@ namespace SurfaceTools
                 item.surface.SetSelection(item.SelectedIndices);
             }
             // Pending input state is cleared once, after every entry is handled.
-            MainPlugIn.Instance.Documents.OnInputClearAfterHandle();
+            MainPlugIn.Instance.Documents.ClearStaged();
 
             return Result.Success; ;
         }
@@ -79,7 +79,7 @@ namespace SurfaceTools
         {
             List<SurfaceSelection> itemInfoList;
 
-            bool success = MainPlugIn.Instance.Documents.OnInputSynchronizeLivePreconditionCheck(out itemInfoList);
+            bool success = MainPlugIn.Instance.Documents.TryGetStagedReplacements(out itemInfoList);
 
             if (!success)
                 return Result.Nothing;
@@ -101,7 +101,7 @@ namespace SurfaceTools
 
                 item.surface.SetSelection(item.SelectedIndices);
             }
-            MainPlugIn.Instance.Documents.OnInputClearAfterHandle();
+            MainPlugIn.Instance.Documents.ClearStaged();
 
             return Result.Success; ;
         }

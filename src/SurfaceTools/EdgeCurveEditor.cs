@@ -35,10 +35,10 @@ namespace SurfaceTools
             previewObject = state.SelectedObject.Duplicate(true);
             selectionState = state;
             selectedVertices = new List<Point3d>();
-            // The selection must be set before GetSelectedNeighbors is read; EdgeSelection is then
+            // The selection must be set before GetSelectedLoopVertices is read; EdgeSelection is then
             // replaced by the neighbor indices, and every later snap uses that list.
             selectionState.SelectedObject.SetSelection(selectionState.EdgeSelection);
-            selectionState.EdgeSelection = new List<int>(selectionState.SelectedObject.GetSelectedNeighbors());
+            selectionState.EdgeSelection = new List<int>(selectionState.SelectedObject.GetSelectedLoopVertices());
             foreach (var edgeSelection in selectionState.EdgeSelection)
             {
                 selectedVertices.Add(selectionState.SelectedObject.Vertexs[edgeSelection]);

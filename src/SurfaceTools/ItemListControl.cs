@@ -102,7 +102,7 @@ namespace SurfaceTools
                 element.Width = this.Width;
                 element.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
                 // A set with no faces shows the playing state.
-                element.IsPlaying = ((MainPlugIn.Instance.Documents.SetManager.GetSelectionSets())[i].FaceIndexMap.Count == 0);
+                element.IsEmptySet = ((MainPlugIn.Instance.Documents.SetManager.GetSelectionSets())[i].FaceIndexMap.Count == 0);
                 
                 element.UpdateButtonImages();
                 

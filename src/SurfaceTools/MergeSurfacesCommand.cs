@@ -37,7 +37,7 @@ namespace SurfaceTools
             List<AlsatiaSurfaceObject> sources;
             // False from the check means there is nothing to merge, and the command ends with
             // Nothing, leaving the document untouched.
-            bool success = MainPlugIn.Instance.Documents.OnInputClonePreconditionCheck(out mergedResult, out sources);
+            bool success = MainPlugIn.Instance.Documents.TryGetStagedMerge(out mergedResult, out sources);
 
             if (!success)
                 return Result.Nothing;
@@ -58,7 +58,7 @@ namespace SurfaceTools
             bool bReplaced = doc.Objects.Replace(sourceObjRef, mergedResult);
             if (!bReplaced)
             {
-                MainPlugIn.Instance.Documents.OnInputClearAfterHandle();
+                MainPlugIn.Instance.Documents.ClearStaged();
                 return Result.Failure;
             }
 
@@ -73,7 +73,7 @@ namespace SurfaceTools
             }
             // Pending input state is cleared after both the replace and the deletes have run, or
             // when the replace is refused.
-            MainPlugIn.Instance.Documents.OnInputClearAfterHandle();
+            MainPlugIn.Instance.Documents.ClearStaged();
 
             return Result.Success;
         }

@@ -109,16 +109,16 @@ namespace SurfaceTools
                 surface.ShrinkSelection();
         }
 
-        public void ContractSelection()
+        public void SelectEdgeLoop()
         {
             foreach (AlsatiaSurfaceObject surface in GetSelectedSurfaces(_mDoc))
-                surface.ContractSelection();
+                surface.SelectEdgeLoop();
         }
 
         public void SelectRingEdges()
         {
             foreach (AlsatiaSurfaceObject surface in GetSelectedSurfaces(_mDoc))
-                surface.ExpandSelection();
+                surface.SelectRingEdges();
         }
 
         public void SelectUncreased()
@@ -126,7 +126,7 @@ namespace SurfaceTools
             List<AlsatiaSurfaceObject> surfaces = GetSelectedSurfaces(_mDoc);
             SelectionMode2 = SelectionMode2.Edge2;
             foreach (AlsatiaSurfaceObject surface in surfaces)
-                surface.SelectCreaseEdges();
+                surface.SelectUncreased();
         }
 
         public void SelectCreases(bool keepSelected)
@@ -134,7 +134,7 @@ namespace SurfaceTools
             List<AlsatiaSurfaceObject> surfaces = GetSelectedSurfaces(_mDoc);
             SelectionMode2 = SelectionMode2.Edge2;
             foreach (AlsatiaSurfaceObject surface in surfaces)
-                surface.RemoveSelectedCreases(keepSelected);
+                surface.SelectCreases(keepSelected);
         }
 
         public void ToggleUvSelection(bool dontRedo)

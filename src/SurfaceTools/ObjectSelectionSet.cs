@@ -179,20 +179,20 @@ namespace SurfaceTools
             _mStagedItems = new List<SurfaceSelection>(items);
         }
 
-        public bool OnInputSynchronizeLivePreconditionCheck(out List<SurfaceSelection> items)
+        public bool TryGetStagedReplacements(out List<SurfaceSelection> items)
         {
             items = new List<SurfaceSelection>(_mStagedItems);
             return items.Count > 0;
         }
 
-        public bool OnInputClonePreconditionCheck(out AlsatiaSurfaceObject result, out List<AlsatiaSurfaceObject> sources)
+        public bool TryGetStagedMerge(out AlsatiaSurfaceObject result, out List<AlsatiaSurfaceObject> sources)
         {
             result = _mMergeResult;
             sources = _mMergeSources;
             return sources != null && sources.Count > 0;
         }
 
-        public void OnInputClearAfterHandle()
+        public void ClearStaged()
         {
             _mStagedItems = new List<SurfaceSelection>();
             _mMergeSources = null;
@@ -227,7 +227,7 @@ namespace SurfaceTools
                     continue;
                 }
                 AlsatiaSurfaceObject copy = surface.Duplicate(true);
-                bool empty = copy.ApplySelectionMode();
+                bool empty = copy.RemoveSelectedItems();
                 selections.Add(new SurfaceSelection(surface.Id, empty ? null : copy));
             }
         }

@@ -17,7 +17,7 @@ namespace SurfaceTools
         private EventHandler OnPlayButtonClick;
         private EventHandler OnEditButtonClick;
         private EventHandler OnNameTextChanged;
-        bool m_bExportable;
+        bool m_isEmptySet;
 
         /// <summary>
         /// ExtraClicked is raised by the edit button. The public event names do not match their
@@ -44,23 +44,23 @@ namespace SurfaceTools
             remove { OnNameTextChanged -= value; }
         }
         /// <summary>
-        /// m_bExportable starts true, so the OFF play and delete images show until IsPlaying is set
+        /// m_isEmptySet starts true, so the OFF play and delete images show until IsEmptySet is set
         /// to false.
         /// </summary>
         public SelectionBarControl(int nID)
         {
             InitializeComponent();
             selectionId = nID;
-            m_bExportable = true;
+            m_isEmptySet = true;
 
         }
         /// <summary>
         /// Write-only. It stores the flag but does not redraw the buttons; the images change only
         /// on UpdateButtonImages or a visibility change.
         /// </summary>
-        public bool IsPlaying
+        public bool IsEmptySet
         {
-            set { m_bExportable = value; }
+            set { m_isEmptySet = value; }
         }
         public int SelectionId
         {
@@ -99,7 +99,7 @@ namespace SurfaceTools
         {
             // Only the play and delete images depend on the flag. True shows the OFF pair; the
             // edit button's image is never changed here.
-            if (m_bExportable)
+            if (m_isEmptySet)
             {
                 toolStripButton_Play.Image = IconResources.ICO_CG_SELECT_SET_PLAY_OFF;
                 toolStripButton_DelExp.Image = IconResources.ICO_CG_SELECT_SET_DELETE_OFF;

@@ -179,7 +179,7 @@ namespace SurfaceTools
 
             if (alsatiaSurface != null)
             {
-                alsatiaSurface.UnUsedVertices();
+                alsatiaSurface.RemoveUnusedVertices();
 
                 if (alsatiaSurface != null)
                 {

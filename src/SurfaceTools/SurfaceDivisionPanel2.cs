@@ -36,7 +36,7 @@ namespace SurfaceTools
 		// Init
 		private int m_srcPtId = -1;
 		/// <summary>
-		/// -1 means "not picked". Reset and GetSelectionPlane take the four ids by ref, and
+		/// -1 means "not picked". Reset and BridgeSelectedLoops take the four ids by ref, and
 		/// SetPoints sets all four back to -1 if any pick is cancelled.
 		/// </summary>
 		private int m_srcPtDirectionId = -1;
@@ -248,7 +248,7 @@ namespace SurfaceTools
 		{
 			try
 			{
-				m_alsatiaSurfaceObject.GetSelectionPlane(
+				m_alsatiaSurfaceObject.BridgeSelectedLoops(
 					out m_coonsBorder,
 					m_alsatiaSurObj_GeneratrixPtsIndex,
 					ref m_srcPtId, ref m_srcPtDirectionId,
@@ -687,7 +687,7 @@ namespace SurfaceTools
 			ResetWorkingCopy();
 
 			// Recalculate the Coons border and planes for curve changing
-			m_alsatiaSurfaceObject.GetSelectionPlane(
+			m_alsatiaSurfaceObject.BridgeSelectedLoops(
 					out m_coonsBorder,
 					new List<int>(m_alsatiaSurObj_GeneratrixPtsIndex),
 					ref m_srcPtId, ref m_srcPtDirectionId, ref m_tgtPtId, ref m_tgtPtDirectionId,

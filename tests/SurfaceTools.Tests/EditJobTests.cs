@@ -30,7 +30,7 @@ namespace SurfaceTools.Tests
                 doc.Objects.Delete(obj.Id, true);
             }
             ObjectSelectionSet documents = MainPlugIn.Instance.Documents;
-            documents.OnInputClearAfterHandle();
+            documents.ClearStaged();
             documents.SelectionMode2 = mode;
             return documents;
         }
@@ -109,7 +109,7 @@ namespace SurfaceTools.Tests
             int edge = Enumerable.Range(0, surface.Edges.Count).First(e => surface.Edges.GetEdgeVertices(e).All(v => surface.Vertices.ConnectedVertexs[v].Count == 4));
             box.SetSelection(new List<int> { edge });
 
-            documents.ContractSelection();
+            documents.SelectEdgeLoop();
 
             Assert.Equal(8, box.GetSelectedItemIndices().Distinct().Count());
         }
@@ -249,7 +249,7 @@ namespace SurfaceTools.Tests
             var before = Enumerable.Range(0, 6).Select(f => box.PrimitiveSurface.Faces[f].MVertex.ToList()).ToList();
 
             var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
-            selections.ForEach(s => s.surface.DeleteSelectedItems());
+            selections.ForEach(s => s.surface.FlipSelectedFaces());
             documents.SetSelection(selections);
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
@@ -337,7 +337,7 @@ namespace SurfaceTools.Tests
 
             // What ClayExtrudeCommand does in edge mode.
             var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
-            selections.ForEach(s => s.SelectedIndices = s.surface.GetPrimitiveSelection());
+            selections.ForEach(s => s.SelectedIndices = s.surface.ExtrudeSelectedEdges());
             documents.SetSelection(selections);
             CommitSmoothedCommand.ApplySmoothedResults(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
@@ -370,7 +370,7 @@ namespace SurfaceTools.Tests
             // Edge mode: each selected edge gets a vertex at its middle.
             documents.SelectionMode2 = SelectionMode2.Edge2;
             var edges = AddBox(documents, 1, 0, 2).Duplicate(true);
-            edges.DeleteSelection();
+            edges.SplitSelectedEdges();
             Assert.Equal(new[] { 10, 6 }, new[] { edges.PrimitiveSurface.Vertices.Count, edges.PrimitiveSurface.Faces.Count });
             AssertFacesMatchEdges(edges.PrimitiveSurface);
             Assert.Empty(edges.GetSelectedItemIndices());

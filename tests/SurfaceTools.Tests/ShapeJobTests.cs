@@ -25,7 +25,7 @@ namespace SurfaceTools.Tests
             RhinoDoc doc = RhinoDoc.ActiveDoc;
             doc.Objects.Delete(doc.Objects.Select(o => o.Id).ToList(), true);
             ObjectSelectionSet documents = MainPlugIn.Instance.Documents;
-            documents.OnInputClearAfterHandle();
+            documents.ClearStaged();
             documents.SelectionMode2 = mode;
             return documents;
         }

@@ -22,7 +22,7 @@ namespace Alsatia.Kernel.Geometry
         /// null. The faces along the selected edges are reoriented, so the surface is marked as
         /// transformed and the display is fully rebuilt.
         /// </summary>
-        internal List<int> GetPrimitiveSelection()
+        internal List<int> ExtrudeSelectedEdges()
         {
             if (SelectionMode != SelectionMode2.Edge2)
                 return null;
@@ -173,7 +173,7 @@ namespace Alsatia.Kernel.Geometry
         /// <summary>
         /// Returns null outside edge mode.
         /// </summary>
-        public IEnumerable<int> GetSelectedNeighbors()
+        public IEnumerable<int> GetSelectedLoopVertices()
         {
             if (_mSelectionMode != SelectionMode2.Edge2)
                 return null;
@@ -476,7 +476,7 @@ namespace Alsatia.Kernel.Geometry
                 // crease indices are read from this object's surface.
                 if (VisualizationMode == VisualizationMode2.Object)
                 {
-                    retMesh._mDrawer.Reinitialize(retMesh._mCatMull.GetSurface(), retMesh._mCatMull.FaceDictionary, retMesh._mCatMull.EdgeDictionary, retMesh._mPrimitiveSurface.Vertices.Count, retMesh._mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetIndexes());
+                    retMesh._mDrawer.Reinitialize(retMesh._mCatMull.GetSurface(), retMesh._mCatMull.FaceDictionary, retMesh._mCatMull.EdgeDictionary, retMesh._mPrimitiveSurface.Vertices.Count, retMesh._mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetBorderEdges());
                 }
 
                 if (_materialIndex != -1)

@@ -430,7 +430,7 @@ namespace Alsatia.Kernel.Geometry
         /// <summary>
         /// Dissapears the selected items.
         /// </summary>
-        internal void DeleteSelection()
+        internal void SplitSelectedEdges()
         {
             if (_mSelectionMode != SelectionMode2.Edge2)
             {
@@ -461,7 +461,7 @@ namespace Alsatia.Kernel.Geometry
             if (_mVisualizationMode == VisualizationMode2.JustMesh || _mSmoothingLevel == 0) {
                 // With no smoothing, the drawer gets the control surface itself and empty face and
                 // edge maps. Its indices are then the surface's own indices.
-                _mDrawer.Reinitialize(_mPrimitiveSurface, new SortedDictionary<int, int>(), new SortedDictionary<int, List<int>>(), _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetIndexes());
+                _mDrawer.Reinitialize(_mPrimitiveSurface, new SortedDictionary<int, int>(), new SortedDictionary<int, List<int>>(), _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetBorderEdges());
             } else {
                 if(recalculateCatmull || recreateMR)
                 {
@@ -472,7 +472,7 @@ namespace Alsatia.Kernel.Geometry
                     if (!_mCatMull.TryRecompute())
                         return false;
                 }
-                _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary, _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetIndexes());
+                _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary, _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges, _mPrimitiveSurface.Faces.GetBorderEdges());
             }
             SetSonToParentFaces(_mCatMull.FaceDictionary);
 
@@ -545,19 +545,19 @@ namespace Alsatia.Kernel.Geometry
             return true;
         }
 
-        internal void GetSelectionPlane(out List<List<int>> multiresolutionDictionary, List<int> listOfSelectedObjects, ref int pNumberOfVertices, ref int pNumberOfFaces, ref int pNumberOfEdges, ref int pEdgesIteratorSize, out Plane plane4DMapping, int divisions = 1)
+        internal void BridgeSelectedLoops(out List<List<int>> innerRings, List<int> selectedFaces, ref int sourceVertex, ref int sourceDirectionVertex, ref int targetVertex, ref int targetDirectionVertex, out Plane loopPlane, int divisions = 1)
         {
-            plane4DMapping = Plane.Unset;
+            loopPlane = Plane.Unset;
 
             // With an empty selection, the surface is left alone, the dictionary is null and the
             // plane stays Unset.
-            if (listOfSelectedObjects.Count < 1)
+            if (selectedFaces.Count < 1)
             {
-                multiresolutionDictionary = null;
+                innerRings = null;
                 return;
             }
 
-            List<int> facesToDrag = _mPrimitiveSurface.BridgeLoops(out multiresolutionDictionary, listOfSelectedObjects, ref pNumberOfVertices, ref pNumberOfFaces, ref pNumberOfEdges, ref pEdgesIteratorSize, out plane4DMapping, divisions);
+            List<int> facesToDrag = _mPrimitiveSurface.BridgeLoops(out innerRings, selectedFaces, ref sourceVertex, ref sourceDirectionVertex, ref targetVertex, ref targetDirectionVertex, out loopPlane, divisions);
             bool success = RebuildDisplay(true, true);
             SelectedItems = new List<int>();
         }

@@ -424,7 +424,7 @@ namespace Alsatia.Kernel.Geometry
             // smoothed surface and face/edge maps from it.
             _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary,
                 _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges,
-                _mPrimitiveSurface.Faces.GetIndexes());
+                _mPrimitiveSurface.Faces.GetBorderEdges());
             // Sub-selection is not copied to the duplicate.
             _mSelectedItems = new List<int>();
 

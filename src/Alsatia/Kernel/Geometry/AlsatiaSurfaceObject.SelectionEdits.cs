@@ -85,7 +85,7 @@ namespace Alsatia.Kernel.Geometry
                 SelectionChanged(this, null);
         }
 
-        internal void ExpandSelection()
+        internal void SelectRingEdges()
         {
             // Expanding only applies in Edge2 mode; any other mode leaves the selection untouched.
             if (_mSelectionMode != SelectionMode2.Edge2)
@@ -96,7 +96,7 @@ namespace Alsatia.Kernel.Geometry
             SelectionChanged(this, null);
         }
 
-        internal void ContractSelection()
+        internal void SelectEdgeLoop()
         {
             if (_mSelectionMode != SelectionMode2.Edge2)
                 return;
@@ -110,7 +110,7 @@ namespace Alsatia.Kernel.Geometry
         /// Returns true only when the removal leaves the surface with no faces. In that case the
         /// selection and display are left as they are, so the caller must handle the empty object.
         /// </summary>
-        internal bool ApplySelectionMode()
+        internal bool RemoveSelectedItems()
         {
             if (SelectedItems.Count == 0)
                 return false;
@@ -237,7 +237,7 @@ namespace Alsatia.Kernel.Geometry
             bool worked3 = RebuildDisplay(true, false);
 
         }
-        internal void DeleteSelectedItems()
+        internal void FlipSelectedFaces()
         {
             if (_mSelectionMode != SelectionMode2.Face2)
                 return;

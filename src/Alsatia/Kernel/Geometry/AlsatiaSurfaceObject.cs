@@ -177,7 +177,7 @@ namespace Alsatia.Kernel.Geometry
 
             _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary,
                                   _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges,
-                                  _mPrimitiveSurface.Faces.GetIndexes());
+                                  _mPrimitiveSurface.Faces.GetBorderEdges());
 
             SetSonToParentFaces(_mCatMull.FaceDictionary);
             _mUndoObjects = new Dictionary<uint, AlsatiaSurface>();
@@ -207,7 +207,7 @@ namespace Alsatia.Kernel.Geometry
 
                 _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary,
                                       _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges,
-                                      _mPrimitiveSurface.Faces.GetIndexes());
+                                      _mPrimitiveSurface.Faces.GetBorderEdges());
 
                 SetSonToParentFaces(_mCatMull.FaceDictionary);
             }
@@ -338,7 +338,7 @@ namespace Alsatia.Kernel.Geometry
                                                   new SortedDictionary<int, List<int>>(),
                                                   _mPrimitiveSurface.Vertices.Count,
                                                   _mPrimitiveSurface.Edges.CreaseEdges,
-                                                  _mPrimitiveSurface.Faces.GetIndexes());
+                                                  _mPrimitiveSurface.Faces.GetBorderEdges());
                             _mPaToSonFaces = new SortedDictionary<int, List<int>>();
                             _mSonToPaFaces = new SortedDictionary<int, int>();
                             _mDrawMeshToAlsatiaSurface = _mDrawer.DMfaceToNgM;
@@ -355,7 +355,7 @@ namespace Alsatia.Kernel.Geometry
                             }
                             _mDrawer.Reinitialize(_mCatMull.GetSurface(), _mCatMull.FaceDictionary, _mCatMull.EdgeDictionary,
                                                   _mPrimitiveSurface.Vertices.Count, _mPrimitiveSurface.Edges.CreaseEdges,
-                                                  _mPrimitiveSurface.Faces.GetIndexes());
+                                                  _mPrimitiveSurface.Faces.GetBorderEdges());
                             break;
                     }
                 }
@@ -491,7 +491,7 @@ namespace Alsatia.Kernel.Geometry
             }
         }
 
-        internal int RemoveSelectedCreases(bool keepSelected = true)
+        internal int SelectCreases(bool keepSelected = true)
         {
             if (_mSelectionMode != SelectionMode2.Edge2)
                 SelectionMode = SelectionMode2.Edge2;
@@ -537,7 +537,7 @@ namespace Alsatia.Kernel.Geometry
             return SelectedItems.Count;
         }
 
-        internal void SelectCreaseEdges()
+        internal void SelectUncreased()
         {
             SelectionMode = SelectionMode2.Edge2;
             SelectedItems = new List<int>(_mPrimitiveSurface.Edges.GetNonCreaseEdges());
@@ -564,7 +564,7 @@ namespace Alsatia.Kernel.Geometry
                 SelectionMode = SelectionMode2.Edge2;
             List<int> newSelection = new List<int>(SelectedItems);
 
-            var faceIndexes = PrimitiveSurface.Faces.GetIndexes();
+            var faceIndexes = PrimitiveSurface.Faces.GetBorderEdges();
             var removed = newSelection.RemoveAll(i => faceIndexes.Contains(i));
 
             if (keepSelected == false)

@@ -86,7 +86,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
             }
         }
 
-        public void UnUsedVertices()
+        public void RemoveUnusedVertices()
         {
             RemoveUnNecessaryVertices(this, 0);
         }
@@ -217,7 +217,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// one of its ends, a closed loop from its first edge. Every call passes false for keepOdd,
         /// which is not read.
         /// </summary>
-        public List<int> RemoveOddIndices(List<int> items, bool keepOdd)
+        public List<int> OrderLoopEdges(List<int> items, bool keepOdd)
         {
             List<int> ends = items.Where(e => _mEdges.GetAdjacentEdges(e).Count(items.Contains) < 2).ToList();
             var ordered = new List<int> { ends.Count > 0 ? ends[0] : items[0] };

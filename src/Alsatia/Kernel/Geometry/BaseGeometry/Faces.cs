@@ -131,7 +131,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
         /// <summary>
         /// Border edges: edges used by exactly one face, in ascending order.
         /// </summary>
-        public List<int> GetIndexes()
+        public List<int> GetBorderEdges()
         {
             return EdgeFaces.Where(p => p.Value.Count == 1).Select(p => p.Key).OrderBy(e => e).ToList();
         }
