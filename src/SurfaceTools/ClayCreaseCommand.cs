@@ -174,7 +174,7 @@ namespace SurfaceTools
                     DisplayPipeline.CalculateBoundingBoxZoomExtents -= new EventHandler<CalculateBoundingBoxEventArgs>(DisplayPipeline_CalculateBoundingBox);
                     DisplayPipeline.PreDrawObject -= new System.EventHandler<DrawObjectEventArgs>(DisplayPipeline_PreDrawObject);
                 }
-                MainPlugIn.Instance.Documents.SetSelection(borderSurfaces);
+                MainPlugIn.Instance.Documents.StageReplacements(borderSurfaces);
 
                 Result ret = CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
             }

@@ -125,7 +125,7 @@ namespace SurfaceTools
 						}
 					}
 				}
-				MainPlugIn.Instance.Documents.SetSelection(selections);
+				MainPlugIn.Instance.Documents.StageReplacements(selections);
 				CommitSmoothedCommand.ApplySmoothedResults(doc, mode);
 			}
 			else

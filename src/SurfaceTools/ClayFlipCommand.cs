@@ -73,14 +73,14 @@ namespace SurfaceTools
 				{
 					Alsatia.Kernel.Geometry.AlsatiaSurfaceObject alsatiaSurfaceObject = enumerator.Current;
 					// The selected faces are turned over on each duplicate, not on the document
-					// object. The edited copies are handed to SetSelection for the commit, and
+					// object. The edited copies are handed to StageReplacements for the commit, and
 					// whole-selected objects are included.
 					SurfaceSelection surfaceSelection = new SurfaceSelection(alsatiaSurfaceObject.Id, alsatiaSurfaceObject.Duplicate(true));
 					selections.Add(surfaceSelection);
 					surfaceSelection.surface.FlipSelectedFaces();
 				}
 			}
-			MainPlugIn.Instance.Documents.SetSelection(selections);
+			MainPlugIn.Instance.Documents.StageReplacements(selections);
 			// Success is returned whatever the commit step returns.
 			Rhino.Commands.Result result = CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
 			GizmoController.GetInstance().SetEnabled(true);

@@ -165,7 +165,7 @@ namespace SurfaceTools
                             new SurfaceSelection(FacesTwoSurfaceObj.Id, boolMaintainControlCorner ? null : loopTwoSurfaceCopy)
                         };
 
-                        MainPlugIn.Instance.Documents.SetSelection(ret);
+                        MainPlugIn.Instance.Documents.StageReplacements(ret);
                         CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
                     }
                     else

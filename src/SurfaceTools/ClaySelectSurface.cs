@@ -109,7 +109,7 @@ namespace SurfaceTools
               // An empty index list leaves the divided copy with nothing selected.
               _changedObjects.Add(new SurfaceSelection(selectedSurfaces[pairWithSurfaceIndex.Key].Id, coo) { SelectedIndices = new List<int>() { } });
             }
-            MainPlugIn.Instance.Documents.SetSelection(_changedObjects);
+            MainPlugIn.Instance.Documents.StageReplacements(_changedObjects);
 
             CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
             doc.Objects.UnselectAll();
@@ -168,7 +168,7 @@ namespace SurfaceTools
           SurfaceSelection cco = new SurfaceSelection(rs1.Id, coo);
           _changedObjects.Add(cco);
         }
-        MainPlugIn.Instance.Documents.SetSelection(_changedObjects);
+        MainPlugIn.Instance.Documents.StageReplacements(_changedObjects);
         CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
         doc.Objects.UnselectAll();
       }

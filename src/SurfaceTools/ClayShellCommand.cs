@@ -99,7 +99,7 @@ namespace SurfaceTools
             bool create = shellForm.RunDistanceInput(out surfaces);
             if (create)
             {
-                MainPlugIn.Instance.Documents.SetSelection(surfaces);
+                MainPlugIn.Instance.Documents.StageReplacements(surfaces);
                 Result cmdresult = CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
                 doc.Objects.UnselectAll();
                 doc.Views.Redraw();

@@ -74,7 +74,7 @@ namespace SurfaceTools
             }
 
             // Update data
-            MainPlugIn.Instance.Documents.SetSelection(selections);
+            MainPlugIn.Instance.Documents.StageReplacements(selections);
 
             //===================================
             CommitSmoothedCommand.ApplySmoothedResults(doc, mode);

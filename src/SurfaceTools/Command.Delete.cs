@@ -37,7 +37,7 @@ namespace SurfaceTools
                 foreach (SurfaceSelection data in selections)
                     data.SelectedIndices = new List<int>();
 
-                MainPlugIn.Instance.Documents.SetSelection(selections);
+                MainPlugIn.Instance.Documents.StageReplacements(selections);
                 Rhino.Commands.Result rc = CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
             }
             // The views are redrawn even when there was nothing to remove.

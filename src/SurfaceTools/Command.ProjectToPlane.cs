@@ -69,7 +69,7 @@ namespace SurfaceTools
 
                 //=================================================
                 // Commit data
-                MainPlugIn.Instance.Documents.SetSelection(selections);
+                MainPlugIn.Instance.Documents.StageReplacements(selections);
 
                 //=================================================
                 Result rc = CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);

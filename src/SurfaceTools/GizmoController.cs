@@ -448,7 +448,7 @@ namespace SurfaceTools
 
             // The selection is rebuilt from the snapshot entries before the script runs, so the
             // script acts on the manipulated items. The final false turns echo off.
-            MainPlugIn.Core.ActiveSettings.SetSelection(_snapHistory);
+            MainPlugIn.Core.ActiveSettings.StageReplacements(_snapHistory);
             RhinoApp.RunScript(StringResources.GetString(3402), StringResources.GetString(3447), false);
             doc.Views.Redraw();
             // The display handlers are removed only after the last redraw, so the duplicates keep

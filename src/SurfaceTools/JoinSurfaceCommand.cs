@@ -153,13 +153,13 @@ namespace SurfaceTools
                 }
 
                 // In the fallback path, each surface is edited on a copy. Its crease list comes
-                // from TransformSelection at the same index as its selection entry.
+                // from FillSelectedLoops at the same index as its selection entry.
                 foreach (Alsatia.Kernel.Geometry.AlsatiaSurfaceObject surfaceObject in surfaceObjects)
                 {
                     Alsatia.Kernel.Geometry.AlsatiaSurfaceObject copy = surfaceObject.Duplicate(true);
                     selections.Add(new SurfaceSelection(surfaceObject.Id, copy));
                     selections.Last().SelectedIndices = new List<int>();
-                    edgeLoops.Add(copy.TransformSelection());
+                    edgeLoops.Add(copy.FillSelectedLoops());
                 }
 
                 EditCreases(edgeLoops);
@@ -227,7 +227,7 @@ namespace SurfaceTools
             }
 
             // The copies are committed before the display handlers are removed.
-            MainPlugIn.Core.ActiveSettings.SetSelection(selections);
+            MainPlugIn.Core.ActiveSettings.StageReplacements(selections);
 
             DisplayPipeline.PreDrawObject -= OnPreDrawObject;
             DisplayPipeline.CalculateBoundingBoxZoomExtents -= OnCalculateBoundingBox;

@@ -162,7 +162,7 @@ namespace SurfaceTools
                 copy.AddCreaseEdges(SelectedEdges(copy));
                 items.Add(new SurfaceSelection(surface.Id, copy));
             }
-            SetSelection(items);
+            StageReplacements(items);
         }
 
         public void RemoveCreaseEdges(List<AlsatiaSurfaceObject> surfaces)
@@ -174,7 +174,7 @@ namespace SurfaceTools
                 copy.RemoveCreaseEdges(SelectedEdges(copy));
                 items.Add(new SurfaceSelection(surface.Id, copy));
             }
-            SetSelection(items);
+            StageReplacements(items);
         }
 
         private List<int> SelectedEdges(AlsatiaSurfaceObject surface)

@@ -174,7 +174,7 @@ namespace SurfaceTools
         /// Stages replacements for CommitSmoothedCommand, keyed by the Id of the object each
         /// replaces.
         /// </summary>
-        public void SetSelection(List<SurfaceSelection> items)
+        public void StageReplacements(List<SurfaceSelection> items)
         {
             _mStagedItems = new List<SurfaceSelection>(items);
         }

@@ -74,7 +74,7 @@ namespace SurfaceTools
                 staged.Add(new SurfaceSelection(mesh.Id, clone));
             }
 
-            MainPlugIn.Instance.Documents.SetSelection(staged);
+            MainPlugIn.Instance.Documents.StageReplacements(staged);
 
             // The staged duplicates are written into the document here; this command returns
             // Success whatever the commit reports.

@@ -51,7 +51,7 @@ namespace SurfaceTools
 					list.Add(new SurfaceSelection (surface.Id, copy));
 			}
 			
-			MainPlugIn.Instance.Documents.SetSelection(list);
+			MainPlugIn.Instance.Documents.StageReplacements(list);
 			// The commit result is discarded, and the command reports success once it gets here.
 			CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
 			return Rhino.Commands.Result.Success;

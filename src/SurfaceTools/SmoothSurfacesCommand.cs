@@ -80,7 +80,7 @@ namespace SurfaceTools
 
             }
 
-            MainPlugIn.Instance.Documents.SetSelection(staged);
+            MainPlugIn.Instance.Documents.StageReplacements(staged);
 
             // The staged duplicates are written into the document here; this command returns
             // Success whatever the commit reports.

@@ -53,7 +53,7 @@ namespace SurfaceTools
 					list.Add(new SurfaceSelection (surface.Id, copy));
 			}
 			
-			MainPlugIn.Instance.Documents.SetSelection(list);
+			MainPlugIn.Instance.Documents.StageReplacements(list);
 			
 			CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
 			

@@ -80,9 +80,9 @@ namespace SurfaceTools
             selection.surface.RefreshSurface();
         }
 
-        MainPlugIn.Instance.Documents.SetSelection(selections);
+        MainPlugIn.Instance.Documents.StageReplacements(selections);
 
-        // Runs only after SetSelection, so it sees the new selections.
+        // Runs only after StageReplacements, so it sees the new selections.
         CommitSmoothedCommand.ApplySmoothedResultsChecked(doc, mode);
         return Result.Success;
     }

@@ -82,7 +82,7 @@ namespace SurfaceTools.Tests
             List<SurfaceSelection> selections;
             documents.GetRemovableData(RhinoDoc.ActiveDoc, out selections);
             selections.ForEach(s => s.SelectedIndices = new List<int>());
-            documents.SetSelection(selections);
+            documents.StageReplacements(selections);
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
         }
 
@@ -201,7 +201,7 @@ namespace SurfaceTools.Tests
             // Face mode with one face: each duplicate is creased along its border and committed.
             var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
             selections.ForEach(s => s.surface.SetCreaseEdges(true));
-            documents.SetSelection(selections);
+            documents.StageReplacements(selections);
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             var edges = InDoc(box).PrimitiveSurface.Edges;
@@ -250,7 +250,7 @@ namespace SurfaceTools.Tests
 
             var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
             selections.ForEach(s => s.surface.FlipSelectedFaces());
-            documents.SetSelection(selections);
+            documents.StageReplacements(selections);
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             var faces = InDoc(box).PrimitiveSurface.Faces;
@@ -321,7 +321,7 @@ namespace SurfaceTools.Tests
                 data.SelectedIndices = new List<int>(data.surface.SelectedItems);
                 selections.Add(data);
             }
-            documents.SetSelection(selections);
+            documents.StageReplacements(selections);
             CommitSmoothedCommand.ApplySmoothedResults(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             Assert.Equal(10, InDoc(box).PrimitiveSurface.Faces.Count);
@@ -338,7 +338,7 @@ namespace SurfaceTools.Tests
             // What ClayExtrudeCommand does in edge mode.
             var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
             selections.ForEach(s => s.SelectedIndices = s.surface.ExtrudeSelectedEdges());
-            documents.SetSelection(selections);
+            documents.StageReplacements(selections);
             CommitSmoothedCommand.ApplySmoothedResults(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             var extruded = InDoc(grid).PrimitiveSurface;
@@ -361,7 +361,7 @@ namespace SurfaceTools.Tests
             }).ToList();
             var divided = box.Duplicate(false);
             divided.ApplyDirectedFaces(sets);
-            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(box.Id, divided) { SelectedIndices = new List<int>() } });
+            documents.StageReplacements(new List<SurfaceSelection> { new SurfaceSelection(box.Id, divided) { SelectedIndices = new List<int>() } });
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
             var faces = InDoc(box).PrimitiveSurface;
             Assert.Equal(new[] { 12, 8 }, new[] { faces.Vertices.Count, faces.Faces.Count });
@@ -456,7 +456,7 @@ namespace SurfaceTools.Tests
 
             var surfaces = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
             Assert.True(new OffsetDistanceTool(surfaces, RhinoDoc.ActiveDoc).RunDistanceInput(out surfaces));
-            documents.SetSelection(surfaces);
+            documents.StageReplacements(surfaces);
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             foreach (var box in boxes)
@@ -492,7 +492,7 @@ namespace SurfaceTools.Tests
         {
             var documents = Documents(SelectionMode2.Face2);
             var box = AddBox(documents, 1, 0);
-            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(box.Id, null) });
+            documents.StageReplacements(new List<SurfaceSelection> { new SurfaceSelection(box.Id, null) });
 
             Assert.True(RhinoApp.RunScript("SyncLive", false));
 
@@ -583,7 +583,7 @@ namespace SurfaceTools.Tests
 
             var selections = documents.GetSelectedSurfaces(RhinoDoc.ActiveDoc).Select(s => new SurfaceSelection(s.Id, s.Duplicate(true))).ToList();
             selections.ForEach(s => s.surface.RefreshSurface());
-            documents.SetSelection(selections);
+            documents.StageReplacements(selections);
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             Assert.NotSame(box, InDoc(box));

@@ -187,7 +187,7 @@ namespace SurfaceTools.Tests
             var matched = first.Duplicate(true);
             Dictionary<int, Point3d> moved;
             Assert.True(matched.BlendSurfaceVertices(second.PrimitiveSurface, loop("facesOneBoundaryEdgesIndice"), loop("facesTwoBoundaryEdgesIndice"), out moved));
-            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(first.Id, matched), new SurfaceSelection(second.Id, second.Duplicate(true)) });
+            documents.StageReplacements(new List<SurfaceSelection> { new SurfaceSelection(first.Id, matched), new SurfaceSelection(second.Id, second.Duplicate(true)) });
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
             return true;
         }
@@ -268,7 +268,7 @@ namespace SurfaceTools.Tests
 
             var projected = box.Duplicate(true);
             projected.TransformSelectionByPlane(picker.Plane);
-            documents.SetSelection(new List<SurfaceSelection> { new SurfaceSelection(box.Id, projected) });
+            documents.StageReplacements(new List<SurfaceSelection> { new SurfaceSelection(box.Id, projected) });
             CommitSmoothedCommand.ApplySmoothedResultsChecked(RhinoDoc.ActiveDoc, RunMode.Scripted);
 
             var result = (AlsatiaSurfaceObject)RhinoDoc.ActiveDoc.Objects.Find(box.Id);

@@ -374,7 +374,7 @@ namespace Alsatia.Kernel.Geometry
         /// List with the items in the AlsatiaObject that were not
         /// possible to divide
         /// </returns>
-        internal List<int> TransformSelection()
+        internal List<int> FillSelectedLoops()
         {
             List<int> itemsNotDivided = new List<int>();
 
