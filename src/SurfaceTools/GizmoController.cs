@@ -193,6 +193,31 @@ namespace SurfaceTools
         }
 
         /// <summary>
+        /// The average of the objects' selection centers. Objects reporting an Unset center do not
+        /// pull the average; with none left it is the origin. For example, centers (0,0,0) and
+        /// (2,4,0) give (1,2,0).
+        /// </summary>
+        private static Point3d AverageSelectionCenter(List<AlsatiaSurfaceObject> surfaceObjects)
+        {
+            Point3d center = new Point3d();
+            int count = 0;
+
+            foreach (AlsatiaSurfaceObject surfaceObject in surfaceObjects)
+            {
+                Point3d pt = surfaceObject.GetSelectionCenter();
+                if (pt != Point3d.Unset)
+                {
+                    center += pt;
+                    count++;
+                }
+            }
+
+            if (count > 0)
+                center /= count;
+            return center;
+        }
+
+        /// <summary>
         /// Activates the gumball manipulation.
         /// </summary>
         /// <param name="selected">The selected surface objects over which gumball operates.</param>
@@ -207,26 +232,8 @@ namespace SurfaceTools
                         return;
                 }
 
-                Point3d center = new Point3d();
-                int count = 0;
-
-                foreach (AlsatiaSurfaceObject surfaceObject in selected)
-                {
-                    Point3d pt = surfaceObject.GetSelectionCenter();
-
-                    // Objects reporting an Unset center do not pull the average. For example,
-                    // centers (0,0,0) and (2,4,0) give (1,2,0).
-                    if (pt != Point3d.Unset)
-                    {
-                        center += pt;
-                        count++;
-                    }
-                }
-
-                if (count > 0)
-                    center /= count;
                 // The plane always faces world Z. Only its origin follows the selection.
-                Plane plane = new Plane(center, new Vector3d(0.0, 0.0, 1.0));
+                Plane plane = new Plane(AverageSelectionCenter(selected), new Vector3d(0.0, 0.0, 1.0));
 
                 _gumball.SetPlane(plane);
 
@@ -274,22 +281,7 @@ namespace SurfaceTools
             }
             else
             {
-                Point3d center = new Point3d();
-                int count = 0;
-
-                foreach (AlsatiaSurfaceObject surfaceObject in alsatiaSurfaceObjects)
-                {
-                    Point3d pt = surfaceObject.GetSelectionCenter();
-                    if (pt != Point3d.Unset)
-                    {
-                        center += pt;
-                        count++;
-                    }
-                }
-
-                if (count > 0)
-                    center /= count;
-                plane = new Plane(center, new Vector3d(0.0, 0.0, 1.0));
+                plane = new Plane(AverageSelectionCenter(alsatiaSurfaceObjects), new Vector3d(0.0, 0.0, 1.0));
             }
 
             // translationGumball maps to GumballScaleConduit. BeginManipulationEventHandler also
@@ -585,14 +577,7 @@ namespace SurfaceTools
             // This falls back to the average of the selection centers, facing world Z.
             if (plane == Plane.Unset)
             {
-                Point3d center = new Point3d();
-
-                List<Point3d> centers = surfaceObjects.Select(surfaceObject => surfaceObject.GetSelectionCenter()).Where(pt => pt != Point3d.Unset).ToList();
-                center = centers.Aggregate(center, (sum, pt) => sum + pt);
-
-                if (centers.Count > 0)
-                    center /= centers.Count;
-                plane = new Plane(center, new Vector3d(0.0, 0.0, 1.0));
+                plane = new Plane(AverageSelectionCenter(surfaceObjects), new Vector3d(0.0, 0.0, 1.0));
             }
 
             //dispose old gumball
