@@ -323,9 +323,12 @@ namespace SurfaceTools.Tests
         {
             var panel = ExtrudeFirstFace();
             PlugInTests.Field<System.Windows.Forms.NumericUpDown>(panel, "m_numDistance").Value = 3;
+            double width = WidthBeyond(panel, -5);
             PlugInTests.Field<DevComponents.DotNetBar.Controls.Slider>(panel, "m_sldTapered").Value = 10;
             PlugInTests.Field<System.Windows.Forms.NumericUpDown>(panel, "m_numDivisions").Value = 2;
-            Assert.True(WidthBeyond(panel, -5) < 1);
+            // The cap takes the whole taper of 0.1, and the ring between takes half of it.
+            Assert.Equal(width * 0.1, WidthBeyond(panel, -5), 6);
+            Assert.Equal(width * 0.55, WidthBeyond(panel, -3), 6);
             panel.ClearParentControls(false);
 
             // A crease ticked before the divisions change and unticked after stays off when the taper moves.
