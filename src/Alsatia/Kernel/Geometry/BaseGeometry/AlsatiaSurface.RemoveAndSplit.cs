@@ -381,8 +381,8 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                         }
                     }
 
-                    // Caller-held vertex index lists are shifted to match the vertex list. A null
-                    // argument skips this step.
+                    // Caller-held vertex index lists are shifted to match the vertex list, and their
+                    // references to the removed vertex become -1. A null argument skips this step.
                     if (facesIndex != null)
                     {
                         foreach (var faceIndexs in facesIndex)
@@ -393,7 +393,7 @@ namespace Alsatia.Kernel.Geometry.BaseGeometry
                                 {
                                     faceIndexs[j]--;
                                 }
-                                else if (faceIndexs[j] == 0)
+                                else if (faceIndexs[j] == currVertIndex)
                                 {
                                     faceIndexs[j] = -1;
                                 }
