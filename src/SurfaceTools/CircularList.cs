@@ -46,10 +46,13 @@ namespace SurfaceTools
                 count++;
             }
 
-            // On empty input, first stays null and count is 0. Reverse, GetHead and TryMoveToHead
-            // need a non-empty list.
+            // On empty input, first stays null and count is 0. GetHead and TryMoveToHead need a
+            // non-empty list. A lone node is its own Next and Previous.
             if (first != null)
+            {
                 first.Previous = tail;
+                tail.Next = first;
+            }
 
 
         }
@@ -60,6 +63,9 @@ namespace SurfaceTools
         /// </summary>
         public void Reverse()
         {
+            // A ring of one node reads the same both ways.
+            if (first == tail)
+                return;
             tail.Last = false;
             cursor = first;
 
@@ -106,11 +112,11 @@ namespace SurfaceTools
             List<T> children = new List<T>();
             cursor = first;
 
-            do
+            while (!cursor.Last)
             {
                 children.Add(cursor.Value);
                 cursor = cursor.Next;
-            } while(!cursor.Last);
+            }
 
             children.Add(cursor.Value);
 
@@ -126,7 +132,7 @@ namespace SurfaceTools
             bool found = false;
 
             cursor = first;
-            while (!cursor.Last)
+            do
             {
                 if (cursor.Value.Equals(tofind))
                 {
@@ -145,7 +151,7 @@ namespace SurfaceTools
                 }
 
                 cursor = cursor.Next;
-            }
+            } while (!cursor.First);
 
 
 

@@ -54,6 +54,35 @@ namespace SurfaceTools.Tests
         }
 
         [Fact]
+        public void AClonedSmootherLowersItsLevelFromTheCageItWasBuiltOn()
+        {
+            var cube = Box(1);
+            var smoother = new CatmullClark(ref cube);
+            smoother.SubdivideLevels(2);
+
+            var clone = smoother.Clone(true);
+            clone.Undo();
+
+            Assert.Equal(24, clone.GetSurface().Faces.Count);
+            Assert.Equal(96, smoother.GetSurface().Faces.Count);
+        }
+
+        [Fact]
+        public void ARingListsReversesAndTurnsToAnyOfItsValuesEvenWithOneNode()
+        {
+            var one = new CircularList<int>(new[] { 7 });
+            one.Reverse();
+            Assert.True(one.TryMoveToHead(7));
+            Assert.Equal(new[] { 7 }, one.ToList());
+
+            // The tail is found too, and the ring turns so that it leads.
+            var three = new CircularList<int>(new[] { 1, 2, 3 });
+            Assert.True(three.TryMoveToHead(3));
+            Assert.Equal(new[] { 3, 1, 2 }, three.ToList());
+            Assert.False(three.TryMoveToHead(4));
+        }
+
+        [Fact]
         public void AnEdgeAddedEitherWayRoundIsFoundOnce()
         {
             var vertexs = new Vertexs();

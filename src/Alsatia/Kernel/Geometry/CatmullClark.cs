@@ -69,10 +69,12 @@ namespace Alsatia.Kernel.Geometry
 
         /// <summary>
         /// Copies every list and array so a clone's smoothing leaves the source's tracking intact.
-        /// Surfaces are not copied here; Clone sets the input surface only when asked.
+        /// The base cage is shared, as it belongs to the caller; Clone sets the input surface only
+        /// when asked.
         /// </summary>
         private CatmullClark(CatmullClark source)
         {
+            MBaseSurface = source.MBaseSurface;
             MBackupSmoothLev = source.MBackupSmoothLev;
             OnPreview = source.OnPreview;
             SmoothingLevel = source.SmoothingLevel;
