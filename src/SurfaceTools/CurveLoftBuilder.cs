@@ -309,7 +309,7 @@ namespace SurfaceTools
                                             vIndices.Add(item.Value);
                                         }
                                     }
-                                    lastFace = mAlsatiaSurface.Faces.AddFace(vIndices);
+                                    firstFace = mAlsatiaSurface.Faces.AddFace(vIndices);
                                 }
 
                                 if (verticesPairLastFace.Count > 1)
@@ -331,7 +331,7 @@ namespace SurfaceTools
                                     // The cap at the far section is reversed so it faces opposite
                                     // to the cap at the first section.
                                     vIndices.Reverse();
-                                    firstFace = mAlsatiaSurface.Faces.AddFace(vIndices);
+                                    lastFace = mAlsatiaSurface.Faces.AddFace(vIndices);
                                 }
 
                                 // A cap index stays -1 when that cap wasn't built, and then no

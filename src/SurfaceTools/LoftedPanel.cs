@@ -43,7 +43,7 @@ namespace SurfaceTools
             // fails here.
             loftBrepOne = Rhino.Geometry.Brep.CreateFromLoft(firstSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
             AlsatiaSurface surfaceOne;
-            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepOne[0].Faces[0], divSideThree, divisionsBetweenCurves, out surfaceOne);
+            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepOne[0].Faces[0], divSideOne, divisionsBetweenCurves, out surfaceOne);
 
             List<Curve> secondSideCurves = new List<Curve>();
             secondSideCurves.Add(curves[1]);
@@ -58,7 +58,7 @@ namespace SurfaceTools
             loftBrepThree = Rhino.Geometry.Brep.CreateFromLoft(thirdSideCurves, Point3d.Unset, Point3d.Unset, Rhino.Geometry.LoftType.Normal, false);
 
             AlsatiaSurface surfaceThree;
-            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepThree[0].Faces[0], divSideOne, divisionsBetweenCurves, out surfaceThree);
+            AlsatiaSurface.CreateFromSurfaceGrid(loftBrepThree[0].Faces[0], divSideThree, divisionsBetweenCurves, out surfaceThree);
 
             List<Curve> fourthSideCurves = new List<Curve>();
             fourthSideCurves.Add(curves[3]);

@@ -484,6 +484,20 @@ namespace SurfaceTools.Tests
 
             // Seven faces round times four along; the shared sides are welded.
             Assert.Equal(new[] { 35, 28 }, new[] { tube.Vertices.Count, tube.Faces.Count });
+            // Each side takes its own count: one face round on the first, three on the third.
+            Assert.Equal(4, Enumerable.Range(0, tube.Faces.Count).Count(f => tube.Faces[f].Center.Y < 1e-6));
+            Assert.Equal(12, Enumerable.Range(0, tube.Faces.Count).Count(f => tube.Faces[f].Center.Y > 10 - 1e-6));
+        }
+
+        [Fact]
+        public void ACappedCurveLoftCreasesTheCapAtTheEndThatIsAskedFor()
+        {
+            var sections = new[] { 0, 10, 20 }.Select(z => (Curve)new PolylineCurve(new[] { new Point3d(0, 0, z), new Point3d(10, 0, z), new Point3d(10, 10, z), new Point3d(0, 10, z), new Point3d(0, 0, z) })).ToList();
+
+            var loft = new CurveLoftBuilder(sections, 4, 2, true, true, false).Surface;
+
+            Assert.NotEmpty(loft.Edges.CreaseEdges);
+            Assert.All(loft.Edges.CreaseEdges, e => Assert.Equal(0, loft.Vertices[loft.Edges[e].I].MPoint.Z + loft.Vertices[loft.Edges[e].J].MPoint.Z, 6));
         }
 
         [Fact]
