@@ -27,6 +27,11 @@ namespace SurfaceTools
 		private const int WorkerCount = 4;
 
 		/// <summary>
+		/// Workers that fail to fit a patch mark its points in the document one at a time.
+		/// </summary>
+		private static readonly object DocumentLock = new object();
+
+		/// <summary>
 		/// Raised once per source face from worker threads, possibly several at once, so handlers
 		/// run off the calling thread.
 		/// </summary>
@@ -128,9 +133,12 @@ namespace SurfaceTools
             {
                 // On failure the points are marked in the active document with numbered text dots,
                 // and no patch is added for this face.
-                for (int i = 0; i < list_vertices.Count; i++)
+                lock (DocumentLock)
                 {
-	                var guid = RhinoDoc.ActiveDoc.Objects.AddTextDot(i.ToString(CultureInfo.InvariantCulture), list_vertices[i]);
+                    for (int i = 0; i < list_vertices.Count; i++)
+                    {
+	                    var guid = RhinoDoc.ActiveDoc.Objects.AddTextDot(i.ToString(CultureInfo.InvariantCulture), list_vertices[i]);
+                    }
                 }
                 return;
             }
