@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using Alsatia.Kernel.Geometry;
 using Rhino;
 using Rhino.Display;
 using Rhino.Geometry;
@@ -142,6 +145,49 @@ namespace SurfaceTools.Tests
             {
                 Assert.Equal(System.Drawing.Color.Red.ToArgb(), restored.GetPixel(1, 0).ToArgb());
             }
+        }
+
+        // Stands for a type that a saved surface does not hold; deserializing it sets payloadRan.
+        [Serializable]
+        private class HarmlessPayload
+        {
+            [OnDeserialized]
+            private void Ran(StreamingContext context)
+            {
+                payloadRan = true;
+            }
+        }
+
+        private static bool payloadRan;
+
+        [Fact]
+        public void AFilesMeshLoadsItsSavedSurfaceButNoOtherTypeFromItsSurfaceBytes()
+        {
+            LoadedPlugIn();
+            // A file's quad mesh whose user data holds the given object as SerializeSurface stores a surface.
+            Func<object, AlsatiaSurfaceObject> open = saved =>
+            {
+                var bytes = new MemoryStream();
+                new BinaryFormatter().Serialize(bytes, saved);
+                var mesh = new Mesh();
+                mesh.Vertices.Add(new Point3d(0, 0, 0));
+                mesh.Vertices.Add(new Point3d(1, 0, 0));
+                mesh.Vertices.Add(new Point3d(1, 1, 0));
+                mesh.Vertices.Add(new Point3d(0, 1, 0));
+                mesh.Faces.AddFace(0, 1, 2, 3);
+                mesh.SetUserString("mesh_type", "m5");
+                mesh.UserDictionary.Set("surface", bytes.ToArray());
+                mesh.UserDictionary.Set("smooth_level", 1);
+                return new AlsatiaSurfaceObject(mesh, SelectionMode2.Face2, VisualizationMode2.Object);
+            };
+            var box = new SurfaceMeshBuilder(new BoxSettings { DivX = 1, DivY = 1, DivZ = 1 }).GetSurface();
+
+            var loaded = open(box).PrimitiveSurface;
+            var refused = open(new HarmlessPayload()).PrimitiveSurface;
+
+            Assert.Equal(new[] { box.Vertices.Count, box.Faces.Count }, new[] { loaded.Vertices.Count, loaded.Faces.Count });
+            Assert.False(payloadRan);
+            Assert.Equal(new[] { 4, 1 }, new[] { refused.Vertices.Count, refused.Faces.Count });
         }
 
         [Fact]

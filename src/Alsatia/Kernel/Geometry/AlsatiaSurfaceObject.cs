@@ -4,6 +4,7 @@ using Rhino.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using SurfaceTools;
@@ -133,6 +134,7 @@ namespace Alsatia.Kernel.Geometry
                 {
                     var bin = (byte[])meshToConvert.UserDictionary["surface"];
                     var format = new BinaryFormatter();
+                    format.Binder = new SavedSurfaceBinder();
                     var stream = new MemoryStream(bin);
                     var surface = (Alsatia.Kernel.AlsatiaSurface)format.Deserialize(stream);
                     _mPrimitiveSurface = Alsatia.Kernel.AlsatiaSurface.RebuildFrom(surface);
@@ -152,6 +154,7 @@ namespace Alsatia.Kernel.Geometry
                 {
                     var bin = (byte[])meshToConvert.UserDictionary["surface"];
                     var format = new BinaryFormatter();
+                    format.Binder = new SavedSurfaceBinder();
                     var stream = new MemoryStream(bin);
                     _mPrimitiveSurface = (AlsatiaSurface)format.Deserialize(stream);
                     _previousSmoothIndex = _mSmoothingLevel = (int)meshToConvert.UserDictionary["smooth_level"];
@@ -686,5 +689,56 @@ namespace Alsatia.Kernel.Geometry
             }
         }
         #endregion Internal Methods
+
+        #region Nested Types
+
+        /// <summary>
+        /// Binds the types named by a file's saved surface bytes, and only the types that a saved
+        /// surface holds: this plug-in's own types, the host's Point3d and Vector3d, Guid and
+        /// primitives, and the lists and dictionaries (with their entries and default comparer)
+        /// of those. Any other type throws, so the bytes are not read.
+        /// </summary>
+        private sealed class SavedSurfaceBinder : SerializationBinder
+        {
+            private static readonly System.Reflection.Assembly[] Assemblies =
+            {
+                typeof(AlsatiaSurfaceObject).Assembly, typeof(Point3d).Assembly, typeof(object).Assembly
+            };
+
+            // Generic types are admitted only with admitted arguments.
+            private static readonly Type[] Admitted =
+            {
+                typeof(Guid), typeof(Point3d), typeof(Vector3d), typeof(List<>), typeof(Dictionary<,>),
+                typeof(KeyValuePair<,>), EqualityComparer<int>.Default.GetType().GetGenericTypeDefinition()
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // Assemblies are matched by simple name, as the formatter does by default, and
+                // only among the three above; no other is loaded.
+                Type type = Type.GetType(typeName + ", " + assemblyName,
+                    name => Assemblies.FirstOrDefault(a => a.GetName().Name == name.Name), null, false);
+                if (type == null || !IsAdmitted(type))
+                {
+                    throw new SerializationException("A saved surface holds no " + typeName + ", " + assemblyName);
+                }
+                return type;
+            }
+
+            private static bool IsAdmitted(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAdmitted(type.GetElementType());
+                }
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                {
+                    return IsAdmitted(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(IsAdmitted);
+                }
+                return type.IsPrimitive || Admitted.Contains(type) || type.Assembly == typeof(AlsatiaSurfaceObject).Assembly;
+            }
+        }
+
+        #endregion Nested Types
     }
 }
