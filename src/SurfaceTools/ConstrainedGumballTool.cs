@@ -280,10 +280,6 @@ namespace SurfaceTools
         {
             try
             {
-                // The rotation flags are cleared before the notifications below, so IsRotating is
-                // already false while their handlers run.
-                isRotatingX = isRotatingY = isRotatingZ =
-                    false;
                 // Mouse up is always passed on, unlike a mouse down that grabbed a ring.
                 e.Cancel = false;
 
@@ -297,6 +293,10 @@ namespace SurfaceTools
                         HandleDragStarted(this, null);
                         break;
                 }
+                // The rotation flags are cleared after that last notification, whose GetTransform
+                // still needs them, and before the commit, so IsRotating is false while it runs.
+                isRotatingX = isRotatingY = isRotatingZ =
+                    false;
                 HandleDragChanged(this, null);
                 RhinoDoc.ActiveDoc.Views.Redraw();
                 base.OnMouseUp(e);
@@ -594,11 +594,11 @@ namespace SurfaceTools
                 moveCounter = 0;
                 if (IsRingHovered)
                 {
+                    // snapStartPoint is captured on every ring press, since Shift can turn ortho
+                    // on for a move even when the Ortho setting is off at mouse down.
+                    snapStartPoint = dragStartPoint;
                     if (ModelAidSettings.Ortho)
                     {
-                        // snapStartPoint is captured only when the Ortho setting is on at mouse
-                        // down.
-                        snapStartPoint = dragStartPoint;
                         lastSnappedAngle = 0.0;
                     }
                 }

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Alsatia.Kernel.Geometry;
 using Rhino;
+using Rhino.ApplicationSettings;
 using Rhino.Display;
 using Rhino.Geometry;
 using Rhino.UI;
@@ -74,6 +78,76 @@ namespace SurfaceTools.Tests
             Assert.True(updated);
             Assert.Equal(0, rail.PointAt(slider.Parameter).DistanceTo(new Point3d(0, 12, 0)), 0.25);
             Assert.Equal(0, preview.Curve.GetBoundingBox(true).Center.DistanceTo(new Point3d(0, 12, 0)), 0.25);
+        }
+
+        [Fact]
+        public void ARotateDragTurnsTheSelectionByTheWholeDrag()
+        {
+            if (MainPlugIn.Instance == null || MainPlugIn.Instance.Licensing == null)
+            {
+                Rhino.PlugIns.PlugIn.LoadPlugIn(typeof(MainPlugIn).Assembly);
+            }
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            doc.Objects.ToList().ForEach(o => doc.Objects.Delete(o.Id, true));
+            ObjectSelectionSet documents = MainPlugIn.Instance.Documents;
+            documents.ClearStaged();
+            documents.SelectionMode2 = SelectionMode2.Face2;
+            var box = documents.AddSurface(new SurfaceMeshBuilder(new BoxSettings { DivX = 1, DivY = 1, DivZ = 1 }).GetSurface(), 2);
+            box.SetSelection(new List<int> { 0 });
+            var face = box.PrimitiveSurface.Faces[0].Points;
+            GizmoController controller = GizmoController.GetInstance();
+            RhinoView view = doc.Views.ActiveView;
+            try
+            {
+                controller.SetModeForDocument(GumballMode.Rotate, doc);
+                var gizmo = Field<GizmoBase>(controller, "_gumball");
+                view.Redraw();
+                Plane plane = gizmo.GetPlane();
+                double pixelsPerUnit;
+                view.ActiveViewport.GetWorldToScreenScale(plane.Origin, out pixelsPerUnit);
+                // The point of the ring (80 pixels from the centre) at the given degrees from the gumball X axis.
+                Func<double, Point3d> ring = degrees => plane.PointAt(80 / pixelsPerUnit * Math.Cos(RhinoMath.ToRadians(degrees)), 80 / pixelsPerUnit * Math.Sin(RhinoMath.ToRadians(degrees)));
+
+                // Grabbed at 45 degrees and let go at 75 after two moves, too few for a notification before the mouse up.
+                Mouse(gizmo, "OnMouseMove", view, ring(45));
+                Mouse(gizmo, "OnMouseDown", view, ring(45));
+                Mouse(gizmo, "OnMouseMove", view, ring(60));
+                Mouse(gizmo, "OnMouseMove", view, ring(75));
+                Mouse(gizmo, "OnMouseUp", view, ring(75));
+
+                // The drag stages the turned copy for the commit.
+                List<SurfaceSelection> staged;
+                documents.TryGetStagedReplacements(out staged);
+                var turned = staged.Single().surface.PrimitiveSurface.Faces[0].Points;
+                Transform turn = Transform.Rotation(RhinoMath.ToRadians(30), plane.ZAxis, plane.Origin);
+                Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(0, turned[i].DistanceTo(turn * face[i]), 1));
+
+                // Ortho snapping measures from this drag's grab, not from an earlier press: a click at 45
+                // degrees with Ortho on, then a drag grabbed at 135 with Ortho off, switched on for the
+                // moves as Shift does, that goes out and comes back. A fine step, so that a jump shows.
+                face = ((AlsatiaSurfaceObject)doc.Objects.Find(box.Id)).PrimitiveSurface.Faces[0].Points;
+                ModelAidSettings.OrthoAngle = 1;
+                ModelAidSettings.Ortho = true;
+                Mouse(gizmo, "OnMouseDown", view, ring(45));
+                Mouse(gizmo, "OnMouseUp", view, ring(45));
+                ModelAidSettings.Ortho = false;
+                Mouse(gizmo, "OnMouseMove", view, ring(135));
+                Mouse(gizmo, "OnMouseDown", view, ring(135));
+                ModelAidSettings.Ortho = true;
+                Mouse(gizmo, "OnMouseMove", view, ring(150));
+                Mouse(gizmo, "OnMouseMove", view, ring(135));
+                Mouse(gizmo, "OnMouseUp", view, ring(135));
+
+                documents.TryGetStagedReplacements(out staged);
+                turned = staged.Single().surface.PrimitiveSurface.Faces[0].Points;
+                Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(0, turned[i].DistanceTo(face[i]), 1));
+            }
+            finally
+            {
+                ModelAidSettings.Ortho = false;
+                ModelAidSettings.OrthoAngle = 90;
+                controller.SetModeForDocument(GumballMode.Move, doc);
+            }
         }
     }
 }
