@@ -496,20 +496,11 @@ namespace Alsatia.Kernel.Geometry
                 double resultStep = 1.0/info.Segments;
                 // Factors ramp from near 1 to scaleAmount at the cap. For example, 2 with 4
                 // segments gives 1.25, 1.5, 1.75 and 2.0, and 0.5 gives 0.875, 0.75, 0.625 and 0.5.
-                bool isInv = scaleAmount > 1.0;
                 for (int index = 0; index < info.Segments; index++)
                 {
-                    if (isInv)
-                    {
-                        double difrevert = scaleAmount - 1;
-                        values.Add((difrevert*(resultStep*(index + 1)) + 1));
-                    }
-                    else
-                        values.Add(1 - (1 - scaleAmount)*(resultStep*(info.Segments - index)));
+                    double difrevert = scaleAmount - 1;
+                    values.Add((difrevert*(resultStep*(index + 1)) + 1));
                 }
-                // Below 1 the list starts at the cap's factor, so it is turned round.
-                if (!isInv)
-                    values.Reverse();
 
                 foreach (List<List<int>> group in info.GroupSegmentVertexs)
                 {
