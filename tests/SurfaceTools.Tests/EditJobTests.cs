@@ -15,7 +15,7 @@ namespace SurfaceTools.Tests
         private static readonly object loadLock = new object();
 
         // The loaded plug-in over an emptied document, in the given selection mode.
-        private static ObjectSelectionSet Documents(SelectionMode2 mode)
+        internal static ObjectSelectionSet Documents(SelectionMode2 mode)
         {
             lock (loadLock)
             {
@@ -35,7 +35,7 @@ namespace SurfaceTools.Tests
             return documents;
         }
 
-        private static AlsatiaSurfaceObject AddBox(ObjectSelectionSet documents, int div, params int[] selected)
+        internal static AlsatiaSurfaceObject AddBox(ObjectSelectionSet documents, int div, params int[] selected)
         {
             var settings = new BoxSettings { DivX = div, DivY = div, DivZ = div };
             AlsatiaSurfaceObject box = documents.AddSurface(new SurfaceMeshBuilder(settings).GetSurface(), 2);

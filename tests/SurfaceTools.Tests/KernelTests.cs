@@ -12,7 +12,7 @@ namespace SurfaceTools.Tests
 {
     public class KernelTests
     {
-        private static AlsatiaSurface Box(int div)
+        internal static AlsatiaSurface Box(int div)
         {
             var settings = new BoxSettings { DivX = div, DivY = div, DivZ = div };
             return new SurfaceMeshBuilder(settings).GetSurface();

@@ -180,7 +180,7 @@ namespace SurfaceTools.Tests
                 mesh.UserDictionary.Set("smooth_level", 1);
                 return new AlsatiaSurfaceObject(mesh, SelectionMode2.Face2, VisualizationMode2.Object);
             };
-            var box = new SurfaceMeshBuilder(new BoxSettings { DivX = 1, DivY = 1, DivZ = 1 }).GetSurface();
+            var box = KernelTests.Box(1);
 
             var loaded = open(box).PrimitiveSurface;
             var refused = open(new HarmlessPayload()).PrimitiveSurface;

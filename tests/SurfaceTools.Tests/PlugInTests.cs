@@ -83,17 +83,9 @@ namespace SurfaceTools.Tests
         [Fact]
         public void ARotateDragTurnsTheSelectionByTheWholeDrag()
         {
-            if (MainPlugIn.Instance == null || MainPlugIn.Instance.Licensing == null)
-            {
-                Rhino.PlugIns.PlugIn.LoadPlugIn(typeof(MainPlugIn).Assembly);
-            }
+            ObjectSelectionSet documents = EditJobTests.Documents(SelectionMode2.Face2);
+            var box = EditJobTests.AddBox(documents, 1, 0);
             RhinoDoc doc = RhinoDoc.ActiveDoc;
-            doc.Objects.ToList().ForEach(o => doc.Objects.Delete(o.Id, true));
-            ObjectSelectionSet documents = MainPlugIn.Instance.Documents;
-            documents.ClearStaged();
-            documents.SelectionMode2 = SelectionMode2.Face2;
-            var box = documents.AddSurface(new SurfaceMeshBuilder(new BoxSettings { DivX = 1, DivY = 1, DivZ = 1 }).GetSurface(), 2);
-            box.SetSelection(new List<int> { 0 });
             var face = box.PrimitiveSurface.Faces[0].Points;
             GizmoController controller = GizmoController.GetInstance();
             RhinoView view = doc.Views.ActiveView;
